@@ -1,0 +1,7 @@
+using Prism.Events;
+
+// ReSharper disable once CheckNamespace
+namespace Velbelor.Windows.Interface.Events
+{
+    internal sealed class RequestEvent : PubSubEvent {}
+}

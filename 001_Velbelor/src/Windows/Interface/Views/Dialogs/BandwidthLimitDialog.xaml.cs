@@ -1,0 +1,28 @@
+using System.Windows.Controls;
+using Unity.Attributes;
+
+namespace Velbelor.Windows.Interface.Views.Dialogs
+{
+	/// <summary>
+	///     Interaction logic for BandwidthLimitDialog.xaml
+	/// </summary>
+	public partial class BandwidthLimitDialog : UserControl
+	{
+		/// <inheritdoc />
+		public BandwidthLimitDialog()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Unity sets this after construction, so the view model becomes the DataContext. The
+		/// getter casts, and throws if the DataContext holds another type.
+		/// </summary>
+		[Dependency]
+		internal ViewModels.Dialogs.BandwidthLimitDialog ViewModel
+		{
+			get => (ViewModels.Dialogs.BandwidthLimitDialog) DataContext;
+			set => DataContext = value;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System.Windows.Controls;
+using Unity.Attributes;
+
+namespace Velbelor.Windows.Interface.Views.Dialogs
+{
+	/// <summary>
+	///     Interaction logic for SecondOptinDialog.xaml
+	/// </summary>
+	public sealed partial class SecondOptinDialog : UserControl
+	{
+		/// <inheritdoc />
+		public SecondOptinDialog()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Unity injects the view model here. It is kept only as the DataContext, so reading it
+		/// after a rebind returns the new context.
+		/// </summary>
+		[Dependency]
+		internal ViewModels.Dialogs.SecondOptinDialog ViewModel
+		{
+			get => (ViewModels.Dialogs.SecondOptinDialog) DataContext;
+			set => DataContext = value;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System.Windows.Controls;
+using Unity.Attributes;
+
+namespace Velbelor.Windows.Interface.Views.Dialogs
+{
+	/// <summary>
+	///     Interaction logic for SignOutDialog.xaml
+	/// </summary>
+	public sealed partial class SignOutDialog : UserControl
+	{
+		/// <inheritdoc />
+		public SignOutDialog()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Unity fills this after construction. The getter throws if DataContext has been replaced
+		/// with another type.
+		/// </summary>
+		[Dependency]
+		internal ViewModels.Dialogs.SignOutDialog ViewModel
+		{
+			get => (ViewModels.Dialogs.SignOutDialog) DataContext;
+			set => DataContext = value;
+		}
+	}
+}

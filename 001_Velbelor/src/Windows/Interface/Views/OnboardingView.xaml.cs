@@ -1,0 +1,27 @@
+using System.Windows.Controls;
+using Unity.Attributes;
+using Velbelor.Windows.Interface.Views.ViewModels;
+
+namespace Velbelor.Windows.Interface.Views
+{
+	/// <summary>
+	/// Interaction logic for OnboardingView.xaml
+	/// </summary>
+	public sealed partial class OnboardingView
+	{
+        /// <summary>
+        /// Unity injects this after construction. The getter casts DataContext, so it fails if
+        /// another DataContext type is set.
+        /// </summary>
+        [Dependency] internal OnboardingViewModel ViewModel
+        {
+            get => (OnboardingViewModel)DataContext;
+            set => DataContext = value;
+        }
+
+        public OnboardingView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows.Controls;
+using Unity.Attributes;
+using Velbelor.Windows.Interface.Views.ViewModels;
+
+namespace Velbelor.Windows.Interface.Views
+{
+    /// <summary>
+    /// Interaction logic for OptInView.xaml
+    /// </summary>
+    public sealed partial class OptInView
+    {
+        /// <summary>
+        /// Unity injects this after construction. The getter casts DataContext, so it fails if
+        /// another DataContext type is set.
+        /// </summary>
+        [Dependency] internal OptInViewModel ViewModel
+        {
+            get => (OptInViewModel)DataContext;
+            set => DataContext = value;
+        }
+
+        public OptInView()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace Velbelor.Windows.Logic.Internal
+{
+	internal interface IStringArrayHolder
+	{
+		string[] Values
+		{
+			get;
+			set;
+		}
+	}
+}

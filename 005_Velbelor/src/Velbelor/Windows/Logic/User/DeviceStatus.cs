@@ -1,0 +1,6 @@
+namespace Velbelor.Windows.Logic.User
+{
+    internal class DeviceStatus
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+using JetBrains.Annotations;
+
+namespace Foundation.Common.Data
+{
+    public static class VersionExtensions
+    {
+        [Pure]
+        public static Version ToShort([NotNull] this Version version)
+        {
+            Annotations.Check.NotNull(version, nameof(version));
+
+            return new Version(
+                version.Major,
+                version.Minor,
+                version.Build);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Foundation.Common.Interop;
+using System.Net.NetworkInformation;
+
+namespace Foundation.Common.Networking;
+
+/// <summary>
+/// Converts Win32 result codes from the IP Helper calls into the same exception type that
+/// NetworkInterface APIs throw.
+/// </summary>
+internal static class NetworkErrorExtensions
+{
+    public static void ThrowIfError(this Win32Error resultCode)
+    {
+        if (resultCode != Win32Error.ERROR_SUCCESS)
+        {
+            throw new NetworkInformationException(resultCode.Value);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Foundation.Common.Networking.Wireless.Notification.AutoConfiguration;
+
+/// <summary>
+/// Profile changed
+/// </summary>
+public sealed record ProfileChangedNotification : AutoConfigurationNotification
+{
+}

@@ -1,0 +1,11 @@
+using Foundation.Common.Networking.Wireless.HResult;
+
+namespace Foundation.Common.Networking.Wireless.Notification.MediaSpecific;
+
+public sealed record AdapterRemovedNotification : MediaSpecificNotification
+{
+	/// <summary>
+	/// Equality includes Details, so two removals differ whenever their notification data differs.
+	/// </summary>
+	public WlanMsmNotificationData Details { get; internal init; }
+}

@@ -1,0 +1,11 @@
+using Foundation.Common.Networking.Wireless.HResult;
+
+namespace Foundation.Common.Networking.Wireless.Notification.MediaSpecific;
+
+public sealed record ConnectedNotification : MediaSpecificNotification
+{
+	/// <summary>
+	/// Details takes part in value equality, so identical data yields equal notifications.
+	/// </summary>
+	public WlanMsmNotificationData Details { get; internal init; }
+}

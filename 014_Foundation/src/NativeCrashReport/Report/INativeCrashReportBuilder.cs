@@ -1,0 +1,14 @@
+using System.Threading.Tasks;
+using Foundation.ServiceDiscovery.Configuration.NativeCrashReport;
+using JetBrains.Annotations;
+
+namespace Foundation.NativeCrashReport.Report;
+
+[PublicAPI]
+internal interface INativeCrashReportBuilder
+{
+    /// <summary>
+    /// Returns null when no report is built; settings are the ones for the named module.
+    /// </summary>
+    Task<ReportData?> BuildReportAsync(string moduleName, string dumpFileName, NativeCrashReportModuleSettings settings);
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Foundation.Vpn.Diagnostics
+{
+    public interface IConnectionTrafficChecker
+    {
+        Task<ConnectionTrafficState> CheckTrafficGoesInsideTunnelAsync();
+    }
+}

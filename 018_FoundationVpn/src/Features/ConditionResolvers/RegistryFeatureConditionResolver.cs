@@ -1,0 +1,31 @@
+using Foundation.Annotations;
+using Foundation.Common.Data;
+using Foundation.Common.Features;
+using Foundation.Common.Features.Toggling;
+using Foundation.Common.Features.Toggling.Conditions;
+
+namespace Foundation.Vpn.Features.ConditionResolvers
+{
+	/// <summary>
+	/// Resolves registry conditions; the feature counts as enabled only when the value exists,
+	/// reads as bool and is true.
+	/// </summary>
+	internal sealed class RegistryFeatureConditionResolver : IFeatureConditionResolver
+	{
+		public bool CanProcess(IFeatureCondition condition)
+		{
+			return condition is RegistryFeatureCondition;
+		}
+
+		public bool Resolve(IFeatureCondition condition)
+		{
+			RegistryFeatureCondition registryFeatureCondition = Check.OfType<IFeatureCondition, RegistryFeatureCondition>(condition, "condition");
+			// throwOnError makes a failure to open the key throw rather than quietly yield false.
+			using (RegistryDataContainer registryDataContainer = new RegistryDataContainer(registryFeatureCondition.RegistryKey, throwOnError: true))
+			{
+				// A missing or unreadable value resolves to false, never to an exception.
+				return registryDataContainer.TryRead<bool>(registryFeatureCondition.Name, out var value) && value;
+			}
+		}
+	}
+}

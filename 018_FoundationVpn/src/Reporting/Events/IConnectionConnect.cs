@@ -1,0 +1,27 @@
+namespace Foundation.Vpn.Reporting.Events {
+    using System;
+    using System.Runtime.Serialization;
+    using Foundation.Common;
+    using Foundation.Common.Data;
+    using Foundation.Common.Data.Coding;
+    using Foundation.Common.Data.Declarative;
+    using Foundation.Tracking;
+
+    public interface IConnectionEnd : IMetaEvent<IConnectionEnd>, ICloneable<IConnectionEnd>, ISerializable, IConnectionEvent {
+        [ToUnixTime(Kind = UnixTimeKind.Milliseconds)]
+        TimeSpan Duration { get; set; }
+
+        IConnectionTraffic Traffic { get; set; }
+    }
+
+    /// <summary>
+    /// Unlike IConnectionEnd this extends IDetailedConnectionEvent, so it also carries notes and
+    /// network availability.
+    /// </summary>
+    public interface IConnectionEndDetailed : IMetaEvent<IConnectionEndDetailed>, ICloneable<IConnectionEndDetailed>, ISerializable, IDetailedConnectionEvent {
+        [ToUnixTime(Kind = UnixTimeKind.Milliseconds)]
+        TimeSpan Duration { get; set; }
+
+        IConnectionTraffic Traffic { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Foundation.Vpn.Reporting
+{
+    /// <summary>
+    /// Collects network metrics for reporting.
+    /// </summary>
+    internal interface INetworkMetricsTracker
+    {
+        void TrackMetrics();
+    }
+}

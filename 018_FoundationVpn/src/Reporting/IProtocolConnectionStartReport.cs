@@ -1,0 +1,12 @@
+using Foundation.Common.Networking;
+
+namespace Foundation.Vpn.Reporting
+{
+	public interface IProtocolConnectionStartReport
+	{
+		/// <summary>
+		/// Each protocol adds its own server details to the event builder.
+		/// </summary>
+		void AppendWithServerInfo(VpnConnectionEventsBuilder builder, IVpnConnectionAttemptInfo connectionAttemptInfo);
+	}
+}

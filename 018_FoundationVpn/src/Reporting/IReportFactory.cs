@@ -1,0 +1,9 @@
+using JetBrains.Annotations;
+
+namespace Foundation.Vpn.Reporting
+{
+    internal interface IReportFactory
+    {
+        IConnectionReport StartReport();
+    }
+}

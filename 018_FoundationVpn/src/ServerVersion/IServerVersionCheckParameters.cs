@@ -1,0 +1,12 @@
+using Foundation.Common;
+using System;
+
+namespace Foundation.Vpn.ServerVersion
+{
+    public interface IServerVersionCheckParameters
+    {
+        event ValueEventHandler<Uri> ServerUrlChanged;
+
+        Uri ServerUrl { get; }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Foundation.Annotations;
+
+namespace Foundation.Vpn.ServiceDiscovery
+{
+    /// <summary>
+    /// Every overload forwards to the interface method, filling in VpnLocation.Any for the location
+    /// and CancellationToken.None for the token when the caller omits them.
+    /// </summary>
+    public static class ServiceConfigurationDiscovererExtensions
+    {
+        public static async Task<TEntity> QueryConfigurationAsync<TEntity>(this IServiceConfigurationDiscoverer<TEntity> serviceConfigurationDiscoverer)
+        {
+            Check.NotNull(serviceConfigurationDiscoverer, nameof(serviceConfigurationDiscoverer));
+
+            // ConfigureAwait(false) keeps the continuation off the caller's context, which avoids
+            // deadlocks when a caller blocks on the task.
+            return await serviceConfigurationDiscoverer.QueryConfigurationAsync(Common.VpnLocation.Any, CancellationToken.None).ConfigureAwait(false);
+        }
+
+        public static async Task<TEntity> QueryConfigurationAsync<TEntity>(this IServiceConfigurationDiscoverer<TEntity> serviceConfigurationDiscoverer, CancellationToken cancellationToken)
+        {
+            Check.NotNull(serviceConfigurationDiscoverer, nameof(serviceConfigurationDiscoverer));
+
+            return await serviceConfigurationDiscoverer.QueryConfigurationAsync(Common.VpnLocation.Any, cancellationToken).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Without a token this query cannot be cancelled; use the interface method to pass both.
+        /// </summary>
+        public static async Task<TEntity> QueryConfigurationAsync<TEntity>(this IServiceConfigurationDiscoverer<TEntity> serviceConfigurationDiscoverer, Common.VpnLocation location)
+        {
+            Check.NotNull(serviceConfigurationDiscoverer, nameof(serviceConfigurationDiscoverer));
+
+            return await serviceConfigurationDiscoverer.QueryConfigurationAsync(location, CancellationToken.None).ConfigureAwait(false);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Foundation.Vpn.ServiceDiscovery.VpnProtocols;
+
+using Foundation.ServiceDiscovery;
+using Foundation.ServiceDiscovery.Configuration;
+
+/// <summary>
+/// Supplies the protocol list from remote configuration, falling back to the built-in defaults.
+/// </summary>
+internal sealed class VpnProtocolsDiscoverer : ServiceConfigurationDiscoverer<VpnProtocolsConfiguration>
+{
+    public VpnProtocolsDiscoverer(IConfigurationDiscoverer configurationDiscoverer)
+        : base(configurationDiscoverer)
+    {
+    }
+
+    /// <summary>
+    /// Returns the shared static instance, so callers must not mutate it.
+    /// </summary>
+    public override VpnProtocolsConfiguration DefaultConfiguration => VpnProtocolsConfiguration.Default;
+    protected override SectionKey SectionKey => SectionKeys.VpnProtocols;
+}

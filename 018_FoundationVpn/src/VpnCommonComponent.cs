@@ -1,0 +1,28 @@
+using Foundation.Composition;
+using Foundation.Vpn.Diagnostics;
+using System.Collections.Generic;
+
+namespace Foundation.Vpn
+{
+	/// <summary>
+	/// Composition component for Vpn platform.
+	/// </summary>
+	public sealed class VpnCommonComponent : ConfigurableComponent
+	{
+		/// <summary>
+		/// Gets internal components registration to composition container.
+		/// </summary>
+		/// <returns>Enumerable of composition components.</returns>
+		protected override IEnumerable<ICompositionComponent> EnumerateInternalComponents()
+		{
+			// All three services are singletons, so every consumer in the container shares one
+			// instance of each.
+			yield return CompositionComponent.Create(registrar =>
+			{
+				registrar.RegisterSingleton<IConnectedVpnDetectionService, ConnectedVpnDetectionService>();
+				registrar.RegisterSingleton<IVpnDetectionService, VpnDetectionService>();
+				registrar.RegisterSingleton<IConnectionTrafficChecker, ConnectionTrafficChecker>();
+			});
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using Foundation.Annotations;
+using Foundation.Backend;
+using Foundation.Common;
+using Foundation.Common.Rpc;
+using Foundation.Common.Serialization;
+using Foundation.Composition;
+using Foundation.Tracking;
+using Foundation.Vpn.BandwidthLimit.Reporting;
+
+namespace Foundation.Vpn.BandwidthLimit
+{
+    /// <summary>
+    /// Bandwith limit module
+    /// </summary>
+    public class BandwidthLimitModule : ICompositionModule
+    {
+        /// <summary>
+        /// <see cref="ICompositionModule.Register"/>
+        /// </summary>
+        public void Register(ICompositionRegistrar registrar)
+        {
+            Check.NotNull(registrar, nameof(registrar));
+            registrar.RegisterSingleton<IBandwidthLogger, BandwidthLogger>();
+            registrar.RegisterSingleton<IBackendNotifications, NullBackendNotifications>();
+            // One BandwidthInfoConfigurationProvider singleton serves both interfaces, so the
+            // public and internal views share the same state.
+            registrar.RegisterSingleton(new[] { typeof(IBandwidthInfoConfigurationProvider), typeof(IBandwidthInfoConfigurationProviderInternal) }, typeof(BandwidthInfoConfigurationProvider));
+
+            registrar.RegisterSingleton<IBandwidth24HoursService, Bandwidth24HoursService>();
+            registrar.RegisterSingleton<IUserTrafficService, UserTrafficService>();
+
+            // BitCodec registration is static, so these codecs are set up on the first Register
+            // call rather than per container.
+            BitCodec.RegisterCodec(DataContractCodec.Create<UserTrafficStatistics[]>());
+            BitCodec.RegisterCodec(DataContractCodec.Create<TrafficStatisticsData>());
+
+            registrar.RegisterSingleton<BandwidthEventsTracker>();
+            registrar.RegisterSingleton<BandwidthEventsBuilder>();
+            registrar.RegisterSingleton<IBandwidthReport, BandwidthReport>();
+
+            registrar.RegisterSingleton<IBandwidthEvents, BandwidthLimitService>();
+        }
+
+        /// <summary>
+        /// Registered as the IBackendNotifications singleton, so LimitReachedNotification never
+        /// fires from the backend in this module.
+        /// </summary>
+        private sealed class NullBackendNotifications : IBackendNotifications
+        {
+            public event EventHandler LimitReachedNotification
+            {
+                // Accessors discard handlers, so subscribing and unsubscribing never fail and hold
+                // no references.
+                add { }
+                remove { }
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Foundation.Common;
+using Foundation.Tracking;
+using Foundation.Tracking.Declarative;
+using System.Runtime.Serialization;
+
+namespace Foundation.Vpn.BandwidthLimit.Reporting.Events
+{
+  /// <summary>
+  /// Meta event reporting the last 24 hours temporary bandwidth usage change.
+  /// </summary>
+  [EventMetadata("last24h_changed")]
+  public interface IBandwidthStatusChangedEvent : IMetaEvent<IBandwidthStatusChangedEvent>, ICloneable<IBandwidthStatusChangedEvent>, ISerializable
+  {
+    /// <summary>
+    /// Gets or sets the notes.
+    /// </summary>
+    /// <value>The notes.</value>
+    IBandwidthStatusNotes Notes { get; set; }
+  }
+}

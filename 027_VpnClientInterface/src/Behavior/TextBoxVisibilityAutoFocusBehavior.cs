@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+
+namespace Vpn.Client.Interface.Behavior
+{
+    public class TextBoxVisibilityAutoFocusBehavior : BehaviorBase<TextBox>
+    {
+        /// <summary>
+        /// Focuses only on becoming visible and does nothing when hidden.
+        /// </summary>
+        protected override void OnIsVisibleChanged()
+        {
+            if (AssociatedObject.IsVisible)
+            {
+                AssociatedObject.Focus();
+                // Puts the caret after any existing text.
+                AssociatedObject.CaretIndex = AssociatedObject.Text.Length;
+            }
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Threading.Tasks;
+using Prism.Commands;
+using Prism.Regions;
+using Vpn.Client.Interface.Tracking;
+using Vpn.Client.Services.Linking;
+using Unity.Attributes;
+using System.Windows.Input;
+
+namespace Vpn.Client.Interface.ViewModels.Dialogs
+{
+    internal sealed class ReconnectDialogViewModel : DialogViewModel
+    {
+        public ICommand ReconnectCommand => new DelegateCommand<UIEventDescription>(Reconnect);
+
+        private bool _isWaiting;
+        public bool IsWaiting
+        {
+            get => _isWaiting;
+            set => SetProperty(ref _isWaiting, value);
+        }
+
+        private Func<UIEventDescription, Task> _reconnectTask;
+
+        [Dependency]
+        internal ILinkingService LinkingService { get; set; }
+
+        public override void OnNavigatedTo(NavigationContext navigationContext)
+        {
+            base.OnNavigatedTo(navigationContext);
+
+            // The parameter is cast with "as", so a missing or differently typed "reconnect" value
+            // leaves the task null and Reconnect would then throw.
+            _reconnectTask = navigationContext.Parameters["reconnect"] as Func<UIEventDescription, Task>;
+
+            IsWaiting = false;
+        }
+
+        private async void Reconnect(UIEventDescription description)
+        {
+            // Set before the await so the dialog shows its waiting state while the reconnect runs;
+            // the dialog is dismissed only after the task finishes.
+            IsWaiting = true;
+
+            await _reconnectTask(description);
+
+            DismissDialog(description);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Vpn.Client.Interface.ViewModels.Enums
+{
+	/// <summary>
+	/// Selects which paywall is shown: general, location or bandwidth.
+	/// </summary>
+	internal enum PaywallType
+	{
+		General,
+		Location,
+		Bandwidth
+	}
+}

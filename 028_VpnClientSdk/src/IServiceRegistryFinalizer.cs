@@ -1,0 +1,12 @@
+using System.Threading.Tasks;
+
+namespace Vpn.Client.Sdk
+{
+    /// <summary>
+    /// One asynchronous step with no result; the returned task signals completion.
+    /// </summary>
+    public interface IServiceRegistryFinalizer
+    {
+        Task Execute();
+    }
+}

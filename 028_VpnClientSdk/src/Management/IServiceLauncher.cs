@@ -1,0 +1,17 @@
+using System.Threading.Tasks;
+
+namespace Vpn.Client.Sdk.Management
+{
+    internal interface IServiceLauncher
+    {
+        /// <summary>
+        /// Completes with false, rather than faulting, when the service did not start.
+        /// </summary>
+        Task<bool> Launch();
+
+        /// <summary>
+        /// Returns false if the service could not be stopped.
+        /// </summary>
+        bool Stop();
+    }
+}

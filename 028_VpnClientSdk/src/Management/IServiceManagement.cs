@@ -1,0 +1,17 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Threading.Tasks;
+using Vpn.Common.Rpc;
+
+namespace Vpn.Client.Sdk.Management
+{
+    [SuppressMessage("ReSharper", "InconsistentNaming")]
+    public interface IServiceManagement
+    {
+        Task<LaunchHydraResult> LaunchHydra(int clientId);
+
+        /// <summary>
+        /// The result is the integer the service returns for the updater run.
+        /// </summary>
+        Task<int> LaunchUpdater(bool waitForExit, string[] thumbprints);
+    }
+}

@@ -1,0 +1,12 @@
+using System.Threading.Tasks;
+
+namespace Vpn.Client.Sdk.Tracking
+{
+    /// <summary>
+    /// Holds events until flushed; Flush completes when the queued events are handled.
+    /// </summary>
+    public interface IEventQueue
+    {
+        Task Flush();
+    }
+}

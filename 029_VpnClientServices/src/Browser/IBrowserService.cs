@@ -1,0 +1,15 @@
+using System;
+
+namespace Vpn.Client.Services.Browser
+{
+	/// <summary>
+	/// Service for opening Web URI in browser.
+	/// </summary>
+	public interface IBrowserService
+	{
+		/// <summary>
+		/// Opens the given address in the system browser.
+		/// </summary>
+		void OpenUrl(Uri url);
+	}
+}

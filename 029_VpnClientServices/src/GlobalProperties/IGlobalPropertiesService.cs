@@ -1,0 +1,11 @@
+namespace Vpn.Client.Services.GlobalProperties
+{
+	public interface IGlobalPropertiesService
+	{
+		/// <summary>
+		/// Expected to be called before properties are added.
+		/// </summary>
+		void Initialize();
+		void AddGlobalProperty(string key, object value);
+	}
+}

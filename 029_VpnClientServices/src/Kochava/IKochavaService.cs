@@ -1,0 +1,15 @@
+using System.Threading.Tasks;
+
+namespace Vpn.Client.Services.Kochava
+{
+	/// <summary>
+	/// Kochava device tracking service.
+	/// </summary>
+	public interface IKochavaService
+	{
+		/// <summary>
+		/// Returns whether tracking succeeded, instead of throwing.
+		/// </summary>
+		Task<bool> TryTrackAsync();
+	}
+}

@@ -1,0 +1,25 @@
+using Foundation.Common;
+
+namespace Vpn.Client.Services.UserIP
+{
+	/// <summary>
+	/// Provides information about user's IP.
+	/// </summary>
+	public interface IUserIPInformationService
+	{
+		/// <summary>
+		/// Updates user's IP information by retrieving data from remote web url.
+		/// </summary>
+		void Update();
+
+		/// <summary>
+		/// Information about user's IP.
+		/// </summary>
+		UserIPInformation UserIPInformation { get; }
+
+		/// <summary>
+		/// Raised when user's IP information has been changed.
+		/// </summary>
+		event ValueEventHandler<UserIPInformation> UserIPInformationChanged;
+	}
+}
