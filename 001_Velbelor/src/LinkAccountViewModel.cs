@@ -11,7 +11,7 @@ using Prism.Regions;
 using System;
 using System.ComponentModel;
 using System.Windows.Input;
-using Unity.Attributes;
+using Unity;
 
 namespace Velbelor
 {

@@ -8,7 +8,7 @@ using Prism.Commands;
 using Prism.Regions;
 using System;
 using System.Windows.Input;
-using Unity.Attributes;
+using Unity;
 
 namespace Velbelor
 {

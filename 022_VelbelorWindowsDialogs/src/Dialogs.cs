@@ -52,7 +52,7 @@ namespace Velbelor.Windows.Dialogs.ViewModels
 
 		private IDialogService? dialogService;
 
-		[Unity.Attributes.Dependency]
+		[Unity.Dependency]
 		internal IDialogService? DialogService
 		{
 			get

@@ -7,7 +7,7 @@ using Velbelor.Windows.Services.Bandwidth;
 using Foundation.Common;
 using Prism.Commands;
 using Prism.Events;
-using Unity.Attributes;
+using Unity;
 using System.Globalization;
 using Prism.Regions;
 using Velbelor.Windows.Interface.Views;

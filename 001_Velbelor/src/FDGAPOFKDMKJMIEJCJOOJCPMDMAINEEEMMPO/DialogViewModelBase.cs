@@ -2,7 +2,7 @@ using System.Windows.Input;
 using Velbelor.Windows.Dialogs.Service;
 using Velbelor.Windows.Interface.Tracking;
 using Prism.Commands;
-using Unity.Attributes;
+using Unity;
 
 namespace FDGAPOFKDMKJMIEJCJOOJCPMDMAINEEEMMPO
 {

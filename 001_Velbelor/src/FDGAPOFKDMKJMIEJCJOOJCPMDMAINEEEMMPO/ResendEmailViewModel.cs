@@ -7,7 +7,7 @@ using Velbelor.Windows.Interface.Tracking;
 using Velbelor.Windows.Services.Linking;
 using Foundation.Common.Data;
 using Prism.Commands;
-using Unity.Attributes;
+using Unity;
 using Prism.Regions;
 
 namespace FDGAPOFKDMKJMIEJCJOOJCPMDMAINEEEMMPO

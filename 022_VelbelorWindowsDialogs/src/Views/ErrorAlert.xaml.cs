@@ -11,7 +11,7 @@ public sealed class ErrorAlert : UserControl, IComponentConnector
 {
     private bool contentLoaded;
 
-    [Unity.Attributes.DependencyAttribute]
+    [Unity.DependencyAttribute]
     internal Velbelor.Windows.Dialogs.ViewModels.AlertViewModel? ViewModel
     {
         get

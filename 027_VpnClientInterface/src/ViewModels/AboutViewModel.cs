@@ -42,10 +42,10 @@ namespace Vpn.Client.Interface.ViewModels {
             }
         }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal IProductInstance ProductInstance { get; set; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal Services.Support.ISupportService SupportService { get; set; }
 
         public override void OnNavigatedTo(NavigationContext navigationContext)

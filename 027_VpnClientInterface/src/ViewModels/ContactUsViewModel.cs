@@ -20,7 +20,7 @@ namespace Vpn.Client.Interface.ViewModels {
             get { return new DelegateCommand<UIEventDescription>(Support); }
         }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal Services.Support.ISupportService SupportService { get; set; }
 
         public override void OnNavigatedTo(NavigationContext navigationContext) {

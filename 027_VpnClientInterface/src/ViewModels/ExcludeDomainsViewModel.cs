@@ -14,7 +14,7 @@ using Foundation.Vpn.Common;
 using NLog;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Dialogs.Service;
 using Vpn.Client.Interface.Common;
 using Vpn.Client.Interface.Tracking;

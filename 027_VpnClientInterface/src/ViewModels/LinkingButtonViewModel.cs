@@ -1,7 +1,7 @@
 using System.Windows.Input;
 using Foundation.Common;
 using Prism.Commands;
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Dialogs.Service;
 using Vpn.Client.Interface.Tracking;
 using Vpn.Client.Interface.Views.Dialogs;

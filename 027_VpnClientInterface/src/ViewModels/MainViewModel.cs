@@ -13,7 +13,7 @@ using Foundation.Vpn.Common;
 using NLog;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Dialogs.Service;
 using Vpn.Client.Interface.CustomProtocol;
 using Vpn.Client.Interface.Common;

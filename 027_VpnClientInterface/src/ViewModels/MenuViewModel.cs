@@ -4,7 +4,7 @@ using Foundation.Common;
 using Foundation.Common.Extensions;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Interface.Tracking;
 using Vpn.Client.Interface.ViewModels.Enums;
 using Vpn.Client.Interface.Views;

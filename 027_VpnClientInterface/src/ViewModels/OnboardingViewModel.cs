@@ -7,7 +7,7 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Interface.Tracking;
 using Vpn.Client.Interface.Trial;
 using Vpn.Client.Interface.Views;

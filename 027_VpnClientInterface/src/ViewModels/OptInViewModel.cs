@@ -8,7 +8,7 @@ using Foundation.Common;
 using NLog;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Dialogs.Service;
 using Vpn.Client.Interface.Events;
 using Vpn.Client.Interface.Extensions;

@@ -15,7 +15,7 @@ namespace Vpn.Client.Interface.ViewModels {
     using Tracking;
     using Tracking.VL;
     using Views;
-    using Unity.Attributes;
+    using Unity;
 
     /// <summary>
     /// This view model manages the virtual location selection.

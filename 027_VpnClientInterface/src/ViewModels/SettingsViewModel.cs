@@ -10,7 +10,7 @@ namespace Vpn.Client.Interface.ViewModels {
     using Services.UserSettings;
     using Tracking;
     using Views;
-    using Unity.Attributes;
+    using Unity;
 
     /// <summary>
     /// This view model manages the settings dialog.

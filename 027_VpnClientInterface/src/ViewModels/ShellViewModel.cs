@@ -5,7 +5,7 @@ namespace Vpn.Client.Interface.ViewModels {
     using Events.MainWindow;
     using Infrastructure;
     using Prism.Commands;
-    using Unity.Attributes;
+    using Unity;
 
     /// <summary>
     /// This view model manages the app's shell as wel as the dorm mode sub embedded shell.

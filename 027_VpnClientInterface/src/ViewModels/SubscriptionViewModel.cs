@@ -11,7 +11,7 @@ namespace Vpn.Client.Interface.ViewModels {
     using Services.Subscription;
     using Tracking;
     using Views;
-    using Unity.Attributes;
+    using Unity;
 
     /// <summary>
     /// This view model manages the subscription webpage.

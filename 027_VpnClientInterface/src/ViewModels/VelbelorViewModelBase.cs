@@ -32,28 +32,28 @@ namespace Vpn.Client.Interface.ViewModels {
         private ICommand _minimizeCommand;
         private string _notes;
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal IMetaEventTracker EventTracker { get; set; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal IAnalyticsService AnalyticsService { get; set; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal IBrowserService BrowserService { get; set; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal IConnectionService ConnectionService { get; set; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal IVirtualLocationService VirtualLocationService { get; set; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal IApplicationSettingsService SettingsService { get; set; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal ISubscriptionService SubscriptionService { get; set; }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal INavigationService NavigationService { get; set; }
 
         public string Notes {

@@ -1,4 +1,4 @@
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Interface.ViewModels;
 
 namespace Vpn.Client.Interface.Views

@@ -1,5 +1,5 @@
 using Prism.Events;
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Interface.Events;
 using Vpn.Client.Interface.ViewModels;
 

@@ -18,7 +18,7 @@ namespace Vpn.Client.Interface.Views {
         /// Unity injects the view model here and it becomes the DataContext. The getter throws if
         /// DataContext holds another type.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal SelectVirtualLocationViewModel ViewModel {
             get { return (SelectVirtualLocationViewModel)DataContext; }
             set { DataContext = value; }

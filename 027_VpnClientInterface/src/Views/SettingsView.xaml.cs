@@ -14,7 +14,7 @@ namespace Vpn.Client.Interface.Views {
         /// Unity property injection binds the view model as DataContext. Reading it after
         /// DataContext changes to another type throws InvalidCastException.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal SettingsViewModel ViewModel {
             get { return (SettingsViewModel) DataContext; }
             set { DataContext = value; }

@@ -17,7 +17,7 @@ namespace Vpn.Client.Interface.Views {
         /// Unity injects the view model, which becomes the DataContext. The getter casts back and
         /// throws when DataContext is something else.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal SubscriptionViewModel ViewModel {
             get { return (SubscriptionViewModel)DataContext; }
             set { DataContext = value; }

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using Prism.Events;
-using Unity.Attributes;
+using Unity;
 using Vpn.Client.Interface.Events;
 using Vpn.Client.Interface.Events.MainWindow;
 using Vpn.Client.Interface.ViewModels;

@@ -10,7 +10,7 @@ namespace Vpn.Client.Interface.ViewModels.Dialogs {
     using Services.Bandwidth;
     using Tracking;
     using Views;
-    using Unity.Attributes;
+    using Unity;
 
     /// <summary>
     /// View model for bandwidth limit dialog.

@@ -5,7 +5,7 @@ namespace Vpn.Client.Interface.ViewModels.Dialogs {
     using Prism.Commands;
     using Vpn.Client.Dialogs.Service;
     using Tracking;
-    using Unity.Attributes;
+    using Unity;
 
     /// <summary>
     /// Base view model for dialogs.

@@ -10,7 +10,7 @@ namespace Vpn.Client.Interface.ViewModels.Dialogs {
     using Prism.Regions;
     using Services.Linking;
     using Tracking;
-    using Unity.Attributes;
+    using Unity;
 
     internal static class EmailValidator {
         public static bool IsValidEmail(string email) {

@@ -4,7 +4,7 @@ using Prism.Commands;
 using Prism.Regions;
 using Vpn.Client.Interface.Tracking;
 using Vpn.Client.Services.Linking;
-using Unity.Attributes;
+using Unity;
 using System.Windows.Input;
 
 namespace Vpn.Client.Interface.ViewModels.Dialogs

@@ -8,7 +8,7 @@ using Vpn.Client.Interface.Common;
 using Vpn.Client.Interface.Tracking;
 using Vpn.Client.Interface.Views;
 using Vpn.Client.Services.Linking;
-using Unity.Attributes;
+using Unity;
 using System.Windows.Input;
 
 namespace Vpn.Client.Interface.ViewModels.Dialogs

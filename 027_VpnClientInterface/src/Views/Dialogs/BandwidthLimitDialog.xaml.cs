@@ -14,7 +14,7 @@ namespace Vpn.Client.Interface.Views.Dialogs {
         /// The container sets the dialog's view model through this property, making it the
         /// DataContext. A foreign DataContext makes the getter throw.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal BandwidthLimitDialogViewModel ViewModel
         {
             get { return (BandwidthLimitDialogViewModel)DataContext; }

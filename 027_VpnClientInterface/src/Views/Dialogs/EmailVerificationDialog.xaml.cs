@@ -16,7 +16,7 @@ namespace Vpn.Client.Interface.Views.Dialogs
         /// Unity assigns the dialog's view model here as DataContext. The cast in the getter fails
         /// if anything else replaced DataContext.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal EmailVerificationDialogViewModel ViewModel
         {
             get { return (EmailVerificationDialogViewModel)DataContext; }

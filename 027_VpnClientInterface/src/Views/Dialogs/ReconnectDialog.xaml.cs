@@ -17,7 +17,7 @@ namespace Vpn.Client.Interface.Views.Dialogs
         /// Injected by Unity and stored as DataContext. The getter's cast throws
         /// InvalidCastException when DataContext holds another type.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal ReconnectDialogViewModel ViewModel
         {
             get { return (ReconnectDialogViewModel) DataContext; }

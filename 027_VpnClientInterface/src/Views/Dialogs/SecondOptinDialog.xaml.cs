@@ -16,7 +16,7 @@ namespace Vpn.Client.Interface.Views.Dialogs
         /// Unity fills this after construction, setting DataContext. The getter assumes DataContext
         /// is still this view model type.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal SecondOptinDialogViewModel ViewModel
         {
             get { return (SecondOptinDialogViewModel) DataContext; }

@@ -17,7 +17,7 @@ namespace Vpn.Client.Interface.Views.Dialogs
         /// Unity injects the sign-in view model, which becomes DataContext. The getter cast throws
         /// for any other DataContext value.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal SignInDialogViewModel ViewModel
         {
             get { return (SignInDialogViewModel)DataContext; }

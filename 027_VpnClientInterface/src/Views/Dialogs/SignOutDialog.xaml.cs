@@ -16,7 +16,7 @@ namespace Vpn.Client.Interface.Views.Dialogs
         /// Injected by Unity into DataContext. Reading it throws if DataContext was later set to
         /// another type.
         /// </summary>
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal SignOutDialogViewModel ViewModel
         {
             get { return (SignOutDialogViewModel) DataContext; }

@@ -24,7 +24,7 @@ using NLog;
 using Prism.Commands;
 using Prism.Regions;
 
-using Unity.Attributes;
+using Unity;
 
 #endregion
 

@@ -16,7 +16,7 @@ namespace Velbelor.Windows.Interface.ViewModels
     public ICommand EmailCommand => new DelegateCommand<UIEventDescription>(Email);
     public ICommand SupportCommand => new DelegateCommand<UIEventDescription>(Support);
 
-    [Unity.Attributes.Dependency]
+    [Unity.Dependency]
     internal ISupportService SupportService { get; set; }
 
     public override void OnNavigatedTo(NavigationContext navigationContext)

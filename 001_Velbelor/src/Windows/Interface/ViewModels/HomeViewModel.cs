@@ -34,7 +34,7 @@ using Literals.Common.Api;
 using NLog;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using ScreenNames = Velbelor.Windows.Services.DynamicSpace.DynamicSpaceScreens;
 
 namespace Velbelor.Windows.Interface.ViewModels

@@ -1,5 +1,5 @@
 using System.Windows.Input;
-using Unity.Attributes;
+using Unity;
 using Prism.Regions;
 using Prism.Commands;
 using Velbelor.Windows.Services.Linking;

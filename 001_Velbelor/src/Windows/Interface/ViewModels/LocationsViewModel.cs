@@ -5,7 +5,7 @@ namespace Velbelor.Windows.Interface.ViewModels
   using System.Linq;
   using System.Windows.Input;
   using JetBrains.Annotations;
-  using Unity.Attributes;
+  using Unity;
   using Prism.Commands;
   using Prism.Regions;
   using Views;

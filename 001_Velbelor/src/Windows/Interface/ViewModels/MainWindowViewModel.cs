@@ -3,7 +3,7 @@ using System.Windows.Input;
 using Foundation.Common.Receipt;
 using Prism.Commands;
 using Prism.Mvvm;
-using Unity.Attributes;
+using Unity;
 
 using Velbelor.Windows.Dialogs.Service;
 using Velbelor.Windows.Infrastructure;

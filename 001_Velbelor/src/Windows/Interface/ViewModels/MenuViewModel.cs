@@ -7,7 +7,7 @@ using Velbelor.Windows.Interface.Views.Dialogs;
 using Velbelor.Windows.Services.Subscription;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using System.Windows.Input;
 
 namespace Velbelor.Windows.Interface.ViewModels

@@ -12,7 +12,7 @@ using JetBrains.Annotations;
 using NLog;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 
 // ReSharper disable StringLiteralTypo
 

@@ -12,7 +12,7 @@ using Velbelor.Windows.Services.Subscription;
 using Velbelor.Windows.Services.VirtualLocation;
 using Foundation.Common.Data;
 using Foundation.Common.Tracking;
-using Unity.Attributes;
+using Unity;
 using Prism.Commands;
 using Prism.Regions;
 using System.Windows.Input;

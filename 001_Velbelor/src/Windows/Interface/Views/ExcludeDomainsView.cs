@@ -4,7 +4,7 @@ namespace Velbelor.Windows.Interface.Views
 
     using System.Windows.Controls;
     using System.Runtime.CompilerServices;
-    using Unity.Attributes;
+    using Unity;
     using Velbelor.Windows.Interface.Presentation;
 
     #endregion
@@ -29,7 +29,7 @@ namespace Velbelor.Windows.Interface.Views
         /// <summary>
         /// Gets or sets the exclude domains view model.
         /// </summary>
-        [Unity.Attributes.DependencyAttribute]
+        [Unity.DependencyAttribute]
         internal ExcludeDomainsViewModel ViewModel
         {
             // The view model is the DataContext itself. If the DataContext holds another type, the

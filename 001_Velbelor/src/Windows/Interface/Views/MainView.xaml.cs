@@ -1,5 +1,5 @@
 using Velbelor.Windows.Interface.Views.ViewModels;
-using Unity.Attributes;
+using Unity;
 using Prism.Events;
 using Velbelor.Windows.Infrastructure.Events;
 

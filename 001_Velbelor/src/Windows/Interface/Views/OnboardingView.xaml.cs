@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using Unity.Attributes;
+using Unity;
 using Velbelor.Windows.Interface.Views.ViewModels;
 
 namespace Velbelor.Windows.Interface.Views

@@ -1,4 +1,4 @@
-using Unity.Attributes;
+using Unity;
 using Velbelor.Windows.Interface.Views.ViewModels;
 using System.Windows.Controls;
 

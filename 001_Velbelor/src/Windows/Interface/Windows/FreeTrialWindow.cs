@@ -3,7 +3,7 @@ namespace Velbelor.Windows.Interface.Windows
     using System;
     using System.Windows;
     using System.Windows.Input;
-    using Unity.Attributes;
+    using Unity;
     using Velbelor.Windows.Interface.ViewModels;
 
     /// <summary>

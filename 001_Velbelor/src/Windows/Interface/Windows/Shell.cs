@@ -6,7 +6,7 @@ namespace Velbelor.Windows.Interface.Windows
     using Prism.Events;
     using System.Windows;
 
-    using Unity.Attributes;
+    using Unity;
     using System.Windows.Input;
     using System.Windows.Controls;
     using System.Runtime.CompilerServices;
@@ -44,7 +44,7 @@ namespace Velbelor.Windows.Interface.Windows
         /// <summary>
         /// Gets or sets the shell view model.
         /// </summary>
-        [Unity.Attributes.DependencyAttribute]
+        [Unity.DependencyAttribute]
         internal ShellViewModel ViewModel
         {
             // The view model is the window's DataContext. Unity sets it after construction through
@@ -57,7 +57,7 @@ namespace Velbelor.Windows.Interface.Windows
         /// <summary>
         /// Gets or sets the event aggregator.
         /// </summary>
-        [Unity.Attributes.DependencyAttribute]
+        [Unity.DependencyAttribute]
         internal IEventAggregator EventAggregator
         {
             // Injected by Unity after construction. Loaded and Closed use it, so the window must

@@ -12,7 +12,7 @@ using Velbelor.Windows.Interface.ViewModels;
 using Velbelor.Windows.Services.Subscription;
 using Velbelor.Windows.Sdk.Launch;
 using Velbelor.Windows.Sdk.Events;
-using Unity.Attributes;
+using Unity;
 
 namespace Velbelor.Windows.Sdk.ViewModels
 {

@@ -6,7 +6,7 @@ using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Regions;
 using Unity;
-using Unity.Attributes;
+using Unity;
 
 using Velbelor.Windows.Infrastructure.Settings;
 using Velbelor.Windows.Interface.Tracking;

@@ -10,7 +10,7 @@ using Foundation.Vpn.Sdk.NativeVpn;
 using NLog;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using Velbelor.Windows.Client.Ads;
 using Velbelor.Windows.Client.Api;
 using Velbelor.Windows.Client.Settings;

@@ -5,7 +5,7 @@ using Velbelor.Windows.Interface.Tracking;
 using Foundation.Vpn.Sdk;
 using Prism.Commands;
 using Prism.Regions;
-using Unity.Attributes;
+using Unity;
 using Velbelor.Windows.Services.Support;
 
 namespace Velbelor.Windows.Interface.ViewModels.Dialogs

@@ -32,7 +32,7 @@ namespace Velbelor.Windows.Modules.Capping.ViewModels
             }
         }
 
-        [Unity.Attributes.Dependency]
+        [Unity.Dependency]
         internal ILinkingService LinkingService
         {
             get
