@@ -9,11 +9,12 @@ using Foundation.Annotations;
 using Foundation.Common.Reflection;
 using Foundation.Common.Serialization;
 using Foundation.Common.Security;
+using Foundation.Common.Data.Persistence;
 
 using NLog;
 
 
-namespace Foundation.Common.Data.Persistence
+namespace Foundation.Common.Data
 {
 	public static class DataContainerExtensions
 	{

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace Foundation.Common.Data
 {
-    public static class ValueProvider
+    public static partial class ValueProvider
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IValueProvider<TRet> Create<TRet, T>(Func<T> func) where T : TRet
