@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Globalization;
+using Foundation.Common.Data;
 
 namespace Foundation.Common
 {

@@ -1,5 +1,6 @@
 using Foundation.Common.Extensions;
 using JetBrains.Annotations;
+using Foundation.Annotations;
 using Newtonsoft.Json;
 
 #nullable enable

@@ -9,7 +9,7 @@ using JetBrains.Annotations;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 
 #nullable enable
 

@@ -1,6 +1,7 @@
 using System;
 
 using JetBrains.Annotations;
+using Foundation.Annotations;
 
 namespace Foundation.Common.Data
 {

@@ -395,6 +395,11 @@ namespace Foundation.Common.Serialization
         /// Fast path reads the per-type cache without locking; the slow path resolves under the
         /// lock, caches the result and throws when nothing is registered for T.
         /// </summary>
+        /// <summary>
+        /// The codec of T, as GetCodec; the emitted proxies call it by this name.
+        /// </summary>
+        public static IBitCodec<T> Get<T>() => GetCodec<T>();
+
         public static IBitCodec<T> GetCodec<T>() {
             var first =  Interlocked.CompareExchange(ref Cache<T>.Codec, null, null);
             if (first is not null) return first;
@@ -469,7 +474,7 @@ namespace Foundation.Common.Serialization
         /// Null passes through as null; a non-null value of the wrong type throws instead of
         /// yielding null.
         /// </summary>
-        public static void SafeCast<[MeansImplicitUse(ImplicitUseTargetFlags.WithMembers)] T>(object? value, out T casted) where T : class {
+        public static void SafeCast<[MeansImplicitUse] T>(object? value, out T casted) where T : class {
             if ( value is null ) {
                 // ReSharper disable once AssignNullToNotNullAttribute
                 casted = default!;
@@ -717,7 +722,7 @@ namespace Foundation.Common.Serialization
             }
         }
 
-        [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+        [UsedImplicitly]
         internal static class Cache<T> {
             public static volatile IBitCodec<T>? Codec;
         }

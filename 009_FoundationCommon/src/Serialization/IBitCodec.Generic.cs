@@ -7,7 +7,7 @@ namespace Foundation.Common.Serialization
     {
     }
 
-    public interface IBitCodec<T> : IInputBitCodec<T>, IOutputBitCodec<T>, IBitCodec
+    public interface IBitCodec<T> : IInputBitCodec<T>, IOutputBitCodec<T>
     {
     }
 }

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Foundation.Common.Serialization
 {
-    public sealed class ReferenceTypeCodec<T> : IBitCodec<T> where T : class
+    public sealed class ReferenceTypeCodec<T> : IBitCodec<T>, IBitCodec where T : class
     {
         private readonly Func<T, byte[]> Encoder;
         private readonly Func<byte[], T> Decoder;

@@ -8,7 +8,7 @@ namespace Foundation.Common.Serialization
     /// Wraps a pair of delegates as a codec for one value type; the delegates are stored as given
     /// and are not checked for null.
     /// </summary>
-    public sealed class ValueTypeCodec<T> : IBitCodec<T>
+    public sealed class ValueTypeCodec<T> : IBitCodec<T>, IBitCodec
         where T : struct
     {
         #region Private Fields

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
-namespace Foundation.Diagnostics
+namespace Foundation.Common.Diagnostics
 {
     using Guard = Foundation.Common.Guard;
 
@@ -18,7 +18,7 @@ namespace Foundation.Diagnostics
         private readonly string _message;
         private readonly string _stackTrace;
         private readonly string _origin;
-        private readonly IDictionary<string, object> _extra;
+        private IDictionary<string, object> _extra;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ExceptionInfo"/> class.
@@ -142,6 +142,15 @@ namespace Foundation.Diagnostics
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _extra; }
+        }
+
+        /// <summary>
+        /// A named piece of extra data that previewers add; a name not set reads as null.
+        /// </summary>
+        public object this[string key]
+        {
+            get { return _extra != null && _extra.TryGetValue(key, out var value) ? value : null; }
+            set { (_extra ??= new Dictionary<string, object>())[key] = value; }
         }
 
         /// <summary>

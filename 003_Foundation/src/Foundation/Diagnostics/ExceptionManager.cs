@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using NLog;
 
-namespace Foundation.Diagnostics
+namespace Foundation.Common.Diagnostics
 {
     using Guard = Foundation.Common.Guard;
 

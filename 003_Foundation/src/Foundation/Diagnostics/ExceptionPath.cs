@@ -1,4 +1,4 @@
-namespace Foundation.Diagnostics
+namespace Foundation.Common.Diagnostics
 {
     /// <summary>
     /// Values are reporting labels for where an exception was caught; the handling for each lies

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Threading;
 using System.Threading.Tasks;
 
-namespace Foundation.Diagnostics
+namespace Foundation.Common.Diagnostics
 {
     using Guard = Foundation.Common.Guard;
 

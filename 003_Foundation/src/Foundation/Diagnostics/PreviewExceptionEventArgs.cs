@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 
-namespace Foundation.Diagnostics
+namespace Foundation.Common.Diagnostics
 {
     using Guard = Foundation.Common.Guard;
 

@@ -9,7 +9,7 @@ namespace Foundation.Annotations
 	/// </summary>
 	public static class Check
 	{
-		public static T NotNull<T>( [NoEnumeration] T value, string parameterName )
+		public static T NotNull<T>( [NoEnumeration] this T value, string parameterName = null )
 		{
 			if( value == null ) throw new ArgumentNullException( parameterName );
 			return value;
