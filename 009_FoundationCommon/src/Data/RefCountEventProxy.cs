@@ -3,6 +3,7 @@ namespace Foundation.Common.Data
     using System;
 
     using Annotations;
+    using Persistence.Registry;
 
     /// <summary>
     /// Re-raises an underlying event under a fixed sender. Attaching and detaching are left to the
