@@ -23,11 +23,6 @@ public static class ModuleGuard
 	public static readonly GuardHook Instance = GuardHook.Shared;
 }
 
-public static class RuntimeInitializer
-{
-	public static readonly GuardHook Instance = GuardHook.Shared;
-}
-
 public static class Bootstrap
 {
 	public static readonly GuardHook Current = GuardHook.Shared;
@@ -58,6 +53,24 @@ namespace RuntimeSupport
 	public static class ModuleInitializer
 	{
 		public static void Initialize() { }
+	}
+}
+
+// RuntimeInitializer sits in its two callers' namespaces (008 Runtime, VpnConfiguration), not global:
+// a global one clashes with the file-level alias of that name in 018 AuthorizationStringReflection.cs.
+namespace Runtime
+{
+	public static class RuntimeInitializer
+	{
+		public static readonly GuardHook Instance = GuardHook.Shared;
+	}
+}
+
+namespace VpnConfiguration
+{
+	public static class RuntimeInitializer
+	{
+		public static readonly GuardHook Instance = Runtime.RuntimeInitializer.Instance;
 	}
 }
 
