@@ -93,7 +93,7 @@ namespace Foundation.Common
     /// <summary>
     /// Chrono utilities.
     /// </summary>
-    public static class Chrono
+    public static partial class Chrono
     {
         /// <summary>
         /// ISO-8601 format with a precision of 100 nanoseconds.
@@ -104,14 +104,6 @@ namespace Foundation.Common
         /// Gets a <see cref="DateTimeOffset"/> value that represents the Unix epoch.
         /// </summary>
         public static readonly DateTimeOffset UnixEpochOffsetUtc = DateTimeOffset.FromUnixTimeSeconds(0);
-
-        /// <summary>
-        /// Gets a <see cref="DateTime"/> value that represents the Unix epoch.
-        /// </summary>
-        /// <remarks>
-        /// The value is a <see cref="DateTime"/> object that is initialized to the Unix epoch value (1970-01-01T00:00:00Z).
-        /// </remarks>
-        public static readonly DateTime UnixEpoch = UnixEpochOffsetUtc.DateTime;
 
         /// <summary>
         /// Gets a <see cref="DateTime"/> value that represents the Unix epoch.
@@ -191,14 +183,6 @@ namespace Foundation.Common
         /// <returns>True if the <paramref name="value"/> argument was converted successfully; otherwise, False.</returns>
         public static bool TryParseIso8601Utc(string value, out DateTimeOffset time)
             => DateTimeOffset.TryParseExact(value, Iso8601With100NanosecondsPrecision, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out time);
-
-        /// <summary>
-        /// Returns the time duration since the epoch, in UTC format.
-        /// </summary>
-        /// <param name="dateTime">A <see cref="DateTime"/> value.</param>
-        /// <returns>Time duration since the epoch.</returns>
-        public static TimeSpan DurationSinceEpoch(this DateTime dateTime)
-            => dateTime.ToUniversalTime() - UnixEpochUtc;
     }
 }
 

@@ -7,7 +7,7 @@ using Foundation.Common.Reflection;
 namespace Foundation.Common
 {
 	[PublicAPI]
-	public static class SystemExtensions
+	public static partial class SystemExtensions
 	{
 		private static readonly ILogger Logger = NLog.LogManager.GetCurrentClassLogger();
 

@@ -4,6 +4,7 @@ using System.Reflection;
 using Foundation.Annotations;
 
 namespace Foundation.Common.Extensions {
+    using Assembly = System.Reflection.Assembly;
 
     public static class AssemblyExtensions {
         private static readonly Version _undefinedVersion = new Version(0, 0, 0, 0);

@@ -1,3 +1,4 @@
+using Foundation.Annotations;
 namespace Foundation.Common.Extensions;
 
 using System.Threading;

@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using Foundation.Annotations;
 using Foundation.Common.Extensions;
 using Foundation.Common.Power;

@@ -10,7 +10,7 @@ namespace Foundation.Common
 	/// <summary>
 	/// Serves time related functionality.
 	/// </summary>
-	public static class Chrono
+	public static partial class Chrono
 	{
 		/// <summary>
 		/// The Unix epoch.
@@ -67,6 +67,38 @@ namespace Foundation.Common
 			// Negative values give dates before 1970; out-of-range values make AddSeconds throw
 			// ArgumentOutOfRangeException.
 			return UnixEpoch.AddSeconds(unixTime);
+		}
+
+		/// <summary>
+		/// Gets the whole milliseconds since the Unix epoch.
+		/// </summary>
+		public static long MillisecondsSinceEpoch(this DateTime dateTime)
+		{
+			return (long)Math.Floor(dateTime.DurationSinceEpoch().TotalMilliseconds);
+		}
+
+		/// <summary>
+		/// Converts a <see cref="DateTime" /> to Unix time in milliseconds.
+		/// </summary>
+		public static long ToUnixTimeMilliseconds(DateTime dateTime)
+		{
+			return dateTime.MillisecondsSinceEpoch();
+		}
+
+		/// <summary>
+		/// Converts a <see cref="DateTimeOffset" /> to Unix time in seconds.
+		/// </summary>
+		public static long ToUnixTimeSeconds(DateTimeOffset value)
+		{
+			return value.ToUnixTimeSeconds();
+		}
+
+		/// <summary>
+		/// Converts Unix time in seconds to a <see cref="DateTimeOffset" /> (UTC).
+		/// </summary>
+		public static DateTimeOffset FromUnixTimeSeconds(long unixTime)
+		{
+			return DateTimeOffset.FromUnixTimeSeconds(unixTime);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -8,7 +8,7 @@ using Foundation.Common.Interop;
 
 namespace Foundation.Common
 {
-    public static class SystemExtensions
+    public static partial class SystemExtensions
     {
         /// <summary>
         /// Built on first use and then reused for every exception; it is not locked, so concurrent
@@ -21,7 +21,7 @@ namespace Foundation.Common
         /// rather than throwing.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetProductName(this Assembly assembly)
+        public static string GetProductName(this System.Reflection.Assembly assembly)
         {
             Guard.ThrowIfNullArgument(assembly, nameof(assembly));
 
@@ -41,7 +41,7 @@ namespace Foundation.Common
         }
 		
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetFileVersion(this Assembly assembly)
+        public static string GetFileVersion(this System.Reflection.Assembly assembly)
         {
             Guard.ThrowIfNullArgument(assembly, nameof(assembly));
 
@@ -61,7 +61,7 @@ namespace Foundation.Common
         }
 		
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string GetAssemblyVersion(this Assembly assembly)
+        public static string GetAssemblyVersion(this System.Reflection.Assembly assembly)
         {
             Guard.ThrowIfNullArgument(assembly, nameof(assembly));
 

@@ -9,7 +9,7 @@ namespace Foundation.Annotations
 	/// </summary>
 	public static class Check
 	{
-		public static T NotNull<T>( [NoEnumeration] T value, string parameterName )
+		public static T NotNull<T>( [NoEnumeration] this T value, string parameterName = null )
 		{
 			if( value == null ) throw new ArgumentNullException( parameterName );
 			return value;
@@ -17,7 +17,7 @@ namespace Foundation.Annotations
 
 		public static T ThrowOnNull<T>( [NoEnumeration] T value, string parameterName ) => NotNull( value, parameterName );
 
-		public static string NotEmpty( string value, string parameterName )
+		public static string NotEmpty( string value, string parameterName = null )
 		{
 			if( value == null ) throw new ArgumentNullException( parameterName );
 			if( value.Length == 0 ) throw new ArgumentException( "The string is empty.", parameterName );
@@ -49,6 +49,8 @@ namespace Foundation.Annotations
 			return value;
 		}
 
+		public static T InRange<T>( ref T value, string parameterName, T minimum, T maximum ) where T : IComparable<T> => InRange( ref value, minimum, maximum, parameterName );
+
 		public static void Condition( Func<bool> condition, string parameterName, string message = null )
 		{
 			if( !condition() ) throw new ArgumentException( message ?? "The condition is not met.", parameterName );
@@ -72,4 +74,5 @@ namespace Foundation.Annotations
 	[AttributeUsage( AttributeTargets.All )] public sealed class CoalesceAttribute : Attribute { }
 	[AttributeUsage( AttributeTargets.All )] public sealed class InstantHandleAttribute : Attribute { }
 	[AttributeUsage( AttributeTargets.All )] public sealed class NoEnumerationAttribute : Attribute { }
+	[AttributeUsage( AttributeTargets.All )] public sealed class ContractAnnotationAttribute : Attribute { public ContractAnnotationAttribute( string contract ) { } }
 }

@@ -37,7 +37,7 @@ namespace Foundation.Extensions
         public virtual int GetHashCode(T[] obj)
         {
             Check.NotNull(obj, nameof(obj));
-            return obj.GetContentsHashCode();
+            return obj.GetContentsHashCode<T[], T>();
         }
 
         #endregion

@@ -27,7 +27,7 @@ public class ListComparer<T> : IEqualityComparer<List<T>>
             return false;
         }
 
-        return x.SequenceEqual(y);
+        return x.SequenceEqual<List<T>, T>(y);
     }
 
     public virtual int GetHashCode(List<T> obj)
@@ -35,6 +35,6 @@ public class ListComparer<T> : IEqualityComparer<List<T>>
         Check.NotNull(obj, nameof(obj));
 
         // Hash comes from the contents, so equal lists hash alike.
-        return obj.GetContentsHashCode();
+        return obj.GetContentsHashCode<List<T>, T>();
     }
 }

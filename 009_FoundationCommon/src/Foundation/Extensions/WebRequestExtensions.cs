@@ -80,7 +80,7 @@ namespace Foundation.Extensions
                 // Probably due to the fact the resume failed because the tracked file on the CDN was *replaced*.  We should:
                 // 1. Delete the local broken file
                 // 2. Raise an error so that the recovery logic higher up can requeue the URI to download and try again.
-                fileName.SafeDeleteFile();
+                FileExtensions.SafeDeleteFile(fileName);
 
                 // The rethrow keeps the original WebException after the partial file is deleted,
                 // so callers can tell a missing remote file apart from other failures.

@@ -22,6 +22,11 @@ namespace Foundation.Common.Data
 
         }
 
+        [MethodImplAttribute(MethodImplOptions.NoInlining)] public RegistryDataStorage(RegistryHive hive, string subkey, bool readOnly)
+            : this(OpenKey(hive, subkey, readOnly))
+        {
+        }
+
         /// <summary>
         /// Takes ownership of an already opened key; a null key is rejected.
         /// </summary>
