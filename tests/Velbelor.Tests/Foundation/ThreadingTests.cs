@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Foundation.Common.Threading;
+using Xunit;
+
+namespace Velbelor.Tests.Foundation
+{
+	public class ThreadingTests
+	{
+		[Fact]
+		public async Task TaskQueueRunsJobsOneAfterAnotherAndGoesOnAfterAFailure()
+		{
+			var queue = new TaskQueue();
+			var order = new List<int>();
+			var gate = new TaskCompletionSource<bool>();
+
+			var first = queue.Enqueue( async ct => { await gate.Task; order.Add( 1 ); return 1; }, CancellationToken.None );
+			var failing = queue.Enqueue<int>( ct => { order.Add( 2 ); throw new InvalidOperationException(); }, CancellationToken.None );
+			var third = queue.Enqueue( ct => { order.Add( 3 ); return Task.FromResult( 3 ); }, CancellationToken.None );
+
+			await Task.Delay( 50 );
+			Assert.Empty( order );
+
+			gate.SetResult( true );
+			Assert.Equal( 3, await third );
+			await Assert.ThrowsAsync<InvalidOperationException>( () => failing );
+			Assert.Equal( new[] { 1, 2, 3 }, order );
+		}
+
+		[Fact]
+		public async Task QueueWithTimeoutEndsAnOverrunningJobAndTakesTheNext()
+		{
+			Assert.Throws<ArgumentException>( () => new TaskQueue().WithTimeout( TimeSpan.Zero ) );
+
+			var queue = new TaskQueue().WithTimeout( TimeSpan.FromMilliseconds( 100 ) );
+
+			await Assert.ThrowsAsync<TimeoutException>( () => queue.Enqueue( async ct => { await Task.Delay( Timeout.Infinite, ct ); return 0; }, CancellationToken.None ) );
+			Assert.Equal( 5, await queue.Enqueue( ct => Task.FromResult( 5 ), CancellationToken.None ) );
+		}
+
+		[Fact]
+		public async Task TaskJointSharesOneRunAmongCallersThatOverlap()
+		{
+			var runs = 0;
+			var gate = new TaskCompletionSource<int>();
+			var joint = new TaskJoint<int, int>( async arg => { Interlocked.Increment( ref runs ); return await gate.Task + arg; } );
+
+			var a = joint.Execute( 1 );
+			var b = joint.Execute( 2 );
+			gate.SetResult( 10 );
+
+			Assert.Equal( 11, await a );
+			Assert.Equal( 11, await b );
+			Assert.Equal( 13, await joint.Execute( 3 ) );
+			Assert.Equal( 2, runs );
+		}
+	}
+}
