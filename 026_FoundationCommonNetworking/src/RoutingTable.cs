@@ -4,6 +4,7 @@ namespace Foundation.Common.Networking
     using System.Net;
     using System.Net.Sockets;
     using System.Runtime.CompilerServices;
+    using Foundation.Annotations;
 
     /// <summary>
     /// Finds which local interface address the OS would route through to reach a remote IPv4 host.

@@ -12,10 +12,10 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Text;
 
-namespace Foundation.Common.Networking.Interop
+namespace Foundation.Common.Interop
 {
     [GeneratedCode("Taylor", "2.0")]
-    internal static class UnsafeNativeMethods
+    internal static partial class UnsafeNativeMethods
     {
         #region Constants
         internal static readonly Int32 RowSize;
@@ -26,7 +26,7 @@ namespace Foundation.Common.Networking.Interop
         static UnsafeNativeMethods()
         {
             RowSize = Marshal.SizeOf(typeof(MIB_IPFORWARD_ROW2));
-            TableOffset = (Int32)Marshal.OffsetOf(typeof(MIB_IPFORWARD_TABLE2), "");
+            TableOffset = (Int32)Marshal.OffsetOf(typeof(MIB_IPFORWARD_TABLE2), "Table");
         }
 
         #region Structures

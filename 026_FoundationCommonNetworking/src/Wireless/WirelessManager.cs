@@ -63,7 +63,7 @@ namespace Foundation.Common.Networking.Wireless
                             ? (UnsafeNativeMethods.IsWirelessNetworkSafe(network.AdapterId)
                                 ? WirelessSafetyLevel.Safe
                                 : WirelessSafetyLevel.Unsafe)
-                            : WirelessSafetyLevel.Unknown
+                            : WirelessSafetyLevel.NotApplicable
                     };
                 }
                 catch (Exception x)
