@@ -38,7 +38,7 @@ namespace Foundation.Common.Arm
 
 				try
 				{
-					Process process = Process.GetCurrentProcess();
+					System.Diagnostics.Process process = System.Diagnostics.Process.GetCurrentProcess();
 					if( IsWow64Process2( process.Handle, out ushort processMachine, out ushort nativeMachine ) )
 					{
 						// Logs the mapped true/false value, not the raw machine code.

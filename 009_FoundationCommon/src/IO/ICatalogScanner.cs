@@ -1,3 +1,4 @@
+using System;
 namespace Foundation.Common.IO;
 
 using System.Collections.Immutable;

@@ -1,3 +1,5 @@
+using System;
+using Microsoft.Extensions.Logging;
 namespace Foundation.Common.Interop;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using System;
 namespace Foundation.Common.Interop;
 
 public interface IDynamicLibraryLoader

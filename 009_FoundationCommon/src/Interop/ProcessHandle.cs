@@ -31,7 +31,7 @@ namespace Foundation.Common.Interop
         /// </summary>
         /// <param name="process">A <see cref="Process"/> instance to get a handle of.</param>
         [NotNull]
-        public static ProcessHandle FromProcess( [NotNull] Process process )
+        public static ProcessHandle FromProcess( [NotNull] System.Diagnostics.Process process )
         {
             // Process.Handle opens the process if needed and throws when access is denied or the
             // process has exited.

@@ -17,7 +17,7 @@ namespace Foundation.Common.Ipc
             _handlerFunc = handlerFunc;
         }
 
-        public async Task<ReadOnlyMemory<Byte>> ProcessMessageAsync(Byte[] messageBytes, CancellationToken cancellationToken)
+        public async Task<ReadOnlyMemory<Byte>?> ProcessMessageAsync(Byte[] messageBytes, CancellationToken cancellationToken)
         {
             Check.NotNull(messageBytes, nameof(messageBytes));
             var serializer = ObjectFormatter.GetSerializer(typeof(TMessage), MarkupType.Binary);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using Foundation.Annotations;
 using NLog;
-using Foundation.Common.Annotations;
 
 namespace Foundation.Common.Power
 {

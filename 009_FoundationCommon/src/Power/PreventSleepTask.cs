@@ -1,6 +1,5 @@
 using System.Threading;
 using Foundation.Annotations;
-using Foundation.Common.Annotations;
 using Foundation.Common.Threading;
 using Microsoft.Extensions.Logging;
 

@@ -44,7 +44,7 @@ namespace Foundation.Common.Power
                 argument += " -f";
             }
 
-            using (var process = Process.Start(
+            using (var process = System.Diagnostics.Process.Start(
                        new ProcessStartInfo("Shutdown.exe", argument) {CreateNoWindow = true, UseShellExecute = false}))
             {
                 if (process != null)

@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common.Threading;
-using Foundation.Common.TypeExtensions;
 using JetBrains.Annotations;
 using NLog;
 using Void = Foundation.Common.Threading.Void;
