@@ -1,0 +1,11 @@
+using Foundation.Composition;
+
+namespace Foundation.Vpn.Sdk
+{
+    /// <summary>
+    /// The registrar that service modules add their services to.
+    /// </summary>
+    public interface IServiceRegistrar : ICompositionRegistrar
+    {
+    }
+}

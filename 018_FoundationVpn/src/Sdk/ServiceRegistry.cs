@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Foundation.Composition;
+using Foundation.Vpn.Sdk.IoC;
+using Unity;
+using Unity.Lifetime;
+
+namespace Foundation.Vpn.Sdk
+{
+    /// <summary>
+    /// The service registry on a Unity container. Every implementation type is one singleton of
+    /// the container, created with its longest public constructor; <c>[Key]</c>,
+    /// <c>[Container]</c> and <c>[Externally]</c> are honoured, and created services that are
+    /// <see cref="IInitializable"/> are initialized. Disposing the registry disposes them.
+    /// </summary>
+    internal sealed class ServiceRegistry : IServiceRegistry
+    {
+        private static readonly Type[] CollectionTypes =
+        {
+            typeof(IEnumerable<>), typeof(IReadOnlyCollection<>), typeof(IReadOnlyList<>), typeof(ICollection<>), typeof(IList<>)
+        };
+
+        private readonly IUnityContainer container;
+        private readonly Dictionary<string, object> valueProviders;
+        private readonly object rootDataContainer;
+
+        public ServiceRegistry(ServiceRegistrar registrar)
+        {
+            this.container = new UnityContainer();
+            this.valueProviders = new Dictionary<string, object>(registrar.ValueProviders, StringComparer.Ordinal);
+            this.rootDataContainer = registrar.RootDataContainer;
+
+            foreach (KeyValuePair<Type, List<object>> service in registrar.Services)
+            {
+                List<object> chain = service.Value;
+                for (int layer = 0; layer < chain.Count; layer++)
+                {
+                    // The outermost decorator is the service; the layers below it are named.
+                    string name = layer == chain.Count - 1 ? null : LayerName(service.Key, layer);
+                    string inner = layer == 0 ? null : LayerName(service.Key, layer - 1);
+                    this.Register(service.Key, name, chain[layer], inner);
+                }
+            }
+
+            foreach (KeyValuePair<Type, List<Type>> collection in registrar.Collections)
+            {
+                Type serviceType = collection.Key;
+                List<Type> implementations = collection.Value;
+                foreach (Type implementation in implementations)
+                {
+                    this.RegisterImplementation(implementation, null, null);
+                }
+
+                Func<IUnityContainer, object> resolveAll = c =>
+                {
+                    Array all = Array.CreateInstance(serviceType, implementations.Count);
+                    for (int i = 0; i < all.Length; i++)
+                    {
+                        all.SetValue(c.Resolve(implementations[i], null), i);
+                    }
+
+                    return all;
+                };
+                this.container.RegisterFactory(serviceType.MakeArrayType(), null, resolveAll);
+                foreach (Type collectionType in CollectionTypes)
+                {
+                    this.container.RegisterFactory(collectionType.MakeGenericType(serviceType), null, resolveAll);
+                }
+            }
+        }
+
+        public T GetInstance<T>() => (T)this.GetInstance(typeof(T));
+
+        public object GetInstance(Type serviceType) => this.container.Resolve(serviceType, null);
+
+        /// <summary>
+        /// Creates the module and container scope services, which initializes them.
+        /// </summary>
+        internal void StartScopeServices()
+        {
+            this.GetInstance<IEnumerable<IModuleScopeService>>().ToList();
+            this.GetInstance<IEnumerable<IContainerScopeService>>().ToList();
+        }
+
+        public void Dispose() => this.container.Dispose();
+
+        public ValueTask DisposeAsync()
+        {
+            this.Dispose();
+
+            return default;
+        }
+
+        private static string LayerName(Type serviceType, int layer) => serviceType.FullName + "#" + layer;
+
+        private void Register(Type serviceType, string name, object entry, string inner)
+        {
+            switch (entry)
+            {
+                case ServiceRegistrar.Instance instance:
+                    this.container.RegisterInstance(serviceType, name, instance.Value, new ExternallyControlledLifetimeManager());
+                    break;
+                case ServiceRegistrar.Factory factory:
+                    this.container.RegisterFactory(serviceType, name, c => factory.Create(this), new ContainerControlledLifetimeManager());
+                    break;
+                case Type implementation:
+                    // A decorator is a singleton of its own per service it wraps.
+                    string implementationName = inner == null ? null : serviceType.FullName + ">" + inner;
+                    this.RegisterImplementation(implementation, implementationName, inner == null ? null : serviceType);
+                    if (implementation != serviceType || name != null || implementationName != null)
+                    {
+                        this.container.RegisterFactory(serviceType, name, c => c.Resolve(implementation, implementationName));
+                    }
+
+                    break;
+            }
+        }
+
+        private void RegisterImplementation(Type implementation, string name, Type decorated)
+        {
+            if (!this.container.IsRegistered(implementation, name))
+            {
+                string inner = decorated == null ? null : name.Substring(decorated.FullName.Length + 1);
+                this.container.RegisterFactory(implementation, name, c => this.Create(implementation, decorated, inner), new ContainerControlledLifetimeManager());
+            }
+        }
+
+        private object Create(Type implementation, Type decorated, string inner)
+        {
+            ConstructorInfo constructor = implementation.GetConstructors()
+                .OrderByDescending(c => c.GetParameters().Length)
+                .FirstOrDefault() ?? throw new InvalidOperationException($"{implementation} has no public constructor.");
+
+            object[] arguments = constructor.GetParameters()
+                .Select(p => p.ParameterType == decorated ? this.container.Resolve(decorated, inner) : this.Resolve(p.ParameterType, p))
+                .ToArray();
+            object service = constructor.Invoke(arguments);
+
+            foreach (PropertyInfo property in implementation.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (property.IsDefined(typeof(ExternallyAttribute)) || (property.SetMethod?.IsDefined(typeof(ExternallyAttribute)) ?? false))
+                {
+                    property.SetValue(service, this.Resolve(property.PropertyType, property));
+                }
+            }
+
+            (service as IInitializable)?.Initialize();
+
+            return service;
+        }
+
+        private object Resolve(Type type, ICustomAttributeProvider target)
+        {
+            KeyAttribute key = target.GetCustomAttributes(typeof(KeyAttribute), false).OfType<KeyAttribute>().FirstOrDefault();
+            if (key != null)
+            {
+                if (!this.valueProviders.TryGetValue(key.Key, out object valueProvider) || !type.IsInstanceOfType(valueProvider))
+                {
+                    throw new InvalidOperationException($"No {type} is registered under the key '{key.Key}'.");
+                }
+
+                return valueProvider;
+            }
+
+            ContainerAttribute dataContainer = target.GetCustomAttributes(typeof(ContainerAttribute), false).OfType<ContainerAttribute>().FirstOrDefault();
+            if (dataContainer != null)
+            {
+                return this.OpenDataContainer(dataContainer.Path);
+            }
+
+            return this.container.Resolve(type, null);
+        }
+
+        private object OpenDataContainer(string path)
+        {
+            if (this.rootDataContainer == null)
+            {
+                throw new InvalidOperationException("No root data container is registered.");
+            }
+
+            return path == "/" ? this.rootDataContainer : ((dynamic)this.rootDataContainer).Open(path);
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Foundation.Composition;
+using Foundation.Vpn.Sdk;
+using Foundation.Vpn.Sdk.IoC;
+using Xunit;
+
+namespace Velbelor.Tests.Sdk
+{
+	public class ServiceRegistryTests
+	{
+		[Fact]
+		public void RegistryResolvesWhatModulesRegister()
+		{
+			var flag = new List<string>();
+			IServiceRegistry registry = Builder()
+				.RegisterValueProvider( "Flag", flag )
+				.AddToRegistry( ServiceModule.Create( r =>
+				{
+					r.RegisterSingleton<IStore, Store>();
+					r.AppendToSingletonCollection<IContainerScopeService, Starter>();
+				} ) )
+				.AddToRegistry( new ConsumerModule() )
+				.Build();
+
+			var consumer = registry.GetInstance<Consumer>();
+			Assert.Same( registry.GetInstance<IStore>(), consumer.Store );
+			Assert.Same( flag, consumer.Flag );
+			Assert.Equal( new[] { typeof( Starter ), typeof( Store ) }, consumer.Parts.Select( p => p.GetType() ) );
+			// One implementation type is one singleton, whichever service it is reached through.
+			Assert.Same( consumer.Store, consumer.Parts[1] );
+			// The scope service was created and initialized by Build, before anything asked for it.
+			Assert.Equal( new[] { "started" }, flag );
+
+			registry.Dispose();
+			Assert.Equal( new[] { "started", "stopped" }, flag );
+		}
+
+		[Fact]
+		public void DecoratorsWrapInTheOrderTheyAreRegistered()
+		{
+			IServiceRegistry registry = Builder()
+				.AddToRegistry( ServiceModule.Create( r =>
+				{
+					r.RegisterSingleton<IStore, Store>();
+					r.RegisterSingletonDecorator<IStore, Decorator>();
+					r.RegisterSingletonDecorator<IStore, OuterDecorator>();
+				} ) )
+				.Build();
+
+			var outer = Assert.IsType<OuterDecorator>( registry.GetInstance<IStore>() );
+			var inner = Assert.IsType<Decorator>( outer.Inner );
+			Assert.IsType<Store>( inner.Inner );
+		}
+
+		[Fact]
+		public void DecoratingAnUnregisteredServiceFails()
+		{
+			var builder = Builder();
+
+			Assert.Throws<InvalidOperationException>( () => builder.AddToRegistry( ServiceModule.Create( r => r.RegisterSingletonDecorator<IStore, Decorator>() ) ) );
+		}
+
+		private static ServiceRegistryBuilder Builder() => new ServiceRegistryBuilder( new Product() ).Initialize().RegisterBasicServices();
+
+		public interface IStore { }
+
+		public interface IPart { }
+
+		public sealed class Store : IStore, IPart { }
+
+		public sealed class Decorator : IStore
+		{
+			public Decorator( IStore inner ) { Inner = inner; }
+			public IStore Inner { get; }
+		}
+
+		public sealed class OuterDecorator : IStore
+		{
+			public OuterDecorator( IStore inner ) { Inner = inner; }
+			public IStore Inner { get; }
+		}
+
+		public sealed class Starter : IContainerScopeService, IPart
+		{
+			private readonly List<string> mFlag;
+			public Starter( [Key( "Flag" )] List<string> flag ) { mFlag = flag; }
+			public void Initialize() => mFlag.Add( "started" );
+			public void Dispose() => mFlag.Add( "stopped" );
+		}
+
+		public sealed class Consumer
+		{
+			public Consumer( IStore store, IEnumerable<IPart> parts )
+			{
+				Store = store;
+				Parts = parts.ToList();
+			}
+
+			public IStore Store { get; }
+			public IReadOnlyList<IPart> Parts { get; }
+			[Key( "Flag" )]
+			public List<string> Flag { get; [Externally] set; }
+		}
+
+		private sealed class ConsumerModule : ICompositionModule
+		{
+			public void Register( ICompositionRegistrar registrar )
+			{
+				registrar.RegisterSingleton<Consumer>();
+				registrar.AppendToSingletonCollection<IPart>( typeof( Starter ) );
+				registrar.AppendToSingletonCollection<IPart, Store>();
+			}
+		}
+
+		private sealed class Product : IProductInstance
+		{
+			public string FullImageName => "test.exe";
+			public string DisplayName => "Test";
+			public string PrimaryCanonicalName => "Test";
+			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
+			public string Brand => "Test";
+			public Version Version => new Version( 1, 0 );
+			public int Release => 1;
+			public string PackageId => "test";
+		}
+	}
+}
