@@ -5,7 +5,7 @@ using Foundation.Common;
 using Foundation.Common.Rpc;
 using Foundation.Common.Serialization;
 using Foundation.Composition;
-using Foundation.Tracking;
+using Foundation.Common.Tracking;
 using Foundation.Vpn.BandwidthLimit.Reporting;
 
 namespace Foundation.Vpn.BandwidthLimit

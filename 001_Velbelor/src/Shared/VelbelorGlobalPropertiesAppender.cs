@@ -1,7 +1,7 @@
 using Foundation.Annotations;
 using Foundation.Composition;
 using Foundation.Sdk;
-using Foundation.Tracking.Distribution.Events;
+using Foundation.Common.Tracking.Distribution.Events;
 
 namespace Velbelor.Shared
 {

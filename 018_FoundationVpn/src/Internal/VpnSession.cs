@@ -11,7 +11,7 @@ using Foundation.Common.Extensions;
 using Foundation.Common.Networking;
 using Foundation.Common.Threading;
 using Foundation.Sdk;
-using Foundation.Tracking;
+using Foundation.Common.Tracking;
 using Foundation.Vpn.Diagnostics;
 using Foundation.Vpn.Reporting;
 using Foundation.Vpn.Reporting.Events;

@@ -4,7 +4,7 @@ namespace Foundation.Vpn.Internal
     using Foundation.Common;
     using Foundation.Common.Threading;
     using Foundation.Sdk;
-    using Foundation.Tracking;
+    using Foundation.Common.Tracking;
     using Foundation.Vpn.Diagnostics;
     using Foundation.Vpn.Reporting;
     using NLog;

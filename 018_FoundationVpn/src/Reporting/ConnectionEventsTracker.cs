@@ -9,7 +9,7 @@ using Foundation.Common.Data;
 using Foundation.Common.Diagnostics;
 using Foundation.Common.Extensions;
 using Foundation.Common.Networking;
-using Foundation.Tracking;
+using Foundation.Common.Tracking;
 using Foundation.Vpn.Reporting.Events;
 using NLog;
 

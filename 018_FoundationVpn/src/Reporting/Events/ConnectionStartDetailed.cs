@@ -1,5 +1,5 @@
 using Foundation.Common.Serialization.Json;
-using Foundation.Tracking.Declarative;
+using Foundation.Common.Tracking.Declarative;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -6,8 +6,8 @@ namespace Foundation.Vpn.Reporting.Events {
     using Foundation.Common.Data;
     using Foundation.Common.Data.Coding;
     using Foundation.Common.Data.Declarative;
-    using Foundation.Tracking;
-    using Foundation.Tracking.Declarative;
+    using Foundation.Common.Tracking;
+    using Foundation.Common.Tracking.Declarative;
 
     public interface IClientConnectionConfiguration {
         IDomainBypassConfiguration BypassConfiguration { get; set; }

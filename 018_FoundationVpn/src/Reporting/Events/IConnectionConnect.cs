@@ -5,7 +5,7 @@ namespace Foundation.Vpn.Reporting.Events {
     using Foundation.Common.Data;
     using Foundation.Common.Data.Coding;
     using Foundation.Common.Data.Declarative;
-    using Foundation.Tracking;
+    using Foundation.Common.Tracking;
 
     public interface IConnectionEnd : IMetaEvent<IConnectionEnd>, ICloneable<IConnectionEnd>, ISerializable, IConnectionEvent {
         [ToUnixTime(Kind = UnixTimeKind.Milliseconds)]

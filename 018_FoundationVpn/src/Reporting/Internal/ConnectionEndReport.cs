@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Threading;
-using Foundation.Tracking;
+using Foundation.Common.Tracking;
 
 namespace Foundation.Vpn.Reporting.Internal;
 

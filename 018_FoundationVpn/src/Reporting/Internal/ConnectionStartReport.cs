@@ -10,7 +10,7 @@ using Foundation.Common;
 using Foundation.Common.Networking;
 using Foundation.Common.Threading;
 using Foundation.Networking;
-using Foundation.Tracking;
+using Foundation.Common.Tracking;
 using UnifiedSDK.Tunnel.Model.Exceptions;
 
 

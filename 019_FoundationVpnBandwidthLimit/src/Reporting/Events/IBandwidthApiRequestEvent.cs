@@ -1,6 +1,6 @@
 using Foundation.Common;
-using Foundation.Tracking;
-using Foundation.Tracking.Declarative;
+using Foundation.Common.Tracking;
+using Foundation.Common.Tracking.Declarative;
 using System.Runtime.Serialization;
 
 namespace Foundation.Vpn.BandwidthLimit.Reporting.Events

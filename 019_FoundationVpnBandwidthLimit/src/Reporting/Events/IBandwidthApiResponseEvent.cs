@@ -1,7 +1,7 @@
 using Foundation.Common;
 using Foundation.Common.Data.Declarative;
-using Foundation.Tracking;
-using Foundation.Tracking.Declarative;
+using Foundation.Common.Tracking;
+using Foundation.Common.Tracking.Declarative;
 using System.Runtime.Serialization;
 
 namespace Foundation.Vpn.BandwidthLimit.Reporting.Events
