@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Foundation.Common.Rpc.Subscription
+{
+    /// <summary>
+    /// How long a product runs.
+    /// </summary>
+    [DataContract]
+    public sealed class SubscriptionPeriod
+    {
+        [DataMember]
+        public int Months { get; set; }
+    }
+}
