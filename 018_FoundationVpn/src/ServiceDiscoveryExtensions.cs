@@ -1,6 +1,6 @@
 using Foundation.Annotations;
 using Foundation.ServiceDiscovery;
-using Foundation.ServiceDiscovery.Configuration;
+using Foundation.Vpn.ServiceDiscovery;
 using System;
 
 namespace Foundation.Vpn

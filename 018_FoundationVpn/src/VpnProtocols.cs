@@ -9,8 +9,8 @@ using Foundation.Common;
 using Foundation.Common.Reactive;
 using Foundation.Common.Threading;
 using Foundation.Composition;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.VpnProtocols;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.VpnProtocols;
 
 using NLog;
 

@@ -5,8 +5,8 @@ using Foundation.Common.Data;
 using Foundation.Common.Reactive;
 using Foundation.Common.Vpn;
 using Foundation.Composition;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.VpnProtocols;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.VpnProtocols;
 
 namespace Foundation.Vpn
 {

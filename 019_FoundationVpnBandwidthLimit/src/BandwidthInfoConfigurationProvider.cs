@@ -4,8 +4,8 @@ using Foundation.Common.Data;
 using Foundation.Common.Reactive;
 using Foundation.Common.Rpc.Subscription;
 using Foundation.Composition;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.Bandwidth;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.Bandwidth;
 using System;
 
 namespace Foundation.Vpn.BandwidthLimit

@@ -1,8 +1,8 @@
 using System;
 using System.Threading;
 using Foundation.Composition;
-using Foundation.ServiceDiscovery.Configuration.NativeCrashReport;
-using Foundation.ServiceDiscovery.Configuration;
+using Foundation.Vpn.ServiceDiscovery.NativeCrashReport;
+using Foundation.Vpn.ServiceDiscovery;
 using System.Threading.Tasks;
 using Foundation.Common;
 using Foundation.Annotations;

@@ -10,8 +10,8 @@ using Foundation.Common.Arm;
 using Foundation.Common.Reactive;
 using Foundation.Common.Threading;
 using Foundation.Composition;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.VpnProtocols;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.VpnProtocols;
 using NLog;
 
 namespace Foundation.Vpn.Internal;

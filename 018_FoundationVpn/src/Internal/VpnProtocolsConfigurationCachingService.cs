@@ -2,8 +2,8 @@ using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Reactive;
 using Foundation.Composition;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.VpnProtocols;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.VpnProtocols;
 using System;
 
 namespace Foundation.Vpn.Internal

@@ -5,8 +5,8 @@ using Foundation.Common;
 using Foundation.Common.Debugging;
 using Foundation.Common.Reactive;
 using Foundation.Composition;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.LatencyChecker;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.LatencyChecker;
 using NLog;
 
 namespace Foundation.Vpn.Latency

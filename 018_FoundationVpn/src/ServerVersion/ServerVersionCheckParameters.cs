@@ -4,8 +4,8 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Reactive;
 using Foundation.Composition;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.ServerVersion;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.ServerVersion;
 using NLog;
 
 namespace Foundation.Vpn.ServerVersion

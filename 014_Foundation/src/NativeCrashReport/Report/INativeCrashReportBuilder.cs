@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Foundation.ServiceDiscovery.Configuration.NativeCrashReport;
+using Foundation.Vpn.ServiceDiscovery.NativeCrashReport;
 using JetBrains.Annotations;
 
 namespace Foundation.NativeCrashReport.Report;

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common.Extensions;
-using Foundation.ServiceDiscovery.Configuration.NativeCrashReport;
+using Foundation.Vpn.ServiceDiscovery.NativeCrashReport;
 using Foundation.Sdk;
 using NLog;
 

@@ -1,7 +1,7 @@
 namespace Foundation.Vpn.ServiceDiscovery.Reachability;
 
 using Foundation.ServiceDiscovery;
-using Foundation.ServiceDiscovery.Configuration;
+using Foundation.Vpn.ServiceDiscovery;
 
 /// <summary>
 /// Supplies reachability check addresses from remote configuration, falling back to the built-in

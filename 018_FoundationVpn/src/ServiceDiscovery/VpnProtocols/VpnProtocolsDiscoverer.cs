@@ -1,7 +1,7 @@
 namespace Foundation.Vpn.ServiceDiscovery.VpnProtocols;
 
 using Foundation.ServiceDiscovery;
-using Foundation.ServiceDiscovery.Configuration;
+using Foundation.Vpn.ServiceDiscovery;
 
 /// <summary>
 /// Supplies the protocol list from remote configuration, falling back to the built-in defaults.

@@ -7,8 +7,8 @@ using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Data.Persistence;
 using Foundation.Common.Reactive;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.GoogleAnalytics;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
 
 using NLog;
 

@@ -4,8 +4,8 @@ using System.Globalization;
 using Foundation.Analytics.GA.Builder;
 using Foundation.Common;
 using Foundation.Common.Reactive;
-using Foundation.ServiceDiscovery.Configuration;
-using Foundation.ServiceDiscovery.Configuration.GoogleAnalytics;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
 
 using NLog;
 
