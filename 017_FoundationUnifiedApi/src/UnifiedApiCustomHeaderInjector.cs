@@ -3,7 +3,7 @@ using System.Net.Http.Headers;
 using Foundation.Annotations;
 using Foundation.Common.Data.Persistence;
 using Foundation.Sdk;
-using Foundation.Sdk.Features;
+using Foundation.Common.Features;
 using NLog;
 
 namespace Foundation.UnifiedApi

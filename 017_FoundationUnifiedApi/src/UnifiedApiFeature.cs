@@ -1,4 +1,4 @@
-using Foundation.Sdk.Features;
+using Foundation.Common.Features;
 
 namespace Foundation.UnifiedApi
 {

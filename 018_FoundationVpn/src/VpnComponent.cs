@@ -4,7 +4,7 @@ using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Composition;
 using Foundation.Sdk.Composition;
-using Foundation.Sdk.Features.Toggling;
+using Foundation.Common.Features.Toggling;
 using Foundation.Vpn.Auto;
 using Foundation.Vpn.Auto.Connect;
 using Foundation.Vpn.Auto.Disconnect;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Foundation.Sdk.Features.Fluent;
-using Foundation.Sdk.Features.Toggling;
+using Foundation.Common.Features.Fluent;
+using Foundation.Common.Features.Toggling;
 
 namespace Foundation.Vpn;
 

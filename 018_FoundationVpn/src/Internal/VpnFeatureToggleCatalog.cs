@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Foundation.Sdk.Features;
-using Foundation.Sdk.Features.Fluent;
-using Foundation.Sdk.Features.Toggling;
+using Foundation.Common.Features;
+using Foundation.Common.Features.Fluent;
+using Foundation.Common.Features.Toggling;
 
 namespace Foundation.Vpn.Internal;
 

@@ -3,7 +3,7 @@ using System.Net.Sockets;
 using Foundation.Annotations;
 using Foundation.Composition;
 using Foundation.Common.Networking;
-using Foundation.Sdk.Features;
+using Foundation.Common.Features;
 using NLog;
 
 namespace Foundation.Vpn.Networking

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Velbelor.Client.Interface.Services;
-using Foundation.Sdk.Features.Fluent;
-using Foundation.Sdk.Features.Toggling;
+using Foundation.Common.Features.Fluent;
+using Foundation.Common.Features.Toggling;
 using Vpn.Client.Services.Features;
 
 namespace Velbelor.Client.Desktop

@@ -96,7 +96,7 @@ namespace Velbelor.Client.Desktop
             registrar.RegisterSingleton<IPathCatalog, VelbelorPathCatalog>();
             // Appended rather than registered, so this catalog joins any toggle catalogs already
             // in the collection.
-            registrar.AppendToSingletonCollection<Foundation.Sdk.Features.Toggling.IFeatureToggleCatalog, FeatureToggleCatalog>();
+            registrar.AppendToSingletonCollection<Foundation.Common.Features.Toggling.IFeatureToggleCatalog, FeatureToggleCatalog>();
             registrar.AppendToSingletonCollection<IContainerScopeService, VelbelorGlobalPropertiesAppender>();
 
             registrar.RegisterSingleton<Client.Interface.Services.IExternalLinkCatalog, Client.Interface.Services.DefaultExternalLinkCatalog>();

@@ -1,0 +1,10 @@
+namespace Foundation.Sdk
+{
+    /// <summary>
+    /// The product's own defaults.
+    /// </summary>
+    public interface IProductSettings
+    {
+        string DefaultVirtualLocationCode { get; }
+    }
+}
