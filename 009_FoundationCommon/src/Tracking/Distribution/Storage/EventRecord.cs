@@ -1,28 +1,31 @@
 using System;
-using System.Collections.Generic;
 
 namespace Foundation.Common.Tracking.Distribution.Storage
 {
     /// <summary>
-    /// A tracked event as it is stored and sent: its name, properties, when it was tracked and
-    /// how many times sending it was tried.
+    /// A tracked event as it is stored and sent: its serialized form, when it was tracked and how
+    /// many times sending it failed.
     /// </summary>
     public sealed class EventRecord
     {
-        public EventRecord(string name, IReadOnlyDictionary<string, object> properties, DateTime trackedOn, int sendAttempts)
+        public EventRecord(byte[] what, DateTimeOffset when)
+            : this(what, when, 0)
         {
-            Name = name;
-            Properties = properties;
-            TrackedOn = trackedOn;
-            SendAttempts = sendAttempts;
         }
 
-        public string Name { get; }
+        public EventRecord(byte[] what, DateTimeOffset when, int failedAttempts)
+        {
+            What = what ?? throw new ArgumentNullException(nameof(what));
+            When = when;
+            FailedAttempts = failedAttempts;
+        }
 
-        public IReadOnlyDictionary<string, object> Properties { get; }
+        public byte[] What { get; }
 
-        public DateTime TrackedOn { get; }
+        public DateTimeOffset When { get; }
 
-        public int SendAttempts { get; }
+        public int FailedAttempts { get; private set; }
+
+        internal void CountFailedAttempt() => FailedAttempts++;
     }
 }

@@ -1,6 +1,6 @@
 using System.IO;
 
-namespace Foundation.Common.Tracking.Distribution
+namespace Foundation.Common.Tracking.Distribution.Channel
 {
     /// <summary>
     /// Makes the adapters that write batches to a stream.
