@@ -1,0 +1,37 @@
+using System;
+
+namespace Foundation.Vpn
+{
+    /// <summary>
+    /// The bytes a VPN connection received and transmitted.
+    /// </summary>
+    public sealed class VpnConnectionCounters : IEquatable<VpnConnectionCounters>
+    {
+        public static readonly VpnConnectionCounters Zero = new VpnConnectionCounters(0, 0);
+
+        public VpnConnectionCounters(long receivedBytes, long transmittedBytes)
+        {
+            ReceivedBytes = receivedBytes;
+            TransmittedBytes = transmittedBytes;
+        }
+
+        public long ReceivedBytes { get; }
+
+        public long TransmittedBytes { get; }
+
+        public long TotalBytes => ReceivedBytes + TransmittedBytes;
+
+        public static bool operator ==(VpnConnectionCounters left, VpnConnectionCounters right) => Equals(left, right);
+
+        public static bool operator !=(VpnConnectionCounters left, VpnConnectionCounters right) => !Equals(left, right);
+
+        public bool Equals(VpnConnectionCounters other) =>
+            other is not null && ReceivedBytes == other.ReceivedBytes && TransmittedBytes == other.TransmittedBytes;
+
+        public override bool Equals(object obj) => Equals(obj as VpnConnectionCounters);
+
+        public override int GetHashCode() => unchecked((ReceivedBytes.GetHashCode() * 397) ^ TransmittedBytes.GetHashCode());
+
+        public override string ToString() => $"{ReceivedBytes} received, {TransmittedBytes} transmitted";
+    }
+}
