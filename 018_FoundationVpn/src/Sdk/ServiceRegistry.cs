@@ -104,7 +104,9 @@ namespace Foundation.Vpn.Sdk
                     this.container.RegisterInstance(serviceType, name, instance.Value, new ExternallyControlledLifetimeManager());
                     break;
                 case ServiceRegistrar.Factory factory:
-                    this.container.RegisterFactory(serviceType, name, c => factory.Create(this), new ContainerControlledLifetimeManager());
+                    // What a factory gives is owned elsewhere (the registry itself, for one), so
+                    // the container does not dispose it.
+                    this.container.RegisterFactory(serviceType, name, c => factory.Create(this), new ExternallyControlledLifetimeManager());
                     break;
                 case Type implementation:
                     // A decorator is a singleton of its own per service it wraps.

@@ -33,6 +33,7 @@ namespace Velbelor.Tests.Sdk
 			// The scope service was created and initialized by Build, before anything asked for it.
 			Assert.Equal( new[] { "started" }, flag );
 
+			Assert.Same( registry, registry.GetInstance<IServiceRegistry>() );
 			registry.Dispose();
 			Assert.Equal( new[] { "started", "stopped" }, flag );
 		}
