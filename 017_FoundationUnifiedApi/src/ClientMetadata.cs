@@ -41,6 +41,10 @@ namespace Foundation.UnifiedApi
             Debug = System.Diagnostics.Debugger.IsAttached || Assembly.GetEntryAssembly() == null;
         }
 
+        public ClientMetadata() : this(new ComputerSystem())
+        {
+        }
+
         public ClientMetadata(IComputerSystem computerSystem)
         {
             packageVersion = Assembly.GetProductVersion();
