@@ -1,0 +1,237 @@
+// Stands in for the servers the client reaches over HTTP, on loopback (127.0.0.1):
+// - the backend API (017 Foundation.UnifiedApi): protobuf messages of the program's own Rpc classes,
+//   POSTed to {base}/{version}/{key}/{resource} and AES-encrypted as AesRequestContentFilter does;
+//   it answers sign in/up/out, device linking, subscription status and configuration, bandwidth,
+//   VPN authentication and service discovery from the data it keeps. Every purchase and subscription
+//   answer is unpaid, unless a test's own call (SetPremium) says otherwise;
+// - the update server: GET /update/{file} serves the files of the folder it is given (update
+//   configuration, installer);
+// - the trackers (GPR event batches, Google Analytics hits, Kochava posts, crash reports): every
+//   other POST is recorded under its first path segment, read back with GET /_records/{kind}.
+// Start: Backend.exe [port] [files folder] (or VELBELOR_BACKEND_PORT / VELBELOR_BACKEND_FILES).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using Foundation.UnifiedApi.Rpc;
+using Google.Protobuf;
+using Newtonsoft.Json;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Velbelor.Tests")]
+
+namespace Velbelor.Stubs.Backend
+{
+	internal sealed class BackendServer : IDisposable
+	{
+		// The key AesRequestContentFilter encrypts with.
+		private static readonly byte[] AesKey = Convert.FromBase64String("AesKeyPlaceholderAesKeyPlaceholderAesKeyPla=");
+
+		private readonly HttpListener _listener = new HttpListener();
+		private readonly Dictionary<string, Func<IMessage, IMessage>> _handlers = new Dictionary<string, Func<IMessage, IMessage>>();
+		private readonly Dictionary<string, MessageParser> _parsers = new Dictionary<string, MessageParser>();
+		private readonly ConcurrentDictionary<string, string> _tokenEmails = new ConcurrentDictionary<string, string>();
+		private readonly ConcurrentDictionary<string, bool> _premium = new ConcurrentDictionary<string, bool>();
+		private readonly string _files;
+
+		public BackendServer(int port, string files = null)
+		{
+			_files = files;
+			BaseAddress = new Uri($"http://127.0.0.1:{port}/");
+			_listener.Prefixes.Add(BaseAddress.ToString());
+			Handle<SigninRequest>(r => SignedIn(r.DeviceInfo, r.Email, (s, u, t) => new SigninResponse { ResponseStatus = s, UserStatus = u, Token = t, JWT = "jwt-" + t, JWTRefresh = "refresh-" + t }));
+			Handle<SignupRequest>(r => SignedIn(r.DeviceInfo, r.Email, (s, u, t) => new SignupResponse { ResponseStatus = s, UserStatus = u, Token = t }));
+			Handle<SigninWithTokenRequest>(r => SignedIn(r.DeviceInfo, EmailOf(r.Token), (s, u, t) => new SigninWithTokenResponse { ResponseStatus = s, UserStatus = u, Token = t }));
+			Handle<SignoutRequest>(r => { var t = NewToken(null); return new SignoutResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
+			Handle<StatusRequest>(r => { var t = TokenOf(r.DeviceInfo); return new StatusResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
+			Handle<BNLinkRequest>(r => new BNLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? BNLinkResponse.Types.LinkStatus.Accepted : BNLinkResponse.Types.LinkStatus.BadRequest });
+			Handle<Vpn360MagicLinkRequest>(r => new Vpn360MagicLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? Vpn360MagicLinkResponse.Types.LinkStatus.Accepted : Vpn360MagicLinkResponse.Types.LinkStatus.BadRequest });
+			Handle<ConfigRequest>(r => new ConfigResponse { ResponseStatus = Ok(), ChatUrl = BaseAddress + "chat", Products = { new ConfigResponse.Types.Product { Id = "monthly", Title = "1 month", DurationUnit = ConfigResponse.Types.Product.Types.DurationUnit.Month, DurationUnitsNum = 1, Currency = "USD", PriceTotal = "9.99" } } });
+			Handle<BandwidthRequest>(r => new BandwidthResponse { ResponseStatus = Ok(), SoftLimitBytes = (ulong)DailyLimitBytes, BandwidthStatus = Bandwidth(), Last24Hours = { new KeyValue { Key = "_Timestamp_" + Now, Value = UsedBytes.ToString() } } });
+			Handle<BandwidthLimitReachedRequest>(r => new BandwidthLimitReachedResponse { ResponseStatus = Ok(), BandwidthStatus = Bandwidth() });
+			Handle<VPNAuthRequest>(r => { var t = TokenOf(r.DeviceInfo); return new VPNAuthResponse { ResponseStatus = Ok(), JWT = "vpn-" + t, AuthMethod = VPNAuthResponse.Types.AuthMethod.Elite, UserStatus = StatusOf(t) }; });
+			Handle<SDRequest>(r => new SDResponse { ResponseStatus = Ok(), RawData = JsonConvert.SerializeObject(new { country = r.RequestedCountry, servers = new[] { new { host = "127.0.0.1", country = string.IsNullOrEmpty(r.RequestedCountry) ? "US" : r.RequestedCountry } } }) });
+			Handle<PurchaseRequest>(r => new PurchaseResponse { ResponseStatus = Ok(), PurchaseStatus = PurchaseResponse.Types.PurchaseStatus.Decline, UserStatus = StatusOf(TokenOf(r.DeviceInfo)) });
+			Handle<UpsellPurchaseRequest>(r => new UpsellPurchaseResponse { ResponseStatus = Ok(), Subscription = StatusOf(TokenOf(r.DeviceInfo)) });
+			Handle<WinStoreAuthRequest>(r => new WinStoreAuthResponse { ResponseStatus = Ok() });
+			Handle<PasswatchRequest>(r => new PasswatchResponse { ResponseStatus = Ok() });
+			Handle<ClientNotificationAcknowledgeRequest>(r => new ClientNotificationAcknowledgeResponse { ResponseStatus = Ok() });
+			Handle<SetPasswordRequest>(r => new SetPasswordResponse { ResponseStatus = Ok() });
+			Handle<RedeemRequest>(r => new RedeemResponse { ResponseStatus = Error(ResponseStatus.Types.Errno.ErrWrongUrl, "Unknown code") });
+			Handle<JwtRefreshRequest>(r => new JwtRefreshResponse { ResponseStatus = Ok(), JWT = "jwt-" + TokenOf(r.DeviceInfo), JWTRefresh = r.JWTRefresh });
+			Handle<AdaChatConfigRequest>(r => new AdaChatConfigResponse { ResponseStatus = Ok(), AccountChatURL = BaseAddress + "chat" });
+		}
+
+		public Uri BaseAddress { get; }
+
+		public long DailyLimitBytes { get; set; } = 500L * 1024 * 1024;
+
+		public long UsedBytes { get; set; }
+
+		/// <summary>The device information of every API request, in order.</summary>
+		public ConcurrentQueue<DeviceInfo> Devices { get; } = new ConcurrentQueue<DeviceInfo>();
+
+		/// <summary>The resource (last path part) every API request was posted to, in order.</summary>
+		public ConcurrentQueue<string> Resources { get; } = new ConcurrentQueue<string>();
+
+		/// <summary>Tracker posts by kind (first path segment).</summary>
+		public ConcurrentDictionary<string, ConcurrentQueue<string>> Records { get; } = new ConcurrentDictionary<string, ConcurrentQueue<string>>();
+
+		/// <summary>A request type answered with an HTTP error status instead of a message.</summary>
+		public Type FailWithHttpStatus { get; set; }
+
+		/// <summary>The test's own call that makes an account paid.</summary>
+		public void SetPremium(string email, bool premium) => _premium[email] = premium;
+
+		public void Start()
+		{
+			_listener.Start();
+			new Thread(Serve) { IsBackground = true, Name = "Backend stand-in" }.Start();
+		}
+
+		public void Dispose() => _listener.Close();
+
+		private static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+		private void Handle<T>(Func<T, IMessage> handler) where T : IMessage<T>, IRequestMessage, new()
+		{
+			var resource = new T().Resource;
+			_parsers[resource] = new MessageParser<T>(() => new T());
+			_handlers[resource] = m => handler((T)m);
+		}
+
+		private IMessage SignedIn(DeviceInfo device, string email, Func<ResponseStatus, UserStatus, string, IMessage> answer)
+		{
+			if (string.IsNullOrEmpty(email) || !email.Contains("@")) return answer(Error(ResponseStatus.Types.Errno.ErrWrongUrl, "Invalid email"), null, device.Token);
+			var token = NewToken(email);
+			return answer(Ok(), StatusOf(token), token);
+		}
+
+		private string NewToken(string email)
+		{
+			var token = Guid.NewGuid().ToString("N");
+			_tokenEmails[token] = email ?? string.Empty;
+			return token;
+		}
+
+		private string TokenOf(DeviceInfo device) => device != null && _tokenEmails.ContainsKey(device.Token) ? device.Token : NewToken(null);
+
+		private string EmailOf(string token) => token != null && _tokenEmails.TryGetValue(token, out var email) ? email : null;
+
+		private UserStatus StatusOf(string token)
+		{
+			var email = EmailOf(token) ?? string.Empty;
+			var paid = _premium.TryGetValue(email, out var p) && p;
+			var status = new UserStatus { Login = email };
+			if (paid) status.Packages.Add(new Package { Id = "elite", Name = "Elite", ExpirationTime = Now + 30 * 86400 });
+			return status;
+		}
+
+		private BandwidthStatus Bandwidth() => new BandwidthStatus { ConsumedBytes = UsedBytes, LimitBytes = DailyLimitBytes, IsLimitReached = UsedBytes >= DailyLimitBytes, PeriodDurationSeconds = 86400, ResetSecondsTimestamp = Now + 86400, ResetSecondsRemaining = 86400 };
+
+		private static ResponseStatus Ok() => new ResponseStatus { Success = true };
+
+		private static ResponseStatus Error(ResponseStatus.Types.Errno code, string message) => new ResponseStatus { ErrorCode = code, ErrorMessage = message };
+
+		private static ResponseStatus EmailStatus(string email) => email.Contains("@") ? Ok() : Error(ResponseStatus.Types.Errno.ErrWrongUrl, "Invalid email");
+
+		private void Serve()
+		{
+			while (_listener.IsListening)
+			{
+				HttpListenerContext context;
+				try { context = _listener.GetContext(); }
+				catch (Exception) { return; }
+				try { Answer(context); }
+				catch (Exception x) { Console.Error.WriteLine(x); context.Response.StatusCode = 500; }
+				finally { context.Response.Close(); }
+			}
+		}
+
+		private void Answer(HttpListenerContext context)
+		{
+			var request = context.Request;
+			var path = Uri.UnescapeDataString(request.Url.AbsolutePath);
+			byte[] body;
+			using (var ms = new MemoryStream()) { request.InputStream.CopyTo(ms); body = ms.ToArray(); }
+
+			if (request.HttpMethod == "GET" && path.StartsWith("/update/", StringComparison.Ordinal))
+			{
+				var file = _files == null ? null : Path.Combine(_files, Path.GetFileName(path));
+				if (file == null || !File.Exists(file)) { context.Response.StatusCode = 404; return; }
+				Write(context, File.ReadAllBytes(file));
+				return;
+			}
+			if (request.HttpMethod == "GET" && path.StartsWith("/_records/", StringComparison.Ordinal))
+			{
+				var kind = path.Substring("/_records/".Length);
+				Write(context, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(Records.TryGetValue(kind, out var list) ? list.ToArray() : new string[0])));
+				return;
+			}
+
+			// An API call ends in /{key}/{resource}; the longest resource that fits wins.
+			var resource = _handlers.Keys.Where(r => path.EndsWith("/" + r, StringComparison.Ordinal)).OrderByDescending(r => r.Length).FirstOrDefault();
+			var rest = resource == null ? null : path.Substring(0, path.Length - resource.Length - 1);
+			if (request.HttpMethod != "POST" || resource == null || rest.LastIndexOf('/') <= 0)
+			{
+				var kind = path.Trim('/').Split('/')[0];
+				Records.GetOrAdd(kind, _ => new ConcurrentQueue<string>()).Enqueue(request.Url.PathAndQuery + "\n" + Encoding.UTF8.GetString(body));
+				context.Response.StatusCode = 204;
+				return;
+			}
+
+			var key = rest.Substring(rest.LastIndexOf('/') + 1);
+			using (var aes = Aes(key))
+			{
+				var message = _parsers[resource].ParseFrom(Transform(body, aes.CreateDecryptor()));
+				var device = ((IRequestMessage)message).DeviceInfo;
+				Devices.Enqueue(device);
+				Resources.Enqueue(resource);
+				if (FailWithHttpStatus == message.GetType()) { context.Response.StatusCode = 503; return; }
+				Write(context, Transform(_handlers[resource](message).ToByteArray(), aes.CreateEncryptor()));
+			}
+		}
+
+		private static Aes Aes(string key)
+		{
+			var aes = System.Security.Cryptography.Aes.Create();
+			aes.Key = AesKey;
+			aes.Mode = CipherMode.CBC;
+			aes.Padding = PaddingMode.PKCS7;
+			using (var md5 = MD5.Create())
+			{
+				var vector = BitConverter.ToString(md5.ComputeHash(Encoding.ASCII.GetBytes(key))).Replace("-", string.Empty).ToLowerInvariant();
+				aes.IV = Encoding.ASCII.GetBytes(vector.Substring(5, aes.BlockSize / 8));
+			}
+			return aes;
+		}
+
+		private static byte[] Transform(byte[] data, ICryptoTransform transform)
+		{
+			using (transform) return transform.TransformFinalBlock(data, 0, data.Length);
+		}
+
+		private static void Write(HttpListenerContext context, byte[] data)
+		{
+			context.Response.ContentType = "application/octet-stream";
+			context.Response.ContentLength64 = data.Length;
+			context.Response.OutputStream.Write(data, 0, data.Length);
+		}
+
+		public static void Main(string[] args)
+		{
+			var port = int.Parse(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("VELBELOR_BACKEND_PORT") ?? "18080");
+			var files = args.Length > 1 ? args[1] : Environment.GetEnvironmentVariable("VELBELOR_BACKEND_FILES");
+			using (var server = new BackendServer(port, files))
+			{
+				server.Start();
+				Console.WriteLine("Backend stand-in listening on " + server.BaseAddress);
+				Thread.Sleep(Timeout.Infinite);
+			}
+		}
+	}
+}
