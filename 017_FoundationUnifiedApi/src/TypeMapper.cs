@@ -9,7 +9,7 @@ using Google.Protobuf.Collections;
 using Foundation.Common.Extensions;
 using Foundation.Common.Rpc;
 using Foundation.Common.Rpc.Subscription;
-using Microsoft.Extensions.Logging.Abstractions;
+using AutoMapper.Configuration;
 
 using NLog;
 
@@ -35,39 +35,32 @@ namespace Foundation.UnifiedApi
             ApplyCommon_Foundation_UnifiedApi_Rpc_UserStatusToCommon_Rpc_Subscription_SubscriptionStatusMappingRules(expression);
             // BundleConfig
             ApplyCommon_Foundation_UnifiedApi_Rpc_BundleConfigToCommon_Rpc_Subscription_BundleConfigMappingRules(expression);
-            // ActiveDays
-            ApplyCommon_Foundation_Common_Rpc_Subscription_ActiveDaysToUnifiedApi_Rpc_ActiveDaysMappingRules(expression);
-            ApplyCommon_Foundation_UnifiedApi_Rpc_ActiveDaysToCommon_Rpc_Subscription_ActiveDaysMappingRules(expression);
-            // ActiveDaysConfig
-            ApplyCommon_Foundation_Common_Rpc_Subscription_ActiveDaysConfigToUnifiedApi_Rpc_ActiveDaysConfigMappingRules(expression);
-            ApplyCommon_Foundation_UnifiedApi_Rpc_ActiveDaysConfigToCommon_Rpc_Subscription_ActiveDaysConfigMappingRules(expression);
-            // ActiveSubscriptionInfo
-            ApplyCommon_Foundation_Common_Rpc_Subscription_ActiveSubscriptionInfoToUnifiedApi_Rpc_ActiveSubscriptionInfoMappingRules(expression);
-            ApplyCommon_Foundation_UnifiedApi_Rpc_ActiveSubscriptionInfoToCommon_Rpc_Subscription_ActiveSubscriptionInfoMappingRules(expression);
-            // BundleConfig
-            ApplyCommon_Foundation_Common_Rpc_Subscription_BundleConfigToUnifiedApi_Rpc_BundleConfigMappingRules(expression);
-            // CustomizedVideoConfig
-            ApplyCommon_Foundation_Common_Rpc_Subscription_CustomizedVideoConfigToUnifiedApi_Rpc_CustomizedVideoConfigMappingRules(expression);
-            ApplyCommon_Foundation_UnifiedApi_Rpc_CustomizedVideoConfigToCommon_Rpc_Subscription_CustomizedVideoConfigMappingRules(expression);
-            // CustomizedVideoSourceConfig
-            ApplyCommon_Foundation_Common_Rpc_Subscription_CustomizedVideoSourceConfigToUnifiedApi_Rpc_CustomizedVideoSourceConfigMappingRules(expression);
-            ApplyCommon_Foundation_UnifiedApi_Rpc_CustomizedVideoSourceConfigToCommon_Rpc_Subscription_CustomizedVideoSourceConfigMappingRules(expression);
-            // DateRange
-            ApplyCommon_Foundation_Common_Rpc_Subscription_DateRangeToUnifiedApi_Rpc_DateRangeMappingRules(expression);
-            ApplyCommon_Foundation_UnifiedApi_Rpc_DateRangeToCommon_Rpc_Subscription_DateRangeMappingRules(expression);
-            // ChannelAllowance
-            ApplyCommon_Foundation_Common_Rpc_Subscription_ChannelAllowanceToUnifiedApi_Rpc_ChannelAllowanceMappingRules(expression);
-            ApplyCommon_Foundation_UnifiedApi_Rpc_ChannelAllowanceToCommon_Rpc_Subscription_ChannelAllowanceMappingRules(expression);
-            // GlobalSetting
-            ApplyCommon_Foundation_Common_Rpc_Subscription_GlobalSettingToUnifiedApi_Rpc_GlobalSettingMappingRules(expression);
-            ApplyCommon_Foundation_UnifiedApi_Rpc_GlobalSettingToCommon_Rpc_Subscription_GlobalSettingMappingRules(expression);
-            // SubscriptionStatus
-            ApplyCommon_Foundation_Common_Rpc_Subscription_SubscriptionStatusToUnifiedApi_Rpc_UserStatusMappingRules(expression);
+            // The rules of TypeMapper.2 to .5
+            CreateBundleApplicationMap(expression);
+            CreatePackageMap(expression);
+            CreateProductMap(expression);
+            CreateUpsellProductMap(expression);
+            RegisterConfiguration(expression);
+            RegisterSubscriptionPeriod(expression);
+            RegisterCreditCard(expression);
+            MapPurchaseResponses(expression);
+            MapVpnAuthResponse(expression);
+            MapSignInInfo(expression);
+            MapSignUpInfo(expression);
+            MapStoreAuthResponse(expression);
+            MapDeviceLinkStatus(expression);
+            MapRedeemStatus(expression);
+            MapGoogleSigninStatus(expression);
+            MapSupportChatParameters(expression);
+            MapUpsellType(expression);
+            MappingVpnAuthenticationTokenType(expression);
+            MappingBandwidth(expression);
+            MappingBandwidthStatus(expression);
 
             // Runs after every CreateMap call above, so it also reaches maps AutoMapper builds on
             // its own for nested members. Adding maps after this point would not change which
             // rules it sees.
-            expression.Internal().ForAllMaps((tm, me) =>
+            expression.ForAllMaps((tm, me) =>
             {
                 if (IsContractClass(tm.SourceType) && IsGeneratedMessageType(tm.DestinationType))
                 {
@@ -88,7 +81,7 @@ namespace Foundation.UnifiedApi
                     // the early return.
                     me.ForAllMembers(opt =>
                     {
-                        var destTypeInfo = opt.DestinationMember.GetUnderlyingType();
+                        var destTypeInfo = opt.DestinationMember.GetMemberType();
                         if (!destTypeInfo.IsEnum || !IsContractClass(destTypeInfo))
                         {
                             return;
@@ -102,7 +95,7 @@ namespace Foundation.UnifiedApi
 
             // NullLoggerFactory keeps AutoMapper's own diagnostics out of the logs. Map validity
             // is only checked when the configuration is built here.
-            var configuration = new MapperConfiguration(expression, NullLoggerFactory.Instance);
+            var configuration = new MapperConfiguration(expression);
             var mapper = configuration.CreateMapper();
 
             return mapper;
