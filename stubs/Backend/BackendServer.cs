@@ -126,8 +126,8 @@ namespace Velbelor.Stubs.Backend
 		{
 			var email = EmailOf(token) ?? string.Empty;
 			var paid = _premium.TryGetValue(email, out var p) && p;
-			var status = new UserStatus { Login = email };
-			if (paid) status.Packages.Add(new Package { Id = "elite", Name = "Elite", ExpirationTime = Now + 30 * 86400 });
+			var status = new UserStatus { Login = email, IsAnonymous = email.Length == 0 };
+			if (paid) status.Packages.Add(new Package { ExpirationTime = Google.Protobuf.WellKnownTypes.Timestamp.FromDateTime(DateTime.UtcNow.AddDays(30)), Id = Package.Types.Id.Premium });
 			return status;
 		}
 

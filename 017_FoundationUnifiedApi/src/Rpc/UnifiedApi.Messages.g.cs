@@ -1461,8 +1461,8 @@ namespace Foundation.UnifiedApi.Rpc {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public Package(Package other) : this() {
       id_ = other.id_;
-      name_ = other.name_;
-      expirationTime_ = other.expirationTime_;
+      expirationTime_ = other.expirationTime_ != null ? other.expirationTime_.Clone() : null;
+      isLifetime_ = other.isLifetime_;
       dataContractVersion_ = other.dataContractVersion_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
@@ -1472,36 +1472,36 @@ namespace Foundation.UnifiedApi.Rpc {
       return new Package(this);
     }
 
-    /// <summary>Field number for the "Id" field.</summary>
+    /// <summary>Field number for the "id" field.</summary>
     public const int IdFieldNumber = 1;
-    private string id_ = "";
+    private global::Foundation.UnifiedApi.Rpc.Package.Types.Id id_ = global::Foundation.UnifiedApi.Rpc.Package.Types.Id.FreePackageId;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public string Id {
+    public global::Foundation.UnifiedApi.Rpc.Package.Types.Id Id {
       get { return id_; }
       set {
-        id_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
-      }
-    }
-
-    /// <summary>Field number for the "Name" field.</summary>
-    public const int NameFieldNumber = 2;
-    private string name_ = "";
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public string Name {
-      get { return name_; }
-      set {
-        name_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+        id_ = value;
       }
     }
 
     /// <summary>Field number for the "ExpirationTime" field.</summary>
-    public const int ExpirationTimeFieldNumber = 3;
-    private long expirationTime_;
+    public const int ExpirationTimeFieldNumber = 2;
+    private global::Google.Protobuf.WellKnownTypes.Timestamp expirationTime_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public long ExpirationTime {
+    public global::Google.Protobuf.WellKnownTypes.Timestamp ExpirationTime {
       get { return expirationTime_; }
       set {
         expirationTime_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "IsLifetime" field.</summary>
+    public const int IsLifetimeFieldNumber = 3;
+    private bool isLifetime_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public bool IsLifetime {
+      get { return isLifetime_; }
+      set {
+        isLifetime_ = value;
       }
     }
 
@@ -1530,8 +1530,8 @@ namespace Foundation.UnifiedApi.Rpc {
         return true;
       }
       if (Id != other.Id) return false;
-      if (Name != other.Name) return false;
-      if (ExpirationTime != other.ExpirationTime) return false;
+      if (!object.Equals(ExpirationTime, other.ExpirationTime)) return false;
+      if (IsLifetime != other.IsLifetime) return false;
       if (DataContractVersion != other.DataContractVersion) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
@@ -1539,9 +1539,9 @@ namespace Foundation.UnifiedApi.Rpc {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
       int hash = 1;
-      if (Id.Length != 0) hash ^= Id.GetHashCode();
-      if (Name.Length != 0) hash ^= Name.GetHashCode();
-      if (ExpirationTime != 0L) hash ^= ExpirationTime.GetHashCode();
+      if (Id != global::Foundation.UnifiedApi.Rpc.Package.Types.Id.FreePackageId) hash ^= Id.GetHashCode();
+      if (expirationTime_ != null) hash ^= ExpirationTime.GetHashCode();
+      if (IsLifetime != false) hash ^= IsLifetime.GetHashCode();
       if (DataContractVersion != 0) hash ^= DataContractVersion.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -1561,17 +1561,17 @@ namespace Foundation.UnifiedApi.Rpc {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Id.Length != 0) {
-        output.WriteRawTag(10);
-        output.WriteString(Id);
+      if (Id != global::Foundation.UnifiedApi.Rpc.Package.Types.Id.FreePackageId) {
+        output.WriteRawTag(8);
+        output.WriteEnum((int) Id);
       }
-      if (Name.Length != 0) {
+      if (expirationTime_ != null) {
         output.WriteRawTag(18);
-        output.WriteString(Name);
+        output.WriteMessage(ExpirationTime);
       }
-      if (ExpirationTime != 0L) {
+      if (IsLifetime != false) {
         output.WriteRawTag(24);
-        output.WriteInt64(ExpirationTime);
+        output.WriteBool(IsLifetime);
       }
       if (DataContractVersion != 0) {
         output.WriteRawTag(32);
@@ -1585,14 +1585,14 @@ namespace Foundation.UnifiedApi.Rpc {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public int CalculateSize() {
       int size = 0;
-      if (Id.Length != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeStringSize(Id);
+      if (Id != global::Foundation.UnifiedApi.Rpc.Package.Types.Id.FreePackageId) {
+        size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Id);
       }
-      if (Name.Length != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeStringSize(Name);
+      if (expirationTime_ != null) {
+        size += 1 + pb::CodedOutputStream.ComputeMessageSize(ExpirationTime);
       }
-      if (ExpirationTime != 0L) {
-        size += 1 + pb::CodedOutputStream.ComputeInt64Size(ExpirationTime);
+      if (IsLifetime != false) {
+        size += 1 + 1;
       }
       if (DataContractVersion != 0) {
         size += 1 + pb::CodedOutputStream.ComputeInt32Size(DataContractVersion);
@@ -1608,14 +1608,17 @@ namespace Foundation.UnifiedApi.Rpc {
       if (other == null) {
         return;
       }
-      if (other.Id.Length != 0) {
+      if (other.Id != global::Foundation.UnifiedApi.Rpc.Package.Types.Id.FreePackageId) {
         Id = other.Id;
       }
-      if (other.Name.Length != 0) {
-        Name = other.Name;
+      if (other.expirationTime_ != null) {
+        if (expirationTime_ == null) {
+          ExpirationTime = new global::Google.Protobuf.WellKnownTypes.Timestamp();
+        }
+        ExpirationTime.MergeFrom(other.ExpirationTime);
       }
-      if (other.ExpirationTime != 0L) {
-        ExpirationTime = other.ExpirationTime;
+      if (other.IsLifetime != false) {
+        IsLifetime = other.IsLifetime;
       }
       if (other.DataContractVersion != 0) {
         DataContractVersion = other.DataContractVersion;
@@ -1636,16 +1639,19 @@ namespace Foundation.UnifiedApi.Rpc {
           default:
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
-          case 10: {
-            Id = input.ReadString();
+          case 8: {
+            Id = (global::Foundation.UnifiedApi.Rpc.Package.Types.Id) input.ReadEnum();
             break;
           }
           case 18: {
-            Name = input.ReadString();
+            if (expirationTime_ == null) {
+              ExpirationTime = new global::Google.Protobuf.WellKnownTypes.Timestamp();
+            }
+            input.ReadMessage(ExpirationTime);
             break;
           }
           case 24: {
-            ExpirationTime = input.ReadInt64();
+            IsLifetime = input.ReadBool();
             break;
           }
           case 32: {
@@ -1655,6 +1661,20 @@ namespace Foundation.UnifiedApi.Rpc {
         }
       }
     }
+
+    #region Nested types
+    /// <summary>Container for nested types declared in the Package message type.</summary>
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public static partial class Types {
+      internal enum Id {
+        [pbr::OriginalName("FREE_PACKAGE_ID")] FreePackageId = 0,
+        [pbr::OriginalName("PREMIUM")] Premium = 1,
+        [pbr::OriginalName("BUSINESS")] Business = 2,
+        [pbr::OriginalName("TEAMS")] Teams = 3,
+      }
+
+    }
+    #endregion
 
   }
 
@@ -2301,11 +2321,13 @@ namespace Foundation.UnifiedApi.Rpc {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public UserStatus(UserStatus other) : this() {
-      packages_ = other.packages_.Clone();
-      flags_ = other.flags_;
-      experiments_ = other.experiments_.Clone();
-      bundleConfig_ = other.bundleConfig_ != null ? other.bundleConfig_.Clone() : null;
+      isAnonymous_ = other.isAnonymous_;
       login_ = other.login_;
+      packages_ = other.packages_.Clone();
+      devicesUsed_ = other.devicesUsed_;
+      devicesMax_ = other.devicesMax_;
+      experiments_ = other.experiments_.Clone();
+      flags_ = other.flags_.Clone();
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
 
@@ -2314,50 +2336,19 @@ namespace Foundation.UnifiedApi.Rpc {
       return new UserStatus(this);
     }
 
-    /// <summary>Field number for the "Packages" field.</summary>
-    public const int PackagesFieldNumber = 1;
-    private static readonly pb::FieldCodec<global::Foundation.UnifiedApi.Rpc.Package> _repeated_packages_codec
-        = pb::FieldCodec.ForMessage(10, global::Foundation.UnifiedApi.Rpc.Package.Parser);
-    private readonly pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.Package> packages_ = new pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.Package>();
+    /// <summary>Field number for the "IsAnonymous" field.</summary>
+    public const int IsAnonymousFieldNumber = 1;
+    private bool isAnonymous_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.Package> Packages {
-      get { return packages_; }
-    }
-
-    /// <summary>Field number for the "Flags" field.</summary>
-    public const int FlagsFieldNumber = 2;
-    private int flags_;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public int Flags {
-      get { return flags_; }
+    public bool IsAnonymous {
+      get { return isAnonymous_; }
       set {
-        flags_ = value;
-      }
-    }
-
-    /// <summary>Field number for the "Experiments" field.</summary>
-    public const int ExperimentsFieldNumber = 3;
-    private static readonly pb::FieldCodec<global::Foundation.UnifiedApi.Rpc.KeyValue> _repeated_experiments_codec
-        = pb::FieldCodec.ForMessage(26, global::Foundation.UnifiedApi.Rpc.KeyValue.Parser);
-    private readonly pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue> experiments_ = new pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue>();
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue> Experiments {
-      get { return experiments_; }
-    }
-
-    /// <summary>Field number for the "BundleConfig" field.</summary>
-    public const int BundleConfigFieldNumber = 4;
-    private global::Foundation.UnifiedApi.Rpc.BundleConfig bundleConfig_;
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public global::Foundation.UnifiedApi.Rpc.BundleConfig BundleConfig {
-      get { return bundleConfig_; }
-      set {
-        bundleConfig_ = value;
+        isAnonymous_ = value;
       }
     }
 
     /// <summary>Field number for the "Login" field.</summary>
-    public const int LoginFieldNumber = 5;
+    public const int LoginFieldNumber = 2;
     private string login_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public string Login {
@@ -2365,6 +2356,58 @@ namespace Foundation.UnifiedApi.Rpc {
       set {
         login_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
+    }
+
+    /// <summary>Field number for the "Packages" field.</summary>
+    public const int PackagesFieldNumber = 3;
+    private static readonly pb::FieldCodec<global::Foundation.UnifiedApi.Rpc.Package> _repeated_packages_codec
+        = pb::FieldCodec.ForMessage(26, global::Foundation.UnifiedApi.Rpc.Package.Parser);
+    private readonly pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.Package> packages_ = new pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.Package>();
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.Package> Packages {
+      get { return packages_; }
+    }
+
+    /// <summary>Field number for the "DevicesUsed" field.</summary>
+    public const int DevicesUsedFieldNumber = 4;
+    private int devicesUsed_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public int DevicesUsed {
+      get { return devicesUsed_; }
+      set {
+        devicesUsed_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "DevicesMax" field.</summary>
+    public const int DevicesMaxFieldNumber = 5;
+    private int devicesMax_;
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public int DevicesMax {
+      get { return devicesMax_; }
+      set {
+        devicesMax_ = value;
+      }
+    }
+
+    /// <summary>Field number for the "Experiments" field.</summary>
+    public const int ExperimentsFieldNumber = 6;
+    private static readonly pb::FieldCodec<global::Foundation.UnifiedApi.Rpc.KeyValue> _repeated_experiments_codec
+        = pb::FieldCodec.ForMessage(50, global::Foundation.UnifiedApi.Rpc.KeyValue.Parser);
+    private readonly pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue> experiments_ = new pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue>();
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue> Experiments {
+      get { return experiments_; }
+    }
+
+    /// <summary>Field number for the "Flags" field.</summary>
+    public const int FlagsFieldNumber = 7;
+    private static readonly pb::FieldCodec<global::Foundation.UnifiedApi.Rpc.KeyValue> _repeated_flags_codec
+        = pb::FieldCodec.ForMessage(58, global::Foundation.UnifiedApi.Rpc.KeyValue.Parser);
+    private readonly pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue> flags_ = new pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue>();
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    public pbc::RepeatedField<global::Foundation.UnifiedApi.Rpc.KeyValue> Flags {
+      get { return flags_; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -2380,22 +2423,26 @@ namespace Foundation.UnifiedApi.Rpc {
       if (ReferenceEquals(other, this)) {
         return true;
       }
-      if(!packages_.Equals(other.packages_)) return false;
-      if (Flags != other.Flags) return false;
-      if(!experiments_.Equals(other.experiments_)) return false;
-      if (!object.Equals(BundleConfig, other.BundleConfig)) return false;
+      if (IsAnonymous != other.IsAnonymous) return false;
       if (Login != other.Login) return false;
+      if(!packages_.Equals(other.packages_)) return false;
+      if (DevicesUsed != other.DevicesUsed) return false;
+      if (DevicesMax != other.DevicesMax) return false;
+      if(!experiments_.Equals(other.experiments_)) return false;
+      if(!flags_.Equals(other.flags_)) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
       int hash = 1;
-      hash ^= packages_.GetHashCode();
-      if (Flags != 0) hash ^= Flags.GetHashCode();
-      hash ^= experiments_.GetHashCode();
-      if (bundleConfig_ != null) hash ^= BundleConfig.GetHashCode();
+      if (IsAnonymous != false) hash ^= IsAnonymous.GetHashCode();
       if (Login.Length != 0) hash ^= Login.GetHashCode();
+      hash ^= packages_.GetHashCode();
+      if (DevicesUsed != 0) hash ^= DevicesUsed.GetHashCode();
+      if (DevicesMax != 0) hash ^= DevicesMax.GetHashCode();
+      hash ^= experiments_.GetHashCode();
+      hash ^= flags_.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -2414,20 +2461,25 @@ namespace Foundation.UnifiedApi.Rpc {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      packages_.WriteTo(ref output, _repeated_packages_codec);
-      if (Flags != 0) {
-        output.WriteRawTag(16);
-        output.WriteInt32(Flags);
-      }
-      experiments_.WriteTo(ref output, _repeated_experiments_codec);
-      if (bundleConfig_ != null) {
-        output.WriteRawTag(34);
-        output.WriteMessage(BundleConfig);
+      if (IsAnonymous != false) {
+        output.WriteRawTag(8);
+        output.WriteBool(IsAnonymous);
       }
       if (Login.Length != 0) {
-        output.WriteRawTag(42);
+        output.WriteRawTag(18);
         output.WriteString(Login);
       }
+      packages_.WriteTo(ref output, _repeated_packages_codec);
+      if (DevicesUsed != 0) {
+        output.WriteRawTag(32);
+        output.WriteInt32(DevicesUsed);
+      }
+      if (DevicesMax != 0) {
+        output.WriteRawTag(40);
+        output.WriteInt32(DevicesMax);
+      }
+      experiments_.WriteTo(ref output, _repeated_experiments_codec);
+      flags_.WriteTo(ref output, _repeated_flags_codec);
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
       }
@@ -2436,17 +2488,21 @@ namespace Foundation.UnifiedApi.Rpc {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public int CalculateSize() {
       int size = 0;
-      size += packages_.CalculateSize(_repeated_packages_codec);
-      if (Flags != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Flags);
-      }
-      size += experiments_.CalculateSize(_repeated_experiments_codec);
-      if (bundleConfig_ != null) {
-        size += 1 + pb::CodedOutputStream.ComputeMessageSize(BundleConfig);
+      if (IsAnonymous != false) {
+        size += 1 + 1;
       }
       if (Login.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Login);
       }
+      size += packages_.CalculateSize(_repeated_packages_codec);
+      if (DevicesUsed != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeInt32Size(DevicesUsed);
+      }
+      if (DevicesMax != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeInt32Size(DevicesMax);
+      }
+      size += experiments_.CalculateSize(_repeated_experiments_codec);
+      size += flags_.CalculateSize(_repeated_flags_codec);
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
       }
@@ -2458,20 +2514,21 @@ namespace Foundation.UnifiedApi.Rpc {
       if (other == null) {
         return;
       }
-      packages_.Add(other.packages_);
-      if (other.Flags != 0) {
-        Flags = other.Flags;
-      }
-      experiments_.Add(other.experiments_);
-      if (other.bundleConfig_ != null) {
-        if (bundleConfig_ == null) {
-          BundleConfig = new global::Foundation.UnifiedApi.Rpc.BundleConfig();
-        }
-        BundleConfig.MergeFrom(other.BundleConfig);
+      if (other.IsAnonymous != false) {
+        IsAnonymous = other.IsAnonymous;
       }
       if (other.Login.Length != 0) {
         Login = other.Login;
       }
+      packages_.Add(other.packages_);
+      if (other.DevicesUsed != 0) {
+        DevicesUsed = other.DevicesUsed;
+      }
+      if (other.DevicesMax != 0) {
+        DevicesMax = other.DevicesMax;
+      }
+      experiments_.Add(other.experiments_);
+      flags_.Add(other.flags_);
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
 
@@ -2488,27 +2545,32 @@ namespace Foundation.UnifiedApi.Rpc {
           default:
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
-          case 10: {
-            packages_.AddEntriesFrom(ref input, _repeated_packages_codec);
+          case 8: {
+            IsAnonymous = input.ReadBool();
             break;
           }
-          case 16: {
-            Flags = input.ReadInt32();
+          case 18: {
+            Login = input.ReadString();
             break;
           }
           case 26: {
+            packages_.AddEntriesFrom(ref input, _repeated_packages_codec);
+            break;
+          }
+          case 32: {
+            DevicesUsed = input.ReadInt32();
+            break;
+          }
+          case 40: {
+            DevicesMax = input.ReadInt32();
+            break;
+          }
+          case 50: {
             experiments_.AddEntriesFrom(ref input, _repeated_experiments_codec);
             break;
           }
-          case 34: {
-            if (bundleConfig_ == null) {
-              BundleConfig = new global::Foundation.UnifiedApi.Rpc.BundleConfig();
-            }
-            input.ReadMessage(BundleConfig);
-            break;
-          }
-          case 42: {
-            Login = input.ReadString();
+          case 58: {
+            flags_.AddEntriesFrom(ref input, _repeated_flags_codec);
             break;
           }
         }
