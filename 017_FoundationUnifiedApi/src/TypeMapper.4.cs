@@ -14,21 +14,21 @@ namespace Foundation.UnifiedApi
 
         private static void MapPurchaseResponses (IProfileExpression e)
         {
-            // The fields of PurchaseReceipt are enums cast from the raw values on the message, so
+            // The enum fields of PurchaseReceipt are cast from the raw values on the message, so
             // an underlying value outside the target enum still converts, just as an unnamed
-            // value.
+            // value; the subscription and the proposed upsell go through their own maps.
             e.CreateMap<PurchaseResponse, PurchaseReceipt>()
-                .ForMember(r => r.Error, c =>c.MapFrom(s => (PurchaseError)s.Error))
-                .ForMember(r => r.Subscription, c => c.MapFrom(s => (SubscriptionStatus)s.Subscription))
-                .ForMember(r => r.ProposedUpsell, c => c.MapFrom(s => (UpsellProduct)s.ProposedUpsell))
+                .ForMember(r => r.Error, c =>c.MapFrom(s => (PurchaseError)s.PurchaseStatus))
+                .ForMember(r => r.Subscription, c => c.MapFrom(s => s.UserStatus))
+                .ForMember(r => r.ProposedUpsell, c => c.MapFrom(s => s.UpsellData))
                 .ForMember(r => r.DeclineReason, c => c.MapFrom(s => (PurchaseDeclineReason)s.DeclineReason));
             // The upsell response fills the same PurchaseReceipt with the same member rules, so
             // callers see one receipt shape for both purchase paths; a change to one map should be
             // mirrored in the other.
             e.CreateMap<UpsellPurchaseResponse, PurchaseReceipt>()
                 .ForMember(r => r.Error, c => c.MapFrom(s => (PurchaseError)s.Error))
-                .ForMember(r => r.Subscription, c => c.MapFrom(s => (SubscriptionStatus)s.Subscription))
-                .ForMember(r => r.ProposedUpsell, c => c.MapFrom(s => (UpsellProduct)s.ProposedUpsell))
+                .ForMember(r => r.Subscription, c => c.MapFrom(s => s.Subscription))
+                .ForMember(r => r.ProposedUpsell, c => c.MapFrom(s => s.ProposedUpsell))
                 .ForMember(r => r.DeclineReason, c => c.MapFrom(s => (PurchaseDeclineReason)s.DeclineReason));
         }
 
@@ -36,9 +36,9 @@ namespace Foundation.UnifiedApi
         {
             // The Jwt field is cast explicitly to string for the mapping.
             e.CreateMap<VPNAuthResponse, VpnAuthenticationResult>()
-                .ForMember(r => r.AuthenticationMethod, c => c.MapFrom(s => (VpnAuthenticationMethod)s.AuthenticationMethod))
-                .ForMember(r => r.Jwt, c => c.MapFrom(s => (string)s.Jwt))
-                .ForMember(r => r.Subscription, c => c.MapFrom(s => (SubscriptionStatus)s.Subscription));
+                .ForMember(r => r.AuthenticationMethod, c => c.MapFrom(s => (VpnAuthenticationMethod)s.AuthMethod))
+                .ForMember(r => r.Jwt, c => c.MapFrom(s => (string)s.JWT))
+                .ForMember(r => r.Subscription, c => c.MapFrom(s => s.UserStatus));
         }
         private static void MapSignInInfo (IProfileExpression e)
         {

@@ -21,42 +21,39 @@ namespace Foundation.UnifiedApi
             // BandwidthResponse-to-BandwidthStatus map. MemberList.Destination means configuration
             // validation requires every Bandwidth member to be mapped.
             e.CreateMap<Rpc.BandwidthResponse, Subscription.Bandwidth>(MemberList.Destination)
-                .ForMember(it => it.Last24Hours, x => x.MapFrom(it => it.Last24HoursValue))
-                .ForMember(it => it.SoftLimit, x => x.MapFrom(it => it.SoftLimit24))
+                .ForMember(it => it.Last24Hours, x => x.MapFrom(it => ParseBandwidth(it)))
+                .ForMember(it => it.SoftLimit, x => x.MapFrom(it => (long)it.SoftLimitBytes))
                 .ForMember(it => it.Status, x => x.MapFrom(it => it));
         }
 
         private static void MappingBandwidthStatus(IProfileExpression e)
         {
-            // Last24Hours chooses the window. When it is set, the duration, consumption and limit
-            // all come from the 24-hour fields. Otherwise they come from the one-hour fields. The
-            // remaining reset time is taken against DateTime.UtcNow when the mapping runs, so it
-            // is negative once NextResetTime has passed.
+            // The window, consumption and limit come from the status the server computed. The
+            // remaining reset time is the server's too, and the next period starts at its reset
+            // timestamp (Unix seconds).
             e.CreateMap<Rpc.BandwidthResponse, Subscription.BandwidthStatus>(MemberList.Destination)
-                .ForMember(it => it.PeriodDuration, x => x.MapFrom(it => it.Last24Hours ? TimeSpan.FromHours(24) : TimeSpan.FromHours(1)))
-                .ForMember(it => it.Consumed, x => x.MapFrom(it => it.Last24Hours ? it.Last24HoursValue : it.LastHourValue))
-                .ForMember(it => it.Limit, x => x.MapFrom(it => it.Last24Hours ? it.SoftLimit24 : it.SoftLimit))
-                .ForMember(it => it.IsLimitReached, x => x.MapFrom(it => it.Status == Rpc.BandwidthStatus.LimitReached))
-                .ForMember(it => it.ResetTimeRemaining, x => x.MapFrom(it => UnixSecondsToDateTime(it.NextResetTime) - DateTime.UtcNow))
-                .ForMember(it => it.NextPeriodStart, x => x.MapFrom(it => UnixSecondsToDateTime(it.NextResetTime)));
+                .ForMember(it => it.PeriodDuration, x => x.MapFrom(it => TimeSpan.FromSeconds(it.BandwidthStatus.PeriodDurationSeconds)))
+                .ForMember(it => it.Consumed, x => x.MapFrom(it => it.BandwidthStatus.ConsumedBytes))
+                .ForMember(it => it.Limit, x => x.MapFrom(it => it.BandwidthStatus.LimitBytes))
+                .ForMember(it => it.IsLimitReached, x => x.MapFrom(it => it.BandwidthStatus.IsLimitReached))
+                .ForMember(it => it.ResetTimeRemaining, x => x.MapFrom(it => TimeSpan.FromSeconds(it.BandwidthStatus.ResetSecondsRemaining)))
+                .ForMember(it => it.NextPeriodStart, x => x.MapFrom(it => UnixSecondsToDateTime((ulong)it.BandwidthStatus.ResetSecondsTimestamp)));
 
-            // Same rules as the BandwidthResponse map, for the limit-reached message. Here
-            // Limit_reached and Next_reset_time go through Convert before use.
+            // Same rules as the BandwidthResponse map, for the limit-reached message.
             e.CreateMap<Rpc.BandwidthLimitReachedResponse, Subscription.BandwidthStatus>(MemberList.Destination)
-                .ForMember(it => it.PeriodDuration, x => x.MapFrom(it => it.Last_24_Hours ? TimeSpan.FromHours(24) : TimeSpan.FromHours(1)))
-                .ForMember(it => it.Consumed, x => x.MapFrom(it => it.Last_24_Hours ? it.Last_24_Hours_value : it.Last_Hour_value))
-                .ForMember(it => it.Limit, x => x.MapFrom(it => it.Last_24_Hours ? it.Last_24_Hours_softLimitValue : it.Last_Hour_softLimitValue))
-                .ForMember(it => it.IsLimitReached, x => x.MapFrom(it => Convert.ToBoolean(it.Limit_reached)))
-                .ForMember(it => it.ResetTimeRemaining, x => x.MapFrom(it => UnixSecondsToDateTime(Convert.ToUInt64(it.Next_reset_time)) - DateTime.UtcNow))
-                .ForMember(it => it.NextPeriodStart, x => x.MapFrom(it => UnixSecondsToDateTime(Convert.ToUInt64(it.Next_reset_time))));
+                .ForMember(it => it.PeriodDuration, x => x.MapFrom(it => TimeSpan.FromSeconds(it.BandwidthStatus.PeriodDurationSeconds)))
+                .ForMember(it => it.Consumed, x => x.MapFrom(it => it.BandwidthStatus.ConsumedBytes))
+                .ForMember(it => it.Limit, x => x.MapFrom(it => it.BandwidthStatus.LimitBytes))
+                .ForMember(it => it.IsLimitReached, x => x.MapFrom(it => it.BandwidthStatus.IsLimitReached))
+                .ForMember(it => it.ResetTimeRemaining, x => x.MapFrom(it => TimeSpan.FromSeconds(it.BandwidthStatus.ResetSecondsRemaining)))
+                .ForMember(it => it.NextPeriodStart, x => x.MapFrom(it => UnixSecondsToDateTime((ulong)it.BandwidthStatus.ResetSecondsTimestamp)));
         }
 
         private static DateTime UnixSecondsToDateTime(ulong seconds)
         {
-            // The result stays default unless TryFromUnixTimeSeconds sets it through the ref
-            // argument.
+            // The result is default unless TryFromUnixTimeSeconds succeeds.
             DateTimeOffset result = default;
-            Foundation.Common.Chrono.TryFromUnixTimeSeconds((long)seconds, ref result);
+            Foundation.Common.Chrono.TryFromUnixTimeSeconds((long)seconds, out result);
             return result.UtcDateTime;
         }
 
@@ -67,7 +64,7 @@ namespace Foundation.UnifiedApi
         private static DateTime TimestampToDateTime(Timestamp timestamp)
         {
             DateTimeOffset result = default;
-            Foundation.Common.Chrono.TryFromUnixTimeSeconds(timestamp.Seconds, ref result);
+            Foundation.Common.Chrono.TryFromUnixTimeSeconds(timestamp.Seconds, out result);
             return result.UtcDateTime;
         }
     }

@@ -38,6 +38,12 @@ namespace Foundation.UnifiedApi
         /// Keeps only bits that some TDst member shares. With src 0b1011 and members 1, 2 and 4,
         /// the result is 3, and bit 8 is dropped.
         /// </summary>
+        private static TDst EnumValueConverter<TSrc, TDst>(TSrc source) where TSrc : Enum where TDst : struct, Enum
+        {
+            // By number: the link statuses and DeviceLinkStatus share their values (HTTP codes).
+            return (TDst)Enum.ToObject(typeof(TDst), Convert.ToInt32(source, CultureInfo.InvariantCulture));
+        }
+
         private static TDst MapFlags<TDst>(int src) where TDst : Enum
         {
             var res = 0;
@@ -70,7 +76,7 @@ namespace Foundation.UnifiedApi
                 {
                     // A bad entry is logged and skipped, so the total covers the parseable entries
                     // only.
-                    NMAKMHJECOAPEECGGKICMJNIMCHHBEFPDGAE.Error(CultureInfo.InvariantCulture, "Unable to parse bandwidth as a 64-bit integer: {0}", str);
+                    _Logger.Error(CultureInfo.InvariantCulture, "Unable to parse bandwidth as a 64-bit integer: {0}", str);
                 }
 
             return total;

@@ -17,7 +17,7 @@ namespace Foundation.UnifiedApi
 {
     internal static partial class TypeMapper
     {
-        private static readonly ILogger _Logger;
+        private static readonly ILogger _Logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
         /// Each call builds a fresh configuration and mapper. The registration order below only
