@@ -4,11 +4,13 @@
 //   it answers sign in/up/out, device linking, subscription status and configuration, bandwidth,
 //   VPN authentication and service discovery from the data it keeps. Every purchase and subscription
 //   answer is unpaid, unless a test's own call (SetPremium) says otherwise;
-// - the update server: GET /update/{file} serves the files of the folder it is given (update
-//   configuration, installer);
+// - the update server: GET /updates/windows_update_v1 is the update configuration the updater reads
+//   (latest version, address and MD5 of the folder's installer.exe), GET /updates/{file} a file of
+//   the folder it is given;
 // - the trackers (GPR event batches, Google Analytics hits, Kochava posts, crash reports): every
 //   other POST is recorded under its first path segment, read back with GET /_records/{kind}.
-// Start: Backend.exe [port] [files folder] (or VELBELOR_BACKEND_PORT / VELBELOR_BACKEND_FILES).
+// Start: mono stubs/Backend/bin/Debug/net48/Backend.exe [port] [files folder] (or VELBELOR_BACKEND_PORT,
+// default 5080 as the updater's App.config; VELBELOR_BACKEND_FILES; VELBELOR_BACKEND_UPDATE_VERSION).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -67,6 +69,12 @@ namespace Velbelor.Stubs.Backend
 		}
 
 		public Uri BaseAddress { get; }
+
+		/// <summary>The name of the update configuration the updater reads (its UpdateConfigUrl).</summary>
+		public const string UpdateConfigName = "windows_update_v1";
+
+		/// <summary>The version the update configuration offers.</summary>
+		public int UpdateVersion { get; set; } = int.Parse(Environment.GetEnvironmentVariable("VELBELOR_BACKEND_UPDATE_VERSION") ?? "0");
 
 		public long DailyLimitBytes { get; set; } = 500L * 1024 * 1024;
 
@@ -159,11 +167,11 @@ namespace Velbelor.Stubs.Backend
 			byte[] body;
 			using (var ms = new MemoryStream()) { request.InputStream.CopyTo(ms); body = ms.ToArray(); }
 
-			if (request.HttpMethod == "GET" && path.StartsWith("/update/", StringComparison.Ordinal))
+			if (request.HttpMethod == "GET" && path.StartsWith("/updates/", StringComparison.Ordinal))
 			{
-				var file = _files == null ? null : Path.Combine(_files, Path.GetFileName(path));
-				if (file == null || !File.Exists(file)) { context.Response.StatusCode = 404; return; }
-				Write(context, File.ReadAllBytes(file));
+				var data = UpdateFile(Path.GetFileName(path));
+				if (data == null) { context.Response.StatusCode = 404; return; }
+				Write(context, data);
 				return;
 			}
 			if (request.HttpMethod == "GET" && path.StartsWith("/_records/", StringComparison.Ordinal))
@@ -196,6 +204,22 @@ namespace Velbelor.Stubs.Backend
 			}
 		}
 
+		/// <summary>
+		/// A file of the files folder; the update configuration the updater reads, unless the folder
+		/// holds one, names the folder's installer.exe with its MD5 and UpdateVersion.
+		/// </summary>
+		private byte[] UpdateFile(string name)
+		{
+			var file = _files == null ? null : Path.Combine(_files, name);
+			if (file != null && File.Exists(file)) return File.ReadAllBytes(file);
+			var installer = _files == null ? null : Path.Combine(_files, "installer.exe");
+			if (name != UpdateConfigName || installer == null || !File.Exists(installer)) return null;
+			string checksum;
+			using (var md5 = MD5.Create()) checksum = BitConverter.ToString(md5.ComputeHash(File.ReadAllBytes(installer))).Replace("-", string.Empty).ToLowerInvariant();
+			var config = new Dictionary<string, object> { ["latest_version"] = UpdateVersion, ["update_url"] = BaseAddress + "updates/installer.exe", ["checksum"] = checksum };
+			return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(config));
+		}
+
 		private static Aes Aes(string key)
 		{
 			var aes = System.Security.Cryptography.Aes.Create();
@@ -224,7 +248,7 @@ namespace Velbelor.Stubs.Backend
 
 		public static void Main(string[] args)
 		{
-			var port = int.Parse(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("VELBELOR_BACKEND_PORT") ?? "18080");
+			var port = int.Parse(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("VELBELOR_BACKEND_PORT") ?? "5080");
 			var files = args.Length > 1 ? args[1] : Environment.GetEnvironmentVariable("VELBELOR_BACKEND_FILES");
 			using (var server = new BackendServer(port, files))
 			{
