@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Threading;
-using Foundation.Extensions;
+using Foundation.Common;
 
 namespace Velbelor.Windows.Updater
 {

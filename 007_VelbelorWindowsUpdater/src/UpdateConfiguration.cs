@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -13,7 +14,7 @@ namespace Velbelor.Windows.Updater
         private const string UpdateUrlKey = "update_url";
         private const string ChecksumKey = "checksum";
 
-        private const string UpdateConfigUrl = "https://config.example/updates/windows_update_v1";
+        private static readonly string UpdateConfigUrl = ConfigurationManager.AppSettings["UpdateConfigUrl"] ?? "https://config.example/updates/windows_update_v1";
 
         public int LatestVersion
         {
