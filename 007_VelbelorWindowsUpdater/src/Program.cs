@@ -14,7 +14,8 @@ namespace Velbelor.Windows.Updater
         private const string MutexName = "Velbelor.Windows.Updater.single.mutex.object";
         private static readonly Mutex Mutex = new Mutex(true, MutexName);
 
-        private static LoadingView s_popupLoadingView;
+        // object rather than LoadingView: Program then loads without WPF, so under Mono it runs up to the view.
+        private static object s_popupLoadingView;
         private static int s_latestVersion;
 
         [STAThread]
@@ -85,8 +86,9 @@ namespace Velbelor.Windows.Updater
 
         private static void ShowLoading()
         {
-            s_popupLoadingView = new LoadingView();
-            s_popupLoadingView.ShowDialog();
+            var popupLoadingView = new LoadingView();
+            s_popupLoadingView = popupLoadingView;
+            popupLoadingView.ShowDialog();
         }
 
         private static void OpenVelbelor()
