@@ -1,0 +1,152 @@
+// Stand-in for the VPN engine hydra.exe (an outside program: device driver and tunnel), which the
+// launcher starts and the engine client MelraDor (011_FoundationExtProcHydra) drives. It opens no
+// device and carries no traffic: it answers the client's calls on the control channel as the engine
+// would, reports the states in order, counts traffic while "connected", stops on request and exits.
+//
+// Channel: the process prints "port N" as its first output line, then takes one control connection
+// on 127.0.0.1:N. One command per line, answered by "ok [value]" or "fail message"; the engine also
+// sends "state N" (0 disconnected, 1 connecting, 2 connected, 3 disconnecting) and "error N"
+// (1 no valid configuration, 2 no network device) lines on its own. On Windows it also sets the
+// ready event the launcher named with --event=NAME.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace Hydra
+{
+	internal static class Program
+	{
+		private const long RxBytesPerSecond = 64 * 1024;
+		private const long TxBytesPerSecond = 16 * 1024;
+
+		private static StreamWriter mWriter;
+		private static string mConfiguration;
+		private static bool mDevice;
+		private static bool mConnected;
+		private static Guid mSessionId;
+		private static readonly Stopwatch mConnectedTime = new Stopwatch();
+
+		private static int Main(string[] args)
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Console.Out.WriteLine("port " + ((IPEndPoint)listener.LocalEndpoint).Port);
+			Console.Out.Flush();
+			SetReadyEvent(args);
+
+			using (TcpClient client = listener.AcceptTcpClient())
+			{
+				listener.Stop();
+				var reader = new StreamReader(client.GetStream(), Encoding.UTF8);
+				mWriter = new StreamWriter(client.GetStream(), new UTF8Encoding(false)) { AutoFlush = true };
+				Send("state 0");
+
+				string line;
+				while ((line = reader.ReadLine()) != null)
+				{
+					string[] words = line.Split(new[] { ' ' }, 2);
+					if (!Answer(words[0], words.Length > 1 ? words[1] : string.Empty))
+						break;
+				}
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// Answers one command; false once the engine has stopped.
+		/// </summary>
+		private static bool Answer(string command, string argument)
+		{
+			switch (command)
+			{
+				case "config":
+					mConfiguration = Encoding.UTF8.GetString(Convert.FromBase64String(argument));
+					Send("ok");
+					break;
+				case "device":
+					mDevice = true;
+					Send("ok 1");
+					break;
+				case "storage":
+				case "set":
+				case "interface":
+				case "dns":
+				case "protect":
+				case "release":
+					Send("ok");
+					break;
+				case "start":
+					Send("ok");
+					Start();
+					break;
+				case "traffic":
+					long seconds = mConnectedTime.ElapsedMilliseconds;
+					Send("ok " + seconds * RxBytesPerSecond / 1000 + " " + seconds * TxBytesPerSecond / 1000);
+					break;
+				case "info":
+					Send(mConnected ? "ok c=localhost,0,127.0.0.1,0,0" : "ok");
+					break;
+				case "session":
+					Send("ok " + mSessionId);
+					break;
+				case "version":
+					Send("ok 1.0.0.0");
+					break;
+				case "stop":
+					Send("ok");
+					Send("state 3");
+					mConnected = false;
+					mConnectedTime.Stop();
+					Send("state 0");
+					return false;
+				default:
+					Send("fail unknown command " + command);
+					break;
+			}
+			return true;
+		}
+
+		private static void Start()
+		{
+			// The engine takes a JSON object as configuration and needs its network device first.
+			if (mConfiguration == null || !mConfiguration.TrimStart().StartsWith("{", StringComparison.Ordinal))
+			{
+				Send("error 1");
+				return;
+			}
+			if (!mDevice)
+			{
+				Send("error 2");
+				return;
+			}
+
+			mSessionId = Guid.NewGuid();
+			Send("state 1");
+			Thread.Sleep(100);
+			mConnected = true;
+			mConnectedTime.Start();
+			Send("state 2");
+		}
+
+		private static void Send(string line) => mWriter.WriteLine(line);
+
+		private static void SetReadyEvent(string[] args)
+		{
+			foreach (string arg in args)
+			{
+				// Named events reach other processes on Windows only; elsewhere the port line alone
+				// tells that the engine is ready.
+				if (arg.StartsWith("--event=", StringComparison.Ordinal)
+					&& EventWaitHandle.TryOpenExisting(arg.Substring(8), out EventWaitHandle ready))
+				{
+					using (ready)
+						ready.Set();
+				}
+			}
+		}
+	}
+}
