@@ -87,7 +87,7 @@ namespace Foundation.Vpn.Hydra
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal AuthorizationStringBuilder ipAdress(IPAddress address)
         {
-            this.Construct(IpAddressField).WriteTo(this.output, BitConverter.ToUInt32(address.GetAddressBytes().Reverse().ToArray(), 0));
+            this.Construct(IpAddressField).WriteTo(this.output, BitConverter.ToUInt32(Enumerable.Reverse(address.GetAddressBytes()).ToArray(), 0));
             return this;
         }
 

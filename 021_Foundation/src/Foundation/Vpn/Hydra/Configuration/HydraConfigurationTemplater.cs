@@ -3,7 +3,6 @@ using Foundation.Vpn.Hydra.Configuration;
 using Foundation.Vpn.Hydra.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Foundation.Vpn.Hydra.Json;
 
 namespace Foundation.Vpn.Hydra.Configuration {
     static partial class HydraConfigurationTemplater {
@@ -17,7 +16,7 @@ namespace Foundation.Vpn.Hydra.Configuration {
         /// Each optional field is written only when it is non-blank, so the template's own value,
         /// if any, is kept otherwise.
         /// </summary>
-        public static string BuildConfiguration(HydraConfiguration configuration) {
+        public static string BuildConfiguration(Model.HydraConfiguration configuration) {
             var root = JObject.Parse(ConfigurationTemplate);
             // The template must have an "outbounds" array with at least one entry. Otherwise this
             // is null and the assignment below throws.
@@ -33,7 +32,7 @@ namespace Foundation.Vpn.Hydra.Configuration {
             // entry.
             root[nameof(configuration.GetAdditionalSettings)] = configuration.GetAdditionalSettings();
 
-            return HydraConfigurationFormatter.Format(root.ToString(Formatting.None), configuration.FormatArgument);
+            return Patch.HydraConfigurationPatcher.PatchConfig(root.ToString(Formatting.None), configuration.FormatArgument);
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using Foundation.Vpn.Hydra.Json;
 
 namespace Foundation.Vpn.Hydra.Model {
     /// <summary>
