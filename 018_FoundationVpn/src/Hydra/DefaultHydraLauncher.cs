@@ -95,7 +95,7 @@ namespace Foundation.Vpn.Hydra
 
 					// On success the event handle and process belong to the returned parameters
 					// and are not disposed here.
-					result = new MelraDorConnectParameters(eventName, eventWaitHandle, process, text);
+					result = new MelraDorConnectParameters(eventName, eventWaitHandle, process, text, process.Handle);
 				}
 				catch
 				{
