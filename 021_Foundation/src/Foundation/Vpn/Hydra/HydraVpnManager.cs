@@ -140,7 +140,7 @@ namespace Foundation.Vpn.Hydra {
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SdManager_SdChanged(object o, ValueEventArgs<Sd> x) {
+		private void SdManager_SdChanged(object o, ValueEventArgs<DiscoveryProfile> x) {
 			var sd = x.Value;
 			// Replaces the whole location list with one entry per country on each change. The
 			// default single-entry list applies only until the first change arrives.
@@ -158,11 +158,11 @@ namespace Foundation.Vpn.Hydra {
 			// unchanged value.
 			Task.Run(async () => {
 				await o.ExitNotification;
-				State = VpnState.Off;
+				State = VpnState.Disconnected;
 			});
 			Task.Run(async () => {
 				await o.ProcessFinished;
-				State = VpnState.Off;
+				State = VpnState.Disconnected;
 			});
 		}
 
@@ -199,7 +199,7 @@ namespace Foundation.Vpn.Hydra {
 					// Disconnected and Disconnecting are handled alike: statistics polling stops
 					// and State becomes Off.
 					StopStatisticsCollectionTimer();
-					State = VpnState.Off;
+					State = VpnState.Disconnected;
 
 					break;
 				}
@@ -208,7 +208,7 @@ namespace Foundation.Vpn.Hydra {
 
 					break;
 				case OperationalState.Connected:
-					State = VpnState.On;
+					State = VpnState.Connected;
 					// Queries connection info 1 second after Connected. That call arms a second
 					// one-shot timer for 30 seconds later with reconnect set, so
 					// ConnectionEstablished fires at about 1 s and 31 s.
@@ -219,7 +219,7 @@ namespace Foundation.Vpn.Hydra {
 					break;
 				case OperationalState.Disconnecting: {
 					StopStatisticsCollectionTimer();
-					State = VpnState.Off;
+					State = VpnState.Disconnected;
 
 					break;
 				}
@@ -328,7 +328,7 @@ namespace Foundation.Vpn.Hydra {
 				// afterwards.
 				await DisposeMelraDor(_melraDor);
 
-				State = VpnState.Off;
+				State = VpnState.Disconnected;
 			}
 		}
 
