@@ -1,7 +1,4 @@
-using Foundation.Common.Encoding.Base64;
-using Foundation.Common.ErrorHandling;
 using Foundation.Common.Interop;
-using Foundation.ExtProc.Hydra.ComTypes;
 using Foundation.Extensions;
 
 namespace Foundation.ExtProc.Hydra
