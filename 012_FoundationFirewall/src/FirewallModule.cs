@@ -5,7 +5,9 @@ using Foundation.Common.Extensions;
 using Foundation.Composition;
 using Foundation.Firewall.Events;
 using Foundation.Firewall.Modules;
+using Foundation.Firewall.FilteringPlatform;
 using Foundation.Firewall.Rules;
+using Foundation.Vpn.Firewall;
 
 namespace Foundation.Firewall
 {
@@ -77,6 +79,10 @@ namespace Foundation.Firewall
             // at least one entry even when no other consumer is registered.
             registrar.AppendToSingletonCollection<IFilteringRuleConsumer, UnusedRuleConsumer>();
             registrar.AppendToSingletonCollection<IBindingRuleConsumer, UnusedRuleConsumer>();
+
+            // The filtering rules go to the Windows Filtering Platform.
+            registrar.RegisterSingleton<WindowsFilteringPlatformService, WindowsFilteringPlatformService>();
+            registrar.AppendToSingletonCollection<IFilteringRuleConsumer, WindowsFilteringPlatformRuleConsumer>();
 
             // Appended so the module collection is never empty; this module adds no rules.
             registrar.AppendToSingletonCollection<IFirewallModule, DefaultFirewallModule>();

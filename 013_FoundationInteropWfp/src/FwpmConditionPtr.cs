@@ -17,6 +17,12 @@ namespace Foundation.Interop.Wfp
 
         public int Count { [MethodImpl(MethodImplOptions.NoInlining)] get { return this.count; } }
 
+        public FwpmConditionPtr(int conditions)
+        {
+            this.count = conditions;
+            SetHandle(Marshal.AllocHGlobal(conditions * Marshal.SizeOf(typeof(UnsafeNativeMethods.FWPM_FILTER_CONDITION0))));
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool ReleaseHandle()
         {

@@ -126,8 +126,8 @@ namespace Foundation.Interop.Wfp
             // 32-bit integer.
             byte[] data = new byte[8];
 
-            byte[] addressBytes = address.GetAddressBytes().Reverse().ToArray();
-            byte[] maskBytes = mask.GetAddressBytes().Reverse().ToArray();
+            byte[] addressBytes = Enumerable.Reverse(address.GetAddressBytes()).ToArray();
+            byte[] maskBytes = Enumerable.Reverse(mask.GetAddressBytes()).ToArray();
 
             Buffer.BlockCopy(addressBytes, 0, data, 0, 4);
             Buffer.BlockCopy(maskBytes, 0, data, 4, 4);
@@ -147,7 +147,7 @@ namespace Foundation.Interop.Wfp
 
             byte[] data = new byte[8];
 
-            byte[] addressBytes = address.GetAddressBytes().Reverse().ToArray();
+            byte[] addressBytes = Enumerable.Reverse(address.GetAddressBytes()).ToArray();
             // Prefix 0 is handled separately because shifting 1u by 32 would wrap to a shift of 0.
             // For prefix 24 the mask is ~0xFF = 0xFFFFFF00, stored as bytes 00 FF FF FF.
             byte[] maskBytes = BitConverter.GetBytes(prefix == 0 ? 0u : ~((1u << (32 - prefix)) - 1));

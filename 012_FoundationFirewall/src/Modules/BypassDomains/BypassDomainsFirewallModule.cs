@@ -16,6 +16,7 @@ using Foundation.Firewall.Events;
 using Foundation.Firewall.Modules.PreventIPLeak;
 using Foundation.Firewall.Rules;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
 
 using NLog;
 

@@ -33,7 +33,7 @@ namespace Foundation.Firewall.Modules.BypassDomains
         {
             Check.NotNull(destination, nameof(destination));
 
-            Log.Trace(CultureInfo.InvariantCulture, "[{0}] Bypassing domain {1}...", nameof(QuickBypassCoordinator), destination);
+            Log.Trace(CultureInfo.InvariantCulture, "[{0}] Bypassing domain {1}...", "QuickBypassCoordinator", destination);
             if (_networkAdapterContext.TryGetInfo(destination.AddressFamily, out var info))
             {
                 // Route through the primary adapter's own gateway and metric for this address
@@ -69,7 +69,7 @@ namespace Foundation.Firewall.Modules.BypassDomains
         {
             Check.NotNull(destination, nameof(destination));
 
-            Log.Trace(CultureInfo.InvariantCulture, "[{0}] Removing bypassed domain {1}...", nameof(QuickBypassCoordinator), destination);
+            Log.Trace(CultureInfo.InvariantCulture, "[{0}] Removing bypassed domain {1}...", "QuickBypassCoordinator", destination);
             // If the family has no adapter info, this returns false and never calls DeleteRoute.
             return _networkAdapterContext.TryGetInfo(destination.AddressFamily, out var info)
                 && _routeService.DeleteRoute(IPNetworkPrefix.CreateDirect(destination), info.Gateway, _networkAdapterContext.Index);

@@ -10,6 +10,7 @@ using Foundation.Common;
 using Foundation.Common.Networking;
 using Foundation.Firewall.Rules;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
 using JetBrains.Annotations;
 using NLog;
 

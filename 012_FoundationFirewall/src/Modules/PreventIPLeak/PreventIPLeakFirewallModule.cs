@@ -5,6 +5,7 @@ using Foundation.Common;
 using Foundation.Common.Networking;
 using Foundation.Firewall.Rules;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
 using NLog;
 
 namespace Foundation.Firewall.Modules.PreventIPLeak
