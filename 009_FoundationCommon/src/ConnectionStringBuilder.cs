@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using Google.Protobuf;
 using Google.Protobuf.Collections;
 using Google.Protobuf.Reflection;
+using Foundation.Common.Extensions;
 
 #endregion
 
@@ -92,7 +93,7 @@ namespace Foundation.Common
             _codedOutputStream = new CodedOutputStream(_memoryStream, true);
 
             DeviceHashCodec.WriteTagAndValue(_codedOutputStream, deviceHash);
-            ServerIPCodec.WriteTagAndValue( _codedOutputStream, BitConverter.ToUInt32(serverEndPoint.Address.GetAddressBytes().Reverse().ToArray(), 0));
+            ServerIPCodec.WriteTagAndValue( _codedOutputStream, BitConverter.ToUInt32(Enumerable.Reverse(serverEndPoint.Address.GetAddressBytes()).ToArray(), 0));
             ServerPortCodec.WriteTagAndValue(_codedOutputStream, (uint) serverEndPoint.Port);
             uint clientVersion = (uint) (Math.Max(version.Major, 0)*10000 + Math.Max(version.Minor, 0)*100 +
                                            Math.Max(version.Revision, 0));

@@ -270,7 +270,7 @@ namespace Foundation.Common
       {
         // A non-collection sequence is copied up front, so disposal sees the members as they were
         // at construction.
-        myDisposables = paramDisposables as ICollection<IDisposable> ?? paramDisposables.ToReadOnlyCollection();
+        myDisposables = paramDisposables as IReadOnlyCollection<IDisposable> ?? paramDisposables.ToReadOnlyCollection();
       }
 
       private IEnumerable<IDisposable> Disposables => myDisposables;
@@ -529,7 +529,7 @@ namespace Foundation.Common
 
       public AggregateAsyncDisposable(IEnumerable<IAsyncDisposable?> paramDisposables)
       {
-        myDisposables = paramDisposables as ICollection<IAsyncDisposable> ?? paramDisposables.ToReadOnlyCollection();
+        myDisposables = paramDisposables as IReadOnlyCollection<IAsyncDisposable> ?? paramDisposables.ToReadOnlyCollection();
       }
 
       private IEnumerable<IAsyncDisposable?> Disposables => myDisposables;

@@ -16,7 +16,7 @@ public static class RestartManager
     /// Caller owns and must dispose the returned Process objects. An empty list means no process
     /// holds the file.
     /// </summary>
-    public static ICollection<Process> GetWhoIsLockingFile(string file)
+    public static ICollection<System.Diagnostics.Process> GetWhoIsLockingFile(string file)
     {
         if (!File.Exists(file))
             throw new InvalidOperationException($"File does not exist: {file}");
@@ -24,7 +24,7 @@ public static class RestartManager
         // A random session key keeps concurrent sessions from colliding.
         var key = Guid.NewGuid().ToString();
 
-        var processes = new List<Process>();
+        var processes = new List<System.Diagnostics.Process>();
 
         var res = UnsafeNativeMethods.RmStartSession(out var handle, 0, key);
         if (res != 0)
@@ -69,7 +69,7 @@ public static class RestartManager
                         {
                             // Throws ArgumentException when the process has exited since the list
                             // was taken; such entries are skipped.
-                            processes.Add(Process.GetProcessById(processInfo[i].Process.ProcessId));
+                            processes.Add(System.Diagnostics.Process.GetProcessById(processInfo[i].Process.ProcessId));
                         }
                         catch (ArgumentException)
                         {
@@ -101,12 +101,12 @@ public static class RestartManager
     /// Breadth-first walk of the folder tree. Per-file failures go to errors and the walk
     /// continues; only locked files appear in the result.
     /// </summary>
-    public static ICollection<(string filePath, ICollection<Process> processes)> GetWhoIsLockingFolder(string folder, out ICollection<(string filePath, Exception exception)> errors)
+    public static ICollection<(string filePath, ICollection<System.Diagnostics.Process> processes)> GetWhoIsLockingFolder(string folder, out ICollection<(string filePath, Exception exception)> errors)
     {
         if (!Directory.Exists(folder))
             throw new InvalidOperationException($"Directory does not exist: {folder}");
 
-        var locks = new List<(string filePath, ICollection<Process> processes)>();
+        var locks = new List<(string filePath, ICollection<System.Diagnostics.Process> processes)>();
         errors = new List<(string filePath, Exception exception)>();
 
         var queue = new Queue<string>();

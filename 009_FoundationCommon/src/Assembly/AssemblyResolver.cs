@@ -3,6 +3,7 @@ namespace Foundation.Common.Assembly;
 using System;
 using System.Reflection;
 using Foundation.Common.Extensions;
+using Foundation.Annotations;
 
 public sealed class AssemblyResolver : IDisposable
 {
@@ -38,9 +39,9 @@ public sealed class AssemblyResolver : IDisposable
         var name = fullNameSegments[0];
         // Throws FormatException from inside the resolve event if the version segment is not a
         // valid version.
-        var version = new Version(fullNameSegments[1].Replace("Version=", string.Empty, StringComparison.Ordinal));
-        var culture = fullNameSegments[2].Replace("Culture=", string.Empty, StringComparison.Ordinal);
-        var publicKeyToken = fullNameSegments[3].Replace("PublicKeyToken=", string.Empty, StringComparison.Ordinal);
+        var version = new Version(fullNameSegments[1].Replace("Version=", string.Empty));
+        var culture = fullNameSegments[2].Replace("Culture=", string.Empty);
+        var publicKeyToken = fullNameSegments[3].Replace("PublicKeyToken=", string.Empty);
 
         var details = new AssemblyDetails(name, version, culture, publicKeyToken);
 

@@ -11,7 +11,7 @@ namespace Foundation.Common.Collections
 	/// Keeps _trueSource and _destination index-aligned, so position i in each holds a source item
 	/// and its converted form. The removal callback depends on that pairing.
 	/// </summary>
-	public sealed class TransformingObservableList<TIn, TOut> : IObservableReadOnlyCollection<TOut>
+	public sealed class TransformingObservableList<TIn, TOut> : IObservableReadOnlyCollection<TOut>, IList, INotifyDisposed
 	{
 		private readonly IObservableReadOnlyCollection<TIn> _source;
 		private readonly Func<TIn, TOut> _selector;

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using Foundation.Annotations;
 using Foundation.Common.Extensions;
+using Resources = Foundation.Common.Data.Fusion.Resources;
 
 namespace Foundation.Common.Data
 {

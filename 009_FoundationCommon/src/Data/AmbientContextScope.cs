@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Threading;
 using Foundation.Annotations;
 using Foundation.Common.Extensions;
+using Resources = Foundation.Common.Data.Fusion.Resources;
 using Foundation.Common.Threading;
 
 namespace Foundation.Common.Data

@@ -29,7 +29,7 @@ internal sealed class JsonBuilder : IObjectInspector
     // Place the property name in a deferral storage then output to the json writer
     // once we have a value we care about. This is to improve performance and allow
     // us to skip writing
-    public void PropertyKey(string name) => name.TryRemoveStress(out propertyKey);
+    public void PropertyKey(string name) => Foundation.Common.Extensions.StringExtensions.TryRemoveStress(name, out propertyKey);
 
     public void StartObject()
     {

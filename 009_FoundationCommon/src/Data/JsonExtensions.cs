@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
 using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
+using Foundation.Annotations;
 
 #nullable enable
 

@@ -297,7 +297,7 @@ namespace Foundation.Common.Data
             foreach (var (key, value) in dynamicBag)
             {
                 // Keys are passed through Stress before reporting, unlike plain property bag keys.
-                inspector.PropertyKey(key.Stress());
+                inspector.PropertyKey(Foundation.Common.Extensions.StringExtensions.Stress(key));
                 InspectValue(value, default, inspector);
             }
         }
@@ -311,7 +311,7 @@ namespace Foundation.Common.Data
         {
             foreach (var (key, token) in obj)
             {
-                inspector.PropertyKey(key.Stress());
+                inspector.PropertyKey(Foundation.Common.Extensions.StringExtensions.Stress(key));
                 InspectJToken(token, inspector);
             }
         }

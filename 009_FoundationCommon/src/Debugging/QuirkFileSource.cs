@@ -265,7 +265,7 @@ namespace Foundation.Common.Debugging
 					return;
 				}
 
-				using (var s = dataFile.OpenFileForAsyncRead())
+				using (var s = Foundation.Common.Extensions.FileExtensions.OpenFileForAsyncRead(dataFile))
 				using (var reader = new StreamReader(s, Encoding.UTF8, true))
 				{
 					//Json4Net supports reading from attached stream, but it won't be able to prevent multiple read operation attempts, so better read to end and convert it to string

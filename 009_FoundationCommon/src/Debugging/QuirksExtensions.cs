@@ -1,3 +1,5 @@
+using Foundation.Annotations;
+
 namespace Foundation.Common.Debugging;
 
 public static class QuirksExtensions

@@ -13,6 +13,9 @@ namespace Foundation.Common.Diagnostics
     /// </summary>
     public sealed class TargetAssemblyVersionPreviewerDecorator : IExceptionPreviewer
     {
+        // Stands for a module or location that cannot be told.
+        private const string DefaultMemberName = "Unknown";
+
         #region Methods
         /// <summary>
         /// Enhance logged exceptions with a dictionary containing:
@@ -30,8 +33,8 @@ namespace Foundation.Common.Diagnostics
             info[nameof(TargetAssemblyVersionPreviewerDecorator)] = details;
 
             Version assemblyVersion = AssemblyExtensions.UndefinedVersion;
-            string handledFrom = Common.DefaultMemberName;
-            string assemblyLocation = Common.DefaultMemberName;
+            string handledFrom = DefaultMemberName;
+            string assemblyLocation = DefaultMemberName;
             bool assemblyFound = false;
 
             // LIMITATION: The function will evaluate assembly version using the first stack frame of the exception.

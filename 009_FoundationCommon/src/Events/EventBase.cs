@@ -1,4 +1,3 @@
-using Foundation.Common.Interfaces;
 using NLog;
 namespace Foundation.Common.Events;
 /// <summary>

@@ -118,3 +118,34 @@ namespace Foundation.Common.Reactive
         void Flush();
     }
 }
+
+namespace Foundation.Common.Reactive
+{
+    public static class ObservableSubscribeExtensions
+    {
+        /// <summary>
+        /// Subscribes an action to the items; completion and errors are ignored.
+        /// </summary>
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext) => source.Subscribe(new ActionObserver<T>(onNext));
+
+        private sealed class ActionObserver<T> : IObserver<T>
+        {
+            private readonly Action<T> _onNext;
+
+            public ActionObserver(Action<T> onNext)
+            {
+                _onNext = onNext ?? throw new ArgumentNullException(nameof(onNext));
+            }
+
+            public void OnNext(T value) => _onNext(value);
+
+            public void OnError(Exception error)
+            {
+            }
+
+            public void OnCompleted()
+            {
+            }
+        }
+    }
+}

@@ -127,6 +127,15 @@ namespace Foundation.Common.Reflection
 
         public static bool IsDynamicBag(this Type type) => type == typeof(Data.DynamicBag);
 
+        public static bool IsJToken(this Type type) => typeof(Newtonsoft.Json.Linq.JToken).IsAssignableFrom(type);
+
+        /// <summary>
+        /// A dictionary of named values (string keys, object values).
+        /// </summary>
+        public static bool IsPropertyBag(this Type type) => typeof(IDictionary<string, object>).IsAssignableFrom(type);
+
+        public static bool IsCollectionOfObject(this Type type) => typeof(ICollection<object>).IsAssignableFrom(type);
+
         public static bool IsByteArray(this Type type) => type == typeof(byte[]);
 
         public static bool IsChar(this Type type) => type == typeof(char);

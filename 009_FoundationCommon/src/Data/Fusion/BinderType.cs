@@ -75,7 +75,7 @@ namespace Foundation.Common.Data.Fusion
         /// </summary>
         private static (Type, Type) GetCodingValueTypesForMember(Type type, CodecAttribute attr)
         {
-            var supportedCodecs     = attr.GetSupportedCodecPairs()!;
+            (Type TSource, Type TTarget)[] supportedCodecs = attr.GetSupportedCodecPairs()!;
 
             var isGenericRead = attr.ConvertTo != 0;
 

@@ -3,6 +3,7 @@ namespace Foundation.Common.Features.Fluent
     #region Using Directives
 
     using System.Diagnostics.CodeAnalysis;
+    using Toggling;
 
     using Annotations;
     using Toggling.Conditions;

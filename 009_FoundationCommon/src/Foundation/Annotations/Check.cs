@@ -17,7 +17,7 @@ namespace Foundation.Annotations
 
 		public static T ThrowOnNull<T>( [NoEnumeration] T value, string parameterName ) => NotNull( value, parameterName );
 
-		public static string NotEmpty( string value, string parameterName = null )
+		public static string NotEmpty( this string value, string parameterName = null )
 		{
 			if( value == null ) throw new ArgumentNullException( parameterName );
 			if( value.Length == 0 ) throw new ArgumentException( "The string is empty.", parameterName );

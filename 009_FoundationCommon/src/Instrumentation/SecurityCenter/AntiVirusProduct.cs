@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Management;
 using Foundation.Annotations;
+using Foundation.Common.SecurityCenter;
 
 #endregion
 
