@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Threading;
-using Foundation.Common;
+using Foundation.Extensions;
 
 namespace Velbelor.Windows.Updater
 {
@@ -176,7 +176,7 @@ namespace Velbelor.Windows.Updater
         private static int GetVelbelorExecutableVersion()
         {
             var assembly = typeof(Program).Assembly;
-            var velbelorVersion = assembly.GetFileVersion();
+            var velbelorVersion = assembly.GetFileVersion().ToString();
             if (string.IsNullOrWhiteSpace(velbelorVersion))
             {
                 velbelorVersion = assembly.GetAssemblyVersion();
