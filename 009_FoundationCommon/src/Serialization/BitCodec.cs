@@ -31,9 +31,11 @@ namespace Foundation.Common.Serialization
                                         .ToDictionary(k => First(k.PropertyType.GetInterfaces()).GetGenericArguments()[0], x => new Func<object>(() => x.GetValue(null)), EqualityComparer<Type>.Default);
 
             // Picks the closed IBitCodec<> interface; First throws if a property type ending in
-            // "Codec" implements none, which would break static initialization.
+            // "Codec" implements none, which would break static initialization. A codec that also
+            // offers IBitCodec<object> is keyed by its own type, whatever order the runtime lists
+            // the interfaces in (Mono lists them otherwise than .NET Framework).
             Type First(Type[] types) {
-                return types.First(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(IBitCodec<>));
+                return types.Where(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(IBitCodec<>)).OrderBy(x => x.GetGenericArguments()[0] == typeof(object)).First();
             }
         }
 

@@ -77,7 +77,7 @@ namespace Foundation.Common.Events.Internal
             {
                 var value = _cloningFunction is null ? message : _cloningFunction(message);
                 var header = new DataflowMessageHeader(Interlocked.Increment(ref _messageId));
-                if (link.Target.OfferMessage(header, value, null, false) == DataflowMessageStatus.Accepted)
+                if (link.Target.OfferMessage(header, value, this, false) == DataflowMessageStatus.Accepted)
                     accepted = true;
             }
 
