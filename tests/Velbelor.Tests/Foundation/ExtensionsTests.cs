@@ -19,5 +19,18 @@ namespace Velbelor.Tests.Foundation
 			Assert.Equal( -1, Chrono.SecondsSinceEpoch( Chrono.UnixEpoch.AddMilliseconds( -500 ) ) );
 			Assert.Equal( new DateTime( 2023, 11, 14, 22, 13, 20, DateTimeKind.Utc ), Chrono.ToDateTimeUtc( 1700000000 ) );
 		}
+
+		[Fact]
+		public void AddQueryArgumentEscapesAndAppendsToTheQuery()
+		{
+			var uri = new UriBuilder( "https://sd.test/config?v=1" )
+				.AddQueryArgument( "country", "a b&c" )
+				.AddQueryArgument( "empty", (object)null )
+				.AddQueryArgument( "ratio", 1.5 )
+				.Uri;
+
+			Assert.Equal( "?v=1&country=a%20b%26c&empty=&ratio=1.5", uri.Query );
+			Assert.Throws<ArgumentException>( () => new UriBuilder( "https://sd.test/" ).AddQueryArgument( " ", "x" ) );
+		}
 	}
 }
