@@ -1,3 +1,4 @@
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Extensions;

@@ -1,3 +1,4 @@
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 namespace Foundation.Common.Device
 {
 	using System;

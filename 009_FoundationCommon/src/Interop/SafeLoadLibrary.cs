@@ -1,3 +1,4 @@
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using Foundation.Annotations;
 using Foundation.Common.Interop;
-using Foundation.Common.Interop.Errors;
 
 namespace Foundation.Common.Networking
 {

@@ -1,10 +1,10 @@
-namespace Foundation.Vpn.Networking
+namespace Foundation.Common.Networking
 {
     /// <summary>
     /// Device status codes that Windows Configuration Manager reports for a device; the numeric
     /// values must match the codes the system returns.
     /// </summary>
-    internal enum ConfigManagerErrorCodeValues
+    public enum ConfigManagerErrorCode
     {
         /// <summary>
         ///     Device is working properly.

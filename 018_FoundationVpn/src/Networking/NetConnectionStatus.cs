@@ -1,10 +1,10 @@
-namespace Foundation.Vpn.Networking
+namespace Foundation.Common.Networking
 {
     /// <summary>
     /// Adapter connection states; members are not listed in numeric order, so the explicit numbers
     /// are what count.
     /// </summary>
-    internal enum NetConnectionStatus
+    public enum NetConnectionStatus
     {
         Authenticating = 8,
         AuthenticationFailed = 10,

@@ -1,3 +1,4 @@
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
