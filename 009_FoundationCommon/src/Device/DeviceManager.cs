@@ -1,4 +1,3 @@
-using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 namespace Foundation.Common.Device
 {
 	using System;
@@ -11,6 +10,7 @@ namespace Foundation.Common.Device
 
 	using Foundation.Annotations;
 	using Foundation.Common.Interop;
+	using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 
 	using static Interop.UnsafeNativeMethods;
 

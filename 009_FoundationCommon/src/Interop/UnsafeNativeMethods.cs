@@ -45,14 +45,14 @@ namespace Foundation.Common.Interop
 		public static extern bool DuplicateHandle(HandleRef sourceProcess, IntPtr sourceHandle, HandleRef targetProcess, out SafeWaitHandle targetHandle, uint desiredAccess, [MarshalAs(UnmanagedType.Bool)] bool inheritHandle, uint options);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
-		public static extern IntPtr LoadLibraryExW(string fileName, IntPtr file, uint flags);
+		public static extern SafeLoadLibrary LoadLibraryExW(string fileName, IntPtr file, uint flags);
 
 		[DllImport("kernel32.dll", SetLastError = true)]
 		[return: MarshalAs(UnmanagedType.Bool)]
 		public static extern bool FreeLibrary(IntPtr module);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Ansi, SetLastError = true, BestFitMapping = false)]
-		public static extern IntPtr GetProcAddress(IntPtr module, string procName);
+		public static extern IntPtr GetProcAddress(SafeLoadLibrary module, string procName);
 
 		[DllImport("user32.dll", CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "LoadStringW")]
 		public static extern int LoadString(IntPtr instance, uint id, StringBuilder buffer, int bufferMax);

@@ -9,11 +9,13 @@ namespace Foundation.Common.Networking;
 /// </summary>
 internal static class NetworkErrorExtensions
 {
-    public static void ThrowIfError(this Win32Error resultCode)
+    public static Win32Error ThrowIfError(this Win32Error result)
     {
-        if (resultCode != Win32Error.ERROR_SUCCESS)
+        if (result != Win32Error.ERROR_SUCCESS)
         {
-            throw new NetworkInformationException(resultCode.Value);
+            throw new NetworkInformationException(result.Value);
         }
+
+        return result;
     }
 }

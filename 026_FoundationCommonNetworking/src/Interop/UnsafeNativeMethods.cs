@@ -418,7 +418,7 @@ namespace Foundation.Common.Interop
             public WLAN_CONNECTION_MODE WlanConnectionMode;
             
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public String StrProfileName;
+            public String ProfileName;
             public WLAN_ASSOCIATION_ATTRIBUTES WlanAssociationAttributes;
             public WLAN_SECURITY_ATTRIBUTES WlanSecurityAttributes;
         }

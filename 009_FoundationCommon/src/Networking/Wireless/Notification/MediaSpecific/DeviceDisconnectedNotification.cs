@@ -1,4 +1,3 @@
-using Foundation.Common.Networking.Wireless.HResult;
 
 namespace Foundation.Common.Networking.Wireless.Notification.MediaSpecific;
 
