@@ -1,3 +1,4 @@
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Annotations;
 using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Common;
