@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Foundation.Common.Data;
 
 namespace Foundation.Vpn.Sdk
 {
@@ -23,5 +24,13 @@ namespace Foundation.Vpn.Sdk
         int Release { get; }
 
         string PackageId { get; }
+
+        IValueProvider<string> Channel { get; }
+
+        IValueProvider<string> ServiceDiscoveryChannel { get; }
+
+        IValueProvider<string> Tag { get; }
+
+        IValueProvider<string> DeviceHash { get; }
     }
 }

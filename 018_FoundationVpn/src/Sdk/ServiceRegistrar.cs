@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Foundation.Annotations;
+using Foundation.Common;
+using Foundation.Common.Data;
 
 namespace Foundation.Vpn.Sdk
 {
@@ -8,7 +10,7 @@ namespace Foundation.Vpn.Sdk
     /// Records the registrations of the modules until the registry is built, so that a decorator
     /// or a collection entry registered later still reaches the services that take it.
     /// </summary>
-    internal sealed class ServiceRegistrar : IServiceRegistrar
+    internal sealed class ServiceRegistrar : IServiceRegistrar, IValueProviderRegistrar
     {
         /// <summary>
         /// Per service: what provides it (an implementation type, a <see cref="Instance"/> or a
@@ -20,7 +22,7 @@ namespace Foundation.Vpn.Sdk
 
         internal Dictionary<string, object> ValueProviders { get; } = new Dictionary<string, object>(StringComparer.Ordinal);
 
-        internal object RootDataContainer { get; set; }
+        internal IDataContainer RootDataContainer { get; set; }
 
         public void RegisterSingleton(Type[] serviceTypes, Type implementationType)
         {
@@ -67,6 +69,31 @@ namespace Foundation.Vpn.Sdk
             CheckAssignable(serviceType, instance.GetType());
 
             this.Services[serviceType] = new List<object> { new Instance(instance) };
+        }
+
+        /// <summary>
+        /// Registers a module's value provider under <paramref name="key"/> unless one is there
+        /// already: what the product registered wins over the modules' defaults.
+        /// </summary>
+        public void Register<T>(string key, IValueProvider<T> provider)
+        {
+            Check.NotNull(key, nameof(key));
+            Check.NotNull(provider, nameof(provider));
+
+            if (!this.ValueProviders.ContainsKey(key))
+            {
+                this.ValueProviders.Add(key, provider);
+            }
+        }
+
+        /// <summary>
+        /// The values the SDK's own services share by key, at their defaults.
+        /// </summary>
+        internal void RegisterKnownValueProviders()
+        {
+            this.Register("SessionId", Valuable.Create<GuidObject>(default));
+            this.Register("BlockFilterState", Valuable.Create(Bool.False));
+            this.Register("ReconnectAutomatically", Valuable.Create(Bool.True));
         }
 
         internal void RegisterFactory(Type serviceType, Func<ServiceRegistry, object> factory)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using Foundation.Common.Data;
 using Foundation.Composition;
 using Foundation.Vpn.Sdk.IoC;
 using Unity;
@@ -25,13 +26,14 @@ namespace Foundation.Vpn.Sdk
 
         private readonly IUnityContainer container;
         private readonly Dictionary<string, object> valueProviders;
-        private readonly object rootDataContainer;
+        private readonly IDataContainer rootDataContainer;
 
         public ServiceRegistry(ServiceRegistrar registrar)
         {
             this.container = new UnityContainer();
             this.valueProviders = new Dictionary<string, object>(registrar.ValueProviders, StringComparer.Ordinal);
             this.rootDataContainer = registrar.RootDataContainer;
+            this.ValueProviderCatalog = new Catalog(this.valueProviders);
 
             foreach (KeyValuePair<Type, List<object>> service in registrar.Services)
             {
@@ -71,6 +73,8 @@ namespace Foundation.Vpn.Sdk
                 }
             }
         }
+
+        internal IValueProviderCatalog ValueProviderCatalog { get; }
 
         public T GetInstance<T>() => (T)this.GetInstance(typeof(T));
 
@@ -183,7 +187,27 @@ namespace Foundation.Vpn.Sdk
                 throw new InvalidOperationException("No root data container is registered.");
             }
 
-            return path == "/" ? this.rootDataContainer : ((dynamic)this.rootDataContainer).Open(path);
+            return path == "/" ? this.rootDataContainer : this.rootDataContainer.Open(path);
+        }
+
+        private sealed class Catalog : IValueProviderCatalog
+        {
+            private readonly Dictionary<string, object> valueProviders;
+
+            public Catalog(Dictionary<string, object> valueProviders)
+            {
+                this.valueProviders = valueProviders;
+            }
+
+            public IValueProvider<T> Get<T>(string key) =>
+                this.TryGet(key, out IValueProvider<T> provider) ? provider : throw new KeyNotFoundException($"No {typeof(IValueProvider<T>)} is registered under the key '{key}'.");
+
+            public bool TryGet<T>(string key, out IValueProvider<T> provider)
+            {
+                provider = this.valueProviders.TryGetValue(key, out object value) ? value as IValueProvider<T> : null;
+
+                return provider != null;
+            }
         }
     }
 }

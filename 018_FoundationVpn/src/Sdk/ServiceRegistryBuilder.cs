@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Foundation.Annotations;
+using Foundation.Common.Data;
 using Foundation.Composition;
 using NLog;
 
@@ -34,11 +35,13 @@ namespace Foundation.Vpn.Sdk
         }
 
         /// <summary>
-        /// Registers the services every product needs: the registry itself.
+        /// Registers the services every product needs: the registry itself and the catalog of
+        /// its value providers.
         /// </summary>
         public ServiceRegistryBuilder RegisterBasicServices()
         {
             this.Registrar.RegisterFactory(typeof(IServiceRegistry), registry => registry);
+            this.Registrar.RegisterFactory(typeof(IValueProviderCatalog), registry => registry.ValueProviderCatalog);
 
             return this;
         }
@@ -49,18 +52,20 @@ namespace Foundation.Vpn.Sdk
         /// </summary>
         public ServiceRegistryBuilder RegisterKnownValueProviders()
         {
+            this.Registrar.RegisterKnownValueProviders();
             return this;
         }
 
         /// <summary>
-        /// Registers the data container that <c>[Container]</c> paths are opened from.
+        /// Registers the data container that <c>[Container]</c> paths are opened from; it is also
+        /// the registry's <see cref="IDataContainer"/>.
         /// </summary>
-        public ServiceRegistryBuilder RegisterRootDataContainer<TContainer>(TContainer rootDataContainer)
-            where TContainer : class
+        public ServiceRegistryBuilder RegisterRootDataContainer(IDataContainer rootDataContainer)
         {
             Check.NotNull(rootDataContainer, nameof(rootDataContainer));
 
             this.Registrar.RootDataContainer = rootDataContainer;
+            this.Registrar.RegisterInstance(typeof(IDataContainer), rootDataContainer);
 
             return this;
         }
@@ -69,8 +74,7 @@ namespace Foundation.Vpn.Sdk
         /// Registers <paramref name="valueProvider"/> under <paramref name="key"/>, for the
         /// parameters and properties marked <c>[Key(key)]</c>.
         /// </summary>
-        public ServiceRegistryBuilder RegisterValueProvider<TProvider>(string key, TProvider valueProvider)
-            where TProvider : class
+        public ServiceRegistryBuilder RegisterValueProvider<T>(string key, IValueProvider<T> valueProvider)
         {
             Check.NotNull(key, nameof(key));
             Check.NotNull(valueProvider, nameof(valueProvider));

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Foundation.Common.Data;
+using Foundation.Common.Data.Persistence;
 using Foundation.Composition;
 using Foundation.Vpn.Sdk;
 using Foundation.Vpn.Sdk.IoC;
@@ -13,13 +15,17 @@ namespace Velbelor.Tests.Sdk
 		[Fact]
 		public void RegistryResolvesWhatModulesRegister()
 		{
-			var flag = new List<string>();
+			var flag = Valuable.Create( string.Empty );
+			var root = new MemoryDataContainer();
 			IServiceRegistry registry = Builder()
+				.RegisterRootDataContainer( root )
 				.RegisterValueProvider( "Flag", flag )
 				.AddToRegistry( ServiceModule.Create( r =>
 				{
 					r.RegisterSingleton<IStore, Store>();
 					r.AppendToSingletonCollection<IContainerScopeService, Starter>();
+					// A module's default does not replace what the product registered.
+					( (IValueProviderRegistrar)r ).Register( "Flag", Valuable.Create( "default" ) );
 				} ) )
 				.AddToRegistry( new ConsumerModule() )
 				.Build();
@@ -27,15 +33,17 @@ namespace Velbelor.Tests.Sdk
 			var consumer = registry.GetInstance<Consumer>();
 			Assert.Same( registry.GetInstance<IStore>(), consumer.Store );
 			Assert.Same( flag, consumer.Flag );
+			Assert.Same( flag, registry.GetInstance<IValueProviderCatalog>().Get<string>( "Flag" ) );
+			Assert.Same( root.Open( "Settings" ), consumer.Settings );
 			Assert.Equal( new[] { typeof( Starter ), typeof( Store ) }, consumer.Parts.Select( p => p.GetType() ) );
 			// One implementation type is one singleton, whichever service it is reached through.
 			Assert.Same( consumer.Store, consumer.Parts[1] );
 			// The scope service was created and initialized by Build, before anything asked for it.
-			Assert.Equal( new[] { "started" }, flag );
+			Assert.Equal( "started", flag.Value );
 
 			Assert.Same( registry, registry.GetInstance<IServiceRegistry>() );
 			registry.Dispose();
-			Assert.Equal( new[] { "started", "stopped" }, flag );
+			Assert.Equal( "stopped", flag.Value );
 		}
 
 		[Fact]
@@ -85,24 +93,27 @@ namespace Velbelor.Tests.Sdk
 
 		public sealed class Starter : IContainerScopeService, IPart
 		{
-			private readonly List<string> mFlag;
-			public Starter( [Key( "Flag" )] List<string> flag ) { mFlag = flag; }
-			public void Initialize() => mFlag.Add( "started" );
-			public void Dispose() => mFlag.Add( "stopped" );
+			private readonly IValuable<string> mFlag;
+			public Starter( [Key( "Flag" )] IValueProvider<string> flag ) { mFlag = (IValuable<string>)flag; }
+			public void Initialize() => mFlag.Value = "started";
+			public void Dispose() => mFlag.Value = "stopped";
 		}
 
 		public sealed class Consumer
 		{
-			public Consumer( IStore store, IEnumerable<IPart> parts )
+			public Consumer( IStore store, IEnumerable<IPart> parts, [Container( "Settings" )] IDataContainer settings )
 			{
 				Store = store;
 				Parts = parts.ToList();
+				Settings = settings;
 			}
+
+			public IDataContainer Settings { get; }
 
 			public IStore Store { get; }
 			public IReadOnlyList<IPart> Parts { get; }
 			[Key( "Flag" )]
-			public List<string> Flag { get; [Externally] set; }
+			public IValueProvider<string> Flag { get; [Externally] set; }
 		}
 
 		private sealed class ConsumerModule : ICompositionModule
@@ -125,6 +136,10 @@ namespace Velbelor.Tests.Sdk
 			public Version Version => new Version( 1, 0 );
 			public int Release => 1;
 			public string PackageId => "test";
+			public IValueProvider<string> Channel => null;
+			public IValueProvider<string> ServiceDiscoveryChannel => null;
+			public IValueProvider<string> Tag => null;
+			public IValueProvider<string> DeviceHash => null;
 		}
 	}
 }
