@@ -14,6 +14,7 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Threading.Tasks;
+using Foundation.Annotations;
 using Foundation.Common.Data;
 using Foundation.Common.Security;
 using Foundation.Common.Threading;
