@@ -1,7 +1,6 @@
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
-using Foundation.Common.Rpc.Extensions;
 using Foundation.Common.Rpc.Subscription;
 using NLog;
 using System;

@@ -13,9 +13,9 @@ internal interface INativeCrashReportSettingsService
     /// Raised with the new settings after they change; the argument carries the settings instance
     /// that Settings now returns.
     /// </summary>
-    event EventHandler<ValueEventArgs<ServiceDiscovery.Configuration.NativeCrashReport.NativeCrashReportSettings>> SettingsChanged;
+    event EventHandler<ValueEventArgs<Vpn.ServiceDiscovery.NativeCrashReport.NativeCrashReportSettings>> SettingsChanged;
 
-    ServiceDiscovery.Configuration.NativeCrashReport.NativeCrashReportSettings Settings { get; }
+    Vpn.ServiceDiscovery.NativeCrashReport.NativeCrashReportSettings Settings { get; }
 
     /// <summary>
     /// Reloads the settings; completion does not by itself mean SettingsChanged was raised.

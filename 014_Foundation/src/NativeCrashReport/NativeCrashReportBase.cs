@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.ServiceDiscovery;
-using Foundation.ServiceDiscovery.NativeCrashReport;
+using Foundation.Vpn.ServiceDiscovery.NativeCrashReport;
 using NLog;
 
 namespace Foundation.NativeCrashReport
@@ -26,21 +26,21 @@ namespace Foundation.NativeCrashReport
         /// reassigned rather than restarted.
         /// </summary>
         ValueStopwatch fdnSettingsStopwatch;
-        readonly Foundation.ServiceDiscovery.IServiceConfigurationDiscoverer<NativeCrashReportSettings> fdnSettingsDiscoverer;
+        readonly Foundation.Vpn.ServiceDiscovery.IServiceConfigurationDiscoverer<NativeCrashReportSettings> fdnSettingsDiscoverer;
 
-        protected NativeCrashReportBase(Foundation.ServiceDiscovery.IServiceConfigurationDiscoverer<NativeCrashReportSettings> settingsDiscoverer)
+        protected NativeCrashReportBase(Foundation.Vpn.ServiceDiscovery.IServiceConfigurationDiscoverer<NativeCrashReportSettings> settingsDiscoverer)
         {
             fdnSettingsDiscoverer = Check.NotNull(settingsDiscoverer, nameof(settingsDiscoverer));
             // Defaults keep Settings and SettingsRefreshPeriod usable before Start has queried the
             // discoverer.
-            fdnSettings = Foundation.ServiceDiscovery.NativeCrashReport.NativeCrashReportSettings.GetDefault();
+            fdnSettings = Foundation.Vpn.ServiceDiscovery.NativeCrashReport.NativeCrashReportSettings.GetDefault();
             fdnSettingsStopwatch = ValueStopwatch.StartNew();
         }
 
         /// <summary>Actual settings.</summary>
         protected NativeCrashReportSettings Settings => fdnSettings;
         /// <summary>Settings discoverer.</summary>
-        Foundation.ServiceDiscovery.IServiceConfigurationDiscoverer<NativeCrashReportSettings> SettingsDiscoverer => fdnSettingsDiscoverer;
+        Foundation.Vpn.ServiceDiscovery.IServiceConfigurationDiscoverer<NativeCrashReportSettings> SettingsDiscoverer => fdnSettingsDiscoverer;
         /// <summary>How long to wait (at least) before the next configuration update.</summary>
         TimeSpan SettingsRefreshPeriod => TimeSpan.FromSeconds(Settings.SettingsRefreshSeconds);
 

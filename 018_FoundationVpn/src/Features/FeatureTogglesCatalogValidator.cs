@@ -6,6 +6,7 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Features.Toggling;
 using Foundation.Extensions;
+using Foundation.Composition;
 using Foundation.Vpn.Sdk;
 
 namespace Foundation.Vpn.Features

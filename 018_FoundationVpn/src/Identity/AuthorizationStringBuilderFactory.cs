@@ -3,6 +3,7 @@ using System.Net.NetworkInformation;
 using Foundation.Annotations;
 using Foundation.Networking;
 using Foundation.Sdk;
+using Foundation.Vpn.Sdk;
 
 namespace Foundation.Vpn.Identity
 {

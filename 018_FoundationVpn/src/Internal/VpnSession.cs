@@ -11,6 +11,7 @@ using Foundation.Common.Extensions;
 using Foundation.Common.Networking;
 using Foundation.Common.Threading;
 using Foundation.Sdk;
+using Foundation.Vpn.Sdk;
 using Foundation.Common.Tracking;
 using Foundation.Vpn.Diagnostics;
 using Foundation.Vpn.Reporting;

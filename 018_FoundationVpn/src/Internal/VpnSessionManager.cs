@@ -4,6 +4,7 @@ namespace Foundation.Vpn.Internal
     using Foundation.Common;
     using Foundation.Common.Threading;
     using Foundation.Sdk;
+    using Foundation.Vpn.Sdk;
     using Foundation.Common.Tracking;
     using Foundation.Vpn.Diagnostics;
     using Foundation.Vpn.Reporting;

@@ -3,6 +3,7 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Vpn.Common;
+using Foundation.Composition;
 using Foundation.Vpn.Sdk;
 using Foundation.Vpn.Sdk.IoC;
 

@@ -12,6 +12,7 @@ using Foundation.Common.Threading;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
+using Foundation.Composition;
 using Foundation.Vpn.Sdk;
 using JetBrains.Annotations;
 using NLog;

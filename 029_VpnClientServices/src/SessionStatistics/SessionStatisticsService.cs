@@ -4,6 +4,7 @@ namespace Vpn.Client.Services.SessionStatistics
     using System.Globalization;
     using NLog;
     using Foundation.Common;
+    using Foundation.Vpn;
     using Foundation.Vpn.Common;
     using Annotations = Foundation.Annotations;
 

@@ -3,6 +3,7 @@ namespace Vpn.Client.Services.SessionStatistics
 	using System;
 	using System.Globalization;
 	using System.Runtime.Serialization;
+	using Foundation.Vpn;
 	using Foundation.Vpn.Common;
 	using Annotations = Foundation.Annotations;
 

@@ -17,7 +17,7 @@ namespace Foundation.NativeCrashReport.Tracker {
   using NLog;
   using Polly;
   using Report;
-  using ServiceDiscovery.Configuration.NativeCrashReport;
+  using Vpn.ServiceDiscovery.NativeCrashReport;
   using Composition;
   using Sentry;
   using Sentry.Model;

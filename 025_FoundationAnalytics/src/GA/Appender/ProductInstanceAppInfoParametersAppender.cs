@@ -1,6 +1,7 @@
 using Foundation.Annotations;
 using Foundation.Analytics.GA.Builder;
 using Foundation.Sdk;
+using Foundation.Vpn.Sdk;
 
 namespace Foundation.Analytics.GA.Appender
 {

@@ -2,6 +2,7 @@ using System.Globalization;
 using JetBrains.Annotations;
 using Velbelor.Windows.Services.Messages;
 using Foundation.Common;
+using Foundation.Vpn;
 using Foundation.Vpn.Common;
 using NLog;
 

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Runtime.Serialization;
 
+using Foundation.Vpn;
 using Foundation.Vpn.Common;
 
 namespace Velbelor.Windows.Services.SessionStatistics
