@@ -18,6 +18,9 @@ namespace Foundation.Common.Rpc.Subscription
         [DataMember]
         public bool IsLifetime { get; set; }
 
+        [DataMember]
+        public int DataContractVersion { get; set; }
+
         /// <summary>
         /// A lifetime package never expires; any other expires at its expiration date.
         /// </summary>

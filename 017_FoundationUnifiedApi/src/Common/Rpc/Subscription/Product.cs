@@ -26,5 +26,8 @@ namespace Foundation.Common.Rpc.Subscription
 
         [DataMember]
         public Uri LinkToWeb { get; set; }
+
+        [DataMember]
+        public int DataContractVersion { get; set; }
     }
 }

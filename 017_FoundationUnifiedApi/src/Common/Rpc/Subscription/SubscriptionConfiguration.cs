@@ -24,5 +24,17 @@ namespace Foundation.Common.Rpc.Subscription
 
         [DataMember]
         public FeatureHint FeatureHint { get; set; }
+
+        [DataMember]
+        public CardPaymentHint CardPaymentHint { get; set; }
+
+        [DataMember]
+        public string ChatUrl { get; set; }
+
+        [DataMember]
+        public int DataContractVersion { get; set; }
+
+        [DataMember]
+        public DateTime DataContractTimestamp { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace Foundation.Common.Rpc.Subscription
@@ -10,5 +11,14 @@ namespace Foundation.Common.Rpc.Subscription
     {
         [DataMember]
         public int Months { get; set; }
+
+        [DataMember]
+        public int Days { get; set; }
+
+        [DataMember]
+        public DateTime Start { get; set; }
+
+        [DataMember]
+        public DateTime End { get; set; }
     }
 }
