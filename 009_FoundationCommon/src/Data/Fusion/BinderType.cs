@@ -186,6 +186,7 @@ namespace Foundation.Common.Data.Fusion
                                                TypeCache.Void,
                                                new[] { TypeCache.SerializationInfo, TypeCache.StreamingContext });
 
+            Builder.DefineMethodOverride(getInfo, TypeCache.ISerializable.GetMethod(nameof(System.Runtime.Serialization.ISerializable.GetObjectData))!);
             _getInfoGenerator = getInfo.GetILGenerator();
             return _getInfoGenerator;
         }
