@@ -19,8 +19,8 @@ namespace Foundation.UnifiedApi
       // Maps the card and feature hints through the two maps registered above, so those must stay
       // registered.
       e.CreateMap<ConfigResponse, SubscriptionConfiguration>()
-        .ForMember(config => config.CardPaymentHint, x => x.MapFrom(src => src.CardPaymentHint))
-        .ForMember(config => config.FeatureHint, x => x.MapFrom(hint => hint.FeatureHint))
+        .ForMember(config => config.CardPaymentHint, x => x.MapFrom(src => src.CreditCardConfig))
+        .ForMember(config => config.FeatureHint, x => x.MapFrom(hint => hint.ConfigWindows))
         .ForMember(config => config.ChatUrl, x => x.MapFrom(src => src.ChatUrl))
         .ForMember(config => config.DataContractVersion, x => x.MapFrom(dest => dest.DataContractVersion))
         .ForMember(config => config.DataContractTimestamp, x => x.MapFrom(dest => dest.DataContractTimestamp));

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using AutoMapper;
 using AutoMapper.Configuration;
-using Foundation.Bcl;
 using Foundation.Common.Rpc.Authentication;
 using Foundation.Common.Rpc.Authentication.Vpn;
 using Foundation.Common.Rpc.Subscription;

@@ -14,6 +14,7 @@ using Foundation.Common.Rpc.Subscription;
 using Foundation.Common.Web;
 using Foundation.UnifiedApi.Rpc;
 using NLog;
+using BandwidthStatus = Foundation.Common.Rpc.Subscription.BandwidthStatus;
 
 namespace Foundation.UnifiedApi
 {
