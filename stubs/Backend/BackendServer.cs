@@ -45,8 +45,8 @@ namespace Velbelor.Stubs.Backend
 			_files = files;
 			BaseAddress = new Uri($"http://127.0.0.1:{port}/");
 			_listener.Prefixes.Add(BaseAddress.ToString());
-			Handle<SigninRequest>(r => SignedIn(r.DeviceInfo, r.Email, (s, u, t) => new SigninResponse { ResponseStatus = s, UserStatus = u, Token = t, JWT = "jwt-" + t, JWTRefresh = "refresh-" + t }));
-			Handle<SignupRequest>(r => SignedIn(r.DeviceInfo, r.Email, (s, u, t) => new SignupResponse { ResponseStatus = s, UserStatus = u, Token = t }));
+			Handle<SigninRequest>(r => SignedIn(r.DeviceInfo, r.Login, (s, u, t) => new SigninResponse { ResponseStatus = s, UserStatus = u, Token = t, JWT = "jwt-" + t, JWTRefresh = "refresh-" + t }));
+			Handle<SignupRequest>(r => SignedIn(r.DeviceInfo, r.Login, (s, u, t) => new SignupResponse { ResponseStatus = s, UserStatus = u, Token = t }));
 			Handle<SigninWithTokenRequest>(r => SignedIn(r.DeviceInfo, EmailOf(r.Token), (s, u, t) => new SigninWithTokenResponse { ResponseStatus = s, UserStatus = u, Token = t }));
 			Handle<SignoutRequest>(r => { var t = NewToken(null); return new SignoutResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
 			Handle<StatusRequest>(r => { var t = TokenOf(r.DeviceInfo); return new StatusResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });

@@ -505,7 +505,7 @@ namespace Foundation.UnifiedApi.Rpc {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public SigninRequest(SigninRequest other) : this() {
       deviceInfo_ = other.deviceInfo_ != null ? other.deviceInfo_.Clone() : null;
-      email_ = other.email_;
+      login_ = other.login_;
       password_ = other.password_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
@@ -526,14 +526,14 @@ namespace Foundation.UnifiedApi.Rpc {
       }
     }
 
-    /// <summary>Field number for the "Email" field.</summary>
-    public const int EmailFieldNumber = 2;
-    private string email_ = "";
+    /// <summary>Field number for the "Login" field.</summary>
+    public const int LoginFieldNumber = 2;
+    private string login_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public string Email {
-      get { return email_; }
+    public string Login {
+      get { return login_; }
       set {
-        email_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+        login_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -562,7 +562,7 @@ namespace Foundation.UnifiedApi.Rpc {
         return true;
       }
       if (!object.Equals(DeviceInfo, other.DeviceInfo)) return false;
-      if (Email != other.Email) return false;
+      if (Login != other.Login) return false;
       if (Password != other.Password) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
@@ -571,7 +571,7 @@ namespace Foundation.UnifiedApi.Rpc {
     public override int GetHashCode() {
       int hash = 1;
       if (deviceInfo_ != null) hash ^= DeviceInfo.GetHashCode();
-      if (Email.Length != 0) hash ^= Email.GetHashCode();
+      if (Login.Length != 0) hash ^= Login.GetHashCode();
       if (Password.Length != 0) hash ^= Password.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -595,9 +595,9 @@ namespace Foundation.UnifiedApi.Rpc {
         output.WriteRawTag(10);
         output.WriteMessage(DeviceInfo);
       }
-      if (Email.Length != 0) {
+      if (Login.Length != 0) {
         output.WriteRawTag(18);
-        output.WriteString(Email);
+        output.WriteString(Login);
       }
       if (Password.Length != 0) {
         output.WriteRawTag(26);
@@ -614,8 +614,8 @@ namespace Foundation.UnifiedApi.Rpc {
       if (deviceInfo_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(DeviceInfo);
       }
-      if (Email.Length != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeStringSize(Email);
+      if (Login.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Login);
       }
       if (Password.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Password);
@@ -637,8 +637,8 @@ namespace Foundation.UnifiedApi.Rpc {
         }
         DeviceInfo.MergeFrom(other.DeviceInfo);
       }
-      if (other.Email.Length != 0) {
-        Email = other.Email;
+      if (other.Login.Length != 0) {
+        Login = other.Login;
       }
       if (other.Password.Length != 0) {
         Password = other.Password;
@@ -667,7 +667,7 @@ namespace Foundation.UnifiedApi.Rpc {
             break;
           }
           case 18: {
-            Email = input.ReadString();
+            Login = input.ReadString();
             break;
           }
           case 26: {
@@ -7052,7 +7052,7 @@ namespace Foundation.UnifiedApi.Rpc {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public SignupRequest(SignupRequest other) : this() {
       deviceInfo_ = other.deviceInfo_ != null ? other.deviceInfo_.Clone() : null;
-      email_ = other.email_;
+      login_ = other.login_;
       password_ = other.password_;
       _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
     }
@@ -7073,14 +7073,14 @@ namespace Foundation.UnifiedApi.Rpc {
       }
     }
 
-    /// <summary>Field number for the "Email" field.</summary>
-    public const int EmailFieldNumber = 2;
-    private string email_ = "";
+    /// <summary>Field number for the "Login" field.</summary>
+    public const int LoginFieldNumber = 2;
+    private string login_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-    public string Email {
-      get { return email_; }
+    public string Login {
+      get { return login_; }
       set {
-        email_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
+        login_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -7109,7 +7109,7 @@ namespace Foundation.UnifiedApi.Rpc {
         return true;
       }
       if (!object.Equals(DeviceInfo, other.DeviceInfo)) return false;
-      if (Email != other.Email) return false;
+      if (Login != other.Login) return false;
       if (Password != other.Password) return false;
       return Equals(_unknownFields, other._unknownFields);
     }
@@ -7118,7 +7118,7 @@ namespace Foundation.UnifiedApi.Rpc {
     public override int GetHashCode() {
       int hash = 1;
       if (deviceInfo_ != null) hash ^= DeviceInfo.GetHashCode();
-      if (Email.Length != 0) hash ^= Email.GetHashCode();
+      if (Login.Length != 0) hash ^= Login.GetHashCode();
       if (Password.Length != 0) hash ^= Password.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -7142,9 +7142,9 @@ namespace Foundation.UnifiedApi.Rpc {
         output.WriteRawTag(10);
         output.WriteMessage(DeviceInfo);
       }
-      if (Email.Length != 0) {
+      if (Login.Length != 0) {
         output.WriteRawTag(18);
-        output.WriteString(Email);
+        output.WriteString(Login);
       }
       if (Password.Length != 0) {
         output.WriteRawTag(26);
@@ -7161,8 +7161,8 @@ namespace Foundation.UnifiedApi.Rpc {
       if (deviceInfo_ != null) {
         size += 1 + pb::CodedOutputStream.ComputeMessageSize(DeviceInfo);
       }
-      if (Email.Length != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeStringSize(Email);
+      if (Login.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Login);
       }
       if (Password.Length != 0) {
         size += 1 + pb::CodedOutputStream.ComputeStringSize(Password);
@@ -7184,8 +7184,8 @@ namespace Foundation.UnifiedApi.Rpc {
         }
         DeviceInfo.MergeFrom(other.DeviceInfo);
       }
-      if (other.Email.Length != 0) {
-        Email = other.Email;
+      if (other.Login.Length != 0) {
+        Login = other.Login;
       }
       if (other.Password.Length != 0) {
         Password = other.Password;
@@ -7214,7 +7214,7 @@ namespace Foundation.UnifiedApi.Rpc {
             break;
           }
           case 18: {
-            Email = input.ReadString();
+            Login = input.ReadString();
             break;
           }
           case 26: {
