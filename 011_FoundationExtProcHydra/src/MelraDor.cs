@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.IO.Pipes;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -18,11 +19,11 @@ using Foundation.Common.Networking;
 using NLog;
 
 /// <summary>
-/// Client of the VPN engine process (hydra.exe). The engine is started by a launcher; once its
-/// interface is ready it prints "port N" as its first line of output and listens for one control
-/// connection on 127.0.0.1:N. Every call is one command line answered by "ok [value]" or
-/// "fail message"; "state N" and "error N" lines come at any time and are raised as events, in
-/// order, off the reading thread.
+/// Client of the VPN engine process (hydra.exe). The engine is started by a launcher (directly or by
+/// the service) with the name of its ready event; its control interface is the named pipe
+/// "hydra-" + that name, which the client and the engine both know. Every call is one command line
+/// answered by "ok [value]" or "fail message"; "state N" and "error N" lines come at any time and are
+/// raised as events, in order, off the reading thread.
 /// </summary>
 public sealed class MelraDor : IDisposable
 {
@@ -30,7 +31,7 @@ public sealed class MelraDor : IDisposable
 	private static readonly TimeSpan DefaultRpcTimeout = TimeSpan.FromSeconds(30);
 
 	private readonly MelraDorConnectParameters mParameters;
-	private readonly TcpClient mClient;
+	private readonly Stream mChannel;
 	private readonly StreamWriter mWriter;
 	private readonly TimeSpan mRpcTimeout;
 	private readonly object mCallSync = new object();
@@ -43,12 +44,12 @@ public sealed class MelraDor : IDisposable
 
 	public static bool DebugBreakOnStart { get; set; }
 
-	private MelraDor(MelraDorConnectParameters parameters, TcpClient client, TimeSpan rpcTimeout)
+	private MelraDor(MelraDorConnectParameters parameters, Stream channel, TimeSpan rpcTimeout)
 	{
 		mParameters = parameters;
-		mClient = client;
+		mChannel = channel;
 		mRpcTimeout = rpcTimeout;
-		mWriter = new StreamWriter(client.GetStream(), new UTF8Encoding(false)) { AutoFlush = true };
+		mWriter = new StreamWriter(channel, new UTF8Encoding(false)) { AutoFlush = true };
 
 		Process process = parameters.Process;
 		process.EnableRaisingEvents = true;
@@ -90,34 +91,31 @@ public sealed class MelraDor : IDisposable
 
 		MelraDorConnectParameters parameters = await launcher.Launch().ConfigureAwait(false);
 		Process process = parameters.Process;
+		var channel = new NamedPipeClientStream(".", "hydra-" + parameters.ReadyEventName, PipeDirection.InOut, PipeOptions.Asynchronous);
 		try
 		{
-			StreamReader output = process.StandardOutput;
-			Task<string> ready = output.ReadLineAsync();
-			if (await Task.WhenAny(ready, Task.Delay(rpcTimeout)).ConfigureAwait(false) != ready)
-				throw new ExtProcException("Hydra did not get ready in time");
-
-			string line = await ready.ConfigureAwait(false);
-			if (line == null || !line.StartsWith("port ", StringComparison.Ordinal))
-				throw new ExtProcException("Hydra exited before its interface was ready");
-
-			// The rest of the output is only logged, so the engine never blocks on a full pipe.
-			Task.Run(() => Drain(output));
-			Task.Run(() => Drain(process.StandardError));
-
-			var client = new TcpClient();
-			await client.ConnectAsync(IPAddress.Loopback, int.Parse(line.Substring(5), CultureInfo.InvariantCulture)).ConfigureAwait(false);
-			return new MelraDor(parameters, client, rpcTimeout);
+			// Output reaches this process only when it started the engine itself; it is only logged,
+			// so the engine never blocks on a full pipe.
+			process.OutputDataReceived += (s, e) => _log.Trace("hydra: {0}", e.Data);
+			process.ErrorDataReceived += (s, e) => _log.Trace("hydra: {0}", e.Data);
+			process.BeginOutputReadLine();
+			process.BeginErrorReadLine();
 		}
-		catch (Exception e) when (!(e is ExtProcException))
+		catch (InvalidOperationException)
 		{
-			Kill(process);
-			throw new ExtProcException("Could not connect to hydra: " + e.Message, e);
 		}
-		catch
+
+		try
 		{
+			// Waits until the engine has opened its interface.
+			await Task.Run(() => channel.Connect((int)rpcTimeout.TotalMilliseconds)).ConfigureAwait(false);
+			return new MelraDor(parameters, channel, rpcTimeout);
+		}
+		catch (Exception e) when (e is TimeoutException || e is IOException)
+		{
+			channel.Dispose();
 			Kill(process);
-			throw;
+			throw new ExtProcException("Hydra did not open its interface: " + e.Message, e);
 		}
 	}
 
@@ -216,7 +214,7 @@ public sealed class MelraDor : IDisposable
 
 	public void Dispose()
 	{
-		mClient.Close();
+		mChannel.Dispose();
 		mParameters.ReadyEventWaitHandle?.Dispose();
 		mParameters.Process?.Dispose();
 	}
@@ -260,7 +258,7 @@ public sealed class MelraDor : IDisposable
 	{
 		try
 		{
-			var reader = new StreamReader(mClient.GetStream(), Encoding.UTF8);
+			var reader = new StreamReader(mChannel, Encoding.UTF8);
 			string line;
 			while ((line = await reader.ReadLineAsync().ConfigureAwait(false)) != null)
 			{
@@ -285,13 +283,6 @@ public sealed class MelraDor : IDisposable
 	{
 		// Chained, so handlers see the engine's order and may call back into this client.
 		mEvents = mEvents.ContinueWith(_ => handler?.Invoke(this, new ValueEventArgs<T>(value)), TaskScheduler.Default);
-	}
-
-	private static async Task Drain(StreamReader reader)
-	{
-		string line;
-		while ((line = await reader.ReadLineAsync().ConfigureAwait(false)) != null)
-			_log.Trace("hydra: {0}", line);
 	}
 
 	private static void Kill(Process process)

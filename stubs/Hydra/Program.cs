@@ -3,16 +3,18 @@
 // device and carries no traffic: it answers the client's calls on the control channel as the engine
 // would, reports the states in order, counts traffic while "connected", stops on request and exits.
 //
-// Channel: the process prints "port N" as its first output line, then takes one control connection
-// on 127.0.0.1:N. One command per line, answered by "ok [value]" or "fail message"; the engine also
-// sends "state N" (0 disconnected, 1 connecting, 2 connected, 3 disconnecting) and "error N"
-// (1 no valid configuration, 2 no network device) lines on its own. On Windows it also sets the
-// ready event the launcher named with --event=NAME.
+// Channel: the launcher names the ready event with --event=NAME; the engine opens the named pipe
+// "hydra-NAME", sets the event (it reaches other processes on Windows only) and takes one control
+// connection. One command per line, answered by "ok [value]" or "fail message"; the engine also sends
+// "state N" (0 disconnected, 1 connecting, 2 connected, 3 disconnecting) and "error N" (1 no valid
+// configuration, 2 no network device) lines on its own.
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
+using System.IO.Pipes;
+using System.Linq;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using System.Text;
 using System.Threading;
 
@@ -32,17 +34,21 @@ namespace Hydra
 
 		private static int Main(string[] args)
 		{
-			var listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			Console.Out.WriteLine("port " + ((IPEndPoint)listener.LocalEndpoint).Port);
-			Console.Out.Flush();
-			SetReadyEvent(args);
+			string eventName = args.Where(a => a.StartsWith("--event=", StringComparison.Ordinal)).Select(a => a.Substring(8)).FirstOrDefault();
+			if (string.IsNullOrEmpty(eventName))
+				return 2;
 
-			using (TcpClient client = listener.AcceptTcpClient())
+			using (var channel = new NamedPipeServerStream("hydra-" + eventName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.None, 0, 0, ClientAccess()))
 			{
-				listener.Stop();
-				var reader = new StreamReader(client.GetStream(), Encoding.UTF8);
-				mWriter = new StreamWriter(client.GetStream(), new UTF8Encoding(false)) { AutoFlush = true };
+				if (EventWaitHandle.TryOpenExisting(eventName, out EventWaitHandle ready))
+				{
+					using (ready)
+						ready.Set();
+				}
+
+				channel.WaitForConnection();
+				var reader = new StreamReader(channel, Encoding.UTF8);
+				mWriter = new StreamWriter(channel, new UTF8Encoding(false)) { AutoFlush = true };
 				Send("state 0");
 
 				string line;
@@ -134,19 +140,19 @@ namespace Hydra
 
 		private static void Send(string line) => mWriter.WriteLine(line);
 
-		private static void SetReadyEvent(string[] args)
+		/// <summary>
+		/// On Windows the engine may run as the service's account: signed-in users may then still use
+		/// its pipe. Elsewhere the pipe keeps the default access.
+		/// </summary>
+		private static PipeSecurity ClientAccess()
 		{
-			foreach (string arg in args)
-			{
-				// Named events reach other processes on Windows only; elsewhere the port line alone
-				// tells that the engine is ready.
-				if (arg.StartsWith("--event=", StringComparison.Ordinal)
-					&& EventWaitHandle.TryOpenExisting(arg.Substring(8), out EventWaitHandle ready))
-				{
-					using (ready)
-						ready.Set();
-				}
-			}
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+				return null;
+
+			var security = new PipeSecurity();
+			security.AddAccessRule(new PipeAccessRule(new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null), PipeAccessRights.ReadWrite, AccessControlType.Allow));
+			security.AddAccessRule(new PipeAccessRule(new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null), PipeAccessRights.FullControl, AccessControlType.Allow));
+			return security;
 		}
 	}
 }
