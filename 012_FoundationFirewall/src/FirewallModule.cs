@@ -144,8 +144,8 @@ namespace Foundation.Firewall
             {
                 // Empty collections rather than null, so callers can enumerate the rules without
                 // null checks.
-                this.filteringRules = ArrayExtensions.Empty<FilteringRule>();
-                this.bindingRules = ArrayExtensions.Empty<BindingRule>();
+                this.filteringRules = ArrayExtensions.EmptyReadOnlyCollection<FilteringRule>();
+                this.bindingRules = ArrayExtensions.EmptyReadOnlyCollection<BindingRule>();
             }
 
             /// <summary>
