@@ -25,11 +25,15 @@ namespace Velbelor.Tests.Firewall
 			public void Clear() => Cleared++;
 		}
 
-		internal sealed class Settings : IKillSwitchFirewallModuleProperties, IPreventIPLeakFirewallModulePropertiesInternal, IBypassProcessesFirewallModuleProperties
+		internal sealed class Settings : IKillSwitchFirewallModulePropertiesInternal, IPreventIPLeakFirewallModulePropertiesInternal, IBypassProcessesFirewallModulePropertiesInternal
 		{
 			private bool mEnabled;
 
+			private IReadOnlyCollection<string> mBypassProcesses = new string[0];
+
 			public event ValueEventHandler<bool> EnabledChanged;
+
+			public event ValueEventHandler<IReadOnlyCollection<string>> BypassProcessesChanged;
 
 			public bool Enabled
 			{
@@ -37,7 +41,11 @@ namespace Velbelor.Tests.Firewall
 				set { mEnabled = value; EnabledChanged?.Invoke(this, new ValueEventArgs<bool>(value)); }
 			}
 
-			public IReadOnlyCollection<string> BypassProcesses { get; set; }
+			public IReadOnlyCollection<string> BypassProcesses
+			{
+				get => mBypassProcesses;
+				set { mBypassProcesses = value; BypassProcessesChanged?.Invoke(this, new ValueEventArgs<IReadOnlyCollection<string>>(value)); }
+			}
 		}
 
 		internal sealed class NetworkState : INetworkStateAwareness
@@ -79,10 +87,12 @@ namespace Velbelor.Tests.Firewall
 			}
 		}
 
-		internal static FirewallEngine CreateFirewall(RecordingConsumer consumer, params IFirewallModule[] modules)
+		internal static FirewallEngine CreateFirewall(RecordingConsumer consumer, params IFirewallModule[] modules) => CreateFirewall(consumer, new UdpEventsMediator(), modules);
+
+		internal static FirewallEngine CreateFirewall(RecordingConsumer consumer, IUdpEvents udpEvents, params IFirewallModule[] modules)
 		{
 			var factory = new DefaultRuleBuilderFactory();
-			var context = new DefaultFirewallModuleContext(factory, factory, new UdpEventsMediator());
+			var context = new DefaultFirewallModuleContext(factory, factory, udpEvents);
 			var settings = new Settings();
 			return new FirewallEngine(modules, context, new[] { consumer }, new IBindingRuleConsumer[0], settings, settings, settings);
 		}

@@ -8,7 +8,7 @@ using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Networking;
 using Foundation.Firewall.Rules;
-using Foundation.Vpn.Common;
+using Foundation.Vpn;
 using Foundation.Vpn.Sdk.IoC;
 using NLog;
 
