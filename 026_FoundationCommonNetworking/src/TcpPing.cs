@@ -1,6 +1,5 @@
 using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Annotations;
-using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Common;
 using Foundation.Extensions;
 using NLog;
