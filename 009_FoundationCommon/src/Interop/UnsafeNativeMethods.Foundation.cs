@@ -20,6 +20,15 @@ namespace Foundation.Common.Interop
 		[DllImport("kernel32.dll", SetLastError = true)]
 		internal static extern EXECUTION_STATE SetThreadExecutionState(EXECUTION_STATE flags);
 
+		[DllImport("kernel32.dll")]
+		internal static extern IntPtr GetCurrentThread();
+
+		[DllImport("kernel32.dll")]
+		internal static extern int GetCurrentThreadId();
+
+		[DllImport("kernel32.dll", SetLastError = true)]
+		internal static extern UIntPtr SetThreadAffinityMask(IntPtr thread, UIntPtr affinityMask);
+
 		[DllImport("urlmon.dll", CharSet = CharSet.Ansi, ExactSpelling = true)]
 		private static extern int ObtainUserAgentString(int option, StringBuilder userAgent, ref int size);
 

@@ -140,7 +140,7 @@ namespace Foundation.Common.Tracking
                         break;
                     }
 
-                    yield return Encoding.UTF8.GetString(bytes).To<TrackMetadata>();
+                    yield return ObjectFormatter.FromJson<TrackMetadata>(Encoding.UTF8.GetString(bytes));
                 }
             }
 
