@@ -41,6 +41,24 @@ namespace Velbelor.Tests.Foundation
 		}
 
 		[Fact]
+		public void CancelAllTokensAllocatorCancelsTheTokensStillAllocated()
+		{
+			var allocator = new CancelAllTokensAllocator();
+			var released = allocator.AllocateCancellationToken( out var releasedToken );
+
+			using( allocator.AllocateCancellationToken( out var plain ) )
+			using( allocator.AllocateCancellationTokenWithTimeout( TimeSpan.FromMinutes( 5 ), out var timed ) )
+			{
+				released.Dispose();
+				allocator.Cancel();
+
+				Assert.True( plain.IsCancellationRequested );
+				Assert.True( timed.IsCancellationRequested );
+			}
+			Assert.False( releasedToken.IsCancellationRequested );
+		}
+
+		[Fact]
 		public async Task TaskJointSharesOneRunAmongCallersThatOverlap()
 		{
 			var runs = 0;
