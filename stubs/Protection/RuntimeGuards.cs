@@ -53,6 +53,7 @@ namespace RuntimeSupport
 	public static class ModuleInitializer
 	{
 		public static void Initialize() { }
+		public static void Ensure() { }
 	}
 }
 
@@ -116,5 +117,13 @@ namespace oQXNbdnJsfaWsEUWE6
 	{
 		public static void MALDLELHJGPMIOGLICPDPIHLEKJDFFFJBBOC() { }
 		public static void NNAIDKAPMMHMHLEOLFOMOJOLCLFBLDNOICEO() { }
+	}
+}
+
+namespace AFADBNNFGIEMJAKJOKMJKAPFINHAKFPMJDMH
+{
+	public static class GILDHMPEPAMPHDJCMAAJNJHADJEFCPMEHEPD
+	{
+		public static void ODFOJMHLJIEFBDEDJCBIKDKEEAGFAJGJNKON() { }
 	}
 }

@@ -156,3 +156,12 @@ namespace Calnoren.Service.Protection
 		public static string Stringify(int id) => PlaceholderTable.For(id);
 	}
 }
+
+// 004 names the table's namespace in a using (EncryptedStrings).
+namespace EncryptedStrings
+{
+	public static class StringTable
+	{
+		public static string Get(int id) => PlaceholderTable.For(id);
+	}
+}

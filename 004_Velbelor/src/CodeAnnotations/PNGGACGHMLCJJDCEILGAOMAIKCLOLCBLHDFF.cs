@@ -27,3 +27,39 @@ namespace CodeAnnotations
         public ValidatedNotNullAttribute() => ModuleInitializer.Ensure();
     }
 }
+
+namespace CodeAnnotations
+{
+    /// <summary>
+    /// Argument checks that hand the checked value back, so a constructor can check and store in
+    /// one line.
+    /// </summary>
+    internal static class Guard
+    {
+        [AssertionMethod]
+        public static T NotNull<T>([ValidatedNotNull] T value, string parameterName)
+        {
+            if (value == null) throw new ArgumentNullException(parameterName);
+            return value;
+        }
+
+        /// <summary>Rejects null and "" alike.</summary>
+        [AssertionMethod]
+        public static string NotNullOrEmpty([ValidatedNotNull] string value, string parameterName)
+        {
+            if (string.IsNullOrEmpty(value)) throw new ArgumentException("Value cannot be null or empty.", parameterName);
+            return value;
+        }
+    }
+}
+
+namespace PNGGACGHMLCJJDCEILGAOMAIKCLOLCBLHDFF
+{
+    /// <summary>The same checks under the names the other parts call them by.</summary>
+    internal static class JAHMFCBCGAMDLCNANBNMKCPFBGBNFHNKEJLI
+    {
+        public static T LHPGIMFIOKCHCNMICGNGMBJGLFNAGINEJFIG<T>(T value, string parameterName) => CodeAnnotations.Guard.NotNull(value, parameterName);
+
+        public static string NHBKGFHPJNKHJIJAKLKIGCMJNHLFBJCOAKIH(string value, string parameterName) => CodeAnnotations.Guard.NotNullOrEmpty(value, parameterName);
+    }
+}

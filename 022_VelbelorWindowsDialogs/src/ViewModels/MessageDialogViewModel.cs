@@ -1,4 +1,5 @@
 using Prism.Regions;
+using Velbelor.Windows.Infrastructure;
 
 namespace Velbelor.Windows.Dialogs.ViewModels
 {
@@ -14,7 +15,7 @@ namespace Velbelor.Windows.Dialogs.ViewModels
 
         public override void OnNavigatedTo(NavigationContext navigationContext)
         {
-            navigationContext.Requires(nameof(navigationContext));
+            navigationContext.RequireNotNull(nameof(navigationContext));
             // The base runs before Message is set from the navigation parameters.
             base.OnNavigatedTo(navigationContext);
             // A missing "Message" parameter sets Message to null; a non-string value makes this

@@ -172,12 +172,10 @@ namespace Velbelor.Windows.Interface
 			containerRegistry.RegisterInstance<IContainerProvider>( Container );
 
 			containerRegistry.RegisterSingleton<NotifyIconViewModel>();
-			containerRegistry.RegisterSingleton<DialogService>();
-
-			// Resolved here so IDialogVisibility and DialogService share one singleton instead of
-			// two copies.
-			var dialogService           = Container.Resolve<DialogService>();
-			containerRegistry.RegisterInstance<IDialogVisibility>( dialogService );
+			// The window's view model shows and hides the dialog area; one instance serves the shell
+			// and IDialogVisibility (DialogService, which the dialogs module registers, needs it).
+			containerRegistry.RegisterSingleton<MainWindowViewModel>();
+			containerRegistry.RegisterSingleton<IDialogVisibility, MainWindowViewModel>();
 		}
 
 		[MethodImpl( MethodImplOptions.NoInlining )]
@@ -341,7 +339,7 @@ namespace Velbelor.Windows.Interface
 			// registers that module under.
 			moduleCatalog.AddModuleWithDependencies<DialogsModule>( new[] { "InfrastructureModule" } );
 			moduleCatalog.AddModuleWithDependencies<ServicesModule>( new[] { "InfrastructureModule", "SdkModule" } );
-			moduleCatalog.AddModuleWithDependencies<InterfaceModule>( new[] { "InfrastructureModule", "Dialogs", "Services", "SdkModule" } );
+			moduleCatalog.AddModuleWithDependencies<InterfaceModule>( new[] { "InfrastructureModule", "DialogsModule", "ServicesModule", "SdkModule" } );
 		}
 
 		[MethodImpl( MethodImplOptions.NoInlining )]

@@ -1,9 +1,9 @@
 namespace Velbelor.Windows.Infrastructure.Extensions
 {
-    using Initialization;
-    using JetBrains.Annotations;
+    using Foundation.Composition;
+    using Foundation.Annotations;
     using Unity.Builder;
-    using Unity.Builder.Strategy;
+    using Unity.Strategies;
 
     /// <summary>
     /// Calls Initialize on objects whose requested type implements IInitializable, after the
@@ -17,12 +17,11 @@ namespace Velbelor.Windows.Infrastructure.Extensions
         {
         }
 
-        public override void PostBuildUp(IBuilderContext context)
+        public override void PostBuildUp(ref BuilderContext context)
         {
             context.RequireNotNull(nameof(context));
-            // The check uses the build key type, which is the type that was requested, and matches
-            // the interface by simple name.
-            if (context.BuildKey.Type.GetInterface(nameof(IInitializable)) == null)
+            // The check uses the type that was built and matches the interface by simple name.
+            if (context.Type.GetInterface(nameof(IInitializable)) == null)
             {
                 return;
             }

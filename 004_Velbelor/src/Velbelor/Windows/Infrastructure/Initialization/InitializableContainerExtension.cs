@@ -1,7 +1,7 @@
 namespace Velbelor.Windows.Infrastructure.Initialization
 {
     using Extensions;
-    using JetBrains.Annotations;
+    using Foundation.Annotations;
     using Unity.Builder;
     using Unity.Extension;
 

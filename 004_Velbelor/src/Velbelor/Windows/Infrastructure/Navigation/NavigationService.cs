@@ -2,10 +2,10 @@ namespace Velbelor.Windows.Infrastructure.Navigation
 {
     using System;
     using System.Globalization;
-    using Enumerables;
-    using Events;
+    using GoToEventParameters = Internal.NavigationRequest;
+    using GoBackEventParameters = Internal.RegionRequest;
     using Foundation.Common;
-    using JetBrains.Annotations;
+    using Foundation.Annotations;
     using NLog;
     using Prism.Events;
     using Prism.Regions;
