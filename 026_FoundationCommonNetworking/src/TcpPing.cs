@@ -1,4 +1,3 @@
-using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Annotations;
 using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Common;

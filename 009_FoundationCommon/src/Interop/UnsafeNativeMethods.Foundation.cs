@@ -9,20 +9,6 @@ namespace Foundation.Common.Interop
 	/// </summary>
 	internal static partial class UnsafeNativeMethods
 	{
-		internal const int GEOID_NOT_AVAILABLE = -1;
-
-		internal enum SYSGEOCLASS
-		{
-			GEOCLASS_NATION = 16,
-		}
-
-		internal enum SYSGEOTYPE
-		{
-			GEO_ISO2 = 4,
-			GEO_ISO3 = 5,
-			GEO_RFC1766 = 6,
-		}
-
 		[Flags]
 		internal enum EXECUTION_STATE : uint
 		{
@@ -30,17 +16,6 @@ namespace Foundation.Common.Interop
 			ES_AWAYMODE_REQUIRED = 0x00000040,
 			ES_CONTINUOUS = 0x80000000,
 		}
-
-		[DllImport("kernel32.dll")]
-		internal static extern int GetUserGeoID(SYSGEOCLASS geoClass);
-
-		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
-		internal static extern int GetGeoInfo(int location, SYSGEOTYPE geoType, StringBuilder geoData, int geoDataCount, int langId);
-
-		[DllImport("kernel32.dll", EntryPoint = "GetUserDefaultLangID")]
-		internal static extern ushort GetUserDefaultLcid();
-
-		internal static int HRESULT_FROM_WIN32(int error) => new Win32Error(error).ToHRESULT().Code;
 
 		[DllImport("kernel32.dll", SetLastError = true)]
 		internal static extern EXECUTION_STATE SetThreadExecutionState(EXECUTION_STATE flags);

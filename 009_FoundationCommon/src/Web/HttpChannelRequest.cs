@@ -210,7 +210,7 @@ public sealed class HttpChannelRequest : IDisposable
                 }
             }
 
-            return new HttpChannelResponse(responseMessage, ApplyResponseMetadataFilter(responseMetadata, responseMessage));
+            return new HttpChannelResponse(this, responseMessage, ApplyResponseMetadataFilter(responseMetadata, responseMessage));
         }
         catch (OperationCanceledException cancelledException)
         {

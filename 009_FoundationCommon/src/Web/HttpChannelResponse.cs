@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common.IO;
+using FileFormatException = System.IO.FileFormatException;
 using Foundation.Common.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -3,6 +3,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Collections.Generic;
 using Foundation.Annotations;
+using Foundation.Common.Serialization;
 using JetBrains.Annotations;
 
 namespace Foundation.Common.Web
@@ -90,7 +91,7 @@ namespace Foundation.Common.Web
 #pragma warning disable CA2000 // We pass this object to the HttpRequestMessage so no dispose here
 				// The body object is serialized only when the content is written to the request
 				// stream, so later changes to it still show up.
-				result.Content = new JsonHttpContent(_jsonContent);
+				result.Content = new JsonHttpContent(_jsonContent, ObjectFormatter.GetSerializer(_jsonContent.GetType(), MarkupType.Json));
 #pragma warning restore CA2000 // Dispose objects before losing scope
 			}
 

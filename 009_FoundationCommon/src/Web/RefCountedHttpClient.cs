@@ -22,6 +22,11 @@ namespace Foundation.Common.Web
 
 		private int _refCounter = 1;
 
+		/// <summary>
+		/// Fallback addresses per base address, tried when a request fails to connect; none by default.
+		/// </summary>
+		public IDictionary<Uri, IPAddress[]> DnsResolvers { get; } = new Dictionary<Uri, IPAddress[]>();
+
 		private IPEndPoint _remoteEndPoint;
 	
 		private readonly ServicePoint _servicePoint;

@@ -1,4 +1,3 @@
-using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
