@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Extensions.Logging;
+using Foundation.Annotations;
 namespace Foundation.Common.Interop;
 
 /// <summary>

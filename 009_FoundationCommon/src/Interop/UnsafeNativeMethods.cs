@@ -38,11 +38,11 @@ namespace Foundation.Common.Interop
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "QueryFullProcessImageNameW")]
 		[return: MarshalAs(UnmanagedType.Bool)]
-		public static extern bool QueryFullProcessImageName(SafeWaitHandle process, uint flags, StringBuilder exeName, ref int size);
+		public static extern bool QueryFullProcessImageName(SafeWaitHandle process, uint flags, StringBuilder exeName, ref uint size);
 
 		[DllImport("kernel32.dll", SetLastError = true)]
 		[return: MarshalAs(UnmanagedType.Bool)]
-		public static extern bool DuplicateHandle(HandleRef sourceProcess, IntPtr sourceHandle, HandleRef targetProcess, out SafeWaitHandle targetHandle, uint desiredAccess, [MarshalAs(UnmanagedType.Bool)] bool inheritHandle, uint options);
+		public static extern bool DuplicateHandle(HandleRef sourceProcess, SafeHandle sourceHandle, HandleRef targetProcess, out SafeWaitHandle targetHandle, uint desiredAccess, [MarshalAs(UnmanagedType.Bool)] bool inheritHandle, uint options);
 
 		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
 		public static extern SafeLoadLibrary LoadLibraryExW(string fileName, IntPtr file, uint flags);
@@ -135,6 +135,94 @@ namespace Foundation.Common.Interop
 		[DllImport("user32.dll", SetLastError = true)]
 		[return: MarshalAs(UnmanagedType.Bool)]
 		public static extern bool UnregisterPowerSettingNotification(IntPtr handle);
+
+		[DllImport("wscapi.dll")]
+		public static extern HRESULT WscUnRegisterChanges(IntPtr registrationHandle);
+
+		[Flags]
+		public enum BrowseInfoFlags : uint
+		{
+			ReturnOnlyFileSystemDirectories = 0x00000001,
+			DontGoBelowDomain = 0x00000002,
+			StatusText = 0x00000004,
+			ReturnFileSystemAncestors = 0x00000008,
+			EditBox = 0x00000010,
+			Validate = 0x00000020,
+			NewDialogStyle = 0x00000040,
+			BrowseIncludeUrls = 0x00000080,
+			UsageHint = 0x00000100,
+			NoNewFolderButton = 0x00000200,
+			NoTranslateTargets = 0x00000400,
+			BrowseForComputer = 0x00001000,
+			BrowseForPrinter = 0x00002000,
+			BrowseIncludeFiles = 0x00004000,
+			Shareable = 0x00008000,
+			BrowseFileJunctions = 0x00010000,
+		}
+
+		/// <summary>BROWSEINFOW.</summary>
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+		public struct BrowseInfo
+		{
+			public Hwnd Hwnd;
+			public IntPtr Root;
+			public string DisplayName;
+			public string Title;
+			public BrowseInfoFlags Flags;
+			public IntPtr Callback;
+			public IntPtr LParam;
+			public int Image;
+		}
+
+		[DllImport("shell32.dll", CharSet = CharSet.Unicode, EntryPoint = "SHBrowseForFolderW")]
+		public static extern IntPtr SHBrowseForFolder(ref BrowseInfo browseInfo);
+
+		[DllImport("shell32.dll", CharSet = CharSet.Unicode, EntryPoint = "SHGetPathFromIDListW")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool SHGetPathFromIDList(IntPtr itemIdList, StringBuilder path);
+
+		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "SetDllDirectoryW")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool SetDllDirectory(string path);
+
+		[Flags]
+		public enum ShellFileInformationFlags : uint
+		{
+			Icon = 0x000000100,
+			LargeIcon = 0x000000000,
+			SmallIcon = 0x000000001,
+			SysIconIndex = 0x000004000,
+		}
+
+		[Flags]
+		public enum ImageListDrawStyle : uint
+		{
+			Normal = 0x00000000,
+			Transparent = 0x00000001,
+		}
+
+		/// <summary>SHFILEINFOW; iIcon is an int, read through an IntPtr-sized field as the caller does.</summary>
+		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+		public struct SHFILEINFO
+		{
+			public IntPtr hIcon;
+			public IntPtr iIcon;
+			public uint dwAttributes;
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+			public string szDisplayName;
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+			public string szTypeName;
+		}
+
+		[DllImport("shell32.dll", CharSet = CharSet.Unicode, EntryPoint = "SHGetFileInfoW")]
+		public static extern IntPtr SHGetFileInfo(string path, uint fileAttributes, out SHFILEINFO fileInfo, uint fileInfoSize, uint flags);
+
+		[DllImport("comctl32.dll", SetLastError = true)]
+		public static extern IconHandle ImageList_GetIcon(IntPtr imageList, int index, uint flags);
+
+		[DllImport("comctl32.dll", SetLastError = true)]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool ImageList_Destroy(IntPtr imageList);
 
 		[DllImport("dnsapi.dll", EntryPoint = "DnsFlushResolverCache", SetLastError = true)]
 		[return: MarshalAs(UnmanagedType.Bool)]

@@ -35,6 +35,8 @@ namespace Foundation.Common.Networking
 
 		public static explicit operator NetworkInterfaceIndex(int index) => new NetworkInterfaceIndex(index);
 
+		public static explicit operator NetworkInterfaceIndex(uint index) => new NetworkInterfaceIndex(unchecked((int)index));
+
 		public static bool operator ==(NetworkInterfaceIndex left, NetworkInterfaceIndex right) => left.mIndex == right.mIndex;
 
 		public static bool operator !=(NetworkInterfaceIndex left, NetworkInterfaceIndex right) => left.mIndex != right.mIndex;
