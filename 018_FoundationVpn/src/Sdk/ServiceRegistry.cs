@@ -78,7 +78,7 @@ namespace Foundation.Vpn.Sdk
 
         public T GetInstance<T>() => (T)this.GetInstance(typeof(T));
 
-        public object GetInstance(Type serviceType) => this.container.Resolve(serviceType, null);
+        public object GetInstance(Type serviceType) => this.ResolveType(serviceType);
 
         /// <summary>
         /// Creates the module and container scope services, which initializes them.
@@ -177,7 +177,19 @@ namespace Foundation.Vpn.Sdk
                 return this.OpenDataContainer(dataContainer.Path);
             }
 
-            return this.container.Resolve(type, null);
+            return this.ResolveType(type);
+        }
+
+        /// <summary>
+        /// A class nothing registered is created anew each time it is asked for, as Unity would,
+        /// but with the registry's keys, containers and initialization.
+        /// </summary>
+        private object ResolveType(Type type)
+        {
+            bool unregisteredClass = type.IsClass && !type.IsAbstract && !type.IsArray && type != typeof(string) && !typeof(Delegate).IsAssignableFrom(type)
+                && !this.container.IsRegistered(type);
+
+            return unregisteredClass ? this.Create(type, null, null) : this.container.Resolve(type, null);
         }
 
         private object OpenDataContainer(string path)

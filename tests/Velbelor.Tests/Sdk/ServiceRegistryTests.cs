@@ -33,6 +33,8 @@ namespace Velbelor.Tests.Sdk
 			var consumer = registry.GetInstance<Consumer>();
 			Assert.Same( registry.GetInstance<IStore>(), consumer.Store );
 			Assert.Same( flag, consumer.Flag );
+			// A class nothing registered is still built with the registry's keys.
+			Assert.Same( flag, consumer.Helper.Flag );
 			Assert.Same( flag, registry.GetInstance<IValueProviderCatalog>().Get<string>( "Flag" ) );
 			Assert.Same( root.Open( "Settings" ), consumer.Settings );
 			Assert.Equal( new[] { typeof( Starter ), typeof( Store ) }, consumer.Parts.Select( p => p.GetType() ) );
@@ -101,19 +103,27 @@ namespace Velbelor.Tests.Sdk
 
 		public sealed class Consumer
 		{
-			public Consumer( IStore store, IEnumerable<IPart> parts, [Container( "Settings" )] IDataContainer settings )
+			public Consumer( IStore store, IEnumerable<IPart> parts, [Container( "Settings" )] IDataContainer settings, Helper helper )
 			{
+				Helper = helper;
 				Store = store;
 				Parts = parts.ToList();
 				Settings = settings;
 			}
 
 			public IDataContainer Settings { get; }
+			public Helper Helper { get; }
 
 			public IStore Store { get; }
 			public IReadOnlyList<IPart> Parts { get; }
 			[Key( "Flag" )]
 			public IValueProvider<string> Flag { get; [Externally] set; }
+		}
+
+		public sealed class Helper
+		{
+			public Helper( [Key( "Flag" )] IValueProvider<string> flag ) { Flag = flag; }
+			public IValueProvider<string> Flag { get; }
 		}
 
 		private sealed class ConsumerModule : ICompositionModule
