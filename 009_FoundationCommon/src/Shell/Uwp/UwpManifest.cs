@@ -1,3 +1,4 @@
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -5,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Foundation.Annotations;
-using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Common.Extensions;
 
 namespace Foundation.Common.Shell.Uwp
