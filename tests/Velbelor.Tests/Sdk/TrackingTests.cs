@@ -4,7 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using Foundation.Common.Data;
+using Foundation.Common.Data.Declarative;
 using Foundation.Common.Tracking;
+using Foundation.Common.Tracking.Declarative;
 using Foundation.Common.Tracking.Distribution;
 using Foundation.Common.Tracking.Distribution.Events;
 using Foundation.Common.Tracking.Distribution.Storage;
@@ -14,6 +17,42 @@ namespace Velbelor.Tests.Sdk
 {
 	public class TrackingTests
 	{
+		[Fact]
+		public void TrackedDeclarativeEventCarriesItsMetadataAndProperties()
+		{
+			var tracker = new RecordingTracker();
+			var connected = DataContract.Create<IConnectedEvent>();
+			connected.Reason = "user";
+			connected.ServerPort = 443;
+
+			new MetaEventTracker( tracker ).Track( connected );
+
+			Assert.Equal( "connection_start", tracker.Name );
+			Assert.Equal( "user", tracker.Properties["m_reason"] );
+			Assert.Equal( 443, tracker.Properties["server_port"] );
+		}
+
+		[EventMetadata( "connection_start", "vpn" )]
+		public interface IConnectedEvent : IMetaEvent<IConnectedEvent>
+		{
+			[PropertyMetadata( "m_reason" )]
+			string Reason { get; set; }
+
+			int ServerPort { get; set; }
+		}
+
+		private sealed class RecordingTracker : IEventTracker
+		{
+			public string Name { get; private set; }
+			public IReadOnlyDictionary<string, object> Properties { get; private set; }
+
+			public void Track( string eventName, IReadOnlyDictionary<string, object> propertyBag )
+			{
+				Name = eventName;
+				Properties = propertyBag;
+			}
+		}
+
 		[Fact]
 		public void TrackedEventGetsGlobalPropertiesAndSequenceBeforeTheBacklog()
 		{
