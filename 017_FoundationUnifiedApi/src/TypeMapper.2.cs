@@ -23,9 +23,9 @@ namespace Foundation.UnifiedApi
         /// MemberList.None keeps configuration validation from flagging unmapped members on the
         /// forward map. The ForMember and ForPath calls after ReverseMap apply only to the reverse
         /// direction, backend product to Product. ForPath builds the nested Duration, so
-        /// ProductValidness 30 gives Duration.Days 30.
+        /// DurationDays "30" gives Duration.Days 30.
         /// </summary>
-        private static void CreateProductMap(AutoMapper.IProfileExpression target) => target.CreateMap<Product, ConfigResponse.Types.Product>(AutoMapper.MemberList.None).ReverseMap().ForMember(x => x.DataContractVersion, y => y.MapFrom(x => x.ReportingId)).ForMember(x => x.LinkToWeb, y => y.MapFrom(x => x.IosBundle)).ForPath(x => x.Duration.Days, y => y.MapFrom(x => x.ProductValidness));
+        private static void CreateProductMap(AutoMapper.IProfileExpression target) => target.CreateMap<Product, ConfigResponse.Types.Product>(AutoMapper.MemberList.None).ReverseMap().ForMember(x => x.DataContractVersion, y => y.UseDestinationValue()).ForMember(x => x.LinkToWeb, y => y.MapFrom(x => x.LinkToWeb)).ForPath(x => x.Duration.Days, y => y.MapFrom(x => String.IsNullOrEmpty(x.DurationDays) ? 0 : Int32.Parse(x.DurationDays, System.Globalization.CultureInfo.InvariantCulture)));
 
         /// <summary>
         /// UpsellType needs an explicit source because it is named Type on UpsellData.

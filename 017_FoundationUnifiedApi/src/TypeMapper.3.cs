@@ -22,8 +22,8 @@ namespace Foundation.UnifiedApi
         .ForMember(config => config.CardPaymentHint, x => x.MapFrom(src => src.CreditCardConfig))
         .ForMember(config => config.FeatureHint, x => x.MapFrom(hint => hint.ConfigWindows))
         .ForMember(config => config.ChatUrl, x => x.MapFrom(src => src.ChatUrl))
-        .ForMember(config => config.DataContractVersion, x => x.MapFrom(dest => dest.DataContractVersion))
-        .ForMember(config => config.DataContractTimestamp, x => x.MapFrom(dest => dest.DataContractTimestamp));
+        .ForMember(config => config.DataContractVersion, x => x.UseDestinationValue())
+        .ForMember(config => config.DataContractTimestamp, x => x.UseDestinationValue());
     }
 
     static void RegisterSubscriptionPeriod(IProfileExpression e)

@@ -19,6 +19,7 @@ using Google.Protobuf.Reflection;
 using NLog;
 using CultureInfo = System.Globalization.CultureInfo;
 using Stream = System.IO.Stream;
+using FileFormatException = Foundation.Common.IO.FileFormatException;
 
 namespace Foundation.UnifiedApi.Rpc
 {
@@ -249,7 +250,7 @@ namespace Foundation.UnifiedApi.Rpc
                 content.Headers.ContentType = OctetStream;
 
                 HeaderInjecting.Inject(content.Headers);
-                using(HttpChannelRequest channelRequest = m_httpChannel.CreateRequest(HttpMethod.Post, requestUri: uri, content: content))
+                using(HttpChannelRequest channelRequest = m_httpChannel.CreateRequest(HttpMethod.Post, uri: uri, content: content))
                 {
                     // Copies an Authorization response header into the metadata, which is attached
                     // to the response below.
