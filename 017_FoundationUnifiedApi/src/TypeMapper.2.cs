@@ -14,10 +14,11 @@ namespace Foundation.UnifiedApi
         ;
 
         /// <summary>
-        /// ExpirationTime must be mapped by hand because its name differs from ExpirationDate.
+        /// ExpirationTime must be mapped by hand because its name and type (a Timestamp) differ from
+        /// ExpirationDate.
         /// Other members match by name.
         /// </summary>
-        private static void CreatePackageMap(AutoMapper.IProfileExpression target) => target.CreateMap<Rpc.Package, Package>().ForMember(x => x.ExpirationDate, y => y.MapFrom(x => x.ExpirationTime)).ForMember(x => x.DataContractVersion, y => y.MapFrom(x => x.DataContractVersion));
+        private static void CreatePackageMap(AutoMapper.IProfileExpression target) => target.CreateMap<Rpc.Package, Package>().ForMember(x => x.ExpirationDate, y => y.MapFrom(x => x.ExpirationTime == null ? default(DateTime) : TimestampToDateTime(x.ExpirationTime))).ForMember(x => x.DataContractVersion, y => y.MapFrom(x => x.DataContractVersion));
 
         /// <summary>
         /// MemberList.None keeps configuration validation from flagging unmapped members on the

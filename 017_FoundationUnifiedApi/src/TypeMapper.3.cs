@@ -14,6 +14,7 @@ namespace Foundation.UnifiedApi
     static void RegisterConfiguration(IProfileExpression e)
     {
       e.CreateMap<ConfigResponse.Types.CreditCardConfig, Foundation.Common.Rpc.Subscription.CardPaymentHint>();
+      e.CreateMap<KeyValue, AddOnRpc.Experiment>();
       e.CreateMap<ConfigWindows, AddOnRpc.FeatureHint>()
         .ForMember(hint => hint.Experiments, x => x.MapFrom(src => src.Experiments));
       // Maps the card and feature hints through the two maps registered above, so those must stay
