@@ -1,5 +1,5 @@
-using Foundation.Annotations;
 using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
+using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Extensions;
 using NLog;

@@ -75,7 +75,7 @@ namespace Foundation.Common.Data.Fusion
         /// </summary>
         private static (Type, Type) GetCodingValueTypesForMember(Type type, CodecAttribute attr)
         {
-            var supportedCodecs     = attr.GetSupportedCodecPairs()!;
+            (Type TSource, Type TTarget)[] supportedCodecs = attr.GetSupportedCodecPairs()!;
 
             var isGenericRead = attr.ConvertTo != 0;
 
@@ -186,6 +186,7 @@ namespace Foundation.Common.Data.Fusion
                                                TypeCache.Void,
                                                new[] { TypeCache.SerializationInfo, TypeCache.StreamingContext });
 
+            Builder.DefineMethodOverride(getInfo, TypeCache.ISerializable.GetMethod(nameof(System.Runtime.Serialization.ISerializable.GetObjectData))!);
             _getInfoGenerator = getInfo.GetILGenerator();
             return _getInfoGenerator;
         }
