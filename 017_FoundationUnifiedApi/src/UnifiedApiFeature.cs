@@ -1,4 +1,5 @@
 using Foundation.Common.Features;
+using Foundation.Common.Features.Toggling;
 
 namespace Foundation.UnifiedApi
 {
