@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http.Headers;
 using Foundation.Annotations;
+using Foundation.Common.Data;
 using Foundation.Common.Data.Persistence;
 using Foundation.Sdk;
 using Foundation.Common.Features;
@@ -43,7 +44,7 @@ namespace Foundation.UnifiedApi
 
 			if (_containerCatalog.SystemDataContainer.TryOpenReadOnly("DisableThrotlingToken", out var container))
 			{
-				container?.TryRead("Token", typeof(string), ref value);
+				container?.TryRead("Token", typeof(string), out value);
 				return (string) value;
 			}
 
