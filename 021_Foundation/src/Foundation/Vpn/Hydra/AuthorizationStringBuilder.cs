@@ -44,7 +44,7 @@ namespace Foundation.Vpn.Hydra
             this.Construct(DeviceIdField).WriteTo(this.output, deviceHash);
             // The application version is packed into one integer by ToAppVersionInt32 and sent as
             // an unsigned value.
-            this.Construct(AppVersionField).WriteTo(this.output, (uint)version.ToAppVersionInt32());
+            this.Construct(AppVersionField).WriteTo(this.output, (uint)Foundation.Extensions.AssemblyExtensions.ToAppVersionInt32(version));
             this.Construct(ProtocolVersionField).WriteTo(this.output, 2);
             this.Construct(PlatformIdField).WriteTo(this.output, 4);
             // The operating system string is cut to its first 15 characters by Left before it is
