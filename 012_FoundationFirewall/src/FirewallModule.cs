@@ -5,6 +5,9 @@ using Foundation.Common.Extensions;
 using Foundation.Composition;
 using Foundation.Firewall.Events;
 using Foundation.Firewall.Modules;
+using Foundation.Firewall.Modules.BypassProcesses;
+using Foundation.Firewall.Modules.KillSwitch;
+using Foundation.Firewall.Modules.PreventIPLeak;
 using Foundation.Firewall.FilteringPlatform;
 using Foundation.Firewall.Rules;
 using Foundation.Vpn.Firewall;
@@ -86,6 +89,25 @@ namespace Foundation.Firewall
 
             // Appended so the module collection is never empty; this module adds no rules.
             registrar.AppendToSingletonCollection<IFirewallModule, DefaultFirewallModule>();
+
+            // The modules' settings: the public interface for the firewall's settings, the internal
+            // one for the modules that follow their changes.
+            registrar.RegisterSingleton(new[]
+                {
+                    typeof(IKillSwitchFirewallModuleProperties),
+                    typeof(IKillSwitchFirewallModulePropertiesInternal)
+                }, typeof(DefaultKillSwitchFirewallModuleProperties));
+            registrar.RegisterSingleton(new[]
+                {
+                    typeof(IPreventIPLeakFirewallModuleProperties),
+                    typeof(IPreventIPLeakFirewallModulePropertiesInternal)
+                }, typeof(DefaultPreventIPLeakFirewallModuleProperties));
+            registrar.RegisterSingleton(new[]
+                {
+                    typeof(IBypassProcessesFirewallModuleProperties),
+                    typeof(IBypassProcessesFirewallModulePropertiesInternal)
+                }, typeof(DefaultBypassProcessesFirewallModuleProperties));
+            registrar.AppendToSingletonCollection<IFirewallModule, PreventIPLeakFirewallModule>();
         }
 
         /// <summary>

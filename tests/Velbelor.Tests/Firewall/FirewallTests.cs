@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
+using System;
 using Foundation.Common;
+using Foundation.Common.Data;
+using Foundation.Composition;
+using Foundation.Firewall;
 using Foundation.Firewall.Events;
 using Foundation.Firewall.Modules;
 using Foundation.Firewall.Modules.BypassProcesses;
@@ -8,6 +12,7 @@ using Foundation.Firewall.Modules.KillSwitch;
 using Foundation.Firewall.Modules.PreventIPLeak;
 using Foundation.Firewall.Rules;
 using Foundation.Vpn.Networking;
+using Foundation.Vpn.Sdk;
 using Xunit;
 using FirewallEngine = Foundation.Firewall.Firewall;
 
@@ -117,6 +122,40 @@ namespace Velbelor.Tests.Firewall
 			Assert.Equal(2, consumer.Calls.Count);
 			Assert.Equal(1, consumer.Cleared);
 			Assert.False(firewall.IsEnabled);
+		}
+
+		private sealed class Product : IProductInstance
+		{
+			public string FullImageName => "test.exe";
+			public string DisplayName => "Test";
+			public string PrimaryCanonicalName => "Test";
+			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
+			public string Brand => "Test";
+			public Version Version => new Version(1, 0);
+			public int Release => 1;
+			public string PackageId => "test";
+			public IValueProvider<string> Channel => null;
+			public IValueProvider<string> ServiceDiscoveryChannel => null;
+			public IValueProvider<string> Tag => null;
+			public IValueProvider<string> DeviceHash => null;
+		}
+
+		[Fact]
+		public void ComposedFirewall_StartsWithTheRegistry_AndHandsTheRulesOfItsSettingsToTheFilteringPlatform()
+		{
+			var network = new NetworkState();
+			var registry = new ServiceRegistryBuilder(new Product()).Initialize().RegisterBasicServices()
+				.AddToRegistry(new FirewallModule())
+				.AddToRegistry(ServiceModule.Create(r => r.RegisterInstance<INetworkStateAwareness>(network)))
+				.Build();
+			var firewall = registry.GetInstance<global::Foundation.Vpn.Firewall.IFirewall>();
+			Assert.True(firewall.IsEnabled);
+
+			// IP-leak protection has rules once traffic is diverted; they go to the filtering
+			// platform, whose library (fwpuclnt.dll) only Windows has.
+			firewall.PreventIpLeak = true;
+			var e = Assert.Throws<DllNotFoundException>(() => network.Divert(true));
+			Assert.Contains("fwpuclnt", e.Message);
 		}
 
 		[Fact]
