@@ -13,6 +13,7 @@ using Foundation.Common.Rpc.Authentication.Vpn;
 using Foundation.Common.Rpc.Subscription;
 using Foundation.Common.Web;
 using Foundation.UnifiedApi.Rpc;
+using Foundation.Vpn.Api;
 using NLog;
 using BandwidthStatus = Foundation.Common.Rpc.Subscription.BandwidthStatus;
 
@@ -21,7 +22,7 @@ namespace Foundation.UnifiedApi
     /// <summary>
     /// A client backend for communicating with the Unified API backend.
     /// </summary>
-    public sealed class UnifiedApiClient : IDisposable, IApiInvocationFailureObservable
+    public sealed class UnifiedApiClient : IDisposable, IApiInvocationFailureObservable, IApiClient
     {
         internal static readonly IMapper Mapper;
         private static readonly ILogger Logger;
@@ -45,6 +46,14 @@ namespace Foundation.UnifiedApi
             // This must be created after _channel, because it subscribes to the channel's token
             // updates and writes settings changes into it.
             _targetChangeObservation = new TargetChangeObservation(baseEndpoint, metadata, Channel);
+        }
+
+        /// <summary>
+        /// The form 018's BnVpnServiceProvider calls: the default HTTP channel and no custom headers.
+        /// </summary>
+        public UnifiedApiClient([NotNull] IValueProvider<Uri> baseEndpoint, [NotNull] ClientMetadata metadata)
+            : this(baseEndpoint, new HttpChannelFactory(new HttpChannelMessageHandlerFactory()), metadata, new UnifiedApiCustomHeaderInjectorDefault())
+        {
         }
 
         public event EventHandler<ApiOperationInvokedEventArgs> OperationInvoked;

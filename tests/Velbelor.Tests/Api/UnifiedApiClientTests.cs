@@ -33,7 +33,7 @@ namespace Velbelor.Tests.Api
 			mServer = new BackendServer( port );
 			mServer.Start();
 			mMetadata = new ClientMetadata { DeviceHash = ValueProvider.Create( "device-hash" ) };
-			mClient = new UnifiedApiClient( ValueProvider.Create( mServer.BaseAddress ), new HttpChannelFactory( new HttpChannelMessageHandlerFactory() ), mMetadata, new UnifiedApiCustomHeaderInjectorDefault() );
+			mClient = new UnifiedApiClient( ValueProvider.Create( mServer.BaseAddress ), mMetadata );
 		}
 
 		public void Dispose()
