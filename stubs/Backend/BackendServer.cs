@@ -183,8 +183,10 @@ namespace Velbelor.Stubs.Backend
 
 			// An API call ends in /{key}/{resource}; the longest resource that fits wins.
 			var resource = _handlers.Keys.Where(r => path.EndsWith("/" + r, StringComparison.Ordinal)).OrderByDescending(r => r.Length).FirstOrDefault();
+			// The key is the hex of the 16 bytes AesRequestContentFilter derives.
 			var rest = resource == null ? null : path.Substring(0, path.Length - resource.Length - 1);
-			if (request.HttpMethod != "POST" || resource == null || rest.LastIndexOf('/') <= 0)
+			var key = rest == null ? null : rest.Substring(rest.LastIndexOf('/') + 1);
+			if (request.HttpMethod != "POST" || key == null || key.Length != 32 || !key.All(Uri.IsHexDigit))
 			{
 				var kind = path.Trim('/').Split('/')[0];
 				Records.GetOrAdd(kind, _ => new ConcurrentQueue<string>()).Enqueue(request.Url.PathAndQuery + "\n" + Encoding.UTF8.GetString(body));
@@ -192,7 +194,6 @@ namespace Velbelor.Stubs.Backend
 				return;
 			}
 
-			var key = rest.Substring(rest.LastIndexOf('/') + 1);
 			using (var aes = Aes(key))
 			{
 				var message = _parsers[resource].ParseFrom(Transform(body, aes.CreateDecryptor()));
