@@ -3,7 +3,6 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Composition;
-using Foundation.Sdk.Composition;
 using Foundation.Common.Features.Toggling;
 using Foundation.Vpn.Auto;
 using Foundation.Vpn.Auto.Connect;
