@@ -7,5 +7,4 @@ public enum OperationalError
 {
 	None = 0,
 	InvalidConfiguration = 1,
-	NetworkDeviceNotInitialized = 2,
 }

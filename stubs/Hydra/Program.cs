@@ -6,8 +6,8 @@
 // Channel: the launcher names the ready event with --event=NAME; the engine opens the named pipe
 // "hydra-NAME", sets the event (it reaches other processes on Windows only) and takes one control
 // connection. One command per line, answered by "ok [value]" or "fail message"; the engine also sends
-// "state N" (0 disconnected, 1 connecting, 2 connected, 3 disconnecting) and "error N" (1 no valid
-// configuration, 2 no network device) lines on its own.
+// "state N" (0 disconnected, 1 connecting, 2 connected, 3 disconnecting) and "error 1" (no valid
+// configuration) lines on its own.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -27,7 +27,6 @@ namespace Hydra
 
 		private static StreamWriter mWriter;
 		private static string mConfiguration;
-		private static bool mDevice;
 		private static bool mConnected;
 		private static Guid mSessionId;
 		private static readonly Stopwatch mConnectedTime = new Stopwatch();
@@ -74,7 +73,6 @@ namespace Hydra
 					Send("ok");
 					break;
 				case "device":
-					mDevice = true;
 					Send("ok 1");
 					break;
 				case "storage":
@@ -118,15 +116,10 @@ namespace Hydra
 
 		private static void Start()
 		{
-			// The engine takes a JSON object as configuration and needs its network device first.
+			// The engine takes a JSON object as configuration.
 			if (mConfiguration == null || !mConfiguration.TrimStart().StartsWith("{", StringComparison.Ordinal))
 			{
 				Send("error 1");
-				return;
-			}
-			if (!mDevice)
-			{
-				Send("error 2");
 				return;
 			}
 

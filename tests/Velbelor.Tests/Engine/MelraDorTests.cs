@@ -42,21 +42,21 @@ namespace Velbelor.Tests.Engine
 			host.Dispose();
 		}
 
-		[Theory]
-		[InlineData( null, true, OperationalError.InvalidConfiguration )]
-		[InlineData( "{}", false, OperationalError.NetworkDeviceNotInitialized )]
-		public async Task StartWithoutConfigurationOrDeviceReportsError( string configuration, bool device, OperationalError expected )
+		[Fact]
+		public async Task StartWithoutConfigurationReportsErrorAndNoConnect()
 		{
 			var host = await MelraDor.Connect( HydraPath );
 			var error = new TaskCompletionSource<OperationalError>();
+			var states = new BlockingCollection<OperationalState>();
 			host.ErrorOccurred += ( s, e ) => error.TrySetResult( e.Value );
+			host.StateChanged += ( s, e ) => states.Add( e.Value );
 
-			if( configuration != null ) host.AssignConfiguration( configuration );
-			if( device ) host.InitNetworkDevice( NetworkDevice.Tun, new string[0] );
+			host.InitNetworkDevice( NetworkDevice.Tun, new string[0] );
 			host.Start();
 
 			Assert.True( error.Task.Wait( Timeout ) );
-			Assert.Equal( expected, error.Task.Result );
+			Assert.Equal( OperationalError.InvalidConfiguration, error.Task.Result );
+			Assert.DoesNotContain( OperationalState.Connecting, states.ToArray() );
 			await host.Stop( 0 );
 			host.Dispose();
 		}
