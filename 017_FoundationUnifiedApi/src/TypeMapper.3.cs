@@ -14,6 +14,7 @@ namespace Foundation.UnifiedApi
     static void RegisterConfiguration(IProfileExpression e)
     {
       e.CreateMap<ConfigResponse.Types.CreditCardConfig, Foundation.Common.Rpc.Subscription.CardPaymentHint>();
+      e.CreateMap<KeyValue, AddOnRpc.Experiment>();
       e.CreateMap<ConfigWindows, AddOnRpc.FeatureHint>()
         .ForMember(hint => hint.Experiments, x => x.MapFrom(src => src.Experiments));
       // Maps the card and feature hints through the two maps registered above, so those must stay
@@ -22,8 +23,8 @@ namespace Foundation.UnifiedApi
         .ForMember(config => config.CardPaymentHint, x => x.MapFrom(src => src.CreditCardConfig))
         .ForMember(config => config.FeatureHint, x => x.MapFrom(hint => hint.ConfigWindows))
         .ForMember(config => config.ChatUrl, x => x.MapFrom(src => src.ChatUrl))
-        .ForMember(config => config.DataContractVersion, x => x.MapFrom(dest => dest.DataContractVersion))
-        .ForMember(config => config.DataContractTimestamp, x => x.MapFrom(dest => dest.DataContractTimestamp));
+        .ForMember(config => config.DataContractVersion, x => x.UseDestinationValue())
+        .ForMember(config => config.DataContractTimestamp, x => x.UseDestinationValue());
     }
 
     static void RegisterSubscriptionPeriod(IProfileExpression e)
