@@ -1,5 +1,4 @@
 using Foundation.Annotations;
-using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Common;
 using Foundation.Extensions;
 using NLog;
