@@ -1,4 +1,5 @@
 using Foundation.Annotations;
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Common;
 using Foundation.Extensions;
 using NLog;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Foundation.Annotations;
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Common.Extensions;
 
 namespace Foundation.Common.Shell.Uwp
