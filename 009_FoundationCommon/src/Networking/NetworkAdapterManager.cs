@@ -92,7 +92,7 @@ public static class NetworkAdapterManager {
     /// caught or logged.
     /// </summary>
     public static async IAsyncEnumerable<NetworkAdapter> EnumerateNetworkAdapters([EnumeratorCancellation] CancellationToken token = default) {
-        using var networkAdapterSearcher = new AsyncManagementObjectSearcher<NetworkAdapter>();
+        await using var networkAdapterSearcher = new AsyncManagementObjectSearcher<NetworkAdapter>();
         await foreach (var adapter in networkAdapterSearcher.Get(token).ConfigureAwait(false)) {
             token.ThrowIfCancellationRequested();
             yield return adapter;
@@ -102,7 +102,7 @@ public static class NetworkAdapterManager {
     public static async Task<IEnumerable<NetworkAdapter>> EnumerateNetworkAdapters(NetworkAdapterPredicate networkAdapterPredicate) {
         Check.NotNull(networkAdapterPredicate, nameof(networkAdapterPredicate));
         try {
-            using var networkAdapterSearcher = new AsyncManagementObjectSearcher<NetworkAdapter>();
+            await using var networkAdapterSearcher = new AsyncManagementObjectSearcher<NetworkAdapter>();
             var networkAdapters = new List<NetworkAdapter>();
             await foreach (var networkAdapter in networkAdapterSearcher.Get().ConfigureAwait(false)) {
                 // The filter runs on the client after every adapter has been fetched, not inside
@@ -133,7 +133,7 @@ public static class NetworkAdapterManager {
     /// </summary>
     public static async Task<NetworkAdapter> GetNetworkAdapter(string condition = null) {
         try {
-            using var networkAdapterSearcher = new AsyncManagementObjectSearcher<NetworkAdapter>(condition);
+            await using var networkAdapterSearcher = new AsyncManagementObjectSearcher<NetworkAdapter>(condition);
             await foreach (var networkAdapter in networkAdapterSearcher.Get().ConfigureAwait(false)) {
                 // Only the first match is used. If several adapters satisfy the condition, the
                 // rest are ignored.
@@ -162,7 +162,7 @@ public static class NetworkAdapterManager {
 
     private static async Task<IEnumerable<NetworkAdapter>> GetNetworkAdapters(string condition = null) {
         try {
-            using var networkAdapterSearcher = new AsyncManagementObjectSearcher<NetworkAdapter>(condition);
+            await using var networkAdapterSearcher = new AsyncManagementObjectSearcher<NetworkAdapter>(condition);
             var networkAdapters = new List<NetworkAdapter>();
             await foreach (var networkAdapter in networkAdapterSearcher.Get().ConfigureAwait(false)) {
                 networkAdapters.Add(networkAdapter);

@@ -2,6 +2,7 @@ using System;
 
 namespace Foundation.Common.Networking
 {
+    using System.Collections.Generic;
     using System.Runtime.InteropServices;
     using Foundation.Common.Interop;
     using Foundation.Common.Networking.Wireless.Notification;
@@ -54,6 +55,29 @@ namespace Foundation.Common.Networking
             // The client takes ownership of the handle and releases it on dispose.
             return new WlanClient(safeHandle);
         }
+
+        /// <summary>
+        /// A handle that is never valid, for callers that could not open one.
+        /// </summary>
+        internal static readonly SafeWlanClientHandle InvalidClientHandle = new SafeWlanClientHandle();
+
+        /// <summary>
+        /// Opens a client handle that the caller owns and disposes.
+        /// </summary>
+        internal static SafeWlanClientHandle OpenHandle()
+        {
+            EnsureLibraryLoaded();
+
+            UnsafeNativeMethods.WlanOpenHandle(clientVersion: 2, pReserved: IntPtr.Zero, pdwNegotiatedVersion: out _, phClientHandle: out SafeWlanClientHandle handle).ThrowIfError();
+            return handle;
+        }
+
+        // The clients below borrow the caller's handle and are not disposed, so the handle stays open.
+        internal static IEnumerable<WlanConnectionInfo> EnumerateWirelessConnectionInfo(SafeWlanClientHandle handle)
+            => new WlanClient(handle).EnumerateWirelessConnectionInfo();
+
+        internal static WlanConnectionInfo QueryWirelessConnectionInfo(SafeWlanClientHandle handle, Guid interfaceGuid)
+            => new WlanClient(handle).QueryWirelessConnectionInfo(interfaceGuid);
 
         private static void EnsureLibraryLoaded()
         {

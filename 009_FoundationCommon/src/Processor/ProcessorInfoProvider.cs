@@ -35,7 +35,7 @@ public class ProcessorInfoProvider : IProcessorInfoProvider
     {
         // The searcher is disposed when enumeration completes, is cancelled or the caller stops
         // iterating early.
-        using var searcher = new AsyncManagementObjectSearcher<ProcessorUnit>();
+        await using var searcher = new AsyncManagementObjectSearcher<ProcessorUnit>();
         // ConfigureAwait(false) avoids resuming on the caller's synchronization context, so a
         // blocking caller cannot deadlock here.
         await foreach(var processor in searcher.Get(cancellationToken).ConfigureAwait(false))
