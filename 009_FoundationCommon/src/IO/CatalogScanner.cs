@@ -12,10 +12,10 @@ namespace Foundation.Common.IO
     public class CatalogScanner : ICatalogScanner
     {
         private readonly ILogger _logger;
-        private readonly IFileSystem _fileSystem;
+        private readonly System.IO.Abstractions.IFileSystem _fileSystem;
         private readonly ILongPathHelper _longPathHelper;
 
-        public CatalogScanner(ILogger<CatalogScanner> logger, ILongPathHelper longPathHelper, IFileSystem fileSystem)
+        public CatalogScanner(ILogger<CatalogScanner> logger, ILongPathHelper longPathHelper, System.IO.Abstractions.IFileSystem fileSystem)
         {
             Check.NotNull(logger, nameof(logger));
             Check.NotNull(longPathHelper, nameof(longPathHelper));

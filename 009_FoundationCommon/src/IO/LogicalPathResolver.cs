@@ -10,10 +10,10 @@ namespace Foundation.Common.IO
 {
     public class LogicalPathResolver : ILogicalPathResolver
     {
-        private readonly IFileSystem _fileSystem;
+        private readonly System.IO.Abstractions.IFileSystem _fileSystem;
         private readonly ConcurrentDictionary<string, string> _drives = new ConcurrentDictionary<string, string>();
 
-        public LogicalPathResolver(IFileSystem fileSystem)
+        public LogicalPathResolver(System.IO.Abstractions.IFileSystem fileSystem)
         {
             Check.NotNull(fileSystem, nameof(fileSystem));
 
