@@ -45,8 +45,8 @@ namespace Velbelor.Stubs.Backend
 			_files = files;
 			BaseAddress = new Uri($"http://127.0.0.1:{port}/");
 			_listener.Prefixes.Add(BaseAddress.ToString());
-			Handle<SigninRequest>(r => SignedIn(r.DeviceInfo, r.Email, (s, u, t) => new SigninResponse { ResponseStatus = s, UserStatus = u, Token = t, JWT = "jwt-" + t, JWTRefresh = "refresh-" + t }));
-			Handle<SignupRequest>(r => SignedIn(r.DeviceInfo, r.Email, (s, u, t) => new SignupResponse { ResponseStatus = s, UserStatus = u, Token = t }));
+			Handle<SigninRequest>(r => SignedIn(r.DeviceInfo, r.Login, (s, u, t) => new SigninResponse { ResponseStatus = s, UserStatus = u, Token = t, JWT = "jwt-" + t, JWTRefresh = "refresh-" + t }));
+			Handle<SignupRequest>(r => SignedIn(r.DeviceInfo, r.Login, (s, u, t) => new SignupResponse { ResponseStatus = s, UserStatus = u, Token = t }));
 			Handle<SigninWithTokenRequest>(r => SignedIn(r.DeviceInfo, EmailOf(r.Token), (s, u, t) => new SigninWithTokenResponse { ResponseStatus = s, UserStatus = u, Token = t }));
 			Handle<SignoutRequest>(r => { var t = NewToken(null); return new SignoutResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
 			Handle<StatusRequest>(r => { var t = TokenOf(r.DeviceInfo); return new StatusResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
@@ -183,8 +183,10 @@ namespace Velbelor.Stubs.Backend
 
 			// An API call ends in /{key}/{resource}; the longest resource that fits wins.
 			var resource = _handlers.Keys.Where(r => path.EndsWith("/" + r, StringComparison.Ordinal)).OrderByDescending(r => r.Length).FirstOrDefault();
+			// The key is the hex of the 16 bytes AesRequestContentFilter derives.
 			var rest = resource == null ? null : path.Substring(0, path.Length - resource.Length - 1);
-			if (request.HttpMethod != "POST" || resource == null || rest.LastIndexOf('/') <= 0)
+			var key = rest == null ? null : rest.Substring(rest.LastIndexOf('/') + 1);
+			if (request.HttpMethod != "POST" || key == null || key.Length != 32 || !key.All(Uri.IsHexDigit))
 			{
 				var kind = path.Trim('/').Split('/')[0];
 				Records.GetOrAdd(kind, _ => new ConcurrentQueue<string>()).Enqueue(request.Url.PathAndQuery + "\n" + Encoding.UTF8.GetString(body));
@@ -192,7 +194,6 @@ namespace Velbelor.Stubs.Backend
 				return;
 			}
 
-			var key = rest.Substring(rest.LastIndexOf('/') + 1);
 			using (var aes = Aes(key))
 			{
 				var message = _parsers[resource].ParseFrom(Transform(body, aes.CreateDecryptor()));

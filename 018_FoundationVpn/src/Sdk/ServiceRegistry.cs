@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using Foundation.Common.Data;
 using Foundation.Composition;
 using Foundation.Vpn.Sdk.IoC;
 using Unity;
@@ -25,13 +26,14 @@ namespace Foundation.Vpn.Sdk
 
         private readonly IUnityContainer container;
         private readonly Dictionary<string, object> valueProviders;
-        private readonly object rootDataContainer;
+        private readonly IDataContainer rootDataContainer;
 
         public ServiceRegistry(ServiceRegistrar registrar)
         {
             this.container = new UnityContainer();
             this.valueProviders = new Dictionary<string, object>(registrar.ValueProviders, StringComparer.Ordinal);
             this.rootDataContainer = registrar.RootDataContainer;
+            this.ValueProviderCatalog = new Catalog(this.valueProviders);
 
             foreach (KeyValuePair<Type, List<object>> service in registrar.Services)
             {
@@ -72,9 +74,11 @@ namespace Foundation.Vpn.Sdk
             }
         }
 
+        internal IValueProviderCatalog ValueProviderCatalog { get; }
+
         public T GetInstance<T>() => (T)this.GetInstance(typeof(T));
 
-        public object GetInstance(Type serviceType) => this.container.Resolve(serviceType, null);
+        public object GetInstance(Type serviceType) => this.ResolveType(serviceType);
 
         /// <summary>
         /// Creates the module and container scope services, which initializes them.
@@ -173,7 +177,19 @@ namespace Foundation.Vpn.Sdk
                 return this.OpenDataContainer(dataContainer.Path);
             }
 
-            return this.container.Resolve(type, null);
+            return this.ResolveType(type);
+        }
+
+        /// <summary>
+        /// A class nothing registered is created anew each time it is asked for, as Unity would,
+        /// but with the registry's keys, containers and initialization.
+        /// </summary>
+        private object ResolveType(Type type)
+        {
+            bool unregisteredClass = type.IsClass && !type.IsAbstract && !type.IsArray && type != typeof(string) && !typeof(Delegate).IsAssignableFrom(type)
+                && !this.container.IsRegistered(type);
+
+            return unregisteredClass ? this.Create(type, null, null) : this.container.Resolve(type, null);
         }
 
         private object OpenDataContainer(string path)
@@ -183,7 +199,27 @@ namespace Foundation.Vpn.Sdk
                 throw new InvalidOperationException("No root data container is registered.");
             }
 
-            return path == "/" ? this.rootDataContainer : ((dynamic)this.rootDataContainer).Open(path);
+            return path == "/" ? this.rootDataContainer : this.rootDataContainer.Open(path);
+        }
+
+        private sealed class Catalog : IValueProviderCatalog
+        {
+            private readonly Dictionary<string, object> valueProviders;
+
+            public Catalog(Dictionary<string, object> valueProviders)
+            {
+                this.valueProviders = valueProviders;
+            }
+
+            public IValueProvider<T> Get<T>(string key) =>
+                this.TryGet(key, out IValueProvider<T> provider) ? provider : throw new KeyNotFoundException($"No {typeof(IValueProvider<T>)} is registered under the key '{key}'.");
+
+            public bool TryGet<T>(string key, out IValueProvider<T> provider)
+            {
+                provider = this.valueProviders.TryGetValue(key, out object value) ? value as IValueProvider<T> : null;
+
+                return provider != null;
+            }
         }
     }
 }
