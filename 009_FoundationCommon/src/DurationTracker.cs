@@ -102,7 +102,7 @@ public static class DurationTracker
 
         // Entry is logged at once, and exit is logged on dispose with the same operation name.
         logger.Trace(CultureInfo.InvariantCulture, "{0} -> ...", operation);
-        activity = Disposable.Create<Logger, string>((log, op) => log.Trace(CultureInfo.InvariantCulture, "{0} <- ...", op), logger, operation);
+        activity = Disposable.Create<NLog.Logger, string>((log, op) => log.Trace(CultureInfo.InvariantCulture, "{0} <- ...", op), logger, operation);
 
         if (debugDuration)
         {
