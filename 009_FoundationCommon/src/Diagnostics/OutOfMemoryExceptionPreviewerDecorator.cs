@@ -165,7 +165,7 @@ namespace Foundation.Common.Diagnostics
         #endregion
 
         #region Singleton
-        private static readonly Logger NLogger = LogManager.GetCurrentClassLogger();
+        private static readonly NLog.Logger NLogger = LogManager.GetCurrentClassLogger();
         #endregion
 
         #region Constructors
