@@ -56,6 +56,35 @@ namespace Foundation.Common.Threading
         }
 
         /// <summary>
+        /// Completes on the first event; cancelling the token ends the wait with <see cref="OperationCanceledException"/>.
+        /// </summary>
+        public static Task<TArgs> WaitForEventAsync<TArgs>(Action<EventHandler<TArgs>> subscribe, Action<EventHandler<TArgs>> unsubscribe, CancellationToken cancellationToken)
+        {
+            return WaitForEventAsync(subscribe, unsubscribe, args => true, cancellationToken);
+        }
+
+        /// <summary>
+        /// Completes on the first event; cancelling the token ends the wait with <see cref="OperationCanceledException"/>.
+        /// </summary>
+        public static Task WaitForEventAsync(Action<EventHandler> subscribe, Action<EventHandler> unsubscribe, CancellationToken cancellationToken)
+        {
+            return WaitForEventAsync<EventArgs>(
+                handler => subscribe(handler.Invoke),
+                handler => unsubscribe(handler.Invoke),
+                cancellationToken);
+        }
+
+        /// <summary>
+        /// A task that completes once <paramref name="cancellationToken"/> is cancelled.
+        /// </summary>
+        public static Task WhenCancelled(CancellationToken cancellationToken)
+        {
+            var tcs = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            cancellationToken.Register(() => tcs.TrySetResult(true));
+            return tcs.Task;
+        }
+
+        /// <summary>
         /// Polls <paramref name="condition"/> until it holds (true) or <paramref name="timeout"/> passes (false).
         /// </summary>
         public static async Task<bool> WaitUntil(Func<bool> condition, TimeSpan timeout)
