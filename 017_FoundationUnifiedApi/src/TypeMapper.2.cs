@@ -14,18 +14,19 @@ namespace Foundation.UnifiedApi
         ;
 
         /// <summary>
-        /// ExpirationTime must be mapped by hand because its name differs from ExpirationDate.
+        /// ExpirationTime must be mapped by hand because its name and type (a Timestamp) differ from
+        /// ExpirationDate.
         /// Other members match by name.
         /// </summary>
-        private static void CreatePackageMap(AutoMapper.IProfileExpression target) => target.CreateMap<Rpc.Package, Package>().ForMember(x => x.ExpirationDate, y => y.MapFrom(x => x.ExpirationTime)).ForMember(x => x.DataContractVersion, y => y.MapFrom(x => x.DataContractVersion));
+        private static void CreatePackageMap(AutoMapper.IProfileExpression target) => target.CreateMap<Rpc.Package, Package>().ForMember(x => x.ExpirationDate, y => y.MapFrom(x => x.ExpirationTime == null ? default(DateTime) : TimestampToDateTime(x.ExpirationTime))).ForMember(x => x.DataContractVersion, y => y.MapFrom(x => x.DataContractVersion));
 
         /// <summary>
         /// MemberList.None keeps configuration validation from flagging unmapped members on the
         /// forward map. The ForMember and ForPath calls after ReverseMap apply only to the reverse
         /// direction, backend product to Product. ForPath builds the nested Duration, so
-        /// ProductValidness 30 gives Duration.Days 30.
+        /// DurationDays "30" gives Duration.Days 30.
         /// </summary>
-        private static void CreateProductMap(AutoMapper.IProfileExpression target) => target.CreateMap<Product, ConfigResponse.Types.Product>(AutoMapper.MemberList.None).ReverseMap().ForMember(x => x.DataContractVersion, y => y.MapFrom(x => x.ReportingId)).ForMember(x => x.LinkToWeb, y => y.MapFrom(x => x.IosBundle)).ForPath(x => x.Duration.Days, y => y.MapFrom(x => x.ProductValidness));
+        private static void CreateProductMap(AutoMapper.IProfileExpression target) => target.CreateMap<Product, ConfigResponse.Types.Product>(AutoMapper.MemberList.None).ReverseMap().ForMember(x => x.DataContractVersion, y => y.UseDestinationValue()).ForMember(x => x.LinkToWeb, y => y.MapFrom(x => x.LinkToWeb)).ForPath(x => x.Duration.Days, y => y.MapFrom(x => String.IsNullOrEmpty(x.DurationDays) ? 0 : Int32.Parse(x.DurationDays, System.Globalization.CultureInfo.InvariantCulture)));
 
         /// <summary>
         /// UpsellType needs an explicit source because it is named Type on UpsellData.
