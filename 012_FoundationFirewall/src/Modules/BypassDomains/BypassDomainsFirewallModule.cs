@@ -17,6 +17,7 @@ using Foundation.Firewall.Modules.PreventIPLeak;
 using Foundation.Firewall.Rules;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.Networking;
+using INetworkAdapterInfoService = Foundation.Vpn.Networking.INetworkAdapterInfoService;
 
 using NLog;
 

@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using NLog;
+using INetworkAdapterInfoService = Foundation.Vpn.Networking.INetworkAdapterInfoService;
 using System.Globalization;
 
 namespace Foundation.Firewall.Modules.BypassDomains

@@ -11,6 +11,7 @@ using Foundation.Common.Networking;
 using Foundation.Firewall.Rules;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.Networking;
+using INetworkAdapterInfoService = Foundation.Vpn.Networking.INetworkAdapterInfoService;
 using JetBrains.Annotations;
 using NLog;
 
