@@ -36,6 +36,11 @@ namespace Foundation.Vpn
         public static readonly VpnLocation Any;
 
         /// <summary>
+        /// The location chosen when the user chose none: the auto strategy
+        /// </summary>
+        public static readonly VpnLocation Default;
+
+        /// <summary>
         /// An empty set of locations ordered by code
         /// </summary>
         public static readonly ImmutableSortedSet<VpnLocation> EmptyLocations;
@@ -64,6 +69,7 @@ namespace Foundation.Vpn
             // Any is created last because the private constructor reads EmptyLocations, which must
             // already be assigned by then.
             Any = new VpnLocation();
+            Default = new VpnLocation(Auto);
         }
 
         /// <summary>

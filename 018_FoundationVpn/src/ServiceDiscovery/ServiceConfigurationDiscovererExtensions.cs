@@ -16,20 +16,20 @@ namespace Foundation.Vpn.ServiceDiscovery
 
             // ConfigureAwait(false) keeps the continuation off the caller's context, which avoids
             // deadlocks when a caller blocks on the task.
-            return await serviceConfigurationDiscoverer.QueryConfigurationAsync(Common.VpnLocation.Any, CancellationToken.None).ConfigureAwait(false);
+            return await serviceConfigurationDiscoverer.QueryConfigurationAsync(VpnLocation.Any, CancellationToken.None).ConfigureAwait(false);
         }
 
         public static async Task<TEntity> QueryConfigurationAsync<TEntity>(this IServiceConfigurationDiscoverer<TEntity> serviceConfigurationDiscoverer, CancellationToken cancellationToken)
         {
             Check.NotNull(serviceConfigurationDiscoverer, nameof(serviceConfigurationDiscoverer));
 
-            return await serviceConfigurationDiscoverer.QueryConfigurationAsync(Common.VpnLocation.Any, cancellationToken).ConfigureAwait(false);
+            return await serviceConfigurationDiscoverer.QueryConfigurationAsync(VpnLocation.Any, cancellationToken).ConfigureAwait(false);
         }
 
         /// <summary>
         /// Without a token this query cannot be cancelled; use the interface method to pass both.
         /// </summary>
-        public static async Task<TEntity> QueryConfigurationAsync<TEntity>(this IServiceConfigurationDiscoverer<TEntity> serviceConfigurationDiscoverer, Common.VpnLocation location)
+        public static async Task<TEntity> QueryConfigurationAsync<TEntity>(this IServiceConfigurationDiscoverer<TEntity> serviceConfigurationDiscoverer, VpnLocation location)
         {
             Check.NotNull(serviceConfigurationDiscoverer, nameof(serviceConfigurationDiscoverer));
 

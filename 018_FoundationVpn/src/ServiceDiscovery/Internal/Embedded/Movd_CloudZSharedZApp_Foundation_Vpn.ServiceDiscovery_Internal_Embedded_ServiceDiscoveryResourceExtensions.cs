@@ -15,7 +15,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
         /// <param name="key">The key.</param>
         /// <returns>Section.</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static Section GetEmbeddedSection(VpnLocation location, string key)
+        public static Section GetEmbeddedSection(this VpnLocation location, string key)
         {
             // A section under the location's own code wins over the general table, even for the
             // default or any location.

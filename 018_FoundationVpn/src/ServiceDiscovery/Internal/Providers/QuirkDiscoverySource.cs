@@ -31,7 +31,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers
             }
         }
 
-        public async global::System.Threading.Tasks.Task<global::System.Collections.Generic.ICollection<Section>> QuerySections(Foundation.Vpn.Common.VpnLocation virtualLocation, global::System.Collections.Generic.IReadOnlyCollection<SectionMetadata> items, global::System.Threading.CancellationToken cancellationToken)
+        public async global::System.Threading.Tasks.Task<global::System.Collections.Generic.ICollection<Section>> QuerySections(Foundation.Vpn.VpnLocation virtualLocation, global::System.Collections.Generic.IReadOnlyCollection<SectionMetadata> items, global::System.Threading.CancellationToken cancellationToken)
         {
             // A location override is read only for a defined location. The null-conditional lets a
             // location with no entry fall through to the global override.
