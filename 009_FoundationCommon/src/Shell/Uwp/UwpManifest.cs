@@ -1,4 +1,3 @@
-using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -6,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Foundation.Annotations;
+using NotNullAttribute = Foundation.Annotations.NotNullAttribute;
 using Foundation.Common.Extensions;
 
 namespace Foundation.Common.Shell.Uwp
