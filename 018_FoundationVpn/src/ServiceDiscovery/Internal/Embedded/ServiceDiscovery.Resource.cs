@@ -3,7 +3,6 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
     using System.Collections.Generic;
     using System;
 
-    using Foundation.Vpn.Common.Contracts.Models;
 
     internal static partial class ServiceDiscoveryResource
     {
