@@ -1,6 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
+using Foundation.Common.Data;
+using Foundation.Common.Web;
+using Foundation.ServiceDiscovery;
+using Foundation.UnifiedApi;
+using Velbelor.Stubs.Backend;
 using System.Runtime.Serialization;
 using Foundation.Vpn;
 using Foundation.Vpn.Internal;
@@ -71,6 +80,46 @@ namespace Velbelor.Tests.Vpn
 			Assert.Null( all.Find( "missing" ) );
 			Assert.Equal( 443, good.ExtractValue<Dictionary<string, int>>()["Tcp"] );
 			Assert.Throws<SerializationException>( () => bad.ExtractValue<Dictionary<string, int>>() );
+		}
+	}
+
+	public sealed class SdManagerTests : IDisposable
+	{
+		private readonly BackendServer mServer;
+		private readonly UnifiedApiClient mClient;
+
+		public SdManagerTests()
+		{
+			typeof( HttpHeaderUtility ).GetField( "s_systemUserAgent", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, "Velbelor.Tests" );
+			var probe = new TcpListener( IPAddress.Loopback, 0 );
+			probe.Start();
+			var port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
+			probe.Stop();
+			mServer = new BackendServer( port );
+			mServer.Start();
+			mClient = new UnifiedApiClient( ValueProvider.Create( mServer.BaseAddress ), new ClientMetadata { DeviceHash = ValueProvider.Create( "device-hash" ) } );
+		}
+
+		public void Dispose()
+		{
+			mClient.Dispose();
+			mServer.Dispose();
+		}
+
+		[Fact]
+		public async Task UpdateMakesTheAnswerTheCountrysSdAndTellsTheNewProfile()
+		{
+			var manager = new SdManager( mClient, new Uri( "http://127.0.0.1:1/" ), new List<Uri>() );
+			DiscoveryProfile told = null;
+			manager.SdChanged += ( s, e ) => told = e.Value;
+
+			var sd = await manager.Update( "DE" );
+
+			Assert.Same( sd, told );
+			Assert.Same( sd, manager.CurrentSd );
+			Assert.Equal( "DE", (string)sd.HydraSDByCountry["DE"]["country"] );
+			Assert.Contains( "DE", sd.Countries );
+			Assert.Matches( "^[0-9a-f]{32}$", manager.SdContentHash );
 		}
 	}
 }
