@@ -1,5 +1,6 @@
 using Foundation.Annotations;
 using Foundation.Common.Extensions;
+using Foundation.Vpn.Common;
 using Foundation.Vpn.Reporting;
 
 namespace Foundation.Vpn.Internal;

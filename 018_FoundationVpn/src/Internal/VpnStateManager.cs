@@ -1,5 +1,6 @@
 using Foundation.Annotations;
 using Foundation.Common;
+using Foundation.Vpn.Common;
 using Microsoft.Extensions.Logging;
 
 namespace Foundation.Vpn.Internal
