@@ -10,7 +10,7 @@ using Foundation.Common.Interop;
 using Foundation.Extensions;
 using Vpn.Client.Infrastructure.Initialization;
 
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     /// <summary>
     /// Catches WPF render failures thrown from DUCE.Channel.SyncFlush and stores safer render

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.IO;
 using Foundation.Vpn.Sdk;
 
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     internal sealed class ExtProcConfiguration : IExtProcConfiguration
     {

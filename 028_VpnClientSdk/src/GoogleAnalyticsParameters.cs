@@ -12,7 +12,7 @@ using Foundation.Extensions;
 using Foundation.Vpn.Sdk;
 using Foundation.Vpn.Sdk.IoC;
 
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     internal sealed class GoogleAnalyticsParameters : BaseGoogleAnalyticsParameters
     {

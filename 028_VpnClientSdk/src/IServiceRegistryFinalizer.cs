@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     /// <summary>
     /// One asynchronous step with no result; the returned task signals completion.

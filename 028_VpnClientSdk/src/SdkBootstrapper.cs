@@ -1,4 +1,4 @@
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     using System;
     using System.Globalization;
@@ -17,9 +17,9 @@ namespace Vpn.Client.Sdk
     using Foundation.Vpn.Common;
     using Foundation.Vpn.Sdk;
     using Foundation.Vpn;
-    using Vpn.Client.Sdk.Management;
-    using Vpn.Client.Sdk.Tracking;
-    using Vpn.Client.Sdk.VpnConfiguration;
+    using Velbelor.Windows.Sdk.Management;
+    using Velbelor.Windows.Sdk.Tracking;
+    using Velbelor.Windows.Sdk.VpnConfiguration;
 
     using Microsoft.Win32;
 

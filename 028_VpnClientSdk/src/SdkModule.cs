@@ -1,4 +1,4 @@
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     using Foundation.Analytics.GA.Parameters;
     using Foundation.Annotations;
@@ -21,8 +21,8 @@ namespace Vpn.Client.Sdk
     using Prism.Ioc;
     using Prism.Modularity;
 
-    using Vpn.Client.Sdk.Management;
-    using Vpn.Client.Sdk.VpnConfiguration;
+    using Velbelor.Windows.Sdk.Management;
+    using Velbelor.Windows.Sdk.VpnConfiguration;
 
     /// <summary>
     /// The core SDK module.

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     using System;
     using System.Globalization;
@@ -16,8 +16,8 @@ namespace Vpn.Client.Sdk
     using Foundation.ExtProc.Hydra;
     using Foundation.Vpn.Sdk;
 
-    using Vpn.Client.Sdk.Management;
-    using Vpn.Common.Rpc;
+    using Velbelor.Windows.Sdk.Management;
+    using Velbelor.Windows.Rpc;
 
     using NLog;
 

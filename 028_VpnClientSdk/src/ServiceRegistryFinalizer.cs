@@ -1,4 +1,4 @@
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     using System;
     using System.Globalization;

@@ -3,7 +3,7 @@ using Foundation.Annotations;
 using Foundation.Vpn.Sdk;
 using KeyValue = System.Collections.Generic.KeyValuePair<string, string>;
 
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     internal sealed class VelbelorAppVersionAnalyticsParametersAppender : ProductInstanceAppInfoParametersAppender
     {

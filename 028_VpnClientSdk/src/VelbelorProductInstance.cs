@@ -8,7 +8,7 @@ using Foundation.Common.Security.Instance;
 using Foundation.Extensions;
 using Foundation.Vpn.Sdk;
 
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     public sealed class VelbelorProductInstance : IProductInstance
     {

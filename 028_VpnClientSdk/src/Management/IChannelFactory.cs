@@ -1,9 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using Foundation.Common.Rpc;
 using Foundation.Vpn.Credentials;
-using Vpn.Common.Rpc;
+using Velbelor.Windows.Rpc;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     [SuppressMessage("ReSharper", "InconsistentNaming")]
     internal interface IChannelFactory

@@ -1,8 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Vpn.Common.Rpc;
+using Velbelor.Windows.Rpc;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     [SuppressMessage("ReSharper", "InconsistentNaming")]
     public interface IServiceCommunication

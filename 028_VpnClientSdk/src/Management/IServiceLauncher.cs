@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     internal interface IServiceLauncher
     {

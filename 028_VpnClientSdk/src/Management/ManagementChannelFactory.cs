@@ -2,9 +2,9 @@ using System;
 using System.Diagnostics;
 using System.ServiceModel;
 using Foundation.Common;
-using Vpn.Common.Rpc;
+using Velbelor.Windows.Rpc;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     internal class ManagementChannelFactory : IChannelFactory, IDisposable
     {

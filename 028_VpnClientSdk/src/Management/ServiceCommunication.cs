@@ -5,9 +5,9 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
 using NLog;
-using Vpn.Common.Rpc;
+using Velbelor.Windows.Rpc;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     /// <summary>
     /// Holds at most one opened RPC channel, creating it on demand and dropping it on fault so the

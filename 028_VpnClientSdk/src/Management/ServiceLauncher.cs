@@ -12,7 +12,7 @@ using Foundation.Annotations;
 using Foundation.Common.Threading;
 using NLog;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     /// <summary>
     /// Starts the Windows service and signals it through two named global events whose names are

@@ -7,9 +7,9 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common.Threading;
 using NLog;
-using Vpn.Common.Rpc;
+using Velbelor.Windows.Rpc;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     /// <summary>
     /// Starts the service at construction, hands out one shared channel, and rebuilds it on a 10

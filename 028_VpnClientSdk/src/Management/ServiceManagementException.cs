@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     // On Exceptions
     // @see http://msdn.microsoft.com/en-us/library/system.exception(v=vs.110).aspx

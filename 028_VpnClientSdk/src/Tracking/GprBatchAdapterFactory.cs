@@ -1,7 +1,7 @@
 using System.IO;
 using Foundation.Common.Tracking.Distribution.Channel;
 
-namespace Vpn.Client.Sdk.Tracking
+namespace Velbelor.Windows.Sdk.Tracking
 {
     internal sealed class GprBatchAdapterFactory : IBatchAdapterFactory
     {

@@ -6,7 +6,7 @@ using Foundation.Common.Data;
 using Foundation.Common.Tracking;
 using Foundation.Common.Tracking.Distribution.Events;
 
-namespace Vpn.Client.Sdk.Tracking
+namespace Velbelor.Windows.Sdk.Tracking
 {
     internal sealed class GprEventSerializer : IEventSerializer
     {

@@ -18,7 +18,7 @@ using Foundation.Vpn.Common;
 using Foundation.Vpn.Sdk.IoC;
 using NLog;
 
-namespace Vpn.Client.Sdk.Tracking
+namespace Velbelor.Windows.Sdk.Tracking
 {
     /// <summary>
     /// Buffers events, persists them to a temp file and uploads them in batches, rotating among

@@ -3,7 +3,7 @@ using Foundation.Annotations;
 using Foundation.Common.Tracking.Distribution.Channel;
 using Foundation.Common.Tracking.Distribution.Storage;
 
-namespace Vpn.Client.Sdk.Tracking
+namespace Velbelor.Windows.Sdk.Tracking
 {
     /// <summary>
     /// Writes records separated by a single newline byte, with no delimiter before the first or

@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 
-namespace Vpn.Client.Sdk.Tracking
+namespace Velbelor.Windows.Sdk.Tracking
 {
     /// <summary>
     /// Holds events until flushed; Flush completes when the queued events are handled.

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using Foundation.Annotations;
 
-namespace Vpn.Client.Sdk.VpnConfiguration
+namespace Velbelor.Windows.Sdk.VpnConfiguration
 {
     /// <summary>
     /// Equality and hashing use only Domain, ignoring case, so two entries differing only in

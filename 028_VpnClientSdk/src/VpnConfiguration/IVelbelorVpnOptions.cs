@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Foundation.Common.Data;
 
-namespace Vpn.Client.Sdk.VpnConfiguration
+namespace Velbelor.Windows.Sdk.VpnConfiguration
 {
     [SuppressMessage("ReSharper", "InconsistentNaming")]
     public interface IVelbelorVpnOptions

@@ -6,7 +6,7 @@ using Foundation.Vpn;
 using Foundation.Vpn.Common;
 using NLog;
 
-namespace Vpn.Client.Sdk.VpnConfiguration
+namespace Velbelor.Windows.Sdk.VpnConfiguration
 {
     /// <summary>
     /// Decorator in a configurator chain: applies leak and bypass settings to the builder, then

@@ -1,6 +1,6 @@
 using Foundation.Common.Data;
 
-namespace Vpn.Client.Sdk.VpnConfiguration
+namespace Velbelor.Windows.Sdk.VpnConfiguration
 {
     /// <summary>
     /// Mutable holder; any property may stay null, which the configurator treats as "use the
