@@ -70,9 +70,10 @@ namespace Velbelor.Windows.Sdk
                 {
                     try
                     {
-                        await TaskServices.WaitForEventAsync(
-                            handler => ServiceCommunication.Establish += handler,
-                            handler => ServiceCommunication.Establish -= handler,
+                        await TaskServices.WaitForEventAsync<EventArgs>(
+                            handler => ServiceCommunication.Establish += new EventHandler(handler),
+                            handler => ServiceCommunication.Establish -= new EventHandler(handler),
+                            _ => true,
                             cts.Token)
                             .ConfigureAwait(false);
                     }

@@ -39,7 +39,7 @@ namespace Velbelor.Windows.Sdk
                 // Async disposal is tried first, and synchronous disposal only if the async
                 // attempt reports false. A false result from both is logged as a warning, not
                 // thrown.
-                if (await Registry.TryAsyncDispose().ConfigureAwait(false) || Registry.TryDispose())
+                if (await Disposable.TryAsyncDispose(Registry).ConfigureAwait(false) || Disposable.TryDispose(Registry))
                 {
                     Logger.Info(
                         CultureInfo.InvariantCulture,

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Foundation.Common.Rpc;
-using Foundation.Vpn.Credentials;
 using Velbelor.Windows.Rpc;
 
 namespace Velbelor.Windows.Sdk.Management

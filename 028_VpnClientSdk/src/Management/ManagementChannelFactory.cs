@@ -27,7 +27,7 @@ namespace Velbelor.Windows.Sdk.Management
 
         public void Dispose()
         {
-            _channelFactory.TryDispose();
+            Disposable.TryDispose(_channelFactory);
         }
 
         /// <summary>

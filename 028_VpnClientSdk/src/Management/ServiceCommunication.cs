@@ -63,7 +63,7 @@ namespace Velbelor.Windows.Sdk.Management
                     // If opening throws, _channel stays null and the exception reaches the caller;
                     // the next call tries again.
                     _channel = CreateChannel();
-                    Task.Run(() => Establish.SafeInvoke(this, EventArgs.Empty));
+                    Task.Run(() => EventHandlerExtensions.SafeInvoke(Establish, this, EventArgs.Empty));
                 }
 
                 return _channel;
@@ -150,7 +150,7 @@ namespace Velbelor.Windows.Sdk.Management
                 _channel = null;
             }
 
-            Drop.SafeInvoke(this, EventArgs.Empty);
+            EventHandlerExtensions.SafeInvoke(Drop, this, EventArgs.Empty);
         }
 
         private void ThrowIfDisposed()

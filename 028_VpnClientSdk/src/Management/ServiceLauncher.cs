@@ -177,7 +177,7 @@ namespace Velbelor.Windows.Sdk.Management
                 // ready early.
                 using (var readyEwh = new EventWaitHandle(false, EventResetMode.ManualReset, _readyEventName, out var _, readyEwhSecurity))
                 {
-                    if (!await readyEwh.WaitOneAsync(timeout).ConfigureAwait(false))
+                    if (!await Task.Run(() => readyEwh.WaitOne(timeout)).ConfigureAwait(false))
                     {
                         Logger.Error(CultureInfo.InvariantCulture,
                             "{0}: Timeout while waiting until the service is ready.", nameof(Launch));

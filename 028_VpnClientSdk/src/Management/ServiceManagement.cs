@@ -157,7 +157,7 @@ namespace Velbelor.Windows.Sdk.Management
                     Logger.Error(e, CultureInfo.InvariantCulture,
                         "{0}: Failed to create a management channel instance.", "InitChannelHolder");
 
-                    _channelHolder.SafeSetException(e);
+                    _channelHolder.TrySetException(e);
                 }
 
                 // Runs after both success and failure; if still not established, retries every 10
