@@ -3,6 +3,8 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Threading.Tasks;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("VelbelorSvc")]
+
 namespace Velbelor.Windows.Rpc
 {
 	/// <summary>

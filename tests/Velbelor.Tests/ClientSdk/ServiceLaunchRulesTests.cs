@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.ServiceModel;
+using System.Threading.Tasks;
+using Velbelor.Windows.Rpc;
+using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Service;
+using Xunit;
+
+namespace Velbelor.Tests.ClientSdk
+{
+	// VelbelorSvc.exe: which engine for which client, the updater's signer, faults as the client expects them.
+	public sealed class ServiceLaunchRulesTests : IDisposable
+	{
+		private readonly string mDirectory = Path.Combine( Path.GetTempPath(), "velbelorsvc-" + Guid.NewGuid().ToString( "N" ) );
+
+		public ServiceLaunchRulesTests()
+		{
+			Directory.CreateDirectory( mDirectory );
+			File.WriteAllText( Path.Combine( mDirectory, "Updater.exe" ), "" );
+		}
+
+		public void Dispose() => Directory.Delete( mDirectory, true );
+
+		[Fact]
+		public void A_64_bit_client_gets_the_x64_engine_and_a_32_bit_client_the_x86_one()
+		{
+			var configuration = new ExtProcConfiguration( null );
+
+			Assert.Equal( Path.Combine( configuration.Tools64Directory, "hydra.exe" ), ManagementService.HydraPath( configuration, true ) );
+			Assert.Equal( Path.Combine( configuration.Tools32Directory, "hydra.exe" ), ManagementService.HydraPath( configuration, false ) );
+		}
+
+		[Theory]
+		[InlineData( null )]
+		[InlineData( "BBBB" )]
+		public async Task The_updater_is_refused_unless_its_signer_is_in_the_list( string signer )
+		{
+			var service = new ManagementService( mDirectory, _ => signer );
+
+			var fault = await Assert.ThrowsAsync<FaultException<GenericFault>>( () => service.LaunchUpdater( false, new[] { "AAAA" } ) );
+
+			Assert.Equal( nameof( UnauthorizedAccessException ), fault.Detail.Type );
+		}
+
+		[Fact]
+		public async Task The_engine_for_a_client_that_is_gone_is_a_fault()
+		{
+			var service = new ManagementService( mDirectory, _ => null );
+
+			var fault = await Assert.ThrowsAsync<FaultException<GenericFault>>( () => service.LaunchHydra( -1 ) );
+
+			Assert.Equal( nameof( ArgumentException ), fault.Detail.Type );
+		}
+	}
+}
