@@ -97,6 +97,17 @@ namespace Velbelor.Windows.Sdk
                 .RegisterValueProvider("TrafficStatisticsData", trafficStatisticsDataProvider)
                 .RegisterValueProvider("TimeZone", _timeZone)
                 .AddToRegistry(new VpnModule())
+                .AddToRegistry(
+                    ServiceModule.Create(
+                        x =>
+                            {
+                                // The backend API; its base address is the setting ApiBaseAddress (App.config).
+                                x.RegisterInstance(
+                                    typeof(Foundation.Vpn.Api.IApiClient),
+                                    new Foundation.UnifiedApi.UnifiedApiClient(
+                                        ValueProvider.Create(new Uri(System.Configuration.ConfigurationManager.AppSettings["ApiBaseAddress"])),
+                                        new Foundation.UnifiedApi.ClientMetadata { DeviceHash = productInstance.DeviceHash, Tag = productInstance.Tag, TimeZone = _timeZone }));
+                            }))
                 .AddToRegistry(new PremiumModule())
                 .AddToRegistry(new BandwidthLimitModule())
                 .AddToRegistry(new AnalyticsModule(enableTrackingAbility: true))
