@@ -12,7 +12,7 @@ using Foundation.Annotations;
 using Foundation.Common.Threading;
 using NLog;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     /// <summary>
     /// Starts the Windows service and signals it through two named global events whose names are
@@ -177,7 +177,7 @@ namespace Vpn.Client.Sdk.Management
                 // ready early.
                 using (var readyEwh = new EventWaitHandle(false, EventResetMode.ManualReset, _readyEventName, out var _, readyEwhSecurity))
                 {
-                    if (!await readyEwh.WaitOneAsync(timeout).ConfigureAwait(false))
+                    if (!await Task.Run(() => readyEwh.WaitOne(timeout)).ConfigureAwait(false))
                     {
                         Logger.Error(CultureInfo.InvariantCulture,
                             "{0}: Timeout while waiting until the service is ready.", nameof(Launch));
