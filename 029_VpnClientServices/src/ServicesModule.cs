@@ -1,31 +1,31 @@
 using Prism.Ioc;
 using Prism.Modularity;
-using Vpn.Client.Infrastructure.Extensions;
-using Vpn.Client.Services.Analytics;
-using Vpn.Client.Services.ApplicationSettings;
-using Vpn.Client.Services.Bandwidth;
-using Vpn.Client.Services.Browser;
-using Vpn.Client.Services.Connection;
-using Vpn.Client.Services.DynamicSpace;
-using Vpn.Client.Services.FirstRun;
-using Vpn.Client.Services.GlobalProperties;
-using Vpn.Client.Services.Kochava;
-using Vpn.Client.Services.Linking;
-using Vpn.Client.Services.Location;
-using Vpn.Client.Services.NetworkAvailability;
-using Vpn.Client.Services.Power;
-using Vpn.Client.Services.PrivacyPolicyUpdate;
-using Vpn.Client.Services.SessionStatistics;
-using Vpn.Client.Services.Subscription;
-using Vpn.Client.Services.Support;
-using Vpn.Client.Services.Updater;
-using Vpn.Client.Services.UserIP;
-using Vpn.Client.Services.UserSettings;
-using Vpn.Client.Services.VirtualLocation;
-using Vpn.Client.Services.VpnOptions;
+using Velbelor.Windows.Infrastructure.Extensions;
+using Velbelor.Windows.Services.Analytics;
+using Velbelor.Windows.Services.ApplicationSettings;
+using Velbelor.Windows.Services.Bandwidth;
+using Velbelor.Windows.Services.Browser;
+using Velbelor.Windows.Services.Connection;
+using Velbelor.Windows.Services.DynamicSpace;
+using Velbelor.Windows.Services.FirstRun;
+using Velbelor.Windows.Services.GlobalProperties;
+using Velbelor.Windows.Services.Kochava;
+using Velbelor.Windows.Services.Linking;
+using Velbelor.Windows.Services.Location;
+using Velbelor.Windows.Services.NetworkAvailability;
+using Velbelor.Windows.Services.Power;
+using Velbelor.Windows.Services.PrivacyPolicyUpdate;
+using Velbelor.Windows.Services.SessionStatistics;
+using Velbelor.Windows.Services.Subscription;
+using Velbelor.Windows.Services.Support;
+using Velbelor.Windows.Services.Updater;
+using Velbelor.Windows.Services.UserIP;
+using Velbelor.Windows.Services.UserSettings;
+using Velbelor.Windows.Services.VirtualLocation;
+using Velbelor.Windows.Services.VpnOptions;
 using Foundation.Common.Serialization;
 
-namespace Vpn.Client.Services
+namespace Velbelor.Windows.Services
 {
     public sealed class ServicesModule : IModule
     {

@@ -11,7 +11,7 @@ using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
 using NLog;
 using ScreenViewHitBuilder = Foundation.Analytics.GA.Builder.ScreenViewHitBuilder;
 
-namespace Vpn.Client.Services.Analytics
+namespace Velbelor.Windows.Services.Analytics
 {
 	internal sealed class AnalyticsService : IAnalyticsService, IDisposable
 	{

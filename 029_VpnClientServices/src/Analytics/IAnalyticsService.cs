@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Analytics
+namespace Velbelor.Windows.Services.Analytics
 {
 	/// <summary>
 	/// Reports analytics hits.

@@ -3,9 +3,9 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Security;
-using Vpn.Client.Services.Linking;
+using Velbelor.Windows.Services.Linking;
 
-namespace Vpn.Client.Services.ApplicationSettings
+namespace Velbelor.Windows.Services.ApplicationSettings
 {
 	internal sealed class ApplicationSettingsService : IApplicationSettingsService
 	{

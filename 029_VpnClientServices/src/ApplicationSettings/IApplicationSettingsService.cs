@@ -1,7 +1,7 @@
 using Foundation.Common.Data;
-using Vpn.Client.Services.Linking;
+using Velbelor.Windows.Services.Linking;
 
-namespace Vpn.Client.Services.ApplicationSettings
+namespace Velbelor.Windows.Services.ApplicationSettings
 {
 	/// <summary>
 	/// Persistent application settings.

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Bandwidth
+namespace Velbelor.Windows.Services.Bandwidth
 {
     using System;
     using System.Globalization;
@@ -8,7 +8,7 @@ namespace Vpn.Client.Services.Bandwidth
     using Foundation.Common;
     using Foundation.Vpn.BandwidthLimit;
     using NLog;
-    using Vpn.Client.Services.Subscription;
+    using Velbelor.Windows.Services.Subscription;
 
     /// <summary>
     /// Raises BandwidthReset when a reached limit should have reset, and then keeps raising it

@@ -8,9 +8,9 @@ using Foundation.Common.Rpc.Subscription;
 using Foundation.Common.Security;
 using Foundation.Vpn.BandwidthLimit;
 using NLog;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Services.Subscription;
 
-namespace Vpn.Client.Services.Bandwidth
+namespace Velbelor.Windows.Services.Bandwidth
 {
 	/// <summary>
 	/// Handles reading bandwidth limit state from UAPI and BandwidthNotifications from the vpn client.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Vpn.Client.Services.Bandwidth
+namespace Velbelor.Windows.Services.Bandwidth
 {
 	/// <summary>
 	/// Signals when the daily bandwidth has been reset.

@@ -1,6 +1,6 @@
 using Foundation.Common;
 
-namespace Vpn.Client.Services.Bandwidth
+namespace Velbelor.Windows.Services.Bandwidth
 {
 	/// <summary>
 	/// The state of limited/unlimited bandwidth limit.

@@ -1,7 +1,7 @@
 using Foundation.Annotations;
 using Foundation.Common;
 
-namespace Vpn.Client.Services.Bandwidth
+namespace Velbelor.Windows.Services.Bandwidth
 {
 	/// <summary>
 	/// Consumed and TrafficLimit are byte counts for the current 24-hour window.

@@ -8,10 +8,10 @@ using Foundation.Common.Rpc.Subscription;
 using Foundation.Common.Security;
 using Foundation.Vpn.BandwidthLimit;
 using NLog;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Services.Subscription;
 // ReSharper disable NotNullMemberIsNotInitialized
 
-namespace Vpn.Client.Services.Bandwidth
+namespace Velbelor.Windows.Services.Bandwidth
 {
 	internal sealed class SdkDailyBandwidthService : IDailyBandwidthService, IDisposable
 	{

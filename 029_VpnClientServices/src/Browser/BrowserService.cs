@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Browser
+namespace Velbelor.Windows.Services.Browser
 {
     using System;
     using System.ComponentModel;
@@ -6,8 +6,8 @@ namespace Vpn.Client.Services.Browser
     using System.Globalization;
     using Foundation.Annotations;
     using NLog;
-    using Vpn.Client.Dialogs.Service;
-    using Vpn.Client.Services.Properties;
+    using Velbelor.Windows.Dialogs.Service;
+    using Velbelor.Windows.Services.Properties;
 
     internal sealed class BrowserService : IBrowserService
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace Vpn.Client.Services.Browser
+namespace Velbelor.Windows.Services.Browser
 {
 	/// <summary>
 	/// Service for opening Web URI in browser.

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Connection
+namespace Velbelor.Windows.Services.Connection
 {
     using System;
     using System.Globalization;
@@ -7,10 +7,12 @@ namespace Vpn.Client.Services.Connection
     using Foundation.Common;
     using Foundation.ExtProc.Hydra;
     using Foundation.Vpn.Commands;
+    using Foundation.Vpn;
+    using IVpnStateInfo = Foundation.Vpn.IVpnStateInfo;
     using Foundation.Vpn.Common;
     using NLog;
-    using Vpn.Client.Sdk;
-    using Vpn.Client.Sdk.Management;
+    using Velbelor.Windows.Sdk;
+    using Velbelor.Windows.Sdk.Management;
 
     internal class ConnectionService : IConnectionService, IDisposable
     {

@@ -1,9 +1,10 @@
 using System;
 using System.Threading.Tasks;
 using Foundation.Common;
+using Foundation.Vpn;
 using Foundation.Vpn.Common;
 
-namespace Vpn.Client.Services.Connection
+namespace Velbelor.Windows.Services.Connection
 {
 	/// <summary>
 	/// Connection service state.

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.DynamicSpace
+namespace Velbelor.Windows.Services.DynamicSpace
 {
     using System;
 

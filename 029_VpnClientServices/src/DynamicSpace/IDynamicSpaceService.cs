@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.DynamicSpace
+namespace Velbelor.Windows.Services.DynamicSpace
 {
 	/// <summary>
 	/// Dynamic space types which defines analytics event name and popup behavior.

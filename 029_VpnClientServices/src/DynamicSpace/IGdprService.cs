@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.DynamicSpace
+namespace Velbelor.Windows.Services.DynamicSpace
 {
 	/// <summary>
 	/// Gdpr service interface.

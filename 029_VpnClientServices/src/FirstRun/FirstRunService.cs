@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.FirstRun
+namespace Velbelor.Windows.Services.FirstRun
 {
     using System;
     using System.Globalization;
@@ -10,7 +10,7 @@ namespace Vpn.Client.Services.FirstRun
     using Foundation.Common.Diagnostics;
     using Foundation.Extensions;
     using NLog;
-    using Vpn.Client.Services.Connection;
+    using Velbelor.Windows.Services.Connection;
 
     /// <summary>
     /// Reports first run and first run after update from marker files, and deletes both markers

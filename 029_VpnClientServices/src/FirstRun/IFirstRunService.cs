@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.FirstRun
+namespace Velbelor.Windows.Services.FirstRun
 {
 	/// <summary>
 	/// Handles the first run of the client.

@@ -1,9 +1,9 @@
-namespace Vpn.Client.Services.GlobalProperties
+namespace Velbelor.Windows.Services.GlobalProperties
 {
     using Foundation.Common;
     using Foundation.Common.Tracking.Distribution.Events;
     using Foundation.Vpn.Sdk;
-    using Vpn.Client.Services.ApplicationSettings;
+    using Velbelor.Windows.Services.ApplicationSettings;
 
     internal sealed class GlobalPropertiesService : IGlobalPropertiesService
     {

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.GlobalProperties
+namespace Velbelor.Windows.Services.GlobalProperties
 {
 	public interface IGlobalPropertiesService
 	{

@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 
-namespace Vpn.Client.Services.Kochava
+namespace Velbelor.Windows.Services.Kochava
 {
 	/// <summary>
 	/// Kochava device tracking service.

@@ -2,7 +2,7 @@ using System.Runtime.Serialization;
 using Foundation.Annotations;
 using Foundation.Vpn.Sdk;
 
-namespace Vpn.Client.Services.Kochava
+namespace Velbelor.Windows.Services.Kochava
 {
     /// <summary>
     /// Install-attribution request body; the DataMember names fix the JSON keys sent.

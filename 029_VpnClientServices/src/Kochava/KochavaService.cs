@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Kochava
+namespace Velbelor.Windows.Services.Kochava
 {
     using System;
     using System.Globalization;

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-namespace Vpn.Client.Services.Linking
+namespace Velbelor.Windows.Services.Linking
 {
 	/// <summary>
 	/// Device link status.

@@ -8,12 +8,12 @@ using Foundation.Common.Threading;
 using Foundation.UnifiedApi;
 using Foundation.Vpn.Api;
 using NLog;
-using Vpn.Client.Dialogs.Service;
-using Vpn.Client.Services.ApplicationSettings;
-using Vpn.Client.Services.Properties;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Dialogs.Service;
+using Velbelor.Windows.Services.ApplicationSettings;
+using Velbelor.Windows.Services.Properties;
+using Velbelor.Windows.Services.Subscription;
 
-namespace Vpn.Client.Services.Linking
+namespace Velbelor.Windows.Services.Linking
 {
     /// <summary>
     /// Links or unlinks this device to an account by e-mail and polls subscription info until the

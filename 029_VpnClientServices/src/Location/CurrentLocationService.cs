@@ -3,12 +3,13 @@ using System.Globalization;
 using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
+using Foundation.Vpn;
 using Foundation.Vpn.Common;
 using NLog;
-using Vpn.Client.Services.Connection;
+using Velbelor.Windows.Services.Connection;
 using Check = Foundation.Annotations.Check;
 
-namespace Vpn.Client.Services.Location
+namespace Velbelor.Windows.Services.Location
 {
     /// <summary>
     /// Decorator over the connection service that tracks which location is in use and clears it

@@ -1,7 +1,8 @@
 using Foundation.Common;
+using Foundation.Vpn;
 using Foundation.Vpn.Common;
 
-namespace Vpn.Client.Services.Location
+namespace Velbelor.Windows.Services.Location
 {
 	/// <summary>
 	/// Location service.

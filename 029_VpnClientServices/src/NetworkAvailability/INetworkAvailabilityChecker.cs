@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Vpn.Client.Services.NetworkAvailability
+namespace Velbelor.Windows.Services.NetworkAvailability
 {
 	/// <summary>
 	/// Provides methods to check network availability.

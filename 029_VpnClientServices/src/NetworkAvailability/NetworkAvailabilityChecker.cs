@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Foundation.Common.Networking;
 using NLog;
 
-namespace Vpn.Client.Services.NetworkAvailability
+namespace Velbelor.Windows.Services.NetworkAvailability
 {
     /// <summary>
     /// Treats the network as available when the interface that routes to a public test address is

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Power
+namespace Velbelor.Windows.Services.Power
 {
 	/// <summary>
 	/// Sleep mode service.

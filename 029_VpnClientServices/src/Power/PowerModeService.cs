@@ -5,14 +5,16 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common.Diagnostics;
 using Foundation.Common.Power;
+using Foundation.Vpn;
+using Foundation.Vpn.Networking;
 using Foundation.Vpn.Common;
 using NLog;
-using Vpn.Client.Services.Connection;
-using Vpn.Client.Services.Location;
-using Vpn.Client.Services.NetworkAvailability;
+using Velbelor.Windows.Services.Connection;
+using Velbelor.Windows.Services.Location;
+using Velbelor.Windows.Services.NetworkAvailability;
 using Check = Foundation.Annotations.Check;
 
-namespace Vpn.Client.Services.Power
+namespace Velbelor.Windows.Services.Power
 {
     /// <summary>
     /// Remembers whether the VPN was connected and where when the computer sleeps, and reconnects

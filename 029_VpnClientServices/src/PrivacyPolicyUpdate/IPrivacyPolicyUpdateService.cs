@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 
-namespace Vpn.Client.Services.PrivacyPolicyUpdate
+namespace Velbelor.Windows.Services.PrivacyPolicyUpdate
 {
 	public interface IPrivacyPolicyUpdateService
 	{

@@ -1,6 +1,6 @@
 using System;
 
-namespace Vpn.Client.Services.PrivacyPolicyUpdate
+namespace Velbelor.Windows.Services.PrivacyPolicyUpdate
 {
 	/// <summary>
 	/// Dates that decide when the privacy-policy update notice is shown and when the new policy

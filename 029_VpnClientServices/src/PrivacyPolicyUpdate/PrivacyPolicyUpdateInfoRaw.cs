@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace Vpn.Client.Services.PrivacyPolicyUpdate
+namespace Velbelor.Windows.Services.PrivacyPolicyUpdate
 {
 	/// <summary>
 	/// Wire form of the update info, with both times given as long timestamps under snake_case

@@ -11,10 +11,10 @@ using Foundation.Common.Rpc.Subscription;
 using Foundation.Common.Serialization;
 using Foundation.Common.Threading;
 using NLog;
-using Vpn.Client.Services.FirstRun;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Services.FirstRun;
+using Velbelor.Windows.Services.Subscription;
 
-namespace Vpn.Client.Services.PrivacyPolicyUpdate
+namespace Velbelor.Windows.Services.PrivacyPolicyUpdate
 {
     /// <summary>
     /// Decides whether the privacy policy popup is due, using timestamps from a local quirk

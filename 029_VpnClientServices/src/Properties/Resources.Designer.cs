@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Properties
+namespace Velbelor.Windows.Services.Properties
 {
 	using System.Diagnostics;
 	using System.Resources;
@@ -31,7 +31,7 @@ namespace Vpn.Client.Services.Properties
 			{
 				if (resourceMan == null)
 				{
-					resourceMan = new ResourceManager("Vpn.Client.Services.Properties.Resources", typeof(Resources).Assembly);
+					resourceMan = new ResourceManager("Velbelor.Windows.Services.Properties.Resources", typeof(Resources).Assembly);
 				}
 				return resourceMan;
 			}

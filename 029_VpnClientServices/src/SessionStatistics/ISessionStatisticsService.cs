@@ -1,7 +1,7 @@
 using Foundation.Common;
 using Foundation.Vpn;
 
-namespace Vpn.Client.Services.SessionStatistics
+namespace Velbelor.Windows.Services.SessionStatistics
 {
 	/// <summary>
 	/// Session counters service

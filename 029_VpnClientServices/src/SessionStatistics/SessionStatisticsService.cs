@@ -1,10 +1,12 @@
-namespace Vpn.Client.Services.SessionStatistics
+namespace Velbelor.Windows.Services.SessionStatistics
 {
     using System;
     using System.Globalization;
     using NLog;
     using Foundation.Common;
     using Foundation.Vpn;
+    using IVpnSessionEvents = Foundation.Vpn.IVpnSessionEvents;
+    using IVpnSessionStatistics = Foundation.Vpn.IVpnSessionStatistics;
     using Foundation.Vpn.Common;
     using Annotations = Foundation.Annotations;
 

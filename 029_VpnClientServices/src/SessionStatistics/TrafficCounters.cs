@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.SessionStatistics
+namespace Velbelor.Windows.Services.SessionStatistics
 {
 	using System;
 	using System.Globalization;

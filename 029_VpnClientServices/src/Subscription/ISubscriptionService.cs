@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Foundation.Common;
 using Foundation.Common.Rpc.Subscription;
 
-namespace Vpn.Client.Services.Subscription
+namespace Velbelor.Windows.Services.Subscription
 {
 	/// <summary>
 	/// Type of user.

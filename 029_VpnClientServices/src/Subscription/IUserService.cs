@@ -1,6 +1,6 @@
 using Foundation.Common;
 
-namespace Vpn.Client.Services.Subscription
+namespace Velbelor.Windows.Services.Subscription
 {
 	/// <summary>
 	/// Handles user data.

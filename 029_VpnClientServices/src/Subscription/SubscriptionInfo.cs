@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Subscription
+namespace Velbelor.Windows.Services.Subscription
 {
 	using System;
 	using System.Linq;

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Subscription
+namespace Velbelor.Windows.Services.Subscription
 {
 	using System;
 	using System.Collections.Generic;
@@ -12,7 +12,7 @@ namespace Vpn.Client.Services.Subscription
 	using Foundation.Extensions;
 	using Foundation.UnifiedApi;
 	using Foundation.Vpn.Api;
-	using Vpn.Client.Sdk;
+	using Velbelor.Windows.Sdk;
 	using Annotations = Foundation.Annotations;
 
 	/// <summary>

@@ -1,10 +1,10 @@
-namespace Vpn.Client.Services.Subscription
+namespace Velbelor.Windows.Services.Subscription
 {
     using System;
     using System.Globalization;
     using System.Threading.Tasks;
     using NLog;
-    using Vpn.Client.Services.ApplicationSettings;
+    using Velbelor.Windows.Services.ApplicationSettings;
     using Foundation.Common;
     using Annotations = Foundation.Annotations;
 

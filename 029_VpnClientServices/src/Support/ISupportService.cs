@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Support
+namespace Velbelor.Windows.Services.Support
 {
 	/// <summary>
 	/// Support service.

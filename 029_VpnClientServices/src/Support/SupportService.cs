@@ -1,15 +1,15 @@
-namespace Vpn.Client.Services.Support
+namespace Velbelor.Windows.Services.Support
 {
 	using System;
 	using System.Diagnostics;
 	using System.Globalization;
 	using System.Text;
-	using Vpn.Client.Services.Browser;
-	using Vpn.Client.Services.UserIP;
+	using Velbelor.Windows.Services.Browser;
+	using Velbelor.Windows.Services.UserIP;
 	using Foundation.Common;
 	using Foundation.Extensions;
 	using Foundation.Vpn.Sdk;
-	using Vpn.Client.Sdk;
+	using Velbelor.Windows.Sdk;
 	using Annotations = Foundation.Annotations;
 
 	internal sealed class SupportService : ISupportService

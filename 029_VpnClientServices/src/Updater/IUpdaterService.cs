@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using Foundation.Common;
 
-namespace Vpn.Client.Services.Updater
+namespace Velbelor.Windows.Services.Updater
 {
 	/// <summary>
 	/// Provides methods to interact with <see cref="Foundation.Updater"/> service.

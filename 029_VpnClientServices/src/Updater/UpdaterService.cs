@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Updater
+namespace Velbelor.Windows.Services.Updater
 {
     using System;
     using System.Collections.Generic;
@@ -10,6 +10,7 @@ namespace Vpn.Client.Services.Updater
     using Foundation.Annotations;
     using Foundation.Common.Diagnostics;
     using Foundation.Vpn.Common;
+    using Foundation.Vpn.Networking;
     using Foundation.Vpn.ServiceDiscovery;
     using Foundation.Vpn.ServiceDiscovery.Update;
     using Sdk.Management;

@@ -1,6 +1,6 @@
 using Foundation.Common;
 
-namespace Vpn.Client.Services.UserIP
+namespace Velbelor.Windows.Services.UserIP
 {
 	/// <summary>
 	/// Provides information about user's IP.

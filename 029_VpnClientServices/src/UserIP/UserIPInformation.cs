@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.UserIP
+namespace Velbelor.Windows.Services.UserIP
 {
     using System;
     using System.Runtime.Serialization;

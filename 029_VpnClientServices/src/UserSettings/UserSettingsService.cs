@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.UserSettings
+namespace Velbelor.Windows.Services.UserSettings
 {
     using Foundation.Annotations;
     using Foundation.Common.Data;
@@ -30,8 +30,8 @@ namespace Vpn.Client.Services.UserSettings
         /// <summary>
         /// An empty array rather than null, so readers can enumerate the list without a null check.
         /// </summary>
-        private static readonly VpnConfiguration.ExcludedDomain[] ExcludedDomainsListDefaultValue =
-            new VpnConfiguration.ExcludedDomain[0];
+        private static readonly Sdk.VpnConfiguration.ExcludedDomain[] ExcludedDomainsListDefaultValue =
+            new Sdk.VpnConfiguration.ExcludedDomain[0];
 
         private const bool KillSwitchDefaultValue = false;
         /// <summary>
@@ -82,7 +82,7 @@ namespace Vpn.Client.Services.UserSettings
         public Valuable<bool> TurnOnForSafeHotspots { get; }
         public Valuable<bool> TurnOnForUnsafeHotspots { get; }
         public Valuable<bool> ExcludeDomains { get; }
-        public Valuable<VpnConfiguration.ExcludedDomain[]> ExcludedDomainsList { get; }
+        public Valuable<Sdk.VpnConfiguration.ExcludedDomain[]> ExcludedDomainsList { get; }
 
         #endregion
     }

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.VirtualLocation
+namespace Velbelor.Windows.Services.VirtualLocation
 {
     using System;
     using System.Collections.Generic;
@@ -7,7 +7,8 @@ namespace Vpn.Client.Services.VirtualLocation
     using System.Threading.Tasks;
     using Foundation.Annotations;
     using Foundation.Common;
-    using Foundation.Vpn.Common;
+    using Foundation.Vpn;
+using Foundation.Vpn.Common;
     using Foundation.Vpn.ServiceDiscovery;
     using Foundation.Vpn.ServiceDiscovery.VirtualLocations;
     using Sdk;

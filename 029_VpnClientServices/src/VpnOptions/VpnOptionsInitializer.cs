@@ -3,12 +3,12 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Vpn.Networking;
-using Vpn.Client.Sdk;
-using Vpn.Client.Sdk.VpnConfiguration;
-using Vpn.Client.Services.Bandwidth;
-using Vpn.Client.Services.UserSettings;
+using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Sdk.VpnConfiguration;
+using Velbelor.Windows.Services.Bandwidth;
+using Velbelor.Windows.Services.UserSettings;
 
-namespace Vpn.Client.Services.VpnOptions
+namespace Velbelor.Windows.Services.VpnOptions
 {
     /// <summary>
     /// Pushes user settings and the bandwidth state into the VPN engine's options and keeps them in

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
 using Vpn.Client.Interface.Extensions;
-using Vpn.Client.Services.Bandwidth;
+using Velbelor.Windows.Services.Bandwidth;
 
 namespace Vpn.Client.Interface.Converters.Bandwidth
 {

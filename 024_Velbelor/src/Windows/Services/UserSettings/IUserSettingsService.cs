@@ -30,6 +30,6 @@ namespace Velbelor.Windows.Services.UserSettings
         Valuable<bool> ExcludeDomains { get; }
 
         // List of excluded domains
-        Valuable<VpnConfiguration.ExcludedDomain[]> ExcludedDomainsList { get; }
+        Valuable<Sdk.VpnConfiguration.ExcludedDomain[]> ExcludedDomainsList { get; }
     }
 }

@@ -1,3 +1,4 @@
+using Foundation.Vpn;
 using System.Collections.Generic;
 using Foundation.Common;
 using Foundation.Vpn.Common;
