@@ -94,7 +94,7 @@ namespace Velbelor.Windows.Services.Bandwidth
         private void ResetTimerCallback(object state)
         {
             // Runs on a thread-pool thread, so subscribers must not assume the UI thread.
-            BandwidthReset.SafeInvoke(this, EventArgs.Empty);
+            Foundation.Common.SystemExtensions.SafeInvoke(BandwidthReset, this, EventArgs.Empty);
         }
 
         private void HandleBandwidthNotification(object sender, ValueEventArgs<BandwidthNotificationData> e)
@@ -102,7 +102,7 @@ namespace Velbelor.Windows.Services.Bandwidth
             Logger.Trace(CultureInfo.InvariantCulture, "{0}({1} = {2})", nameof(HandleBandwidthNotification), nameof(e.Value), e.Value);
 
             // Any notification other than LimitReached stops the timer.
-            if (e.Value.NotificationType == BandwidthNotificationType.LimitReached)
+            if (e.Value.NotificationType == BandwidthNotificationType.BandwidthBlocked)
             {
                 StartTimer(e.Value.ResetTimeRemaining);
             }
@@ -145,7 +145,7 @@ namespace Velbelor.Windows.Services.Bandwidth
                 }
 
                 // Raise [BandwidthReset] because what we had here before was no longer relevant, by all means.
-                BandwidthReset.SafeInvoke(this, EventArgs.Empty);
+                Foundation.Common.SystemExtensions.SafeInvoke(BandwidthReset, this, EventArgs.Empty);
             }
         }
     }

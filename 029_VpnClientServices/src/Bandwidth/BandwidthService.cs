@@ -107,7 +107,7 @@ namespace Velbelor.Windows.Services.Bandwidth
 			var notification = e.Value;
 			switch (notification.NotificationType)
 			{
-				case BandwidthNotificationType.NearLimitReach:
+				case BandwidthNotificationType.BandwidthProgress:
 				{
 					// Currently 50% and 80% notifications are sent to the client. The notification does not specify 
 					// which of them was reached, but the used amount of data can be taken as a clue.
@@ -126,12 +126,12 @@ namespace Velbelor.Windows.Services.Bandwidth
 					}
 					break;
 				}
-				case BandwidthNotificationType.LimitReached:
+				case BandwidthNotificationType.BandwidthBlocked:
 				{
 					BandwidthLimitState = BandwidthLimitState.Reached100Limit;
 					break;
 				}
-				case BandwidthNotificationType.ResetLimitReached:
+				case BandwidthNotificationType.BandwidthAvailable:
 				{
 					// A reset returns free users to Limited, not to their previous warning level.
 					BandwidthLimitState = UserService.UserType == UserType.Premium ? BandwidthLimitState.Unlimited : BandwidthLimitState.Limited;

@@ -153,11 +153,11 @@ namespace Velbelor.Windows.Services.Bandwidth
 		{
 			Logger.Trace(CultureInfo.InvariantCulture, "{0}({1} = {2})", nameof(HandleBandwidthNotification), nameof(e.Value), e.Value);
 
-			if (e.Value.NotificationType == BandwidthNotificationType.TrafficUpdate)
+			if (e.Value.NotificationType == BandwidthNotificationType.Bandwidth)
 			{
 				Consumed = e.Value.Traffic;
 			}
-			else if (e.Value.NotificationType == BandwidthNotificationType.LimitReached)
+			else if (e.Value.NotificationType == BandwidthNotificationType.BandwidthBlocked)
 			{
 				// On LimitReached the notification's limit becomes the consumed amount, so usage
 				// reads as exactly full.

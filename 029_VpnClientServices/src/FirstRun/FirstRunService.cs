@@ -65,7 +65,7 @@ namespace Velbelor.Windows.Services.FirstRun
             try
             {
                 string commonAppDataDir = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-                string productName = typeof(FirstRunService).Assembly.GetProductName();
+                string productName = Foundation.Common.SystemExtensions.GetProductName(typeof(FirstRunService).Assembly);
                 string configDirectory = Path.Combine(Path.Combine(commonAppDataDir, productName), "config");
                 return configDirectory;
             }

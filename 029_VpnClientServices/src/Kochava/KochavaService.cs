@@ -37,7 +37,7 @@ namespace Velbelor.Windows.Services.Kochava
         {
             // Leaves the caller's context so storage reads and the HTTP call never run on the UI
             // thread.
-            await SwitchToThreadPool.Default;
+            await ContextEx.SwitchToThreadPool();
 
             if (DataContainer.TryRead(KochavaStorageKey, out bool isTracked) && isTracked)
             {

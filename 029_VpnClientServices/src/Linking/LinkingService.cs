@@ -79,7 +79,7 @@ namespace Velbelor.Windows.Services.Linking
 
             try
             {
-                SignOutResponse response = await ApiClient.SignOut();
+                SubscriptionStatus response = await ApiClient.SignOut();
 
                 if (response.IsAnonymous)
                 {
@@ -106,25 +106,25 @@ namespace Velbelor.Windows.Services.Linking
             switch (status)
             {
                 case DeviceLinkStatus.Success:
-                    DialogService.ShowSuccess(Resources.SignIn_CheckYourInbox);
+                    DialogService.ShowSuccess(Properties.Resources.SignIn_CheckYourInbox);
                     // Null tracking argument means success; failures pass the label "unable link".
                     trackingAction(null);
                     break;
                 case DeviceLinkStatus.AlreadyLinkedToUser:
-                    DialogService.ShowSuccess(Resources.SignIn_LinkedSuccessfully);
+                    DialogService.ShowSuccess(Properties.Resources.SignIn_LinkedSuccessfully);
                     trackingAction(null);
                     break;
                 case DeviceLinkStatus.TooManyDevicesLinked:
-                    DialogService.ShowError(Resources.SignIn_LimitReached);
+                    DialogService.ShowError(Properties.Resources.SignIn_LimitReached);
                     trackingAction("unable link");
                     break;
                 case DeviceLinkStatus.UserNotAuthenticated:
                 case DeviceLinkStatus.UserNotPremium:
-                    DialogService.ShowError(Resources.SignIn_UnableToLink);
+                    DialogService.ShowError(Properties.Resources.SignIn_UnableToLink);
                     trackingAction("unable link");
                     break;
                 case DeviceLinkStatus.InternalError:
-                    DialogService.ShowError(Resources.SignIn_UnableToLinkTryAgain);
+                    DialogService.ShowError(Properties.Resources.SignIn_UnableToLinkTryAgain);
                     trackingAction("unable link");
                     break;
                 default:

@@ -145,7 +145,7 @@ namespace Velbelor.Windows.Services.PrivacyPolicyUpdate
             {
                 // Passes the failure to every pending and later query instead of leaving them
                 // waiting forever.
-                _configurationTcs.SafeSetException(ex);
+                _configurationTcs.TrySetException(ex);
             }
         }
     }
