@@ -60,14 +60,14 @@ namespace Velbelor.Windows.Services.Connection
         {
             try
             {
-                bool result = await VpnConnectCommand.ConnectToAsync("hydra", location.Code, reason).ConfigureAwait(false);
+                bool result = await VpnConnectCommand.ConnectToAsync("hydra", location.Code, new Reason(reason, Reason.ReasonTrigger.Unknown)).ConfigureAwait(false);
                 // Records the outcome of this attempt, so a failed attempt clears the flag as
                 // well.
                 ValueProviderAggregator.WasConnected.Value = result;
 
                 return result
                     ? ConnectionAttemptResult.Success
-                    : ConnectionAttemptResult.Disconnected;
+                    : ConnectionAttemptResult.NotConnected;
             }
             catch (OperationCanceledException ex)
             {
@@ -116,7 +116,7 @@ namespace Velbelor.Windows.Services.Connection
                 // Cleared before disconnecting, so the flag is false even if the disconnect then
                 // fails.
                 ValueProviderAggregator.WasConnected.Value = false;
-                await VpnDisconnectCommand.DisconnectAsync(reason).ConfigureAwait(false);
+                await VpnDisconnectCommand.DisconnectAsync(new Reason(reason, Reason.ReasonTrigger.Unknown)).ConfigureAwait(false);
                 return true;
             }
             catch (Exception ex)

@@ -191,7 +191,7 @@ namespace Velbelor.Windows.Services.Power
                     try
                     {
                         await ConnectionService.Start(
-                            _location ?? VpnLocation.Default,
+                            _location ?? VpnLocation.Any,
                             "a_sleep");
 
                         return;
