@@ -17,7 +17,7 @@ namespace Velbelor.Windows.Services.Kochava
         private const string KochavaStorageKey = "KochavaTrack";
 
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
-        private static readonly Uri KochavaApiEndpoint = new Uri("https://control.kochava.com/track/json");
+        private static readonly Uri KochavaApiEndpoint = new Uri(System.Configuration.ConfigurationManager.AppSettings["KochavaTrackUrl"] ?? "https://control.kochava.com/track/json");
 
         public KochavaService(IDataContainer dataContainer, IProductInstance productInstance)
         {

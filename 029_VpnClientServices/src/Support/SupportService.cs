@@ -17,7 +17,7 @@ namespace Velbelor.Windows.Services.Support
 		/// <summary>
 		/// Opened both by ContactSupport and as the fallback when no mail handler can be started.
 		/// </summary>
-		private static readonly Uri SupportUri = new Uri("http://support.velbelor.co/hc/en-us/");
+		private static readonly Uri SupportUri = new Uri(System.Configuration.ConfigurationManager.AppSettings["SupportUrl"] ?? "http://support.velbelor.co/hc/en-us/");
 
 		public SupportService(IBrowserService browserService, IProductInstance productInstance, IUserIPInformationService userIPInformationService)
 		{

@@ -31,7 +31,7 @@ namespace Velbelor.Windows.Services.UserIP
 
         #region Constants, fields
 
-        private const string IPApiJsonEndpoint = "http://ip-api.com/json";
+        private static readonly string IPApiJsonEndpoint = System.Configuration.ConfigurationManager.AppSettings["UserIPLookupUrl"] ?? "http://ip-api.com/json";
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
 
         private HttpClient _client;
