@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Connection
+namespace Velbelor.Windows.Services.Connection
 {
     using System;
     using System.Globalization;
@@ -7,10 +7,12 @@ namespace Vpn.Client.Services.Connection
     using Foundation.Common;
     using Foundation.ExtProc.Hydra;
     using Foundation.Vpn.Commands;
+    using Foundation.Vpn;
+    using IVpnStateInfo = Foundation.Vpn.IVpnStateInfo;
     using Foundation.Vpn.Common;
     using NLog;
-    using Vpn.Client.Sdk;
-    using Vpn.Client.Sdk.Management;
+    using Velbelor.Windows.Sdk;
+    using Velbelor.Windows.Sdk.Management;
 
     internal class ConnectionService : IConnectionService, IDisposable
     {
@@ -58,14 +60,14 @@ namespace Vpn.Client.Services.Connection
         {
             try
             {
-                bool result = await VpnConnectCommand.ConnectToAsync("hydra", location.Code, reason).ConfigureAwait(false);
+                bool result = await VpnConnectCommand.ConnectToAsync("hydra", location.Code, new Reason(reason, Reason.ReasonTrigger.Unknown)).ConfigureAwait(false);
                 // Records the outcome of this attempt, so a failed attempt clears the flag as
                 // well.
                 ValueProviderAggregator.WasConnected.Value = result;
 
                 return result
                     ? ConnectionAttemptResult.Success
-                    : ConnectionAttemptResult.Disconnected;
+                    : ConnectionAttemptResult.NotConnected;
             }
             catch (OperationCanceledException ex)
             {
@@ -114,7 +116,7 @@ namespace Vpn.Client.Services.Connection
                 // Cleared before disconnecting, so the flag is false even if the disconnect then
                 // fails.
                 ValueProviderAggregator.WasConnected.Value = false;
-                await VpnDisconnectCommand.DisconnectAsync(reason).ConfigureAwait(false);
+                await VpnDisconnectCommand.DisconnectAsync(new Reason(reason, Reason.ReasonTrigger.Unknown)).ConfigureAwait(false);
                 return true;
             }
             catch (Exception ex)

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Kochava
+namespace Velbelor.Windows.Services.Kochava
 {
     using System;
     using System.Globalization;
@@ -17,7 +17,7 @@ namespace Vpn.Client.Services.Kochava
         private const string KochavaStorageKey = "KochavaTrack";
 
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
-        private static readonly Uri KochavaApiEndpoint = new Uri("https://control.kochava.com/track/json");
+        private static readonly Uri KochavaApiEndpoint = new Uri(System.Configuration.ConfigurationManager.AppSettings["KochavaTrackUrl"] ?? "https://control.kochava.com/track/json");
 
         public KochavaService(IDataContainer dataContainer, IProductInstance productInstance)
         {
@@ -37,7 +37,7 @@ namespace Vpn.Client.Services.Kochava
         {
             // Leaves the caller's context so storage reads and the HTTP call never run on the UI
             // thread.
-            await SwitchToThreadPool.Default;
+            await ContextEx.SwitchToThreadPool();
 
             if (DataContainer.TryRead(KochavaStorageKey, out bool isTracked) && isTracked)
             {
