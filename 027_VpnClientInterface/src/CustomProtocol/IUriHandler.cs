@@ -1,7 +1,7 @@
 using System;
 using System.ServiceModel;
 
-namespace Vpn.Client.Interface.CustomProtocol
+namespace Velbelor.Windows.Interface.CustomProtocol
 {
     /// <summary>
     /// WCF service contract, so a running instance can receive a custom-protocol link passed on by

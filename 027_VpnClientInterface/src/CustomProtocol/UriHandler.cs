@@ -4,14 +4,14 @@ using System.ServiceModel;
 using Foundation.Annotations;
 using Foundation.Common;
 
-namespace Vpn.Client.Interface.CustomProtocol
+namespace Velbelor.Windows.Interface.CustomProtocol
 {
     /// <summary>
     /// One service instance serves every pipe call, so HandleUri always runs on the same object and
     /// the static event is the only way to reach subscribers.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
-    public sealed class UriHandler : IUriHandler
+    public sealed partial class UriHandler : IUriHandler
     {
         #region constants
 
@@ -84,7 +84,7 @@ namespace Vpn.Client.Interface.CustomProtocol
                         "{0}/{1}",
                         ServiceHostEndpoint, ServiceEndpoint)));
 
-                client.Open(TimeSpan.FromMilliseconds(ClientOpenTimeout));
+                ((ICommunicationObject)client).Open(TimeSpan.FromMilliseconds(ClientOpenTimeout));
 
                 if (client.State == CommunicationState.Opened)
                 {

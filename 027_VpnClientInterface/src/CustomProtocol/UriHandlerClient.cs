@@ -3,7 +3,7 @@ using System.Globalization;
 using System.ServiceModel;
 using NLog;
 
-namespace Vpn.Client.Interface.CustomProtocol
+namespace Velbelor.Windows.Interface.CustomProtocol
 {
     /// <summary>
     /// This is the pipe client that a second process uses to forward its link to the instance

@@ -13,12 +13,6 @@ namespace Velbelor.Windows.Interface.Startup
     internal static class ProtocolUriProcessor
     {
 
-        #region  Private Fields
-        
-        private static readonly Uri DefaultUri = new Uri("");
-
-        #endregion
-
         #region  Private Properties
 
         /// <summary>
@@ -52,7 +46,8 @@ namespace Velbelor.Windows.Interface.Startup
                 if (handler == null)
                     return;
                     
-                handler.HandleUri(uri ?? DefaultUri);
+                if (uri != null)
+                    handler.HandleUri(uri);
                     
                 // The process exits only after passing the URI on. If no handler is found, it
                 // returns and keeps running.

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Tracking;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 using Newtonsoft.Json;
 using NLog;
 

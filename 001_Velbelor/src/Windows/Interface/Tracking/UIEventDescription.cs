@@ -1,6 +1,6 @@
 using System.Windows;
 using Foundation.Common.Data;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 
 namespace Velbelor.Windows.Interface.Tracking
 {

@@ -8,7 +8,7 @@ using Velbelor.Windows.Services.Subscription;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Tracking;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 using NLog;
 
 namespace Velbelor.Windows.Interface.Trial
