@@ -1,8 +1,8 @@
 using System;
 
-namespace Vpn.Client.Interface.CommandLine
+namespace Velbelor.Windows.Interface
 {
-    public sealed class CommandLineOptions
+    public sealed class StartupArgs
     {
         /// <summary>
         /// Used when no --reason switch is given or its value is missing.

@@ -4,9 +4,9 @@ using System.Globalization;
 using Foundation.Annotations;
 using NLog;
 
-namespace Vpn.Client.Interface.CommandLine
+namespace Velbelor.Windows.Interface
 {
-    public static class CommandLineParser
+    public static class StartupArgsParser
     {
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
 
@@ -17,10 +17,10 @@ namespace Vpn.Client.Interface.CommandLine
         /// Always returns an options object, falling back to defaults for anything unparsed.
         /// </summary>
         [NotNull]
-        public static CommandLineOptions Parse([NotNull] ICollection<string> args)
+        public static StartupArgs Parse([NotNull] ICollection<string> args)
         {
             Check.NotNull(args, nameof(args));
-            var options = new CommandLineOptions();
+            var options = new StartupArgs();
             using (var e = args.GetEnumerator())
             {
                 // Keys match case-insensitively; unknown arguments are skipped one at a time, so a

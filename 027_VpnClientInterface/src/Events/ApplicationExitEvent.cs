@@ -1,9 +1,9 @@
 using Prism.Events;
 
-namespace Vpn.Client.Interface.Events
+namespace Velbelor.Windows.Infrastructure.Events
 {
     /// <summary>
     /// Published to signal that the application is exiting.
     /// </summary>
-    public sealed class ApplicationExitEvent : PubSubEvent { }
+    public sealed class ShuttingDownEvent : PubSubEvent { }
 }

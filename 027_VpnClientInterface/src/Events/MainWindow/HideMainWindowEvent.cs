@@ -1,9 +1,9 @@
 using Prism.Events;
 
-namespace Vpn.Client.Interface.Events.MainWindow
+namespace Velbelor.Windows.Interface.Events
 {
     /// <summary>
     /// Asks for the main window to be hidden.
     /// </summary>
-    internal sealed class HideMainWindowEvent : PubSubEvent { }
+    internal sealed class MainWindowHideEvent : PubSubEvent { }
 }

@@ -1,6 +1,6 @@
 using Prism.Events;
 
-namespace Vpn.Client.Interface.Events.MainWindow
+namespace Velbelor.Windows.Interface.Events
 {
     /// <summary>
     /// Raised when the main window is activated.

@@ -1,6 +1,6 @@
 using Prism.Events;
 
-namespace Vpn.Client.Interface.Events.MainWindow
+namespace Velbelor.Windows.Interface.Events
 {
     /// <summary>
     /// Raised after the main window has closed.

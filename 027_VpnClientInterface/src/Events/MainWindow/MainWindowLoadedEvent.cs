@@ -1,7 +1,9 @@
-namespace Vpn.Client.Interface.Events.MainWindow
+using Vpn.Client.Interface.Events;
+
+namespace Velbelor.Windows.Interface.Events
 {
     /// <summary>
     /// Cached, so subscribers added after the window loaded still receive it.
     /// </summary>
-    internal sealed class MainWindowLoadedEvent : CachedEvent { }
+    internal sealed class MainWindowShownEvent : CachedEvent { }
 }

@@ -1,9 +1,9 @@
 using Prism.Events;
 
-namespace Vpn.Client.Interface.Events.MainWindow
+namespace Velbelor.Windows.Infrastructure.Events
 {
     /// <summary>
     /// Asks for the main window to toggle between shown and hidden.
     /// </summary>
-    internal sealed class SwitchMainWindowVisibilityEvent : PubSubEvent { }
+    internal sealed class CloseMenuEvent : PubSubEvent { }
 }

@@ -1,13 +1,12 @@
 using System.Windows;
 using System.Windows.Input;
-using Foundation.Common.Receipt;
+using Velbelor.Windows.Interface.Events;
 using Prism.Commands;
 using Prism.Mvvm;
 using Unity;
 
 using Velbelor.Windows.Dialogs.Service;
 using Velbelor.Windows.Infrastructure;
-using Velbelor.Windows.Services.UserSettings;
 
 namespace Velbelor.Windows.Interface.ViewModels
 {

@@ -10,9 +10,9 @@ namespace Velbelor.Windows.Interface.Windows
     using System.Windows.Input;
     using System.Windows.Controls;
     using System.Runtime.CompilerServices;
-    using Velbelor.Windows.Interface.Presentation;
-    using Prism.Events.Events.Application;
-    using Prism.Events.Events.ShellWindow;
+    using Velbelor.Windows.Interface.ViewModels;
+    using Velbelor.Windows.Infrastructure.Events;
+    using Velbelor.Windows.Interface.Events;
 
     #endregion
 
@@ -45,11 +45,11 @@ namespace Velbelor.Windows.Interface.Windows
         /// Gets or sets the shell view model.
         /// </summary>
         [Unity.DependencyAttribute]
-        internal ShellViewModel ViewModel
+        internal MainWindowViewModel ViewModel
         {
             // The view model is the window's DataContext. Unity sets it after construction through
             // the Dependency attribute, so bindings see it only from then on.
-            [MethodImpl(MethodImplOptions.NoInlining)] get                                                                                     => (ShellViewModel)this.DataContext;
+            [MethodImpl(MethodImplOptions.NoInlining)] get                                                                                     => (MainWindowViewModel)this.DataContext;
 
             [MethodImpl(MethodImplOptions.NoInlining)] set                                                                                     => DataContext = value;
         }
@@ -98,15 +98,15 @@ namespace Velbelor.Windows.Interface.Windows
             // Every handler runs on the UI thread, because window members may only be touched
             // there whatever thread publishes. The header bar action hides the window, as the hide
             // event does.
-            EventAggregator.GetEvent<ApplicationHeaderBarActionEvent>().Subscribe(HideWindow, ThreadOption.UIThread);
+            EventAggregator.GetEvent<ShuttingDownEvent>().Subscribe(HideWindow, ThreadOption.UIThread);
 
             EventAggregator.GetEvent<MainWindowHideEvent>().Subscribe(HideWindow, ThreadOption.UIThread);
 
             EventAggregator.GetEvent<MainWindowMinimizeEvent>().Subscribe(MinimizeWindow, ThreadOption.UIThread);
 
-            EventAggregator.GetEvent<MainWindowVisibleEvent>().Subscribe(ShowWindow, ThreadOption.UIThread);
+            EventAggregator.GetEvent<OpenMainWindowEvent>().Subscribe(ShowWindow, ThreadOption.UIThread);
 
-            EventAggregator.GetEvent<ToggleMainWindowVisibleEvent>().Subscribe(ToggleWindowVisibility, ThreadOption.UIThread);
+            EventAggregator.GetEvent<CloseMenuEvent>().Subscribe(ToggleWindowVisibility, ThreadOption.UIThread);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -157,15 +157,15 @@ namespace Velbelor.Windows.Interface.Windows
         {
             // Each event is unsubscribed with the same delegate it was subscribed with. Both lists
             // must change together.
-            EventAggregator.GetEvent<ApplicationHeaderBarActionEvent>().Unsubscribe(HideWindow);
+            EventAggregator.GetEvent<ShuttingDownEvent>().Unsubscribe(HideWindow);
 
             EventAggregator.GetEvent<MainWindowHideEvent>().Unsubscribe(HideWindow);
 
             EventAggregator.GetEvent<MainWindowMinimizeEvent>().Unsubscribe(MinimizeWindow);
 
-            EventAggregator.GetEvent<MainWindowVisibleEvent>().Unsubscribe(ShowWindow);
+            EventAggregator.GetEvent<OpenMainWindowEvent>().Unsubscribe(ShowWindow);
 
-            EventAggregator.GetEvent<ToggleMainWindowVisibleEvent>().Unsubscribe(ToggleWindowVisibility);
+            EventAggregator.GetEvent<CloseMenuEvent>().Unsubscribe(ToggleWindowVisibility);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
