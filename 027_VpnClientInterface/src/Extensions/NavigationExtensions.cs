@@ -1,10 +1,10 @@
 using System.Windows.Controls;
 using Foundation.Annotations;
 using Prism.Regions;
-using Vpn.Client.Dialogs.Service;
-using Vpn.Client.Infrastructure.Navigation;
+using Velbelor.Windows.Dialogs.Service;
+using Velbelor.Windows.Infrastructure.Navigation;
 
-namespace Vpn.Client.Interface.Extensions
+namespace Velbelor.Windows.Interface.Extensions
 {
     public static class NavigationExtensions
     {

@@ -1,7 +1,7 @@
 using Foundation.Annotations;
-using Vpn.Client.Infrastructure.Navigation;
+using Velbelor.Windows.Infrastructure.Navigation;
 
-namespace Vpn.Client.Interface.LaunchStrategy
+namespace Velbelor.Windows.Interface.LaunchStrategy
 {
     /// <summary>
     /// Last link of the launch chain: always opens the main view.

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Interface.LaunchStrategy
+namespace Velbelor.Windows.Interface.LaunchStrategy
 {
     /// <summary>
     /// One way of starting the application; Execute runs that chosen start path.

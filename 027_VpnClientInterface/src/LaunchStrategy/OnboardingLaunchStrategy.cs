@@ -1,8 +1,8 @@
 using Foundation.Annotations;
-using Vpn.Client.Infrastructure.Navigation;
-using Vpn.Client.Services.ApplicationSettings;
+using Velbelor.Windows.Infrastructure.Navigation;
+using Velbelor.Windows.Services.ApplicationSettings;
 
-namespace Vpn.Client.Interface.LaunchStrategy
+namespace Velbelor.Windows.Interface.LaunchStrategy
 {
     /// <summary>
     /// Shows onboarding on the first launch only, otherwise passes control to the next strategy.

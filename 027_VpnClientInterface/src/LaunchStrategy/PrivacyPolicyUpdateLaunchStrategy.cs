@@ -1,10 +1,10 @@
 using System;
 using Foundation.Annotations;
-using Vpn.Client.Infrastructure.Navigation;
-using Vpn.Client.Services.PrivacyPolicyUpdate;
+using Velbelor.Windows.Infrastructure.Navigation;
+using Velbelor.Windows.Services.PrivacyPolicyUpdate;
 using NLog;
 
-namespace Vpn.Client.Interface.LaunchStrategy
+namespace Velbelor.Windows.Interface.LaunchStrategy
 {
     /// <summary>
     /// Shows the privacy policy notice only in its announcement window and only if it was not yet
