@@ -1,3 +1,4 @@
+using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Composition;
@@ -10,13 +11,13 @@ namespace Foundation.Premium
 
         public PremiumModule(IValueProviderRegistrar valueProviderRegistrar)
         {
-            Annotations.Check.NotNull(valueProviderRegistrar, nameof(valueProviderRegistrar));
+            Check.NotNull(valueProviderRegistrar, nameof(valueProviderRegistrar));
             _valueProviderRegistrar = valueProviderRegistrar;
         }
 
         public void Register(ICompositionRegistrar registrar)
         {
-            Annotations.Check.NotNull(registrar, nameof(registrar));
+            Check.NotNull(registrar, nameof(registrar));
 
             // One shared status instance serves every consumer.
             registrar.RegisterSingleton<IUserStatus, UserStatus>();

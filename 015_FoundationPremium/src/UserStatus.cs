@@ -24,7 +24,7 @@ namespace Foundation.Premium
 			Check.NotNull(valueProviderCatalog, nameof(valueProviderCatalog));
 
 			Subscription = valueProviderCatalog.Get<SubscriptionStatus>(nameof(Subscription));
-			Subscription.TryObserveValueChanged(HandleSubscriptionStatusChanged, ref _isPremiumBinding);
+			Subscription.TryObserveValueChanged(HandleSubscriptionStatusChanged, out _isPremiumBinding);
 		}
 
 		public event EventHandler StatusChanged;
@@ -92,7 +92,7 @@ namespace Foundation.Premium
 			Interlocked.Exchange(ref _isLifetimeStatus, default)?.Dispose();
 			Interlocked.Exchange(ref _isBusinessStatus, default)?.Dispose();
 			Interlocked.Exchange(ref _isTeamsStatus, default)?.Dispose();
-			StatusChanged.SafeInvoke(this, EventArgs.Empty);
+			EventHandlerExtensions.SafeInvoke(StatusChanged, this, EventArgs.Empty);
 		}
 
 		private sealed class ValueHolder : IDisposable

@@ -31,5 +31,11 @@ namespace Foundation.Common
 			BooleanTrue = true;
 			BooleanFalse = false;
 		}
+
+		public static object Create(bool value) => value ? BooleanTrue : BooleanFalse;
+
+		public static bool IsTrue(object value) => value is true;
+
+		public static bool IsFalse(object value) => value is false;
 	}
 }
