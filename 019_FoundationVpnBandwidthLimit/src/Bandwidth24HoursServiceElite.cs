@@ -1,5 +1,5 @@
 using Foundation.Annotations;
-using Foundation.Backend.Elite;
+using Foundation.Vpn.Api;
 using Foundation.Common.Rpc.Subscription;
 using Foundation.Vpn.BandwidthLimit.Reporting;
 using Foundation.Vpn.Networking;

@@ -27,8 +27,9 @@ namespace Foundation.Vpn.BandwidthLimit
             // public and internal views share the same state.
             registrar.RegisterSingleton(new[] { typeof(IBandwidthInfoConfigurationProvider), typeof(IBandwidthInfoConfigurationProviderInternal) }, typeof(BandwidthInfoConfigurationProvider));
 
-            registrar.RegisterSingleton<IBandwidth24HoursService, Bandwidth24HoursService>();
-            registrar.RegisterSingleton<IUserTrafficService, UserTrafficService>();
+            registrar.AppendToSingletonCollection<IBandwidth24HoursBackendService, Bandwidth24HoursServiceElite>();
+            registrar.RegisterSingleton<IBandwidth24HoursService, Bandwidth24HoursServiceSwitcher>();
+            registrar.RegisterSingleton<IUserTrafficService, User24HourTrafficService>();
 
             // BitCodec registration is static, so these codecs are set up on the first Register
             // call rather than per container.

@@ -60,7 +60,7 @@ namespace Foundation.Vpn.BandwidthLimit
             BandwidthReport = Check.NotNull(bandwidthReport, nameof(bandwidthReport));
             SessionStatistics = Check.NotNull(sessionStatistics, nameof(sessionStatistics));
             IsPremiumValueProvider = Check.NotNull(valueProviderCatalog, nameof(valueProviderCatalog)).Get(AccessTokenConstants.SettingsPremiumAccessKey, Bool.False);
-            IsPremiumValueProvider.TryObserveValueChanged(OnIsPremiumChanged, ref _isPremiumChangedObserver);
+            IsPremiumValueProvider.TryObserveValueChanged(OnIsPremiumChanged, out _isPremiumChangedObserver);
 
             _taskQueue = new TaskQueue();
             _resetTimer = new Timer(OnBandwidthLimitReset);

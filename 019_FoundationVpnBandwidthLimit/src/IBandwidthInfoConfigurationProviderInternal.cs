@@ -1,7 +1,7 @@
 namespace Foundation.Vpn.BandwidthLimit
 {
     using Common;
-    using Common.Rpc.Subscription;
+    using Foundation.Common.Rpc.Subscription;
 
     /// <inheritdoc />
     internal interface IBandwidthInfoConfigurationProviderInternal :

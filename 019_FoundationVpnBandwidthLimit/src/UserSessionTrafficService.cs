@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Rpc;

@@ -1,6 +1,7 @@
 namespace Foundation.Vpn.BandwidthLimit
 {
     using Foundation.Annotations;
+    using Foundation.Common.Data;
     using Foundation.Common.Data.Persistence;
 
     internal sealed class UserTrafficStorage : IUserTrafficStorage

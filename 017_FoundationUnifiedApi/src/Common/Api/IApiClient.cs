@@ -17,6 +17,8 @@ namespace Foundation.Vpn.Api
 
         Task<SubscriptionStatus> SignOut();
 
+        Task<Bandwidth> QueryBandwidthFor24Hours(CancellationToken cancellationToken);
+
         Task<BandwidthStatus> SubmitBandwidthLimitReached(CancellationToken cancellationToken);
     }
 }
