@@ -7,7 +7,7 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Diagnostics;
 using Foundation.Networking;
-using Foundation.Networking.Sockets;
+using Foundation.Common.Networking;
 using Foundation.Vpn.Networking;
 using NLog;
 using Polly;
@@ -63,7 +63,7 @@ namespace Foundation.Vpn.Latency
 
             m_networkStateAwareness = networkStateAwareness;
             m_tunnelConnectionInfo = tunnelConnectionInfo;
-            m_tcpPing = new TcpPing(socketFactory);
+            m_tcpPing = new TcpPing { SocketFactory = socketFactory.CreateSocket, SocketFinalizer = socketFactory.DestroySocket };
             m_timer = new Timer(CheckTimerCallback, null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
 
             m_networkStateAwareness.IsTrafficDivertedChanged += HandleChanged;

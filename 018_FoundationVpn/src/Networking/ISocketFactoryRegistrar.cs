@@ -1,5 +1,5 @@
 using System;
-using Foundation.Networking.Sockets;
+using Foundation.Common.Networking;
 using JetBrains.Annotations;
 
 namespace Foundation.Vpn.Networking

@@ -5,7 +5,7 @@ namespace Foundation.Vpn.Networking
     using System.Net.Sockets;
     using Foundation.Annotations;
     using Foundation.Common;
-    using Foundation.Networking.Sockets;
+    using Foundation.Common.Networking;
 
     /// <summary>
     /// Routes socket creation to an override factory when one is registered, and otherwise to the
