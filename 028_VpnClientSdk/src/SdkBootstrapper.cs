@@ -1,4 +1,4 @@
-namespace Vpn.Client.Sdk
+namespace Velbelor.Windows.Sdk
 {
     using System;
     using System.Globalization;
@@ -17,9 +17,9 @@ namespace Vpn.Client.Sdk
     using Foundation.Vpn.Common;
     using Foundation.Vpn.Sdk;
     using Foundation.Vpn;
-    using Vpn.Client.Sdk.Management;
-    using Vpn.Client.Sdk.Tracking;
-    using Vpn.Client.Sdk.VpnConfiguration;
+    using Velbelor.Windows.Sdk.Management;
+    using Velbelor.Windows.Sdk.Tracking;
+    using Velbelor.Windows.Sdk.VpnConfiguration;
 
     using Microsoft.Win32;
 
@@ -97,6 +97,17 @@ namespace Vpn.Client.Sdk
                 .RegisterValueProvider("TrafficStatisticsData", trafficStatisticsDataProvider)
                 .RegisterValueProvider("TimeZone", _timeZone)
                 .AddToRegistry(new VpnModule())
+                .AddToRegistry(
+                    ServiceModule.Create(
+                        x =>
+                            {
+                                // The backend API; its base address is the setting ApiBaseAddress (App.config).
+                                x.RegisterInstance(
+                                    typeof(Foundation.Vpn.Api.IApiClient),
+                                    new Foundation.UnifiedApi.UnifiedApiClient(
+                                        ValueProvider.Create(new Uri(System.Configuration.ConfigurationManager.AppSettings["ApiBaseAddress"])),
+                                        new Foundation.UnifiedApi.ClientMetadata { DeviceHash = productInstance.DeviceHash, Tag = productInstance.Tag, TimeZone = _timeZone }));
+                            }))
                 .AddToRegistry(new PremiumModule())
                 .AddToRegistry(new BandwidthLimitModule())
                 .AddToRegistry(new AnalyticsModule(enableTrackingAbility: true))

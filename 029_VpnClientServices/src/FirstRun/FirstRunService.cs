@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.FirstRun
+namespace Velbelor.Windows.Services.FirstRun
 {
     using System;
     using System.Globalization;
@@ -10,7 +10,7 @@ namespace Vpn.Client.Services.FirstRun
     using Foundation.Common.Diagnostics;
     using Foundation.Extensions;
     using NLog;
-    using Vpn.Client.Services.Connection;
+    using Velbelor.Windows.Services.Connection;
 
     /// <summary>
     /// Reports first run and first run after update from marker files, and deletes both markers
@@ -65,7 +65,7 @@ namespace Vpn.Client.Services.FirstRun
             try
             {
                 string commonAppDataDir = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-                string productName = typeof(FirstRunService).Assembly.GetProductName();
+                string productName = Foundation.Common.SystemExtensions.GetProductName(typeof(FirstRunService).Assembly);
                 string configDirectory = Path.Combine(Path.Combine(commonAppDataDir, productName), "config");
                 return configDirectory;
             }

@@ -1,15 +1,15 @@
-namespace Vpn.Client.Services.Support
+namespace Velbelor.Windows.Services.Support
 {
 	using System;
 	using System.Diagnostics;
 	using System.Globalization;
 	using System.Text;
-	using Vpn.Client.Services.Browser;
-	using Vpn.Client.Services.UserIP;
+	using Velbelor.Windows.Services.Browser;
+	using Velbelor.Windows.Services.UserIP;
 	using Foundation.Common;
 	using Foundation.Extensions;
 	using Foundation.Vpn.Sdk;
-	using Vpn.Client.Sdk;
+	using Velbelor.Windows.Sdk;
 	using Annotations = Foundation.Annotations;
 
 	internal sealed class SupportService : ISupportService
@@ -17,7 +17,7 @@ namespace Vpn.Client.Services.Support
 		/// <summary>
 		/// Opened both by ContactSupport and as the fallback when no mail handler can be started.
 		/// </summary>
-		private static readonly Uri SupportUri = new Uri("http://support.velbelor.co/hc/en-us/");
+		private static readonly Uri SupportUri = new Uri(System.Configuration.ConfigurationManager.AppSettings["SupportUrl"] ?? "http://support.velbelor.co/hc/en-us/");
 
 		public SupportService(IBrowserService browserService, IProductInstance productInstance, IUserIPInformationService userIPInformationService)
 		{
