@@ -33,7 +33,8 @@ namespace Foundation.Common.Serialization
             // Picks the closed IBitCodec<> interface; First throws if a property type ending in
             // "Codec" implements none, which would break static initialization.
             Type First(Type[] types) {
-                return types.First(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(IBitCodec<>));
+                // The interface order is the runtime's: the object-typed one some codecs add too is skipped.
+                return types.First(x => x.IsGenericType && x.GetGenericTypeDefinition() == typeof(IBitCodec<>) && x.GetGenericArguments()[0] != typeof(object));
             }
         }
 
