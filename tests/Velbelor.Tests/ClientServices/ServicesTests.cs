@@ -6,7 +6,13 @@ using Foundation.Common;
 using Foundation.Common.Data.Persistence;
 using Foundation.Common.Rpc.Subscription;
 using Foundation.Common.Serialization;
+using Foundation.Common.Data;
+using Foundation.Vpn;
 using Foundation.Vpn.BandwidthLimit;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.VirtualLocations;
+using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Services.VirtualLocation;
 using Velbelor.Windows.Services.Bandwidth;
 using Velbelor.Windows.Services.FirstRun;
 using Velbelor.Windows.Services.PrivacyPolicyUpdate;
@@ -91,6 +97,25 @@ namespace Velbelor.Tests.ClientServices
 			Assert.Same(PrivacyPolicyUpdateInfo.Default, await new PrivacyPolicyUpdateService(data, new Runs(), new Subscriptions(withExperiment)).QueryPrivacyPolicyUpdateInfo());
 		}
 
+		[Fact]
+		public void AFreeUserStartsAndFallsBackOnTheDefaultLocation()
+		{
+			var stored = Valuable.Create("DE");
+			var aggregator = new ValueProviderAggregator(Valuable.Create(Bool.False), stored, Valuable.Create(new SubscriptionStatus()), Valuable.Create(new SubscriptionConfiguration()), Valuable.Create(Bool.False));
+			var user = new User { UserType = UserType.Premium };
+			Assert.Equal("DE", new VirtualLocationService(new Locations(), new CountryNameResolver(), user, aggregator).CurrentLocation.Code);
+
+			user.UserType = UserType.Free;
+			var service = new VirtualLocationService(new Locations(), new CountryNameResolver(), user, aggregator);
+			Assert.Null(service.CurrentLocation);
+
+			user.UserType = UserType.Premium;
+			service = new VirtualLocationService(new Locations(), new CountryNameResolver(), user, aggregator);
+			user.Become(UserType.Free);
+			Assert.Null(service.CurrentLocation);
+			Assert.Equal(VpnLocation.Any.Code, stored.Value);
+		}
+
 		private static void Await(Func<bool> condition)
 		{
 			Assert.True(SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10)));
@@ -102,6 +127,14 @@ namespace Velbelor.Tests.ClientServices
 			public UserType UserType { get; set; }
 			public event ValueEventHandler<bool> SignedInChanged;
 			public event ValueEventHandler<UserType> UserTypeChanged;
+			public void Become(UserType type) => UserTypeChanged(this, new ValueEventArgs<UserType>(UserType = type));
+		}
+
+		private sealed class Locations : IServiceConfigurationDiscoverer<VirtualLocationsSettings>
+		{
+			public event EventHandler<ValueEventArgs<VirtualLocationsSettings>> ConfigurationChanged;
+			public VirtualLocationsSettings DefaultConfiguration => null;
+			public Task<VirtualLocationsSettings> QueryConfigurationAsync(VpnLocation location, CancellationToken cancellationToken) => new TaskCompletionSource<VirtualLocationsSettings>().Task;
 		}
 
 		private sealed class Events : IBandwidthEvents
