@@ -1,0 +1,48 @@
+using System;
+using Velbelor.Windows.Interface;
+using Velbelor.Windows.Interface.CustomProtocol;
+using Xunit;
+
+namespace Velbelor.Tests.Interface
+{
+	/// <summary>The start's arguments and the links it hands to the running copy.</summary>
+	public class StartTests
+	{
+		[Fact]
+		public void ArgumentsGiveTheReasonAndTheLink()
+		{
+			var args = StartupArgsParser.Parse( new[] { "--REASON", "autostart", "--uri", "velbelor://connect" } );
+
+			Assert.Equal( "autostart", args.Reason );
+			Assert.Equal( new Uri( "velbelor://connect" ), args.CustomUri );
+		}
+
+		[Fact]
+		public void MissingOrBadValuesKeepTheDefaults()
+		{
+			var args = StartupArgsParser.Parse( new[] { "--uri", "not a link", "--other", "--reason" } );
+
+			Assert.Equal( "m_icon", args.Reason );
+			Assert.Null( args.CustomUri );
+		}
+
+		[Fact]
+		public void LinkHandedToTheRunningCopyReachesItsSubscriber()
+		{
+			Uri arrived = null;
+			global::Foundation.Common.ValueEventHandler<Uri> handler = ( s, e ) => arrived = e.Value;
+			UriHandler.UriArrived += handler;
+			try
+			{
+				Assert.True( UriHandler.HasUriHandlerAttached );
+				new UriHandler().HandleUri( new Uri( "velbelor://signin?code=1" ) );
+			}
+			finally
+			{
+				UriHandler.UriArrived -= handler;
+			}
+
+			Assert.Equal( new Uri( "velbelor://signin?code=1" ), arrived );
+		}
+	}
+}
