@@ -1,9 +1,18 @@
 using Prism.Ioc;
 using Prism.Modularity;
-using Vpn.Client.Interface.LaunchStrategy;
-using Vpn.Client.Interface.ViewModels;
+using Prism.Regions;
+using Prism.Unity;
+using Unity;
+using Unity.Injection;
+using Velbelor.Windows.Infrastructure.Navigation;
+using Velbelor.Windows.Interface.LaunchStrategy;
+using Velbelor.Windows.Interface.Trial;
+using Velbelor.Windows.Interface.ViewModels;
+using Velbelor.Windows.Interface.Views;
+using Velbelor.Windows.Services.ApplicationSettings;
+using Velbelor.Windows.Services.PrivacyPolicyUpdate;
 
-namespace Vpn.Client.Interface
+namespace Velbelor.Windows.Interface
 {
     public sealed class InterfaceModule : IModule
     {
@@ -13,6 +22,24 @@ namespace Vpn.Client.Interface
             // flow follows.
             containerProvider.Resolve<NotifyIconViewModel>().InitializeTray();
             containerProvider.Resolve<IApplicationLaunchStrategy>().Execute();
+        }
+
+        public void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            // Views are navigated to by their type names (NavigationExtensions.NavigateTo<T>).
+            containerRegistry.RegisterForNavigation<MainView>();
+            containerRegistry.RegisterForNavigation<MenuView>();
+            containerRegistry.RegisterForNavigation<OnboardingView>();
+            containerRegistry.RegisterForNavigation<PrivacyPolicyUpdateView>();
+
+            containerRegistry.RegisterSingleton<ITrialController, TrialController>();
+
+            // Launch chain: onboarding on first run, then the privacy-policy update, then the main view.
+            var container = containerRegistry.GetContainer();
+            container.RegisterType<PrivacyPolicyUpdateLaunchStrategy>(new InjectionConstructor(
+                new ResolvedParameter<DefaultApplicationLaunchStrategy>(), typeof(INavigationService), typeof(IPrivacyPolicyUpdateService)));
+            container.RegisterType<IApplicationLaunchStrategy, OnboardingLaunchStrategy>(new InjectionConstructor(
+                new ResolvedParameter<PrivacyPolicyUpdateLaunchStrategy>(), typeof(INavigationService), typeof(IApplicationSettingsService)));
         }
     }
 }

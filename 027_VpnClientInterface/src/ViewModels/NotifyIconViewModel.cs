@@ -5,21 +5,19 @@ using System.Windows.Input;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Tracking;
-using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
 using NLog;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;
-using Vpn.Client.Infrastructure;
-using Vpn.Client.Infrastructure.Navigation;
-using Vpn.Client.Interface.Events;
-using Vpn.Client.Interface.Events.MainWindow;
-using Vpn.Client.Interface.Extensions;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Views;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Infrastructure;
+using Velbelor.Windows.Infrastructure.Navigation;
+using Velbelor.Windows.Infrastructure.Events;
+using Velbelor.Windows.Interface.Extensions;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Views;
 
-namespace Vpn.Client.Interface.ViewModels
+namespace Velbelor.Windows.Interface.ViewModels
 {
     /// <summary>
     /// Tray icon state: the image follows whether traffic is diverted, and the icon collapses when
@@ -87,7 +85,7 @@ namespace Vpn.Client.Interface.ViewModels
 
             // Hidden on the UI thread because Visibility is bound to the tray control.
             EventAggregator
-                .GetEvent<ApplicationExitEvent>()
+                .GetEvent<ShuttingDownEvent>()
                 .Subscribe(HideNotifyIcon, ThreadOption.UIThread);
         }
 
@@ -104,7 +102,7 @@ namespace Vpn.Client.Interface.ViewModels
 
             // Exit is only requested here; HideNotifyIcon reacts to this same event.
             EventAggregator
-                .GetEvent<ApplicationExitEvent>()
+                .GetEvent<ShuttingDownEvent>()
                 .Publish();
         }
 
@@ -115,14 +113,14 @@ namespace Vpn.Client.Interface.ViewModels
             NavigationService?.NavigateTo<MenuView>(description.Action);
 
             EventAggregator
-                .GetEvent<ShowAndActivateMainWindowEvent>()
+                .GetEvent<OpenMainWindowEvent>()
                 .Publish();
         }
 
         private void TrayIconClick()
         {
             EventAggregator
-                .GetEvent<SwitchMainWindowVisibilityEvent>()
+                .GetEvent<CloseMenuEvent>()
                 .Publish();
         }
 

@@ -14,8 +14,8 @@ using Velbelor.Windows.Infrastructure;
 using Velbelor.Windows.Infrastructure.Decorator;
 using Velbelor.Windows.Infrastructure.Initialization;
 using Velbelor.Windows.Interface.CustomProtocol;
-using Velbelor.Windows.Interface.Data;
-using Velbelor.Windows.Interface.EventAggregator;
+using Velbelor.Windows.Infrastructure.Events;
+using Velbelor.Windows.Interface.Helpers;
 using Velbelor.Windows.Interface.Tracking;
 using Velbelor.Windows.Interface.ViewModels;
 using Velbelor.Windows.Interface.Windows;
@@ -27,10 +27,8 @@ using Velbelor.Windows.Services.Connection;
 using Velbelor.Windows.Services.GlobalProperties;
 using Velbelor.Windows.Services.Kochava;
 using Velbelor.Windows.Services.Power;
-using Velbelor.Windows.Services.Smartlook;
 using Velbelor.Windows.Services.Updater;
 using Velbelor.Windows.Services.VpnOptions;
-using Velbelor.Windows.Sounds;
 using Foundation.Common.Data;
 using Foundation.Common.Debugging;
 using Foundation.Common.Diagnostics;
@@ -161,7 +159,7 @@ namespace Velbelor.Windows.Interface
 		void OnSecondInstance( object sender, EventArgs e )
 		{
 			Container.Resolve<IEventAggregator>()
-			         .GetEvent<ShowApplicationEvent>()
+			         .GetEvent<OpenMainWindowEvent>()
 			         .Publish();
 		}
 
@@ -207,7 +205,7 @@ namespace Velbelor.Windows.Interface
 			
 			// Published after the shell exists so the subscriber can bring the window forward.
 			Container.Resolve<IEventAggregator>()
-			         .GetEvent<ShowApplicationEvent>()
+			         .GetEvent<OpenMainWindowEvent>()
 			         .Publish();
 		}
 
@@ -215,7 +213,7 @@ namespace Velbelor.Windows.Interface
 		void SubscribeEvents()
 		{
 			Container.Resolve<IEventAggregator>()
-			         .GetEvent<CloseApplicationEvent>()
+			         .GetEvent<ShuttingDownEvent>()
 			         .Subscribe( OnCloseApplication, ThreadOption.UIThread );
 		}
 
@@ -337,9 +335,9 @@ namespace Velbelor.Windows.Interface
 			moduleCatalog.AddModule<SdkModule>();
 			// Dependencies are given by module name, and each must match the name the catalog
 			// registers that module under.
-			moduleCatalog.AddModuleWithDependencies<DialogsModule>( new[] { "InfrastructureModule" } );
-			moduleCatalog.AddModuleWithDependencies<ServicesModule>( new[] { "InfrastructureModule", "SdkModule" } );
-			moduleCatalog.AddModuleWithDependencies<InterfaceModule>( new[] { "InfrastructureModule", "DialogsModule", "ServicesModule", "SdkModule" } );
+			moduleCatalog.RegisterModule<DialogsModule>( new[] { "InfrastructureModule" } );
+			moduleCatalog.RegisterModule<ServicesModule>( new[] { "InfrastructureModule", "SdkModule" } );
+			moduleCatalog.RegisterModule<InterfaceModule>( new[] { "InfrastructureModule", "DialogsModule", "ServicesModule", "SdkModule" } );
 		}
 
 		[MethodImpl( MethodImplOptions.NoInlining )]

@@ -1,8 +1,10 @@
 namespace Velbelor.Windows.Infrastructure
 {
     using Foundation.Composition;
+    using Prism.Events;
     using Prism.Mvvm;
     using Prism.Regions;
+    using Unity;
 
     /// <summary>
     /// Base of the view models: bindable, told of navigation to and from its view, and initialized
@@ -10,6 +12,10 @@ namespace Velbelor.Windows.Infrastructure
     /// </summary>
     public abstract class ViewModelBase : BindableBase, INavigationAware, IInitializable
     {
+        /// <summary>Injected by the container; view models publish and subscribe their events through it.</summary>
+        [Dependency]
+        public IEventAggregator EventAggregator { get; set; }
+
         public virtual void Initialize()
         {
         }
