@@ -5,9 +5,9 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
 using NLog;
-using Vpn.Common.Rpc;
+using Velbelor.Windows.Rpc;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     /// <summary>
     /// Holds at most one opened RPC channel, creating it on demand and dropping it on fault so the
@@ -63,7 +63,7 @@ namespace Vpn.Client.Sdk.Management
                     // If opening throws, _channel stays null and the exception reaches the caller;
                     // the next call tries again.
                     _channel = CreateChannel();
-                    Task.Run(() => Establish.SafeInvoke(this, EventArgs.Empty));
+                    Task.Run(() => EventHandlerExtensions.SafeInvoke(Establish, this, EventArgs.Empty));
                 }
 
                 return _channel;
@@ -150,7 +150,7 @@ namespace Vpn.Client.Sdk.Management
                 _channel = null;
             }
 
-            Drop.SafeInvoke(this, EventArgs.Empty);
+            EventHandlerExtensions.SafeInvoke(Drop, this, EventArgs.Empty);
         }
 
         private void ThrowIfDisposed()

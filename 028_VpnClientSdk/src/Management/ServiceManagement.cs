@@ -7,9 +7,9 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common.Threading;
 using NLog;
-using Vpn.Common.Rpc;
+using Velbelor.Windows.Rpc;
 
-namespace Vpn.Client.Sdk.Management
+namespace Velbelor.Windows.Sdk.Management
 {
     /// <summary>
     /// Starts the service at construction, hands out one shared channel, and rebuilds it on a 10
@@ -157,7 +157,7 @@ namespace Vpn.Client.Sdk.Management
                     Logger.Error(e, CultureInfo.InvariantCulture,
                         "{0}: Failed to create a management channel instance.", "InitChannelHolder");
 
-                    _channelHolder.SafeSetException(e);
+                    _channelHolder.TrySetException(e);
                 }
 
                 // Runs after both success and failure; if still not established, retries every 10

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Services.Bandwidth
+namespace Velbelor.Windows.Services.Bandwidth
 {
     using System;
     using System.Globalization;
@@ -8,7 +8,7 @@ namespace Vpn.Client.Services.Bandwidth
     using Foundation.Common;
     using Foundation.Vpn.BandwidthLimit;
     using NLog;
-    using Vpn.Client.Services.Subscription;
+    using Velbelor.Windows.Services.Subscription;
 
     /// <summary>
     /// Raises BandwidthReset when a reached limit should have reset, and then keeps raising it
@@ -94,7 +94,7 @@ namespace Vpn.Client.Services.Bandwidth
         private void ResetTimerCallback(object state)
         {
             // Runs on a thread-pool thread, so subscribers must not assume the UI thread.
-            BandwidthReset.SafeInvoke(this, EventArgs.Empty);
+            Foundation.Common.SystemExtensions.SafeInvoke(BandwidthReset, this, EventArgs.Empty);
         }
 
         private void HandleBandwidthNotification(object sender, ValueEventArgs<BandwidthNotificationData> e)
@@ -102,7 +102,7 @@ namespace Vpn.Client.Services.Bandwidth
             Logger.Trace(CultureInfo.InvariantCulture, "{0}({1} = {2})", nameof(HandleBandwidthNotification), nameof(e.Value), e.Value);
 
             // Any notification other than LimitReached stops the timer.
-            if (e.Value.NotificationType == BandwidthNotificationType.LimitReached)
+            if (e.Value.NotificationType == BandwidthNotificationType.BandwidthBlocked)
             {
                 StartTimer(e.Value.ResetTimeRemaining);
             }
@@ -145,7 +145,7 @@ namespace Vpn.Client.Services.Bandwidth
                 }
 
                 // Raise [BandwidthReset] because what we had here before was no longer relevant, by all means.
-                BandwidthReset.SafeInvoke(this, EventArgs.Empty);
+                Foundation.Common.SystemExtensions.SafeInvoke(BandwidthReset, this, EventArgs.Empty);
             }
         }
     }

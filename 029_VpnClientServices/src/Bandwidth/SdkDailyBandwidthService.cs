@@ -8,10 +8,10 @@ using Foundation.Common.Rpc.Subscription;
 using Foundation.Common.Security;
 using Foundation.Vpn.BandwidthLimit;
 using NLog;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Services.Subscription;
 // ReSharper disable NotNullMemberIsNotInitialized
 
-namespace Vpn.Client.Services.Bandwidth
+namespace Velbelor.Windows.Services.Bandwidth
 {
 	internal sealed class SdkDailyBandwidthService : IDailyBandwidthService, IDisposable
 	{
@@ -153,11 +153,11 @@ namespace Vpn.Client.Services.Bandwidth
 		{
 			Logger.Trace(CultureInfo.InvariantCulture, "{0}({1} = {2})", nameof(HandleBandwidthNotification), nameof(e.Value), e.Value);
 
-			if (e.Value.NotificationType == BandwidthNotificationType.TrafficUpdate)
+			if (e.Value.NotificationType == BandwidthNotificationType.Bandwidth)
 			{
 				Consumed = e.Value.Traffic;
 			}
-			else if (e.Value.NotificationType == BandwidthNotificationType.LimitReached)
+			else if (e.Value.NotificationType == BandwidthNotificationType.BandwidthBlocked)
 			{
 				// On LimitReached the notification's limit becomes the consumed amount, so usage
 				// reads as exactly full.

@@ -3,12 +3,13 @@ using System.Globalization;
 using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
+using Foundation.Vpn;
 using Foundation.Vpn.Common;
 using NLog;
-using Vpn.Client.Services.Connection;
+using Velbelor.Windows.Services.Connection;
 using Check = Foundation.Annotations.Check;
 
-namespace Vpn.Client.Services.Location
+namespace Velbelor.Windows.Services.Location
 {
     /// <summary>
     /// Decorator over the connection service that tracks which location is in use and clears it
@@ -75,7 +76,7 @@ namespace Vpn.Client.Services.Location
             // names a location that failed.
             CurrentLocation = result == ConnectionAttemptResult.Success
                 ? location
-                : VpnLocation.Default;
+                : VpnLocation.Any;
             return result;
         }
 
@@ -85,7 +86,7 @@ namespace Vpn.Client.Services.Location
 
             // Cleared before stopping, so readers never see the old location while the disconnect
             // is in progress.
-            CurrentLocation = VpnLocation.Default;
+            CurrentLocation = VpnLocation.Any;
             return await DecoratedService.Stop(reason);
         }
 
@@ -106,7 +107,7 @@ namespace Vpn.Client.Services.Location
             // Connecting is kept as well as Connected, so a location set by Start survives the
             // state transitions during connection.
             if (e.Value != ConnectionState.Connecting && e.Value != ConnectionState.Connected)
-                CurrentLocation = VpnLocation.Default;
+                CurrentLocation = VpnLocation.Any;
 
             StateChanged.SafeEmit(this, e.Value);
         }
