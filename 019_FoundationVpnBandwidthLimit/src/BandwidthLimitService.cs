@@ -59,7 +59,7 @@ namespace Foundation.Vpn.BandwidthLimit
             _networkAwareness = Check.NotNull(networkStateAwareness, nameof(networkStateAwareness));
             BandwidthReport = Check.NotNull(bandwidthReport, nameof(bandwidthReport));
             SessionStatistics = Check.NotNull(sessionStatistics, nameof(sessionStatistics));
-            IsPremiumValueProvider = Check.NotNull(valueProviderCatalog, nameof(valueProviderCatalog)).Get(AccessTokenConstants.SettingsPremiumAccessKey, Bool.False);
+            IsPremiumValueProvider = Check.NotNull(valueProviderCatalog, nameof(valueProviderCatalog)).Get("is premium", Bool.False);
             IsPremiumValueProvider.TryObserveValueChanged(OnIsPremiumChanged, out _isPremiumChangedObserver);
 
             _taskQueue = new TaskQueue();

@@ -232,7 +232,9 @@ namespace Foundation.Common.Data.Fusion
             ImplementInterface(ContractInterface);
             if(TypeTraits.IsCloneable(ContractInterface))
             {
-                Builder.AddInterfaceImplementation(TypeCache.ICloneableGeneric.MakeGenericType(ContractInterface));
+                var cloneableInterface = TypeCache.ICloneableGeneric.MakeGenericType(ContractInterface);
+                Builder.AddInterfaceImplementation(cloneableInterface);
+                Builder.DefineMethodOverride(GetCloneMethodBuilder(), cloneableInterface.GetMethod(TypeCache.ICloneableClone!.Name)!);
             }
 
             // The GetObjectData and Clone bodies were appended to once per property. They are
@@ -495,7 +497,7 @@ namespace Foundation.Common.Data.Fusion
                     }
                 }
 
-                il.EmitCall(OpCodes.Callvirt, codec.FieldType.GetMethod("Write")!, null);
+                il.EmitCall(OpCodes.Callvirt, codec.FieldType.GetMethod(nameof(ICodec<object, object>.Encode))!, null);
 
                 // After Write, the codec's output type decides boxing and which AddValue overload
                 // is used.
