@@ -9,5 +9,14 @@ namespace Foundation.Common.Data
         {
             return new ReadOnlyValuableAdapter<T>(valuable);
         }
+
+        /// <summary>
+        /// Gets the writable holder behind a provider, when the provider is one.
+        /// </summary>
+        public static bool TryGetValuable<T>(this IValueProvider<T> provider, out IValuable<T> valuable)
+        {
+            valuable = provider as IValuable<T>;
+            return valuable != null;
+        }
     }
 }

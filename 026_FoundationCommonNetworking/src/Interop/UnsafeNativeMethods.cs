@@ -269,6 +269,9 @@ namespace Foundation.Common.Interop
         [DllImport("iphlpapi.dll", EntryPoint = "GetBestRoute", CallingConvention = CallingConvention.StdCall)]
         public static extern Win32Error GetBestRoute(UInt32 dwDestAddr, UInt32 dwSourceAddr, ref MIB_IPFORWARDROW pBestRoute);
 
+        [DllImport("iphlpapi.dll", EntryPoint = "GetBestInterfaceEx", CallingConvention = CallingConvention.StdCall)]
+        public static extern Int32 GetBestInterfaceEx(Byte[] pDestAddr, out UInt32 pdwBestIfIndex);
+
         [SuppressMessage("Microsoft.Reliability", "CA2001:AvoidCallingProblematicMethods", MessageId = "System.Runtime.InteropServices.SafeHandle.DangerousGetHandle")]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IEnumerable<UnsafeNativeMethods.MIB_IPFORWARD_ROW2> EnumIpForwardTable(AddressFamily addressFamily)
