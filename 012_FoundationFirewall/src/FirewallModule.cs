@@ -108,6 +108,9 @@ namespace Foundation.Firewall
                     typeof(IBypassProcessesFirewallModulePropertiesInternal)
                 }, typeof(DefaultBypassProcessesFirewallModuleProperties));
             registrar.AppendToSingletonCollection<IFirewallModule, PreventIPLeakFirewallModule>();
+            registrar.AppendToSingletonCollection<IFirewallModule, KillSwitchFirewallModule>();
+            registrar.AppendToSingletonCollection<IFirewallModule, BypassProcessesFirewallModule>();
+            registrar.AppendToSingletonCollection<IFirewallModule, Foundation.Firewall.Modules.BypassDomains.BypassDomainsFirewallModule>();
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using JetBrains.Annotations;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Networking;
+using Foundation.Networking;
 using Foundation.Common.Networking.DomainName;
 using Foundation.Firewall.Events;
 using Foundation.Firewall.Modules.PreventIPLeak;

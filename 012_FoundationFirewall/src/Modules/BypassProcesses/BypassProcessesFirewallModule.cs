@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Networking;
+using Foundation.Networking;
 using Foundation.Firewall.Rules;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.Networking;
