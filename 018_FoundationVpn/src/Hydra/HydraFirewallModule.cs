@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 
 using Foundation.Annotations;
 using Foundation.Common.Networking;
+using Foundation.Networking;
 using Foundation.ExtProc;
 using Foundation.Common;
 using Foundation.Firewall.Context;
