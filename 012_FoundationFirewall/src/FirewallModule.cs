@@ -108,9 +108,8 @@ namespace Foundation.Firewall
                     typeof(IBypassProcessesFirewallModulePropertiesInternal)
                 }, typeof(DefaultBypassProcessesFirewallModuleProperties));
             registrar.AppendToSingletonCollection<IFirewallModule, PreventIPLeakFirewallModule>();
-            registrar.AppendToSingletonCollection<IFirewallModule, KillSwitchFirewallModule>();
-            registrar.AppendToSingletonCollection<IFirewallModule, BypassProcessesFirewallModule>();
-            registrar.AppendToSingletonCollection<IFirewallModule, Foundation.Firewall.Modules.BypassDomains.BypassDomainsFirewallModule>();
+            // The kill-switch and bypass modules join here once the session events and the network
+            // adapter info service they take (018, not in the build yet) are registered.
         }
 
         /// <summary>
