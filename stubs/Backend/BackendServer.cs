@@ -174,6 +174,14 @@ namespace Velbelor.Stubs.Backend
 				Write(context, data);
 				return;
 			}
+			if (request.HttpMethod == "GET" && path == "/ip-api/json")
+			{
+				// The IP lookup answers with the address the request came from; loopback and private
+				// addresses have no location, as the lookup service reports them.
+				var address = request.RemoteEndPoint.Address.ToString();
+				Write(context, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { status = "fail", message = "reserved range", query = address })));
+				return;
+			}
 			if (request.HttpMethod == "GET" && path.StartsWith("/_records/", StringComparison.Ordinal))
 			{
 				var kind = path.Substring("/_records/".Length);
