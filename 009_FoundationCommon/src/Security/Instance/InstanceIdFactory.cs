@@ -18,5 +18,14 @@ namespace Foundation.Common.Security.Instance
 
             return result;
         }
+
+        /// <summary>
+        /// The id of this machine in the default layout, kept under HKCU\<paramref name="registryKeyPath" />;
+        /// <paramref name="writeIdInCse" /> writes it there once made.
+        /// </summary>
+        public static IValueProvider<string> CreateValueProvider(string prefix, string registryKeyPath, bool writeIdInCse)
+        {
+            return new InstanceIdProvider(InstanceIdVersionFactory.CreateDefaultVersionProvider(), prefix, registryKeyPath, writeIdInCse);
+        }
     }
 }
