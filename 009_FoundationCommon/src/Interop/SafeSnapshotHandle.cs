@@ -29,7 +29,7 @@ namespace Foundation.Common.Interop
 
 			// A failed close returns false and leaves the field as it was. On success the field is
 			// zeroed, so IsInvalid is true afterwards.
-			if (!UnsafeNativeMethods.WlanCloseHandle(handle, IntPtr.Zero).ToHRESULT().Succeeded)
+			if (!UnsafeNativeMethods.CloseHandle(handle))
 				return false;
 
 			handle = default(IntPtr);

@@ -99,9 +99,10 @@ public sealed class NamedPipeIpcServer : IAsyncDisposable, IDisposable
             // passed to the handler.
             byte[] data = ReadPayload(reader, length);
 
+            // A handler without a response (null) is answered with an empty payload.
             ReadOnlyMemory<byte> result = await _messageHandler
                 .ProcessMessageAsync(data, cancellationToken)
-                .ConfigureAwait(false);
+                .ConfigureAwait(false) ?? ReadOnlyMemory<byte>.Empty;
 
             using var writer = new BinaryWriter(pipeServerStream, Encoding.UTF8, true);
 

@@ -61,7 +61,7 @@ namespace Foundation.Common.Power
                     s_Logger.Info(CultureInfo.InvariantCulture, "Received {0}", sender?.GetType().Name);
                     // Raised while holding the lock, so a handler that waits on another source's
                     // notice on a different thread can block it.
-                    Suspended.SafeInvoke(this, a);
+                    EventHandlerExtensions.SafeInvoke(Suspended, this, a);
                 }
             }
         }
@@ -74,7 +74,7 @@ namespace Foundation.Common.Power
                 {
                     m_IsSuspended = false;
                     s_Logger.Info(CultureInfo.InvariantCulture, "Received {0}", sender?.GetType().Name);
-                    Resumed.SafeInvoke(this, a);
+                    EventHandlerExtensions.SafeInvoke(Resumed, this, a);
                 }
             }
         }

@@ -1,6 +1,9 @@
 using Newtonsoft.Json;
 
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using Foundation.Common.Extensions;
 
 namespace Foundation.Common.Security
 {
@@ -11,26 +14,26 @@ namespace Foundation.Common.Security
     {
         public static Hash160 GetHash(this object value)
         {
-            using (var algorithm = new HashStream())
+            using (var algorithm = new HashStream<SHA1Managed>())
             {
                 // The writer must be disposed before reading Hash, so the buffered text reaches
-                // the hash stream first.
-                using (var writer = new StreamWriter(algorithm))
+                // the hash stream first; it leaves the stream open, whose disposal would drop the hash.
+                using (var writer = new StreamWriter(algorithm, new UTF8Encoding(false), 1024, true))
                     new JsonSerializer().Serialize(writer, value);
 
-                return algorithm.Hash;
+                return new Hash160(algorithm.Hash);
             }
 
         }
 
         public static Hash160 GetHash(string value)
         {
-            using (var algorithm = new HashStream())
+            using (var algorithm = new HashStream<SHA1Managed>())
             {
-                using (var writer = new StreamWriter(algorithm))
+                using (var writer = new StreamWriter(algorithm, new UTF8Encoding(false), 1024, true))
                     writer.Write(value);
 
-                return algorithm.Hash;
+                return new Hash160(algorithm.Hash);
             }
 
         }

@@ -54,27 +54,12 @@ namespace Foundation.Common.Security.Instance
                 throw new ArgumentOutOfRangeException(nameof(version));
 
             // The host name takes part from version 3 on; the legacy layout has the machine GUID only.
-            var traits = version.ToString() + "|" + ReadMachineGuid();
+            var traits = version.ToString() + "|" + MachineGuid.Value.ToString("D");
             if (version >= 3)
                 traits += "|" + Dns.GetHostName();
 
             using (var md5 = MD5.Create())
                 return _prefix + BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(traits))).Replace("-", string.Empty);
-        }
-
-        private static string ReadMachineGuid()
-        {
-            try
-            {
-                using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32))
-                using (var key = baseKey.OpenSubKey(@"SOFTWARE\Microsoft\Cryptography"))
-                    return key?.GetValue("MachineGuid")?.ToString().ToUpperInvariant() ?? Environment.MachineName;
-            }
-            catch (Exception)
-            {
-                // No registry or no right to read it: the machine name is the trait left.
-                return Environment.MachineName;
-            }
         }
     }
 }
