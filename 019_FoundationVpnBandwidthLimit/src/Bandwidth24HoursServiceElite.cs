@@ -22,7 +22,7 @@ namespace Foundation.Vpn.BandwidthLimit
             this.apiClient = Check.NotNull(apiClient, nameof(apiClient));
         }
 
-        public override VpnBackendMode VpnBackendMode => VpnBackendMode.ShimmedBackend;
+        public override VpnBackendMode VpnBackendMode => VpnBackendMode.Consumer;
 
         IApiClient ApiClient => apiClient;
 

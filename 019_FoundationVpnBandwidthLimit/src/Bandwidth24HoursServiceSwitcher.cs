@@ -137,14 +137,15 @@ internal class Bandwidth24HoursServiceSwitcher : IBandwidth24HoursService, IDisp
     private IValueProvider<BandwidthInfoConfig> BandwidthConfigProvider => _bandwidthConfigProvider;
 
     /// <summary>
-    /// Unknown states throw, and this also happens inside the mode-change handler.
+    /// Unknown states throw, and this also happens inside the mode-change handler. The program's
+    /// one bandwidth backend, the backend API (Consumer), counts the traffic in every mode.
     /// </summary>
     private static VpnBackendMode ToVpnBackendMode(VpnBackendModeState modeState)
         => modeState switch
         {
-            VpnBackendModeState.BandwidthSaving => VpnBackendMode.Wireguard,
-            VpnBackendModeState.NoDpi => VpnBackendMode.Shadowsocks,
-            VpnBackendModeState.ExtraShield => VpnBackendMode.Wireguard,
+            VpnBackendModeState.None => VpnBackendMode.Consumer,
+            VpnBackendModeState.Consumer => VpnBackendMode.Consumer,
+            VpnBackendModeState.Partner => VpnBackendMode.Consumer,
             _ => throw new InvalidOperationException(),
         };
 
@@ -201,7 +202,7 @@ internal class Bandwidth24HoursServiceSwitcher : IBandwidth24HoursService, IDisp
         {
             var newVpnBackendMode = ToVpnBackendMode(e.Value);
 
-            // BandwidthSaving and ExtraShield both map to Wireguard, so switching between them
+            // Every state maps to the one backend mode, so switching between them
             // keeps the current service and skips the swap.
             if (newVpnBackendMode != _currentVpnBackendMode)
             {
@@ -211,9 +212,9 @@ internal class Bandwidth24HoursServiceSwitcher : IBandwidth24HoursService, IDisp
                 // service is looked up again.
                 _currentService = _bandwidthServices.FirstOrDefault(IsSupported)!;
 
-                // Shadowsocks always counts against the limit, so it is turned on right away
+                // A partner backend always counts against the limit, so it is turned on right away
                 // without waiting for the query below.
-                if (_currentVpnBackendMode == VpnBackendMode.Shadowsocks)
+                if (_currentVpnBackendMode == VpnBackendMode.Partner)
                 {
                     SwitchBandwidthCountConfig(isEnabled: true);
                 }
@@ -247,9 +248,9 @@ internal class Bandwidth24HoursServiceSwitcher : IBandwidth24HoursService, IDisp
 
     private void CheckBandwidthLimit(BandwidthStatus status)
     {
-        if (_currentVpnBackendMode == VpnBackendMode.Wireguard)
+        if (_currentVpnBackendMode == VpnBackendMode.Consumer)
         {
-            // Under Wireguard, a limit above the configured threshold turns limiting off. For
+            // Under the backend API, a limit above the configured threshold turns limiting off. For
             // example, with a limit of 10 and a threshold of 5 it turns off, and with a limit of 5
             // and a threshold of 5 it stays on.
             if (status.Limit > BandwidthConfigProvider.Value.Threshold)

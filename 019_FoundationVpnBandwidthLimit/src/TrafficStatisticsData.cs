@@ -40,6 +40,30 @@ namespace Foundation.Vpn.BandwidthLimit
         }
 
         /// <summary>
+        /// A separate copy of <paramref name="source" />: its series and their hours are copied, and
+        /// a series that is missing or not 24 hours long starts empty.
+        /// </summary>
+        public static TrafficStatisticsData Load(TrafficStatisticsData source)
+        {
+            return new TrafficStatisticsData
+            {
+                UserTrafficStatistics = Copy(source.UserTrafficStatistics),
+                FreeUserTrafficStatistics = Copy(source.FreeUserTrafficStatistics),
+                PremiumUserTrafficStatistics = Copy(source.PremiumUserTrafficStatistics),
+                FreeUserLastActiveSessionDateTime = source.FreeUserLastActiveSessionDateTime,
+                PremiumUserLastActiveSessionDateTime = source.PremiumUserLastActiveSessionDateTime
+            };
+        }
+
+        private static UserTrafficStatistics[] Copy(UserTrafficStatistics[] hours)
+        {
+            if (hours == null || hours.Length != 24)
+                return global::Foundation.Vpn.BandwidthLimit.UserTrafficStatistics.CreateHourlyStatistics();
+
+            return Array.ConvertAll(hours, hour => new UserTrafficStatistics(hour.Rx, hour.Tx));
+        }
+
+        /// <summary>
         /// The data contract serializer does not run this constructor, so a member absent from the
         /// stored data can deserialize as null rather than empty.
         /// </summary>

@@ -51,7 +51,7 @@ namespace Foundation.Vpn.BandwidthLimit
             {
                 // Without a persisted value there is nowhere to save the record, so construction
                 // fails.
-                throw new InvalidOperationException(nameof(TrackingService));
+                throw new InvalidOperationException(_uniqueIdentifier);
             }
 
             _vpnSessionStatistics = sessionStatistics;
@@ -116,7 +116,7 @@ namespace Foundation.Vpn.BandwidthLimit
                 }
 
                 return GroupStatisticsForLastDay(
-                    _trafficStatisticsData.UserTrafficStatistics.Reverse().ToList()
+                    Enumerable.Reverse(_trafficStatisticsData.UserTrafficStatistics).ToList()
                 );
             }
         }

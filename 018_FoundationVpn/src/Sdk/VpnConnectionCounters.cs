@@ -21,6 +21,18 @@ namespace Foundation.Vpn
 
         public long TotalBytes => ReceivedBytes + TransmittedBytes;
 
+        /// <summary>
+        /// The bytes counted since <paramref name="right" /> was taken; none taken yet (null) counts as zero.
+        /// </summary>
+        public static VpnConnectionCounters operator -(VpnConnectionCounters left, VpnConnectionCounters right) =>
+            new VpnConnectionCounters(left.ReceivedBytes - (right?.ReceivedBytes ?? 0), left.TransmittedBytes - (right?.TransmittedBytes ?? 0));
+
+        public void Deconstruct(out long receivedBytes, out long transmittedBytes)
+        {
+            receivedBytes = ReceivedBytes;
+            transmittedBytes = TransmittedBytes;
+        }
+
         public static bool operator ==(VpnConnectionCounters left, VpnConnectionCounters right) => Equals(left, right);
 
         public static bool operator !=(VpnConnectionCounters left, VpnConnectionCounters right) => !Equals(left, right);
