@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Foundation.Common;
+using Foundation.Common.Data;
+using Foundation.Common.Rpc.Subscription;
+using Foundation.Vpn;
+using Foundation.Vpn.BackendMode;
+using Foundation.Vpn.BandwidthLimit;
+using Foundation.Vpn.Networking;
+using Xunit;
+
+namespace Velbelor.Tests.Bandwidth
+{
+	public class BandwidthLimitTests
+	{
+		private sealed class Catalog : IValueProviderCatalog
+		{
+			public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+
+			public IValueProvider<T> Get<T>(string key) => (IValueProvider<T>)Values[key];
+
+			public bool TryGet<T>(string key, out IValueProvider<T> provider)
+			{
+				provider = Values.TryGetValue(key, out var value) ? (IValueProvider<T>)value : null;
+				return provider != null;
+			}
+		}
+
+		private sealed class Stored : IValueProvider<TrafficStatisticsData>, IValuable<TrafficStatisticsData>
+		{
+			private TrafficStatisticsData _value;
+			public int Reads;
+
+			public Stored(TrafficStatisticsData value) => _value = value;
+
+			public event EventHandler<ValueEventArgs<TrafficStatisticsData>> ValueChanged { add { } remove { } }
+
+			public TrafficStatisticsData Value
+			{
+				get { Interlocked.Increment(ref Reads); return _value; }
+				set => _value = value;
+			}
+		}
+
+		private sealed class Session : IVpnSessionStatistics, INetworkStateAwareness
+		{
+			public event ValueEventHandler<VpnConnectionCounters> CountersChanged;
+			public event ValueEventHandler<bool> IsTrafficDivertedChanged { add { } remove { } }
+
+			public VpnConnectionCounters Counters { get; private set; }
+			public bool IsTrafficDiverted => true;
+
+			public void Count(long received, long transmitted)
+			{
+				Counters = new VpnConnectionCounters(received, transmitted);
+				CountersChanged?.Invoke(this, new ValueEventArgs<VpnConnectionCounters>(Counters));
+			}
+		}
+
+		private static (User24HourTrafficService, Session) StartTrafficService(DateTime lastActive, long storedRx)
+		{
+			var data = TrafficStatisticsData.Create();
+			data.FreeUserTrafficStatistics[DateTime.Now.Hour].Rx = storedRx;
+			data.FreeUserLastActiveSessionDateTime = lastActive;
+			var stored = new Stored(data);
+			var catalog = new Catalog();
+			catalog.Values["TrafficStatisticsData"] = stored;
+			catalog.Values["is premium"] = Valuable.Create(Bool.False);
+			var session = new Session();
+
+			var service = new User24HourTrafficService(catalog, session, session);
+			// The stored record is loaded off the constructor thread.
+			Assert.True(SpinWait.SpinUntil(() => stored.Reads >= 2, 5000));
+			Thread.Sleep(100);
+			return (service, session);
+		}
+
+		[Fact]
+		public void TrafficOfTheLast24Hours_IsCountedPerHour_AndResetAfterADay()
+		{
+			var (current, session) = StartTrafficService(DateTime.Now, 700);
+			session.Count(100, 40);
+			session.Count(150, 40);
+			var hours = current.GetGroupedTrafficStatistics();
+			Assert.Equal((850L, 40L), (hours.Sum(h => h.Rx), hours.Sum(h => h.Tx)));
+			current.Dispose();
+
+			var (stale, _) = StartTrafficService(DateTime.Now.AddDays(-2), 700);
+			Assert.Equal(0L, stale.GetGroupedTrafficStatistics().Sum(h => h.Rx));
+			stale.Dispose();
+		}
+
+		private sealed class Config : IBandwidthInfoConfigurationProvider
+		{
+			public readonly Valuable<BandwidthInfoConfig> Value = Valuable.Create(new BandwidthInfoConfig { IsEnabled = true, Threshold = 500 });
+
+			public IValueProvider<BandwidthInfoConfig> CreateBandwidthInfoConfigValueProvider() => Value;
+
+			public BandwidthInfoConfig QueryBandwidthInfoConfig() => Value.Value;
+		}
+
+		private sealed class Modes : IBackendModeProvider
+		{
+			public event ValueEventHandler<VpnBackendModeState> VpnBackendModeChanged { add { } remove { } }
+
+			public VpnBackendModeState VpnBackendMode => VpnBackendModeState.None;
+		}
+
+		private sealed class Backend : IBandwidth24HoursBackendService
+		{
+			public BandwidthStatus Status;
+
+			public VpnBackendMode VpnBackendMode => VpnBackendMode.Consumer;
+
+			public Task<BandwidthStatus> QueryBandwidthFor24Hours(CancellationToken token = default) => Task.FromResult(Status);
+
+			public Task<BandwidthStatus> SubmitBandwidthLimitReached(CancellationToken token = default) => Task.FromResult(Status);
+		}
+
+		[Fact]
+		public async Task TheCapCounts_OnlyWhileTheDailyLimitIsWithinTheConfiguredThreshold()
+		{
+			var backend = new Backend();
+			var switcher = new Bandwidth24HoursServiceSwitcher(new[] { backend }, new Config(), new Modes());
+			var statuses = new List<BandwidthStatus>();
+			switcher.BandwidthStatusChanged += (s, e) => statuses.Add(e.Value);
+			Assert.True(switcher.IsEnabled);
+
+			backend.Status = new BandwidthStatus { Limit = 1000, Consumed = 10 };
+			await switcher.QueryBandwidthFor24Hours();
+			Assert.False(switcher.IsEnabled);
+
+			backend.Status = new BandwidthStatus { Limit = 500, Consumed = 10 };
+			await switcher.QueryBandwidthFor24Hours();
+			Assert.True(switcher.IsEnabled);
+			Assert.Equal(2, statuses.Count);
+		}
+	}
+}
