@@ -93,7 +93,7 @@ public static class FileExtensions
     /// FileMode.Create truncates an existing file. FileShare.Read still lets other readers open it
     /// while it is being written.
     /// </summary>
-    public static FileStream CreateFileForAsyncWrite(string filePath)
+    public static FileStream CreateFileForAsyncWrite(this string filePath)
     {
         Check.NotEmpty(filePath);
         

@@ -12,7 +12,7 @@ namespace Foundation.Common
         public static DirectoryInfo ClearRestrictions(
           this DirectoryInfo directory)
         {
-            Foundation.Validation.Guard.NotNull<DirectoryInfo>(directory, Foundation.Text.StringTable.Get(0));
+            Foundation.Annotations.Check.NotNull<DirectoryInfo>(directory, Foundation.Text.StringTable.Get(0));
             // A missing directory is returned unchanged.
             if (directory.Exists)
             {
@@ -37,7 +37,7 @@ namespace Foundation.Common
         public static FileInfo ClearRestrictions(
           this FileInfo file)
         {
-            Foundation.Validation.Guard.NotNull<FileInfo>(file, Foundation.Text.StringTable.Get(30));
+            Foundation.Annotations.Check.NotNull<FileInfo>(file, Foundation.Text.StringTable.Get(30));
             if (file.Exists)
             {
                 SecurityIdentifier identifier = WindowsIdentity.GetCurrent().User;

@@ -1,7 +1,7 @@
 namespace Foundation.NativeCrashReport.Handler;
 
 using System;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 
 [PublicAPI]
 internal interface INativeCrashHandler

@@ -12,13 +12,13 @@ namespace Foundation.NativeCrashReport.Report {
         /// when the stream is not a valid CrashRpt document.
         /// </summary>
         public static CrashReport Load(System.IO.Stream stream) {
-            ArgumentGuard.Validator.NotNull<System.IO.Stream>(stream, StringResources.Table.Get(1306));
+            Foundation.Annotations.Check.NotNull<System.IO.Stream>(stream, StringResources.Table.Get(1306));
             XmlSerializer o = new XmlSerializer(typeof(CrashReport));
             return (CrashReport)o.Deserialize(stream);
         }
 
         public void Save(System.IO.Stream stream) {
-            ArgumentGuard.Validator.NotNull<System.IO.Stream>(stream, StringResources.Table.Get(1306));
+            Foundation.Annotations.Check.NotNull<System.IO.Stream>(stream, StringResources.Table.Get(1306));
             XmlSerializer o = new XmlSerializer(typeof(CrashReport));
             o.Serialize(stream, this);
         }

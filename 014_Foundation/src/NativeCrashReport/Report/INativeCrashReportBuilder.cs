@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 using Foundation.Vpn.ServiceDiscovery.NativeCrashReport;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 
 namespace Foundation.NativeCrashReport.Report;
 

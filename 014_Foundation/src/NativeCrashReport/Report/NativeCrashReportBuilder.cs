@@ -123,8 +123,8 @@ namespace Foundation.NativeCrashReport.Report
         {
             return Directory
                 .EnumerateFiles(
-                    Path.Combine(m_environmentService.ApplicationCommonDataPath, pattern, NativeCrashReportConstants.LogsDirectoryName),
-                    NativeCrashReportConstants.SearchPattern)
+                    Path.Combine(m_environmentService.ApplicationCommonDataPath, NativeCrashReportConstants.LogsDirectoryName),
+                    pattern)
                 .Select(static s => new FileInfo(Path.GetFullPath(s)));
         }
 
