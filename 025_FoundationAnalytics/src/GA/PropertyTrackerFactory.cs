@@ -45,7 +45,7 @@ namespace Foundation.Analytics.GA {
         /// </summary>
         public void Dispose () {
             foreach ( var tracker in Trackers ) {
-                tracker.Value.TryDispose ();
+                Disposable.TryDispose ( tracker.Value );
             }
 
             this.Trackers.Clear ();

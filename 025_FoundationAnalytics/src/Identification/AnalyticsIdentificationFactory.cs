@@ -1,5 +1,6 @@
 using Foundation.Analytics.Guards;
 using Foundation.Analytics.Runtime;
+using Foundation.Analytics.Identification.Providers;
 using Foundation.Common.Data;
 using System;
 

@@ -59,8 +59,8 @@ namespace Foundation.Analytics.GA.Builder {
         protected override void Validate () {
             base.Validate ();
 
-            this.MustContainParameter ( MeasurementProtocolParameter.EventCategory )
-                .MustContainParameter ( MeasurementProtocolParameter.EventAction );
+            this.MustContainParameter ( MeasurementProtocolParameter.EventCategory );
+            this.MustContainParameter ( MeasurementProtocolParameter.EventAction );
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Web;
@@ -84,6 +85,14 @@ namespace Foundation.Analytics.GA.Builder
 			// most once in the payload.
 			_parameters[parameter] = value;
 			return this;
+		}
+
+		/// <summary>
+		/// Value types are written in invariant form; a flag is written as 1 or 0.
+		/// </summary>
+		internal HitBuilder SetParameter<TValue>(MeasurementProtocolParameter parameter, TValue value) where TValue : struct
+		{
+			return SetParameter(parameter, value is bool flag ? (flag ? "1" : "0") : Convert.ToString(value, CultureInfo.InvariantCulture));
 		}
 
 		private static string Encode(string e)

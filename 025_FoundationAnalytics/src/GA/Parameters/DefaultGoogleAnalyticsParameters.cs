@@ -1,6 +1,7 @@
 using System;
 
 using Foundation.Analytics.Identification;
+using Foundation.Analytics.Identification.Providers;
 
 namespace Foundation.Analytics.GA.Parameters {
     using static Foundation.Annotations.Check;

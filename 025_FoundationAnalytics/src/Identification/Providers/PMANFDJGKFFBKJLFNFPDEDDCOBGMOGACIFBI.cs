@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using Checks;
+using Foundation.Analytics.Guards;
 using Foundation.Analytics.GA.Builder;
 using Foundation.Analytics.Identification;
 using Startup;
@@ -12,12 +12,12 @@ namespace Foundation.Analytics.Identification.Providers
     /// Stamps every hit with one client id fixed at construction, so all hits from this instance
     /// share that identity.
     /// </summary>
-    internal sealed class FixedClientIdentification : IAnalyticsIdentification
+    internal sealed class ClientIdentification : IAnalyticsIdentification
     {
         private readonly Guid _clientId;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal FixedClientIdentification(Guid clientId)
+        internal ClientIdentification(Guid clientId)
         {
             Bootstrapper.EnsureInitialized();
             this._clientId = clientId;
@@ -31,7 +31,7 @@ namespace Foundation.Analytics.Identification.Providers
             return builder.ClientID(this._clientId);
         }
     }
-    internal sealed class ProvidedClientIdentification : IAnalyticsIdentification
+    internal sealed class ClientProviderIdentification : IAnalyticsIdentification
     {
         /// <summary>
         /// Only the provider is kept, never a cached value; the id is resolved per hit in Apply.
@@ -39,7 +39,7 @@ namespace Foundation.Analytics.Identification.Providers
         private readonly Foundation.Common.Data.IValueProvider<Guid> _clientIdProvider;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal ProvidedClientIdentification(Foundation.Common.Data.IValueProvider<Guid> clientIdProvider)
+        internal ClientProviderIdentification(Foundation.Common.Data.IValueProvider<Guid> clientIdProvider)
         {
             Bootstrapper.EnsureInitialized();
             this._clientIdProvider = Guard.NotNull<Foundation.Common.Data.IValueProvider<Guid>>(clientIdProvider, StringTable.Get(270));
@@ -54,13 +54,13 @@ namespace Foundation.Analytics.Identification.Providers
             return builder.ClientID(this._clientIdProvider.Value);
         }
     }
-    internal sealed class FixedClientUserIdentification : IAnalyticsIdentification
+    internal sealed class MixedIdentification : IAnalyticsIdentification
     {
         private readonly Guid _clientId;
         private readonly string _userId;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal FixedClientUserIdentification(Guid clientId, string userId)
+        internal MixedIdentification(Guid clientId, string userId)
         {
             Bootstrapper.EnsureInitialized();
             this._clientId = clientId;
@@ -77,13 +77,13 @@ namespace Foundation.Analytics.Identification.Providers
             return builder.ClientID(this._clientId).UserID(this._userId);
         }
     }
-    internal sealed class ProvidedClientUserIdentification : IAnalyticsIdentification
+    internal sealed class MixedProviderIdentification : IAnalyticsIdentification
     {
         private readonly Foundation.Common.Data.IValueProvider<Guid> _clientIdProvider;
         private readonly Foundation.Common.Data.IValueProvider<string> _userIdProvider;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal ProvidedClientUserIdentification(Foundation.Common.Data.IValueProvider<Guid> clientIdProvider, Foundation.Common.Data.IValueProvider<string> userIdProvider)
+        internal MixedProviderIdentification(Foundation.Common.Data.IValueProvider<Guid> clientIdProvider, Foundation.Common.Data.IValueProvider<string> userIdProvider)
         {
             Bootstrapper.EnsureInitialized();
             this._clientIdProvider = Guard.NotNull<Foundation.Common.Data.IValueProvider<Guid>>(clientIdProvider, StringTable.Get(270));
