@@ -24,9 +24,10 @@ namespace Foundation.Analytics.GA
     {
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
         /// <summary>
-        /// Hits are posted to the relative "hits" path under this base address.
+        /// Hits are posted to the relative "hits" path under this base address (the setting
+        /// GoogleAnalyticsUrl, App.config).
         /// </summary>
-        private static readonly Uri AnalyticsEndpoint = new Uri("https://analytics.example/", UriKind.Absolute);
+        private static readonly Uri AnalyticsEndpoint = new Uri(System.Configuration.ConfigurationManager.AppSettings["GoogleAnalyticsUrl"] ?? "https://analytics.example/", UriKind.Absolute);
         private static readonly Uri Uri = new Uri("hits", UriKind.Relative);
         /// <summary>
         /// Shared across all trackers; a failed send is attempted up to four times in total (one

@@ -29,10 +29,9 @@ namespace Foundation.Analytics.GA.Parameters {
         }
 
         /// <summary>
-        /// Hashes the tracking ID with case intact while Equals ignores case, so equal values that
-        /// differ in case can hash differently.
+        /// Hashes the tracking ID without case, as Equals compares it.
         /// </summary>
-        public override Int32 GetHashCode () => ( TrackingId, this.Identification ).GetHashCode ();
+        public override Int32 GetHashCode () => ( StringComparer.OrdinalIgnoreCase.GetHashCode ( TrackingId ?? String.Empty ), this.Identification ).GetHashCode ();
 
         /// <summary>
         /// Tracking ID compares ordinally without case; identification uses its own Equals.
