@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Foundation.Annotations;
 using JetBrains.Annotations;
 
 namespace Foundation.Vpn

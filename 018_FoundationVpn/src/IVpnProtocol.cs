@@ -1,4 +1,6 @@
+using Foundation.Annotations;
 using Foundation.Common;
+using Foundation.Vpn.Common;
 using Foundation.Vpn.Reporting;
 using JetBrains.Annotations;
 using NLog;

@@ -4,6 +4,7 @@ using Foundation.Annotations;
 using Foundation.Common.Data;
 using Foundation.Common.Networking;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Hydra.Configuration;
 
 namespace Foundation.Vpn.Hydra {
 	/// <summary>

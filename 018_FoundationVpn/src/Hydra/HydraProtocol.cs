@@ -15,8 +15,10 @@ using Foundation.Common.Networking;
 using Foundation.Common.Threading;
 using Foundation.ExtProc.Hydra;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Hydra.Configuration;
 using Foundation.Vpn.Identity;
 using Foundation.Vpn.Networking;
+using Foundation.Vpn.Reporting;
 using NLog;
 using ILogger = NLog.ILogger;
 
@@ -73,46 +75,62 @@ namespace Foundation.Vpn.Hydra
 			get { return ProtocolName; }
 		}
 
+		public String ConnectionProtocolName
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get { return ProtocolName; }
+		}
+
+		/// <summary>
+		/// The engine comes with the product, so the protocol is always available.
+		/// </summary>
+		public Task<Boolean> IsAvailable()
+		{
+			return Task.FromResult(true);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public async Task<IVpnConnectionAttemptInfo> CreateConnectionAttemptAsync(
+			Guid attemptID,
 			VpnOptions options,
-			ConnectionReportProperties reportProperties,
-			IEnumerable<NetworkAdapter> adaptersToUse
+			Reason reason
 		)
 		{
 			Check.NotNull(options, nameof(options));
-			Check.NotNull(reportProperties, nameof(reportProperties));
-			Check.NotNull(adaptersToUse, nameof(adaptersToUse));
+			Check.NotNull(reason, nameof(reason));
 
 			VpnConnectionProperties properties = new VpnConnectionProperties
 			{
-				ReportProperties = reportProperties
+				ConnectionAttemptId = attemptID,
+				ConnectionAttemptTime = DateTimeOffset.UtcNow,
+				Reason = reason
 			};
 
 			HydraConfiguration configuration = await CreateConfigurationAsync(options, properties, CancellationToken.None).ConfigureAwait(false);
+			IReadOnlyCollection<NetworkAdapter> adaptersToUse = await GetSupportedNetworkAdaptersAsync().ConfigureAwait(false);
 
 			IVpnConnectionAttemptInfo connectionAttemptInfo = new HydraConnectionAttemptInfo(
 				configuration,
 				options,
 				properties,
-				adaptersToUse.ToImmutableArray()
+				adaptersToUse
 			);
 			return connectionAttemptInfo;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Task<IReadOnlyCollection<NetworkAdapter>> GetSupportedNetworkAdaptersAsync()
+		public async Task<IReadOnlyCollection<NetworkAdapter>> GetSupportedNetworkAdaptersAsync()
 		{
 			try
 			{
-				IReadOnlyCollection<NetworkAdapter> adapters = NetworkAdapterManager.EnumerateNetworkAdapters(EnumerateContext).ToImmutableArray();
-				return Task.FromResult(adapters);
+				IReadOnlyCollection<NetworkAdapter> adapters = (await NetworkAdapterManager.EnumerateNetworkAdapters(EnumerateContext).ConfigureAwait(false)).ToImmutableArray();
+				return adapters;
 			}
 			catch (NetworkAdapterException e)
 			{
 				// Enumeration failure is not fatal; callers get an empty list instead.
 				s_logger.Warn(e, "Unable to enumerate network adapters");
-				return Task.FromResult<IReadOnlyCollection<NetworkAdapter>>(new NetworkAdapter[0]);
+				return new NetworkAdapter[0];
 			}
 		}
 
@@ -120,6 +138,7 @@ namespace Foundation.Vpn.Hydra
 		public async Task<IVpnConnection> ConnectAsync(
 			IVpnConnectionAttemptInfo connectionAttemptInfo,
 			IVpnConnectionLogConsumer connectionLogConsumer,
+			IVpnOperationDurationTracker durationMeter,
 			CancellationToken cancellationToken
 		)
 		{
@@ -127,7 +146,8 @@ namespace Foundation.Vpn.Hydra
 			Check.NotNull(connectionLogConsumer, nameof(connectionLogConsumer));
 
 			// Only adapters chosen for this attempt are enabled.
-			NetworkAdapterManager.EnsureNetworkAdaptersEnabled(e => connectionAttemptInfo.NetworkAdapters.Contains(e));
+			foreach (NetworkAdapter adapter in connectionAttemptInfo.NetworkAdapters)
+				await NetworkAdapterManager.EnsureNetworkAdapterEnabled(adapter).ConfigureAwait(false);
 
 			// The cast requires an attempt info created by CreateConnectionAttemptAsync of this
 			// protocol; any other type throws InvalidCastException.
@@ -160,6 +180,7 @@ namespace Foundation.Vpn.Hydra
 					IVpnConnection connection = new HydraConnection(
 						host,
 						deviceInfo,
+						connectionAttemptInfo,
 						connectionLogConsumer,
 						Disposable.Create(firewallRuleProducer, socketFactoryOverride).Dispose
 					);
@@ -216,7 +237,7 @@ namespace Foundation.Vpn.Hydra
 		{
 			using (IAuthorizationStringBuilder builder = m_authorizationStringBuilderFactory.Create(options, properties))
 			{
-				builder.Protocol(Protocol.Udp);
+				builder.Protocol(Identity.Protocol.Hydra);
 				// The end point is address 0 on port 443 and the server domain is empty, so no
 				// specific server is named here.
 				builder.ServerEndPoint(new IPEndPoint(0, 443));
