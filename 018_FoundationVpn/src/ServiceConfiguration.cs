@@ -64,17 +64,17 @@ namespace Foundation.Vpn
 					// Joins the outer and inner messages with a space and drops a missing inner
 					// message, keeping the underlying service error in the text.
 					var message = string.Join(" ", new[] { ex.Message, ex.InnerException?.Message }.Where(s => s != null));
-					throw new VpnAdapterException(Common.Networking.NetworkAdapterStatus.None, message, ex);
+					throw new VpnAdapterException(Foundation.Common.Networking.NetworkAdapterStatus.None, message, ex);
 				}
 				catch (Win32Exception ex)
 				{
 					// All service control failures become VpnAdapterException with status None, so
 					// callers handle one exception type.
-					throw new VpnAdapterException(Common.Networking.NetworkAdapterStatus.None, ex.Message, ex);
+					throw new VpnAdapterException(Foundation.Common.Networking.NetworkAdapterStatus.None, ex.Message, ex);
 				}
 				catch (System.ServiceProcess.TimeoutException ex)
 				{
-					throw new VpnAdapterException(Common.Networking.NetworkAdapterStatus.None, ex.Message, ex);
+					throw new VpnAdapterException(Foundation.Common.Networking.NetworkAdapterStatus.None, ex.Message, ex);
 				}
 
 				// Reached after a successful wait, or when the status matched none of the cases

@@ -15,6 +15,7 @@ namespace Foundation.Vpn
     using Foundation.Networking;
     using Foundation.Networking.Wireless;
     using Foundation.Vpn.Commands;
+    using Foundation.Vpn.Common;
     using NLog;
     using Polly;
     using Polly.CircuitBreaker;
@@ -40,7 +41,7 @@ namespace Foundation.Vpn
         private readonly IVpnReconnectCommand _reconnectCommand;
         private readonly IVpnDisconnectCommand _disconnectCommand;
         private readonly IAutoConfigurationEvents _autoConfigurationEvents;
-        private readonly Networking.IPrimaryNetworkInterfaceProvider _primaryNetworkInterfaceProvider;
+        private readonly Foundation.Networking.IPrimaryNetworkInterfaceProvider _primaryNetworkInterfaceProvider;
         private readonly AsyncCircuitBreakerPolicy<bool> _circuitBreaker;
 
         private bool _isVpnTunnel;
@@ -52,7 +53,7 @@ namespace Foundation.Vpn
             IVpnReconnectCommand reconnectCommand,
             IVpnDisconnectCommand disconnectCommand,
             IAutoConfigurationEvents autoConfigurationEvents,
-            Networking.IPrimaryNetworkInterfaceProvider primaryNetworkInterfaceProvider,
+            Foundation.Networking.IPrimaryNetworkInterfaceProvider primaryNetworkInterfaceProvider,
             IValueProviderCatalog valueProviderCatalog)
         {
             Check.NotNull(networkConnectivityProvider, nameof(networkConnectivityProvider));

@@ -409,7 +409,7 @@ namespace Foundation.Vpn.Identity
 
         internal AuthorizationStringBuilder ServerIP(IPAddress address)
         {
-            Register(ServerIpField).Write(_output, BitConverter.ToUInt32(address.GetAddressBytes().Reverse().ToArray(), 0));
+            Register(ServerIpField).Write(_output, BitConverter.ToUInt32(Enumerable.Reverse(address.GetAddressBytes()).ToArray(), 0));
        
             return this;
         }

@@ -1,7 +1,9 @@
 using System.Linq;
 using System.Net.NetworkInformation;
 using Foundation.Annotations;
+using Foundation.Common.Networking;
 using Foundation.Networking;
+using Foundation.Vpn.Networking;
 using Foundation.Sdk;
 using Foundation.Vpn.Sdk;
 

@@ -1,4 +1,5 @@
 using Foundation.Annotations;
+using Foundation.Common;
 
 namespace Foundation.Vpn.Internal;
 

@@ -1,5 +1,6 @@
 using System.Net;
 using Foundation.Annotations;
+using Foundation.Common;
 
 namespace Foundation.Vpn.Internal;
 

@@ -3,7 +3,7 @@ namespace Foundation.Vpn.Networking
     using System;
     using Foundation.Annotations;
     using Foundation.Composition;
-    using Foundation.Networking.DomainName;
+    using Foundation.Common.Networking.DomainName;
 
     /// <summary>
     /// Clears the DNS cache whenever traffic becomes diverted through the tunnel, so names resolved

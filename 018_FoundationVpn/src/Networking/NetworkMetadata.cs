@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using Foundation.Common.Networking;
+using Foundation.Common.Networking.Wireless;
 
 namespace Foundation.Vpn.Networking;
 

@@ -16,7 +16,7 @@ namespace Foundation.Vpn.Networking
         /// construction, not on every change.
         /// </summary>
         private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
-        private readonly IValueProvider<Common.Bool> _isTrafficDivertedValueProvider;
+        private readonly IValueProvider<Foundation.Common.Bool> _isTrafficDivertedValueProvider;
         private readonly INetworkStateAwareness _networkStateAwareness;
 
         public TrafficDivertedValuableUpdateService(IValueProviderCatalog valueProviderCatalog,
@@ -25,7 +25,7 @@ namespace Foundation.Vpn.Networking
             Check.NotNull(valueProviderCatalog, nameof(valueProviderCatalog));
             Check.NotNull(networkStateAwareness, nameof(networkStateAwareness));
 
-            _isTrafficDivertedValueProvider = valueProviderCatalog.Get<Common.Bool>(Vpn.ValueKeys.VpnState.IsTrafficDiverted);
+            _isTrafficDivertedValueProvider = valueProviderCatalog.Get<Foundation.Common.Bool>(Vpn.ValueKeys.VpnState.IsTrafficDiverted);
             _networkStateAwareness = networkStateAwareness;
         }
 
@@ -43,11 +43,11 @@ namespace Foundation.Vpn.Networking
             _networkStateAwareness.IsTrafficDivertedChanged -= NetworkStateAwarenessOnIsTrafficDivertedChanged;
         }
 
-        private void NetworkStateAwarenessOnIsTrafficDivertedChanged(object? sender, Common.ValueEventArgs<bool> e)
+        private void NetworkStateAwarenessOnIsTrafficDivertedChanged(object? sender, Foundation.Common.ValueEventArgs<bool> e)
         {
             // A failed set is only logged; the client may keep showing the previous value until
             // the next change event.
-            if (!_isTrafficDivertedValueProvider.TrySetValue((Common.Bool)e.Value))
+            if (!_isTrafficDivertedValueProvider.TrySetValue((Foundation.Common.Bool)e.Value))
             {
                 Logger.Warn("Could not set the IsTrafficDiverted flag");
             }

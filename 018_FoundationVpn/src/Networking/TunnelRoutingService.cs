@@ -123,7 +123,7 @@ namespace Foundation.Vpn.Networking
             }
         }
 
-        private void OnSessionStarted(object? sender, Common.ValueEventArgs<IVpnConnectionInfo> e)
+        private void OnSessionStarted(object? sender, Foundation.Common.ValueEventArgs<IVpnConnectionInfo> e)
         {
             // The partner VPN should handle the default routing themselves
             if (_anyPartnerVpnFeaturesEnabled

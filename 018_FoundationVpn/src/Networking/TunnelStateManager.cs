@@ -7,7 +7,7 @@ using Foundation.Common.Data;
 namespace Foundation.Vpn.Networking
 {
     /// <summary>Provides tunnel state management.</summary>
-    internal sealed class TunnelStateManager : INetworkStateAwareness
+    internal sealed class TunnelStateManager : INetworkStateAwareness, IVpnSessionEvents, INotifyVpnSessionEvents
     {
         #region Instance Fields
 

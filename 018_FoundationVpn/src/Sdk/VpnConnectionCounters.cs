@@ -25,6 +25,17 @@ namespace Foundation.Vpn
 
         public static bool operator !=(VpnConnectionCounters left, VpnConnectionCounters right) => !Equals(left, right);
 
+        /// <summary>
+        /// Lower when either count is lower, as after the engine reset its counters.
+        /// </summary>
+        public static bool operator <(VpnConnectionCounters left, VpnConnectionCounters right) =>
+            left.ReceivedBytes < right.ReceivedBytes || left.TransmittedBytes < right.TransmittedBytes;
+
+        public static bool operator >(VpnConnectionCounters left, VpnConnectionCounters right) => right < left;
+
+        public static VpnConnectionCounters operator -(VpnConnectionCounters left, VpnConnectionCounters right) =>
+            new VpnConnectionCounters(left.ReceivedBytes - right.ReceivedBytes, left.TransmittedBytes - right.TransmittedBytes);
+
         public bool Equals(VpnConnectionCounters other) =>
             other is not null && ReceivedBytes == other.ReceivedBytes && TransmittedBytes == other.TransmittedBytes;
 

@@ -76,7 +76,7 @@ namespace Foundation.Common
         }
 		
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void SafeInvoke <TArgs>(this EventHandler handler, object sender, TArgs args)
+        public static void SafeInvoke <TArgs>(EventHandler handler, object sender, TArgs args)
             where TArgs : EventArgs
         {
             if(handler == null)
@@ -97,7 +97,7 @@ namespace Foundation.Common
         }
 		
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void SafeInvoke <TArgs>(this EventHandler <TArgs> handler, object sender, TArgs args)
+        public static void SafeInvoke <TArgs>(EventHandler <TArgs> handler, object sender, TArgs args)
             where TArgs : EventArgs
         {
             if(handler == null)

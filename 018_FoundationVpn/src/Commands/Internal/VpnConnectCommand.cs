@@ -1,6 +1,7 @@
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
+using Foundation.Vpn.Common;
 using NLog;
 using System;
 using System.Globalization;

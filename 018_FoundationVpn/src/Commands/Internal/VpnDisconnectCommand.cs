@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
+using Foundation.Vpn.Common;
 using NLog;
 
 namespace Foundation.Vpn.Commands.Internal
