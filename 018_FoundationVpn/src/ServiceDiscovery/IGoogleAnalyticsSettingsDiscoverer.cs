@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
 
 namespace Foundation.Vpn.ServiceDiscovery
 {

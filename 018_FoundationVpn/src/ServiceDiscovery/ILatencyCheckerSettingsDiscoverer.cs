@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using Foundation.Vpn.ServiceDiscovery.LatencyChecker;
 
 namespace Foundation.Vpn.ServiceDiscovery
 {

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using Foundation.Common;
 using System.Threading.Tasks;
+using Foundation.Vpn.ServiceDiscovery.VpnProtocols;
 
 namespace Foundation.Vpn.ServiceDiscovery
 {

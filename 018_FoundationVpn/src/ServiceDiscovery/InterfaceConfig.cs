@@ -18,10 +18,10 @@ namespace Foundation.Vpn.ServiceDiscovery
         {
             get => SetupMethod.ToString();
             // Parsing ignores case, so "dhcp" maps to DHCP; any unrecognised or null value falls
-            // back to StaticAddressing, not the DHCP default.
+            // back to Static, not the DHCP default.
             set => SetupMethod = System.Enum.TryParse(value, true, out TunTapSetupMethod setupMethod)
                 ? setupMethod
-                : TunTapSetupMethod.StaticAddressing;
+                : TunTapSetupMethod.Static;
         }
     }
 }

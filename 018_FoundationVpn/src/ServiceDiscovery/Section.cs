@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Threading;
@@ -11,6 +12,7 @@ namespace Foundation.Vpn.ServiceDiscovery
     /// <summary>
     /// One discovered section: its metadata (key, parameters, expiry) and its resources.
     /// </summary>
+    [DataContract(Name = "section", Namespace = "urn:sd")]
     public sealed class Section
     {
         public Section(SectionMetadata metadata, JToken value)
@@ -19,9 +21,37 @@ namespace Foundation.Vpn.ServiceDiscovery
             Value = value;
         }
 
-        public SectionMetadata Metadata { get; }
+        [DataMember(Name = "metadata")]
+        public SectionMetadata Metadata { get; private set; }
 
-        public JToken Value { get; }
+        public JToken Value { get; private set; }
+
+        /// <summary>
+        /// The value as JSON text, the form the cache stores it in.
+        /// </summary>
+        [DataMember(Name = "value")]
+        private string ValueText
+        {
+            get => Value?.ToString(Formatting.None);
+            set => Value = value == null ? null : JToken.Parse(value);
+        }
+
+        public bool HasValue => ValueType != JTokenType.None;
+
+        /// <summary>
+        /// None when the section carries no value (a section the source had nothing newer for).
+        /// </summary>
+        public JTokenType ValueType => Value == null ? JTokenType.None : Value.Type;
+
+        public Section CloneWithValue(JToken value)
+        {
+            return new Section(Metadata, value);
+        }
+
+        internal JToken ExtractObjectInternal(bool clone)
+        {
+            return clone ? Value?.DeepClone() : Value;
+        }
 
         public T ExtractValue<T>()
         {
@@ -41,6 +71,7 @@ namespace Foundation.Vpn.ServiceDiscovery
         }
     }
 
+    [DataContract(Name = "section_metadata", Namespace = "urn:sd")]
     public sealed class SectionMetadata
     {
         public static readonly IEqualityComparer<SectionMetadata> KeyComparer = new KeyEqualityComparer();
@@ -51,14 +82,33 @@ namespace Foundation.Vpn.ServiceDiscovery
             Token = token;
         }
 
-        public string Key { get; }
+        [DataMember(Name = "key")]
+        public string Key { get; private set; }
 
         /// <summary>
         /// The section's parameters, sent with the query and kept with the answer.
         /// </summary>
-        public JToken Token { get; }
+        public JToken Token { get; private set; }
 
         public TimeOffset ExpiresAt { get; set; }
+
+        [DataMember(Name = "token")]
+        private string TokenText
+        {
+            get => Token?.ToString(Formatting.None);
+            set => Token = value == null ? null : JToken.Parse(value);
+        }
+
+        [DataMember(Name = "expires_at")]
+        private DateTimeOffset ExpiresAtValue
+        {
+            get => ExpiresAt ?? DateTimeOffset.MinValue;
+            set => ExpiresAt = value;
+        }
+
+        public string Id { get; set; }
+
+        public TimeOffset GeneratedAt { get; set; }
 
         public static SectionMetadata Create(string key, JToken token = null)
         {

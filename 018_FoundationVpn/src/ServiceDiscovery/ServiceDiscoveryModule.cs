@@ -53,7 +53,7 @@ namespace Foundation.Vpn.ServiceDiscovery
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<InterfaceConfig>,   InterfaceConfigDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<LatencyChecker.LatencyCheckerSettings>,   LatencyChecker.LatencyCheckerSettingsDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<NativeCrashReport.NativeCrashReportSettings>,   NativeCrashReport.NativeCrashReportSettingsDiscoverer>();
-            registrar.RegisterSingleton<IServiceConfigurationDiscoverer<ServerLoad.ServerLoadSettings>,   ServerLoad.ServerLoadSettingsDiscoverer>();
+            registrar.RegisterSingleton<IServiceConfigurationDiscoverer<ServerLoadSettings>,   ServerLoad.ServerLoadSettingsDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<VirtualLocations.VirtualLocationsSettings>,   VirtualLocations.VirtualLocationsDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<TrackingSettings>,  TrackingSettingsDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<UpdateAppConfiguration>,  UpdateAppConfigurationDiscoverer>();

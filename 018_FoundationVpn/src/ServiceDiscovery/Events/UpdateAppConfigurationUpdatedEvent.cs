@@ -1,5 +1,6 @@
 using Foundation.Annotations;
 using Foundation.Common.Events;
+using Foundation.Vpn.ServiceDiscovery.Update;
 
 namespace Foundation.Vpn.ServiceDiscovery.Events
 {

@@ -1,6 +1,6 @@
 namespace Foundation.Vpn.ServiceDiscovery.Reachability;
 
-using Foundation.ServiceDiscovery;
+using Foundation.Common.Events;
 using Foundation.Vpn.ServiceDiscovery;
 
 /// <summary>
@@ -9,8 +9,8 @@ using Foundation.Vpn.ServiceDiscovery;
 /// </summary>
 internal sealed class ReachabilityDomainsDiscoverer : ServiceConfigurationDiscoverer<ReachabilityDomains>
 {
-    public ReachabilityDomainsDiscoverer(IConfigurationDiscoverer configurationDiscoverer)
-        : base(configurationDiscoverer)
+    public ReachabilityDomainsDiscoverer(IServiceDiscoverySource serviceDiscoverySource, IEventBus eventBus)
+        : base(serviceDiscoverySource, eventBus)
     {
     }
 
@@ -18,5 +18,5 @@ internal sealed class ReachabilityDomainsDiscoverer : ServiceConfigurationDiscov
     /// The shared static Default is handed out, so its collections are common to every caller.
     /// </summary>
     public override ReachabilityDomains DefaultConfiguration => ReachabilityDomains.Default;
-    protected override SectionKey SectionKey => SectionKeys.Reachability;
+    protected override string SectionKey => SectionKeys.Reachability;
 }

@@ -1,9 +1,7 @@
 using System.Runtime.CompilerServices;
 using JetBrains.Annotations;
-using Foundation.ExtProc.Serialization;
-using Foundation.Common.ComponentModel;
+using Foundation.Annotations;
 using Foundation.Common.Events;
-using Foundation.Properties;
 
 namespace Foundation.Vpn.ServiceDiscovery.Tracking
 {

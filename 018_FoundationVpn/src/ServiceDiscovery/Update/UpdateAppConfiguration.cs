@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using JetBrains.Annotations;
+using Foundation.Annotations;
 using Foundation.Extensions;
 
 namespace Foundation.Vpn.ServiceDiscovery.Update

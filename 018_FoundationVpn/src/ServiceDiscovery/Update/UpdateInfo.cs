@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using JetBrains.Annotations;
-using Foundation.ExtProc.Serialization;
 using Foundation.Annotations;
-using Foundation.Properties;
 
 namespace Foundation.Vpn.ServiceDiscovery.Update
 {

@@ -1,10 +1,8 @@
 using System.Runtime.CompilerServices;
 using JetBrains.Annotations;
-using Foundation.ExtProc.Serialization;
 using Foundation.Annotations;
 using Foundation.Common.Diagnostics;
 using Foundation.Common.Events;
-using Foundation.Properties;
 
 namespace Foundation.Vpn.ServiceDiscovery.Update
 {

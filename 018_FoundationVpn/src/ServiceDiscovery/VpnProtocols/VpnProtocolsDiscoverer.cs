@@ -1,6 +1,6 @@
 namespace Foundation.Vpn.ServiceDiscovery.VpnProtocols;
 
-using Foundation.ServiceDiscovery;
+using Foundation.Common.Events;
 using Foundation.Vpn.ServiceDiscovery;
 
 /// <summary>
@@ -8,8 +8,8 @@ using Foundation.Vpn.ServiceDiscovery;
 /// </summary>
 internal sealed class VpnProtocolsDiscoverer : ServiceConfigurationDiscoverer<VpnProtocolsConfiguration>
 {
-    public VpnProtocolsDiscoverer(IConfigurationDiscoverer configurationDiscoverer)
-        : base(configurationDiscoverer)
+    public VpnProtocolsDiscoverer(IServiceDiscoverySource serviceDiscoverySource, IEventBus eventBus)
+        : base(serviceDiscoverySource, eventBus)
     {
     }
 
@@ -17,5 +17,5 @@ internal sealed class VpnProtocolsDiscoverer : ServiceConfigurationDiscoverer<Vp
     /// Returns the shared static instance, so callers must not mutate it.
     /// </summary>
     public override VpnProtocolsConfiguration DefaultConfiguration => VpnProtocolsConfiguration.Default;
-    protected override SectionKey SectionKey => SectionKeys.VpnProtocols;
+    protected override string SectionKey => SectionKeys.VpnProtocols;
 }

@@ -23,9 +23,10 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
             // has no sections to look up. Keys are not derived from the class names (for example
             // "uk" maps to GB and "audel" to AUADL), so look entries up by key and never rebuild a
             // key from a class name.
+            // br, bg, ca (with its cities) and cl have no section classes in the tree, so no entry.
             SectionsByVirtualLocation = new Dictionary<string, IDictionary<string, RawSection>>(StringComparer.OrdinalIgnoreCase)
             {
-                ["op"] = OP.SectionByKey, ["ar"] = AR.SectionByKey, ["dz"] = DZ.SectionByKey, ["am"] = AM.SectionByKey, ["au"] = AU.SectionByKey, ["audel"] = AUADL.SectionByKey, ["aubne"] = AUBNE.SectionByKey, ["aumel"] = AUMEL.SectionByKey, ["auper"] = AUPER.SectionByKey, ["ausyd"] = AUSYD.SectionByKey, ["at"] = AT.SectionByKey, ["az"] = AZ.SectionByKey, ["bs"] = BS.SectionByKey, ["by"] = BY.SectionByKey, ["bz"] = BZ.SectionByKey, ["be"] = BE.SectionByKey, ["ba"] = BA.SectionByKey, ["br"] = BR.SectionByKey, ["bg"] = BG.SectionByKey, ["ca"] = CA.SectionByKey, ["camtl"] = CAYMQ.SectionByKey, ["cator"] = CAYTO.SectionByKey, ["cavan"] = CAYVR.SectionByKey, ["cl"] = CL.SectionByKey, ["cn"] = CN.SectionByKey, ["co"] = CO.SectionByKey, ["cr"] = CR.SectionByKey, ["hr"] = HR.SectionByKey, ["kh"] = KH.SectionByKey, ["cz"] = CZ.SectionByKey, ["dk"] = DK.SectionByKey, ["ee"] = EE.SectionByKey, ["ec"] = EC.SectionByKey, ["eg"] = EG.SectionByKey, ["fi"] = FI.SectionByKey, ["fr"] = FR.SectionByKey, ["frmrs"] = FRPAR.SectionByKey, ["ge"] = GE.SectionByKey, ["gr"] = GR.SectionByKey, ["de"] = DE.SectionByKey, ["hk"] = HK.SectionByKey, ["hu"] = HU.SectionByKey, ["ie"] = IE.SectionByKey, ["id"] = ID.SectionByKey, ["il"] = IL.SectionByKey, ["im"] = IM.SectionByKey, ["in"] = IN.SectionByKey, ["is"] = IS.SectionByKey, ["it"] = IT.SectionByKey, ["itmil"] = ITMIL.SectionByKey, ["itrom"] = ITROM.SectionByKey, ["jp"] = JP.SectionByKey, ["kg"] = KG.SectionByKey, ["kz"] = KZ.SectionByKey, ["la"] = LA.SectionByKey, ["li"] = LI.SectionByKey, ["lt"] = LT.SectionByKey, ["lu"] = LU.SectionByKey, ["lv"] = LV.SectionByKey, ["me"] = ME.SectionByKey, ["mc"] = MC.SectionByKey, ["md"] = MD.SectionByKey, ["mt"] = MT.SectionByKey, ["mx"] = MX.SectionByKey, ["my"] = MY.SectionByKey, ["nl"] = NL.SectionByKey, ["no"] = NO.SectionByKey, ["np"] = NP.SectionByKey, ["nz"] = NZ.SectionByKey, ["pa"] = PA.SectionByKey, ["pe"] = PE.SectionByKey, ["ph"] = PH.SectionByKey, ["pk"] = PK.SectionByKey, ["pl"] = PL.SectionByKey, ["pt"] = PT.SectionByKey, ["ro"] = RO.SectionByKey, ["ru"] = RU.SectionByKey, ["sg"] = SG.SectionByKey, ["kr"] = KR.SectionByKey, ["es"] = ES.SectionByKey, ["eslci"] = ESBCN.SectionByKey, ["se"] = SE.SectionByKey, ["sk"] = SK.SectionByKey, ["za"] = ZA.SectionByKey, ["ch"] = CH.SectionByKey, ["th"] = TH.SectionByKey, ["tr"] = TR.SectionByKey, ["tw"] = TW.SectionByKey, ["ua"] = UA.SectionByKey, ["us"] = US.SectionByKey, ["usopt"] = USOPT.SectionByKey, ["usatl"] = USATL.SectionByKey, ["usbos"] = USBOS.SectionByKey, ["usclt"] = USCLT.SectionByKey, ["uschi"] = USCHI.SectionByKey, ["usdal"] = USDAL.SectionByKey, ["usden"] = USDEN.SectionByKey, ["ushou"] = USHOU.SectionByKey, ["usind"] = USIND.SectionByKey, ["usmci"] = USMCI.SectionByKey, ["uslas"] = USLAS.SectionByKey, ["uslax"] = USLAX.SectionByKey, ["usmia"] = USMIA.SectionByKey, ["usewr"] = USEWR.SectionByKey, ["usnyc"] = USNYC.SectionByKey, ["usphl"] = USPHL.SectionByKey, ["usphx"] = USPHX.SectionByKey, ["uspdx"] = USPDX.SectionByKey, ["usstl"] = USSTL.SectionByKey, ["ussfo"] = USSFO.SectionByKey, ["ussjc"] = USSJC.SectionByKey, ["ussea"] = USSEA.SectionByKey, ["uy"] = UY.SectionByKey, ["ae"] = AE.SectionByKey, ["uk"] = GB.SectionByKey, ["ukcvt"] = GBCVT.SectionByKey
+                ["op"] = OP.SectionByKey, ["ar"] = AR.SectionByKey, ["dz"] = DZ.SectionByKey, ["am"] = AM.SectionByKey, ["au"] = AU.SectionByKey, ["audel"] = AUADL.SectionByKey, ["aubne"] = AUBNE.SectionByKey, ["aumel"] = AUMEL.SectionByKey, ["auper"] = AUPER.SectionByKey, ["ausyd"] = AUSYD.SectionByKey, ["at"] = AT.SectionByKey, ["az"] = AZ.SectionByKey, ["bs"] = BS.SectionByKey, ["by"] = BY.SectionByKey, ["bz"] = BZ.SectionByKey, ["be"] = BE.SectionByKey, ["ba"] = BA.SectionByKey, ["cn"] = CN.SectionByKey, ["co"] = CO.SectionByKey, ["cr"] = CR.SectionByKey, ["hr"] = HR.SectionByKey, ["kh"] = KH.SectionByKey, ["cz"] = CZ.SectionByKey, ["dk"] = DK.SectionByKey, ["ee"] = EE.SectionByKey, ["ec"] = EC.SectionByKey, ["eg"] = EG.SectionByKey, ["fi"] = FI.SectionByKey, ["fr"] = FR.SectionByKey, ["frmrs"] = FRPAR.SectionByKey, ["ge"] = GE.SectionByKey, ["gr"] = GR.SectionByKey, ["de"] = DE.SectionByKey, ["hk"] = HK.SectionByKey, ["hu"] = HU.SectionByKey, ["ie"] = IE.SectionByKey, ["id"] = ID.SectionByKey, ["il"] = IL.SectionByKey, ["im"] = IM.SectionByKey, ["in"] = IN.SectionByKey, ["is"] = IS.SectionByKey, ["it"] = IT.SectionByKey, ["itmil"] = ITMIL.SectionByKey, ["itrom"] = ITROM.SectionByKey, ["jp"] = JP.SectionByKey, ["kg"] = KG.SectionByKey, ["kz"] = KZ.SectionByKey, ["la"] = LA.SectionByKey, ["li"] = LI.SectionByKey, ["lt"] = LT.SectionByKey, ["lu"] = LU.SectionByKey, ["lv"] = LV.SectionByKey, ["me"] = ME.SectionByKey, ["mc"] = MC.SectionByKey, ["md"] = MD.SectionByKey, ["mt"] = MT.SectionByKey, ["mx"] = MX.SectionByKey, ["my"] = MY.SectionByKey, ["nl"] = NL.SectionByKey, ["no"] = NO.SectionByKey, ["np"] = NP.SectionByKey, ["nz"] = NZ.SectionByKey, ["pa"] = PA.SectionByKey, ["pe"] = PE.SectionByKey, ["ph"] = PH.SectionByKey, ["pk"] = PK.SectionByKey, ["pl"] = PL.SectionByKey, ["pt"] = PT.SectionByKey, ["ro"] = RO.SectionByKey, ["ru"] = RU.SectionByKey, ["sg"] = SG.SectionByKey, ["kr"] = KR.SectionByKey, ["es"] = ES.SectionByKey, ["eslci"] = ESBCN.SectionByKey, ["se"] = SE.SectionByKey, ["sk"] = SK.SectionByKey, ["za"] = ZA.SectionByKey, ["ch"] = CH.SectionByKey, ["th"] = TH.SectionByKey, ["tr"] = TR.SectionByKey, ["tw"] = TW.SectionByKey, ["ua"] = UA.SectionByKey, ["us"] = US.SectionByKey, ["usopt"] = USOPT.SectionByKey, ["usatl"] = USATL.SectionByKey, ["usbos"] = USBOS.SectionByKey, ["usclt"] = USCLT.SectionByKey, ["uschi"] = USCHI.SectionByKey, ["usdal"] = USDAL.SectionByKey, ["usden"] = USDEN.SectionByKey, ["ushou"] = USHOU.SectionByKey, ["usind"] = USIND.SectionByKey, ["usmci"] = USMCI.SectionByKey, ["uslas"] = USLAS.SectionByKey, ["uslax"] = USLAX.SectionByKey, ["usmia"] = USMIA.SectionByKey, ["usewr"] = USEWR.SectionByKey, ["usnyc"] = USNYC.SectionByKey, ["usphl"] = USPHL.SectionByKey, ["usphx"] = USPHX.SectionByKey, ["uspdx"] = USPDX.SectionByKey, ["usstl"] = USSTL.SectionByKey, ["ussfo"] = USSFO.SectionByKey, ["ussjc"] = USSJC.SectionByKey, ["ussea"] = USSEA.SectionByKey, ["uy"] = UY.SectionByKey, ["ae"] = AE.SectionByKey, ["uk"] = GB.SectionByKey, ["ukcvt"] = GBCVT.SectionByKey
             };
             
             // Named sections, also matched ignoring case. Each RawSection pairs metadata with a
@@ -92,7 +93,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
                 new VpnLocation("ar"),
                 new VpnLocation("dz"),
                 new VpnLocation("am"),
-                new VpnLocation("au", "audel", "aubne", "aumel", "auper", "ausyd"),
+                new VpnLocation("au", new[] { "audel", "aubne", "aumel", "auper", "ausyd" }),
                 new VpnLocation("at"),
                 new VpnLocation("az"),
                 new VpnLocation("bs"),
@@ -102,7 +103,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
                 new VpnLocation("ba"),
                 new VpnLocation("br"),
                 new VpnLocation("bg"),
-                new VpnLocation("ca", "camtl", "cator", "cavan"),
+                new VpnLocation("ca", new[] { "camtl", "cator", "cavan" }),
                 new VpnLocation("cl"),
                 new VpnLocation("cn"),
                 new VpnLocation("co"),
@@ -115,7 +116,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
                 new VpnLocation("ec"),
                 new VpnLocation("eg"),
                 new VpnLocation("fi"),
-                new VpnLocation("fr", "frmrs"),
+                new VpnLocation("fr", new[] { "frmrs" }),
                 new VpnLocation("ge"),
                 new VpnLocation("gr"),
                 new VpnLocation("de"),
@@ -127,7 +128,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
                 new VpnLocation("im"),
                 new VpnLocation("in"),
                 new VpnLocation("is"),
-                new VpnLocation("it", "itmil", "itrom"),
+                new VpnLocation("it", new[] { "itmil", "itrom" }),
                 new VpnLocation("jp"),
                 new VpnLocation("kg"),
                 new VpnLocation("kz"),
@@ -156,7 +157,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
                 new VpnLocation("ru"),
                 new VpnLocation("sg"),
                 new VpnLocation("kr"),
-                new VpnLocation("es", "eslci"),
+                new VpnLocation("es", new[] { "eslci" }),
                 new VpnLocation("se"),
                 new VpnLocation("sk"),
                 new VpnLocation("za"),
@@ -165,10 +166,10 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
                 new VpnLocation("tr"),
                 new VpnLocation("tw"),
                 new VpnLocation("ua"),
-                new VpnLocation("us", "usopt", "usatl", "usbos", "usclt", "uschi", "usdal", "usden", "ushou", "usind", "usmci", "uslas", "uslax", "usmia", "usewr", "usnyc", "usphl", "usphx", "uspdx", "usstl", "ussfo", "ussjc", "ussea"),
+                new VpnLocation("us", new[] { "usopt", "usatl", "usbos", "usclt", "uschi", "usdal", "usden", "ushou", "usind", "usmci", "uslas", "uslax", "usmia", "usewr", "usnyc", "usphl", "usphx", "uspdx", "usstl", "ussfo", "ussjc", "ussea" }),
                 new VpnLocation("uy"),
                 new VpnLocation("ae"),
-                new VpnLocation("uk", "ukcvt"),
+                new VpnLocation("uk", new[] { "ukcvt" }),
             };
         }
     }

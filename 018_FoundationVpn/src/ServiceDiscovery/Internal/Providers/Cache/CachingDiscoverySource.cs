@@ -8,8 +8,7 @@ using Foundation.Annotations;
 using NLog;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.ServiceDiscovery.Internal.Embedded;
-using Foundation.Vpn.ServiceDiscovery.Internal.Models;
-using Foundation.Vpn.ServiceDiscovery.Internal.Schedulers;
+using Foundation.Vpn.ServiceDiscovery.Util;
 using Foundation.Vpn.Sdk.IoC;
 
 namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Cache
@@ -17,7 +16,6 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Cache
     using global::Foundation.Extensions;
     using global::Foundation.Premium;
     using global::Foundation.Vpn.ServiceDiscovery.Internal;
-    using Foundation.Vpn.ServiceDiscovery.Internal.Sections;
     using Newtonsoft.Json.Linq;
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;

@@ -13,6 +13,7 @@ using Foundation.Common.Diagnostics;
 using Foundation.Common.Threading;
 using Foundation.Extensions;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
 using Foundation.Vpn.Sdk;
 using Foundation.Vpn.Sdk.IoC;
 using NLog;
@@ -94,7 +95,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Cache {
                     // A location is dropped only after its query completes without throwing. A
                     // location whose query fails stays pending for the next time traffic is
                     // diverted.
-                    _pending.TryRemove(location, out set);
+                    _pending.TryRemove(location, out _);
                 }
                 catch (OperationCanceledException ex) when (ex.CancellationToken == token) {
                     Logger.Trace(UY3BiEArlp6B4GPt9k.nCP5vtxT3QjsSeuiK3.xuCtsHmOK(196010));

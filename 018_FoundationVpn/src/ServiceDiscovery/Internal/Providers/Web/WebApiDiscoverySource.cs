@@ -21,6 +21,7 @@ using Foundation.Common.Web;
 using Foundation.Extensions;
 using Foundation.Premium;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
 using Foundation.Vpn.Sdk;
 using Foundation.Vpn.ServiceDiscovery.Internal.Embedded;
 using Foundation.Vpn.ServiceDiscovery.Internal.Messaging;
