@@ -4,6 +4,9 @@
 //   it answers sign in/up/out, device linking, subscription status and configuration, bandwidth,
 //   VPN authentication and service discovery from the data it keeps. Every purchase and subscription
 //   answer is unpaid, unless a test's own call (SetPremium) says otherwise;
+// - the service discovery of 018 (WebApiDiscoverySource): POST /api/v2/discover/vpn/content with the
+//   asked section keys as JSON; each section it keeps (DiscoverySections) is answered with the
+//   parameters it was asked with, the others are left out;
 // - the update server: GET /updates/windows_update_v1 is the update configuration the updater reads
 //   (latest version, address and MD5 of the folder's installer.exe), GET /updates/{file} a file of
 //   the folder it is given;
@@ -23,6 +26,8 @@ using System.Threading;
 using Foundation.UnifiedApi.Rpc;
 using Google.Protobuf;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UY3BiEArlp6B4GPt9k;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Velbelor.Tests")]
 
@@ -77,6 +82,17 @@ namespace Velbelor.Stubs.Backend
 		public int UpdateVersion { get; set; } = int.Parse(Environment.GetEnvironmentVariable("VELBELOR_BACKEND_UPDATE_VERSION") ?? "0");
 
 		public long DailyLimitBytes { get; set; } = 500L * 1024 * 1024;
+
+		/// <summary>
+		/// The resources of the discovery sections the stand-in answers, by section key.
+		/// </summary>
+		public ConcurrentDictionary<string, JToken> DiscoverySections { get; } = new ConcurrentDictionary<string, JToken>
+		{
+			["virtual_locations"] = JToken.Parse("{'location_list':[{'code':'us','available':true,'sublocations':[{'code':'usnyc','available':true}]},{'code':'de','available':true},{'code':'uk','available':false}]}"),
+			["update"] = JToken.Parse("{'update-check-interval':3600,'thumbprints':[]}"),
+			["latency"] = JToken.Parse("{'enabled':true,'pings':3,'warmup_pings':1,'check_interval':1800000}"),
+			["google_analytics"] = JToken.Parse("{'enabled':true,'events_cap':500,'tracking_id':'UA-00000000-1'}"),
+		};
 
 		public long UsedBytes { get; set; }
 
@@ -180,6 +196,19 @@ namespace Velbelor.Stubs.Backend
 				// addresses have no location, as the lookup service reports them.
 				var address = request.RemoteEndPoint.Address.ToString();
 				Write(context, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { status = "fail", message = "reserved range", query = address })));
+				return;
+			}
+			if (request.HttpMethod == "POST" && path == "/api/v2/discover/vpn/content")
+			{
+				// The names of a section's parameters and resources are the client's hidden strings;
+				// the stand-in asks the same stand-in table the client does.
+				var sections = new JObject();
+				foreach (var asked in JObject.Parse(Encoding.UTF8.GetString(body)).Properties())
+				{
+					if (DiscoverySections.TryGetValue(asked.Name, out var resources))
+						sections[asked.Name] = new JObject { [nCP5vtxT3QjsSeuiK3.xuCtsHmOK(6804)] = asked.Value, [nCP5vtxT3QjsSeuiK3.xuCtsHmOK(6962)] = resources.DeepClone() };
+				}
+				Write(context, Encoding.UTF8.GetBytes(new JObject { ["sections"] = sections }.ToString(Formatting.None)));
 				return;
 			}
 			if (request.HttpMethod == "GET" && path.StartsWith("/_records/", StringComparison.Ordinal))

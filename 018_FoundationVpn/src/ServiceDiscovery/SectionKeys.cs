@@ -6,7 +6,7 @@ namespace Foundation.Vpn.ServiceDiscovery
     /// </summary>
     internal static class SectionKeys
     {
-        public const string UpdateInformation = ConfigurationElements.Update.Root;
+        public const string UpdateInformation = "update";
 
         public const string VpnProtocols = "vpn_protocols";
 
@@ -20,7 +20,7 @@ namespace Foundation.Vpn.ServiceDiscovery
     {
         public static class Update
         {
-            public const string Root = "update";
+            public const string Root = "update_info";
             public const string UpdateCheckInterval = "update-check-interval";
             public const string OutOfTunnelUpdateCheckInterval = "out-of-tunnel-check-interval";
             public const string MaxDownloadUpdateTries = "max-download-update-tries";

@@ -10,6 +10,7 @@ using Foundation.Common;
 using Foundation.Common.Events;
 using Foundation.Common.Tracking;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Sdk;
 using Foundation.Vpn.ServiceDiscovery.Internal.Embedded;
 using Foundation.Vpn.ServiceDiscovery.Util;
 
@@ -20,7 +21,7 @@ namespace Foundation.Vpn.ServiceDiscovery
     /// TEntity. A failed fetch or a missing section falls back to the location's embedded section
     /// first, and then to DefaultConfiguration.
     /// </summary>
-    abstract class ServiceConfigurationDiscoverer<TEntity> : IServiceConfigurationDiscoverer<TEntity>
+    abstract class ServiceConfigurationDiscoverer<TEntity> : IServiceConfigurationDiscoverer<TEntity>, IServiceControls, IDisposable
     {
         public abstract TEntity DefaultConfiguration { get; }
         protected abstract string SectionKey { get; }

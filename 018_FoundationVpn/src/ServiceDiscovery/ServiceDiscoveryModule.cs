@@ -1,6 +1,7 @@
 using Foundation.Annotations;
 using Foundation.Common.Debugging;
 using Foundation.Vpn.Sdk;
+using Foundation.Composition;
 using Foundation.Vpn.ServiceDiscovery.Bandwidth;
 using Foundation.Vpn.ServiceDiscovery.Experiments;
 using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;

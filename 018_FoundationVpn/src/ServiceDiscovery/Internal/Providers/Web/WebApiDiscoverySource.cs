@@ -29,6 +29,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
 using Formatting = Newtonsoft.Json.Formatting;
+using FileFormatException = Foundation.Common.IO.FileFormatException;
 
 namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Web {
   /// <summary>
@@ -44,7 +45,16 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Web {
     /// server.
     /// </summary>
     private readonly CyclingValueProvider<Uri> _endpointProvider =
-      new CyclingValueProvider<Uri>(ServiceDiscoveryResource.ServiceDiscoveryEndpoints.AsReadOnly().Shuffle());
+      new CyclingValueProvider<Uri>(Endpoints.AsReadOnly().Shuffle());
+
+    /// <summary>
+    /// The setting ServiceDiscoveryUrl (App.config) points discovery at one server, here the
+    /// backend stand-in; without it the embedded endpoints are used.
+    /// </summary>
+    private static Uri[] Endpoints =>
+      System.Configuration.ConfigurationManager.AppSettings["ServiceDiscoveryUrl"] is string url
+        ? new[] { new Uri(url) }
+        : ServiceDiscoveryResource.ServiceDiscoveryEndpoints;
 
     private readonly HttpChannel _httpChannel;
     private readonly IDisposable _endpointBinding;
@@ -91,7 +101,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Web {
 
       // The channel starts on the provider's current endpoint and is rebound whenever the provider
       // cycles.
-      _httpChannel = new HttpChannel(_endpointProvider.Value, channelParameters);
+      _httpChannel = new HttpChannel(_endpointProvider.Value, new HttpChannelMessageHandlerFactory(), channelParameters);
       _endpointProvider.TryObserveValueChanged(OnEndpointValueChanged, out _endpointBinding);
       NetworkStateAwareness.IsTrafficDivertedChanged += OnIsTrafficDivertedChanged;
 
@@ -177,11 +187,11 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Web {
               string.Format(CultureInfo.InvariantCulture, Messages.FileFormatExceptionResponseRootType,
                 responseToken.Type));
           
-          JToken sections = ((JObject) responseToken)[ServiceDiscoveryDocument.RootNodeSections];
+          JToken sections = ((JObject) responseToken)[ServiceDiscoveryDocument.SectionsKey];
           if(sections == null || sections.Type != JTokenType.Object) {
             string reason =
               string.Format(CultureInfo.InvariantCulture, Messages.FileFormatExceptionResponseMissingElement,
-                ServiceDiscoveryDocument.RootNodeSections);
+                ServiceDiscoveryDocument.SectionsKey);
             throw new FileFormatException(requestLocation, reason);
           }
 
@@ -244,7 +254,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Web {
         throw;
       }
       catch (Exception ex) {
-        ExceptionPolicy.ReportException(new ExceptionInfo(ex) {
+        ExceptionPolicy.ReportException(ex, new Dictionary<string, object> {
           [WebApiDiscoverySourceKeys.RequestLocation] = requestLocation,
           [WebApiDiscoverySourceKeys.RequestServer] = requestLocation?.Authority,
           [WebApiDiscoverySourceKeys.RequestPath] = requestLocation?.LocalPath,
@@ -342,11 +352,11 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Web {
 
     private string CreateRelativeQuery(VpnLocation location) => string.Format(CultureInfo.InvariantCulture,
       "api/v2/discover/vpn/content?doorway_id={0}&brand={1}&product_version={2}&device_token={3}&location={4}&premium={5}",
-      UrlUtility.UrlEncode(Product.ServiceDiscoveryChannel?.Value),
-      UrlUtility.UrlEncode(Product.Brand.ToLowerInvariant()),
+      System.Web.HttpUtility.UrlEncode(Product.ServiceDiscoveryChannel?.Value),
+      System.Web.HttpUtility.UrlEncode(Product.Brand.ToLowerInvariant()),
       Product.Version.ToString(3),
-      UrlUtility.UrlEncode(Product.DeviceHash.Value),
-      UrlUtility.UrlEncode(location.Code),
+      System.Web.HttpUtility.UrlEncode(Product.DeviceHash.Value),
+      System.Web.HttpUtility.UrlEncode(location.Code),
       UserStatus.IsPremium ? "1" : "0");
   }
 }
