@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
-using Foundation.Core;
-using Foundation.Log;
 using Foundation.Vpn.Commands;
 using Polly;
 using Polly.CircuitBreaker;
@@ -20,7 +18,7 @@ namespace Foundation.Vpn.Auto
     /// </summary>
     internal sealed class VpnAutoConnectDisconnectExecutor : IVpnAutoConnectDisconnectExecutor, IDisposable
     {
-        public VpnAutoConnectDisconnectExecutor( IVpnConnectCommand vpnConnectCommand, IVpnReconnectCommand vpnReconnectCommand, IVpnDisconnectCommand vpnDisconnectCommand, IVpnSessionEvents vpnSessionEvents, IValueProviderCatalog valueProviderCatalog )
+        public VpnAutoConnectDisconnectExecutor( IVpnConnectCommand vpnConnectCommand, Commands.IVpnReconnectCommand vpnReconnectCommand, IVpnDisconnectCommand vpnDisconnectCommand, IVpnSessionEvents vpnSessionEvents, IValueProviderCatalog valueProviderCatalog )
         {
             _vpnConnectCommand    = Check.NotNull( vpnConnectCommand, nameof(vpnConnectCommand) );
             _vpnDisconnectCommand = Check.NotNull( vpnDisconnectCommand, nameof(vpnDisconnectCommand) );
@@ -221,7 +219,7 @@ namespace Foundation.Vpn.Auto
         private readonly IVpnSessionEvents                  _vpnSessionEvents;
         private readonly AsyncCircuitBreakerPolicy<Boolean> _circuitBreaker;
         private readonly IVpnConnectCommand                 _vpnConnectCommand;
-        private readonly IVpnReconnectCommand               _vpnReconnectCommand;
+        private readonly Commands.IVpnReconnectCommand      _vpnReconnectCommand;
         private readonly IVpnDisconnectCommand              _vpnDisconnectCommand;
         private readonly IValueProvider<String>             _vpnProtocol;
     }

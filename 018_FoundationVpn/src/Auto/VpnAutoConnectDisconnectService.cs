@@ -62,7 +62,7 @@ namespace Foundation.Vpn.Auto
                 autoConnectDisconnectTrigger.Cleanup();
                 autoConnectDisconnectTrigger.TriggerAutoConnectDisconnect -= AutoConnectDisconnectTrigger_TriggerAutoConnectDisconnect;
             }
-            taskQueueReference.TryDispose();
+            Disposable.TryDispose(taskQueueReference);
         }
 
         public async ValueTask DisposeAsync()

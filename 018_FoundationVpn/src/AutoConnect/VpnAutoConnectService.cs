@@ -10,7 +10,9 @@ using Foundation.Common.Networking.Wireless;
 using Foundation.Composition;
 using Foundation.Networking;
 using Foundation.Networking.Wireless;
+using Foundation.Vpn.Auto.Connect;
 using Foundation.Vpn.Commands;
+using Foundation.Vpn.Common;
 using NLog;
 using Polly;
 using Polly.CircuitBreaker;
@@ -111,7 +113,7 @@ namespace Foundation.Vpn.AutoConnect
 
                 // Nothing happens while the tunnel is connecting or connected, or when
                 // auto-connect is off.
-                if (VpnStateInfo.State == VpnConnectionState.Disconnected && AutoConnectPropertiesProvider.IsEnabled)
+                if (VpnStateInfo.State == VpnState.Disconnected && AutoConnectPropertiesProvider.IsEnabled)
                 {
                     // The safety check is keyed by the interface GUID from the notification, not
                     // by the SSID.
@@ -166,7 +168,7 @@ namespace Foundation.Vpn.AutoConnect
                 // already covers them, which avoids two attempts for one Wi-Fi connection.
                 if (newValue != NetworkInterfaceIndex.Unknown
                     && newInterfaceType != NetworkInterfaceType.Wireless80211
-                    && VpnStateInfo.State == VpnConnectionState.Disconnected
+                    && VpnStateInfo.State == VpnState.Disconnected
                     && AutoConnectPropertiesProvider.IsEnabled
                     && AutoConnectPropertiesProvider.TurnOnForOtherNetworks)
                 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
 using Foundation.Annotations;
+using Foundation.Common.Networking;
 using Foundation.Networking;
 
 namespace Foundation.Vpn.Diagnostics

@@ -1,4 +1,5 @@
 using Foundation.Annotations;
+using Foundation.Common.Networking;
 using Foundation.Networking;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,9 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Features;
 using Foundation.Common.Features.Toggling;
+using Foundation.Composition;
 using Foundation.Vpn.Features.ConditionResolvers;
+using Foundation.Vpn.Features.Validators;
 using Foundation.Vpn.Sdk;
 
 namespace Foundation.Vpn.Features

@@ -5,7 +5,7 @@ namespace Foundation.Vpn.Reporting
         /// <summary>
         /// Sets the end reason before Ended or Broken is called.
         /// </summary>
-        IConnectionEndReport WithReason(Common.Reason reason);
+        IConnectionEndReport WithReason(Foundation.Common.Reason reason);
 
         void Ended(VpnConnectionCounters connectionCounters);
 

@@ -4,6 +4,7 @@ using Foundation.Common.Data;
 using Foundation.Common.Debugging;
 using Foundation.Common.Diagnostics;
 using Foundation.Common.Extensions;
+using Foundation.Common.Networking;
 using Foundation.Common.Reactive;
 using Foundation.Composition;
 using Foundation.Networking;
@@ -69,13 +70,13 @@ namespace Foundation.Vpn.Reporting
             // A Quirks override is read on every access and takes precedence over both the
             // defaults and discovered configuration. The backing field applies only when the
             // setting has no value.
-            get => _settingContainer.Get<Uri[]>(settingName: "CaptiveDomains").Value?.AsReadOnly() ?? _captiveUris;
+            get => _settingContainer.Get<Uri[]>(key: "CaptiveDomains").Value?.AsReadOnly() ?? _captiveUris;
             set => _captiveUris = value;
         }
 
         private IReadOnlyList<Uri> HttpsUris
         {
-            get => _settingContainer.Get<Uri[]>(settingName: "HttpsDomains").Value?.AsReadOnly() ?? _httpsUris;
+            get => _settingContainer.Get<Uri[]>(key: "HttpsDomains").Value?.AsReadOnly() ?? _httpsUris;
             set => _httpsUris = value;
         }
 
@@ -119,7 +120,7 @@ namespace Foundation.Vpn.Reporting
             }
             catch (Exception x)
             {
-                ExceptionPolicy.ReportException(ex: x);
+                ExceptionPolicy.ReportException(exception: x);
             }
 
             return (result, data);
@@ -164,7 +165,7 @@ namespace Foundation.Vpn.Reporting
 
         private async Task<bool> captivePortalTest(INetworkAvailabilityTest output, CancellationToken cancellationToken)
         {
-            if (_settingContainer.Contains(settingName: "CaptiveDomains"))
+            if (_settingContainer.Contains(key: "CaptiveDomains"))
             {
                 _logger.Warn(message: "Using captive portal domain from Quirks.");
             }
@@ -217,7 +218,7 @@ namespace Foundation.Vpn.Reporting
             }
             catch (Exception x)
             {
-                ExceptionPolicy.ReportException(ex: x, extraInfo: new Dictionary<string, object>
+                ExceptionPolicy.ReportException(exception: x, extra: new Dictionary<string, object>
                 {
                     ["uri"] = domain
                 });
@@ -239,7 +240,7 @@ namespace Foundation.Vpn.Reporting
                 }
             }
 
-            if (_settingContainer.Contains(settingName: "HttpsDomains"))
+            if (_settingContainer.Contains(key: "HttpsDomains"))
             {
                 _logger.Warn(message: "Using http domains from Quirks.");
             }
@@ -305,12 +306,12 @@ namespace Foundation.Vpn.Reporting
                 {
                     // Reading the proxy configuration can fail when the request is built, and this
                     // is reported as an unavailable local network.
-                    _logger.Error(exception: x, message: "Cannot get proxy settings.");
+                    _logger.Error(x, "Cannot get proxy settings.");
                     TrySetResult("LocalNetworkUnavailable");
                 }
                 catch (Exception x)
                 {
-                    ExceptionPolicy.ReportException(ex: x, extraInfo: new Dictionary<string, object>
+                    ExceptionPolicy.ReportException(exception: x, extra: new Dictionary<string, object>
                     {
                         ["uri"] = domain
                     });

@@ -76,7 +76,7 @@ namespace Foundation.Vpn.Reporting
         }
 
         /// <inheritdoc />
-        public IEnumerable<(string Name, TimeSpan Duration)> Complete()
+        public IEnumerable<(string operation, TimeSpan duration)> Complete()
         {
             ImmutableQueue<Operation> completedOperations;
 

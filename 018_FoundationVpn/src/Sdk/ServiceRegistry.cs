@@ -154,6 +154,7 @@ namespace Foundation.Vpn.Sdk
             }
 
             (service as IInitializable)?.Initialize();
+            (service as IServiceControls)?.Initialize();
 
             return service;
         }

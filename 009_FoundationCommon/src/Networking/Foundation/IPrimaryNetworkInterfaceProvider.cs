@@ -21,14 +21,20 @@ namespace Foundation.Networking
 	/// </summary>
 	public sealed class PrimaryNetworkInterfaceChangedEventArgs : EventArgs
 	{
-		public PrimaryNetworkInterfaceChangedEventArgs(NetworkInterfaceIndex oldValue, NetworkInterfaceIndex newValue)
+		public PrimaryNetworkInterfaceChangedEventArgs(NetworkInterfaceIndex oldValue, NetworkInterfaceIndex newValue, bool sleeping = false)
 		{
 			OldValue = oldValue;
 			NewValue = newValue;
+			Sleeping = sleeping;
 		}
 
 		public NetworkInterfaceIndex OldValue { get; }
 
 		public NetworkInterfaceIndex NewValue { get; }
+
+		/// <summary>
+		/// True when the change was seen while the system was going to or coming from sleep.
+		/// </summary>
+		public bool Sleeping { get; }
 	}
 }

@@ -20,7 +20,7 @@ namespace Foundation.Vpn.Auto.Connect
         /// </summary>
         public ConditionResult CanConnect(VpnAutoConnectDisconnectTriggerSource source)
         {
-            ConditionResult result = new ConditionResult(IsInnermost, null, result: false);
+            ConditionResult result = new ConditionResult(IsInnermost, null, Result: false);
             // Master switch off refuses every source before the per-kind flags are consulted.
             if (!autoConnectPropertiesProvider.IsEnabled)
             {

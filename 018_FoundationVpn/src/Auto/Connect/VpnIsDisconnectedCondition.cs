@@ -1,5 +1,6 @@
 using Foundation.Annotations;
 using Foundation.Vpn.Auto.Triggers;
+using Foundation.Vpn.Common;
 
 namespace Foundation.Vpn.Auto.Connect
 {

@@ -6,6 +6,7 @@ using Foundation.Common.Data;
 using Foundation.Common.Networking;
 using Foundation.Networking;
 using Foundation.Vpn.Auto.Triggers;
+using Foundation.Vpn.Common;
 
 namespace Foundation.Vpn.Auto.Disconnect
 {
@@ -46,7 +47,7 @@ namespace Foundation.Vpn.Auto.Disconnect
                     // been disabled while it is connected.
                     if (vpnStateInfo.State == VpnState.Connected && !(bool)vpnAutoSettingsEnabled.Value)
                     {
-                        return new ConditionResult(IsInnermost, VpnConnectionReason.Network, result: true);
+                        return new ConditionResult(IsInnermost, VpnConnectionReason.Network, Result: true);
                     }
                     break;
                 case VpnAutoConnectDisconnectTriggerSource.InvalidNetworkConnected:
@@ -54,13 +55,13 @@ namespace Foundation.Vpn.Auto.Disconnect
                     // interface is known; otherwise the trigger is ignored.
                     if (primaryNetworkInterfaceProvider.PrimaryIPv4HardwareNetworkInterface.IsUnknown())
                     {
-                        return new ConditionResult(IsInnermost, VpnConnectionReason.Network, result: true);
+                        return new ConditionResult(IsInnermost, VpnConnectionReason.Network, Result: true);
                     }
                     break;
             }
 
             // Any other source, or a failed check, refuses the disconnect.
-            return new ConditionResult(IsInnermost, null, result: false);
+            return new ConditionResult(IsInnermost, null, Result: false);
         }
     }
 }

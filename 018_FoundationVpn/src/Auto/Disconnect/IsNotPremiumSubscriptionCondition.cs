@@ -30,7 +30,7 @@ namespace Foundation.Vpn.Auto.Disconnect
 
         public ConditionResult CanDisconnect(VpnAutoConnectDisconnectTriggerSource source)
         {
-            ConditionResult result = new ConditionResult(IsInnermost, null, result: false);
+            ConditionResult result = new ConditionResult(IsInnermost, null, Result: false);
             // Read on every call, so a subscription change applies from the next trigger onward.
             if (!(bool)isPremiumSubscription.Value)
             {

@@ -4,6 +4,7 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Vpn.Auto.Triggers;
+using Foundation.Vpn.Common;
 
 namespace Foundation.Vpn.Auto.Reconnect
 {
@@ -47,7 +48,7 @@ namespace Foundation.Vpn.Auto.Reconnect
         {
             // Default is a refusal with no reason; each allowed case returns a copy with a reason
             // and Result set to true.
-            ConditionResult conditionResult = new ConditionResult(IsInnermost, null, result: false);
+            ConditionResult conditionResult = new ConditionResult(IsInnermost, null, Result: false);
             switch (source)
             {
                 case VpnAutoConnectDisconnectTriggerSource.SafeWifiConnected:

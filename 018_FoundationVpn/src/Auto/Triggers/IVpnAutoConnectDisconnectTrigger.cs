@@ -28,6 +28,7 @@ namespace Foundation.Vpn.Auto.Triggers
         AppStart,
         ResumeFromSleep,
         UnexpectedDisconnect,
-        IsPremiumSubscriptionValuableDisabled
+        IsPremiumSubscriptionValuableDisabled,
+        InternetLost
     }
 }

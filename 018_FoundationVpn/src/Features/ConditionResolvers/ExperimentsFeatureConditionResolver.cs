@@ -89,15 +89,15 @@ namespace Foundation.Vpn.Features.ConditionResolvers
             // A key absent from the configuration always resolves to false, under either policy.
             if (_experimentsToggles.Value.TryGetValue(experimentsCondition.ExperimentKey, out var experimentValue))
             {
-                if (experimentsCondition.Policy == ExperimentFeatureConditionPolicy.CheckExists)
+                if (experimentsCondition.Policy == ExperimentFeatureConditionPolicy.Contains)
                 {
                     return true;
                 }
 
-                // With CheckValue, the stored value is turned into text and must parse as a
+                // With EqualToTrue, the stored value is turned into text and must parse as a
                 // boolean true, ignoring case per bool.TryParse: "True" gives true, "1" or "yes"
                 // give false. Any other policy gives false.
-                return experimentsCondition.Policy == ExperimentFeatureConditionPolicy.CheckValue && bool.TryParse(experimentValue.ToString(), out var isEnabled) && isEnabled;
+                return experimentsCondition.Policy == ExperimentFeatureConditionPolicy.EqualToTrue && bool.TryParse(experimentValue.ToString(), out var isEnabled) && isEnabled;
             }
 
             return false;

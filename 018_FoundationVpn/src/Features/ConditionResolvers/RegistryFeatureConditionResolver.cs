@@ -1,5 +1,6 @@
 using Foundation.Annotations;
 using Foundation.Common.Data;
+using Foundation.Common.Data.Persistence.Registry;
 using Foundation.Common.Features;
 using Foundation.Common.Features.Toggling;
 using Foundation.Common.Features.Toggling.Conditions;
@@ -20,8 +21,8 @@ namespace Foundation.Vpn.Features.ConditionResolvers
 		public bool Resolve(IFeatureCondition condition)
 		{
 			RegistryFeatureCondition registryFeatureCondition = Check.OfType<IFeatureCondition, RegistryFeatureCondition>(condition, "condition");
-			// throwOnError makes a failure to open the key throw rather than quietly yield false.
-			using (RegistryDataContainer registryDataContainer = new RegistryDataContainer(registryFeatureCondition.RegistryKey, throwOnError: true))
+			// A key that cannot be opened makes the constructor throw rather than quietly yield false.
+			using (RegistryDataContainer registryDataContainer = new RegistryDataContainer(new RegistryWatchPool(), RegistryDataContainer.OpenKey(registryFeatureCondition.RegistryKey, readOnly: true), isReadOnly: true))
 			{
 				// A missing or unreadable value resolves to false, never to an exception.
 				return registryDataContainer.TryRead<bool>(registryFeatureCondition.Name, out var value) && value;
