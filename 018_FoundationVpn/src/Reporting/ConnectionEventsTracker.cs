@@ -154,7 +154,7 @@ namespace Foundation.Vpn.Reporting
             // Adapters are listed only when the connection failed or when Notes.Durations holds at
             // least one entry; a null Durations counts as empty, so a successful start with no
             // recorded timings skips enumeration.
-            if (connectionEvent.ErrorCategory != VpnErrorCategory.NoError || !(connectionEvent.Notes.Durations?.IsEmpty() ?? true))
+            if (connectionEvent.ErrorCategory != ConnectionErrorCategory.Success || !(connectionEvent.Notes.Durations?.IsEmpty() ?? true))
             {
                 // A fresh collection replaces any adapters already on the event, so the report
                 // lists only adapters from this enumeration.
@@ -175,7 +175,7 @@ namespace Foundation.Vpn.Reporting
 
         private async ValueTask TrackDetailedEventInternal(IDetailedConnectionEvent connectionEvent)
         {
-            if (connectionEvent.ErrorCategory != VpnErrorCategory.NoError)
+            if (connectionEvent.ErrorCategory != ConnectionErrorCategory.Success)
             {
                 // The reachability test runs only for failed connections and is given
                 // CancellationToken.None, so the detailed report waits until the test finishes on

@@ -64,7 +64,7 @@ internal sealed class ConnectionEndReport : IConnectionEndReport
 
         // Internal errors and communication failures are reported as different network error
         // types.
-        var errorType = isInternalError ? EventSchema.NetworkErrorTypes.onNextDisconnectError : EventSchema.NetworkErrorTypes.onCommFailureError;
+        var errorType = isInternalError ? ConnectionErrorCategory.InternalError : ConnectionErrorCategory.ConnectionError;
 
         // The disconnect error goes on the shared builder before the report is queued, so the
         // queued report includes it.
