@@ -5,10 +5,11 @@ using System.Windows.Media;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
+using Foundation.Common.Data.Persistence.Registry;
 using Foundation.Common.Diagnostics;
 using Foundation.Common.Interop;
 using Foundation.Extensions;
-using Vpn.Client.Infrastructure.Initialization;
+using Foundation.Composition;
 
 namespace Velbelor.Windows.Sdk
 {
@@ -32,7 +33,7 @@ namespace Velbelor.Windows.Sdk
 
             // The Avalon.Graphics key is optional. If it can't be opened, UserDataStorage stays
             // null and the multisample fallback is skipped.
-            if (RegistryDataContainer.TryOpen(AvalonGraphicsKey, false, out var userDataStorage))
+            if (new RegistryDataContainerFactory().TryOpen(AvalonGraphicsKey, false, out var userDataStorage))
                 UserDataStorage = userDataStorage;
 
         }
@@ -43,7 +44,7 @@ namespace Velbelor.Windows.Sdk
 
         public void Dispose()
         {
-            UserDataStorage.TryDispose();
+            Disposable.TryDispose(UserDataStorage);
         }
 
         public void PreviewException(PreviewExceptionEventArgs args)

@@ -12,6 +12,7 @@ namespace Velbelor.Windows.Sdk
     using Foundation.Vpn.Common;
     using Foundation.Vpn.Commands;
     using Foundation.Vpn.Networking;
+    using INetworkChangePropertiesProvider = Foundation.Vpn.Auto.Connect.IAutoConnectPropertiesProvider;
     using Foundation.Vpn.Sdk;
     using Foundation.Vpn.ServiceDiscovery;
     using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;

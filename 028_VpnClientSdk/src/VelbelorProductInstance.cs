@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
-using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Security.Instance;
 using Foundation.Extensions;

@@ -15,6 +15,7 @@ using Foundation.Common.Tracking.Distribution.Storage;
 using Foundation.Common.Web;
 using Foundation.Extensions;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
 using Foundation.Vpn.Sdk.IoC;
 using NLog;
 

@@ -8,7 +8,7 @@ namespace Velbelor.Windows.Services.Connection
     using Foundation.ExtProc.Hydra;
     using Foundation.Vpn.Commands;
     using Foundation.Vpn;
-    using IVpnStateInfo = Foundation.Vpn.IVpnStateInfo;
+    using IVpnStateInfo = Foundation.Vpn.Common.IVpnStateInfo;
     using Foundation.Vpn.Common;
     using NLog;
     using Velbelor.Windows.Sdk;

@@ -14,7 +14,7 @@ namespace Velbelor.Windows.Services.Updater
     using Foundation.Vpn.ServiceDiscovery;
     using Foundation.Vpn.ServiceDiscovery.Update;
     using Sdk.Management;
-    using Vpn.Common.Rpc;
+    using Velbelor.Windows.Rpc;
 
     using NLog;
 

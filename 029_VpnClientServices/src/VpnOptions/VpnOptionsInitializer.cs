@@ -3,6 +3,7 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Vpn.Networking;
+using INetworkChangePropertiesProvider = Foundation.Vpn.Auto.Connect.IAutoConnectPropertiesProvider;
 using Velbelor.Windows.Sdk;
 using Velbelor.Windows.Sdk.VpnConfiguration;
 using Velbelor.Windows.Services.Bandwidth;
