@@ -11,6 +11,11 @@ using Foundation.Vpn;
 using Foundation.Vpn.BandwidthLimit;
 using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.VirtualLocations;
+using Foundation.Vpn.Auto.Connect;
+using Foundation.Vpn.Common;
+using Velbelor.Windows.Sdk.VpnConfiguration;
+using Velbelor.Windows.Services.UserSettings;
+using Velbelor.Windows.Services.VpnOptions;
 using Velbelor.Windows.Sdk;
 using Velbelor.Windows.Services.VirtualLocation;
 using Velbelor.Windows.Services.Bandwidth;
@@ -116,6 +121,37 @@ namespace Velbelor.Tests.ClientServices
 			Assert.Equal(VpnLocation.Any.Code, stored.Value);
 		}
 
+		[Fact]
+		public async Task UserSettingsReachTheVpnOptionsAndAutoConnect()
+		{
+			var settings = new UserSettingsService(new MemoryDataContainer());
+			settings.TurnOnForUnsafeHotspots.Value = true;
+			var options = new VelbelorVpnOptions();
+			var autoConnect = new AutoConnect();
+			var bandwidth = new Limit { BandwidthLimitState = BandwidthLimitState.Reached100Limit };
+			var aggregator = new ValueProviderAggregator(Valuable.Create(Bool.False), Valuable.Create("DE"), Valuable.Create(new SubscriptionStatus()), Valuable.Create(new SubscriptionConfiguration()), Valuable.Create(Bool.False));
+			using (var initializer = new VpnOptionsInitializer(bandwidth, options, autoConnect, settings, aggregator))
+			{
+				initializer.Initialize();
+				Assert.Equal((false, false, true, true), (autoConnect.IsEnabled, autoConnect.TurnOnForSafeHotspots, autoConnect.TurnOnForUnsafeHotspots, (bool)aggregator.ReconnectAutomatically.Value));
+				Assert.True(await LeakPrevention(options));
+
+				settings.PreventIPLeaks.Value = false;
+				settings.TurnOnForSafeHotspots.Value = true;
+				settings.ReconnectAutomatically.Value = false;
+				bandwidth.BandwidthLimitStateChanged(bandwidth, new ValueEventArgs<BandwidthLimitState>(BandwidthLimitState.Limited));
+				Assert.Equal((true, true, false), (autoConnect.IsEnabled, autoConnect.TurnOnForSafeHotspots, (bool)aggregator.ReconnectAutomatically.Value));
+				Assert.False(await LeakPrevention(options));
+			}
+		}
+
+		private static async Task<bool> LeakPrevention(IVelbelorVpnOptions options)
+		{
+			var builder = new VpnOptionsBuilder(null);
+			await new VelbelorVpnConfigurator(new NoConfigurator(), options).ConfigureOptions(builder, CancellationToken.None);
+			return builder.Build().EnableIPLeakPrevention;
+		}
+
 		private static void Await(Func<bool> condition)
 		{
 			Assert.True(SpinWait.SpinUntil(condition, TimeSpan.FromSeconds(10)));
@@ -158,6 +194,26 @@ namespace Velbelor.Tests.ClientServices
 		{
 			public EventHandler BandwidthReset;
 			event EventHandler IBandwidthResetWatcher.BandwidthReset { add => BandwidthReset += value; remove => BandwidthReset -= value; }
+		}
+
+		private sealed class AutoConnect : IAutoConnectPropertiesProvider
+		{
+			public bool IsEnabled { get; set; }
+			public bool TurnOnForSafeHotspots { get; set; }
+			public bool TurnOnForUnsafeHotspots { get; set; }
+			public bool TurnOnForOtherNetworks { get; set; }
+		}
+
+		private sealed class Limit : IBandwidthService
+		{
+			public BandwidthLimitState BandwidthLimitState { get; set; }
+			public ValueEventHandler<BandwidthLimitState> BandwidthLimitStateChanged;
+			event ValueEventHandler<BandwidthLimitState> IBandwidthService.BandwidthLimitStateChanged { add => BandwidthLimitStateChanged += value; remove => BandwidthLimitStateChanged -= value; }
+		}
+
+		private sealed class NoConfigurator : IVpnConnectionConfigurator
+		{
+			public ValueTask ConfigureOptions(VpnOptionsBuilder builder, CancellationToken token) => default;
 		}
 
 		private sealed class Runs : IFirstRunService
