@@ -8,13 +8,16 @@ namespace Velbelor.Windows.Sdk
     using Foundation.Analytics.GA.Parameters;
     using Foundation.Common;
     using Foundation.Common.Data;
+    using Foundation.Common.Data.Persistence.Registry;
     using Foundation.Common.Rpc.Subscription;
     using Foundation.Common.Rpc;
     using Foundation.Common.Tracking.Distribution.Events;
     using Foundation.Common.Tracking;
+    using Foundation.Composition;
     using Foundation.Premium;
     using Foundation.Vpn.BandwidthLimit;
     using Foundation.Vpn.Common;
+    using Foundation.Vpn.Networking;
     using Foundation.Vpn.Sdk;
     using Foundation.Vpn;
     using Velbelor.Windows.Sdk.Management;
@@ -58,8 +61,8 @@ namespace Velbelor.Windows.Sdk
             Logger.Trace("Start building service registry");
             VelbelorProductInstance productInstance = new VelbelorProductInstance();
             ExtProcConfiguration extProcConfiguration = new ExtProcConfiguration(productInstance);
-            RegistryDataContainer rootDataContainer =
-                new RegistryDataContainer(
+            IRegistryDataContainer rootDataContainer =
+                new RegistryDataContainerFactory().Open(
                     string.Format(CultureInfo.InvariantCulture, @"HKCU:Software\{0}", productInstance.PrimaryCanonicalName));
             // The stored subscription is compared with DataContractComparer instead of reference
             // equality. Until a value is stored, it reads as Undefined.
@@ -108,7 +111,7 @@ namespace Velbelor.Windows.Sdk
                                         ValueProvider.Create(new Uri(System.Configuration.ConfigurationManager.AppSettings["ApiBaseAddress"])),
                                         new Foundation.UnifiedApi.ClientMetadata { DeviceHash = productInstance.DeviceHash, Tag = productInstance.Tag, TimeZone = _timeZone }));
                             }))
-                .AddToRegistry(new PremiumModule())
+                .AddToRegistry(ServiceModule.Create(x => new PremiumModule((IValueProviderRegistrar)x).Register(x)))
                 .AddToRegistry(new BandwidthLimitModule())
                 .AddToRegistry(new AnalyticsModule(enableTrackingAbility: true))
                 .AddToRegistry(

@@ -8,6 +8,8 @@ namespace Velbelor.Windows.Sdk
     using Foundation.Common.Tracking;
     using Foundation.Common.Tracking.Distribution.Events;
     using Foundation.ExtProc;
+    using IVpnSessionEvents = Foundation.Vpn.IVpnSessionEvents;
+    using IVpnSessionStatistics = Foundation.Vpn.IVpnSessionStatistics;
     using Foundation.Vpn.BandwidthLimit;
     using Foundation.Vpn.Common;
     using Foundation.Vpn.Commands;

@@ -136,6 +136,14 @@ namespace Velbelor.Windows.Sdk.Tracking
             endpoints.Add(new Uri("https://reports-c.example/api/report/velbelor_general/"));
             endpoints.Add(new Uri("https://reports-d.example/api/report/velbelor_general/"));
 
+            // The setting EventReportUrl (App.config) puts one endpoint in place of the built-in ones.
+            var reportUrl = System.Configuration.ConfigurationManager.AppSettings["EventReportUrl"];
+            if (reportUrl != null)
+            {
+                endpoints.Clear();
+                endpoints.Add(new Uri(reportUrl));
+            }
+
             _endpoints = endpoints.ToImmutable();
             // Shuffling gives each client a random starting endpoint and rotation order.
             _cyclingEndpointsProvider = new CyclingValueProvider<Uri>(_endpoints.ToReadOnlyList().Shuffle());
