@@ -1,9 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
-using Vpn.Client.Interface.Characters;
-using Vpn.Client.Interface.Common;
+using Velbelor.Windows.Interface.Common;
 
-namespace Vpn.Client.Interface.Controls
+namespace Velbelor.Windows.Interface.Controls
 {
     /// <summary>
     /// The animation running on the character at the moment; None means idle.

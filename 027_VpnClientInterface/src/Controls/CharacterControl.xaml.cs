@@ -8,9 +8,9 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Vpn.Client.Interface.Common;
+using Velbelor.Windows.Interface.Common;
 
-namespace Vpn.Client.Interface.Controls
+namespace Velbelor.Windows.Interface.Controls
 {
     public sealed partial class CharacterControl
     {

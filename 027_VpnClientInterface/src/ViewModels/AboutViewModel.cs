@@ -2,13 +2,14 @@ using Foundation.Annotations;
 using System;
 using System.Globalization;
 using System.Windows.Input;
-using Vpn.Client.Interface.Events.MainWindow;
+using Velbelor.Windows.Interface.Events;
+using Velbelor.Windows.Infrastructure.Events;
 using Foundation.Vpn.Sdk;
 using Prism.Commands;
 using Prism.Regions;
-using Vpn.Client.Interface.Tracking;
+using Velbelor.Windows.Interface.Tracking;
 
-namespace Vpn.Client.Interface.ViewModels {
+namespace Velbelor.Windows.Interface.ViewModels {
     /// <summary>
     /// About page showing the product version, with commands that open the terms and privacy pages
     /// in the browser and record the click.

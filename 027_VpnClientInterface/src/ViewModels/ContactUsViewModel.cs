@@ -2,9 +2,9 @@ using System.Windows.Input;
 using Foundation.Annotations;
 using Prism.Commands;
 using Prism.Regions;
-using Vpn.Client.Interface.Tracking;
+using Velbelor.Windows.Interface.Tracking;
 
-namespace Vpn.Client.Interface.ViewModels {
+namespace Velbelor.Windows.Interface.ViewModels {
     /// <summary>
     /// Contact page offering e-mail and support center. Its click commands record analytics screen
     /// views but no UI click events.

@@ -3,9 +3,9 @@ using System;
 using System.Windows.Input;
 using Prism.Commands;
 using Prism.Mvvm;
-using Vpn.Client.Sdk.VpnConfiguration;
+using Velbelor.Windows.Sdk.VpnConfiguration;
 
-namespace Vpn.Client.Interface.ViewModels {
+namespace Velbelor.Windows.Interface.ViewModels {
     /// <summary>
     /// One row in the excluded-domain list. It reports edits and deletion to its owner through
     /// optional callbacks.

@@ -11,18 +11,20 @@ using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
+using Foundation.Vpn;
 using NLog;
 using Prism.Commands;
 using Prism.Regions;
 using Unity;
-using Vpn.Client.Dialogs.Service;
-using Vpn.Client.Interface.Common;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Views.Dialogs;
-using Vpn.Client.Sdk.VpnConfiguration;
-using Vpn.Client.Services.UserSettings;
+using Velbelor.Windows.Dialogs.Service;
+using Velbelor.Windows.Interface.Common;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Views.Dialogs;
+using Velbelor.Windows.Sdk.VpnConfiguration;
+using Velbelor.Windows.Services.UserSettings;
 
-namespace Vpn.Client.Interface.ViewModels
+namespace Velbelor.Windows.Interface.ViewModels
     {
     /// <summary>
     /// Settings screen for the sites that bypass the tunnel. Edits stay local until applied, either
@@ -230,13 +232,13 @@ namespace Vpn.Client.Interface.ViewModels
                 {
                 var parameters = new NavigationParameters
                     {
-                        ["reconnect"] = new Func<UIEventDescription, Task>(async d =>
+                        { "reconnect", new Func<UIEventDescription, Task>(async d =>
                             {
                             await HandleApplyNowCommand(d);
                             // Navigates back only after the reconnect finishes. If the user
                             // declines the dialog, nothing here navigates.
                             base.GoBack(description);
-                            })
+                            }) }
                     };
 
                 DialogService.Show<ReconnectDialog>(parameters);

@@ -2,13 +2,13 @@ using System.Windows.Input;
 using Foundation.Common;
 using Prism.Commands;
 using Unity;
-using Vpn.Client.Dialogs.Service;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Views.Dialogs;
-using Vpn.Client.Services.Linking;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Dialogs.Service;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Views.Dialogs;
+using Velbelor.Windows.Services.Linking;
+using Velbelor.Windows.Services.Subscription;
 
-namespace Vpn.Client.Interface.ViewModels
+namespace Velbelor.Windows.Interface.ViewModels
     {
     /// <summary>
     /// Account button whose action depends on the device linking status. It mirrors the status and
@@ -67,15 +67,15 @@ namespace Vpn.Client.Interface.ViewModels
             // click.
             switch (LinkingStatus)
                 {
-                case DeviceLinkingStatus.Offline:
+                case DeviceLinkingStatus.NotLinked:
                     DialogService.Show<SignInDialog>();
                     break;
 
-                case DeviceLinkingStatus.Pending:
+                case DeviceLinkingStatus.WaitingForConfirmation:
                     DialogService.Show<EmailVerificationDialog>();
                     break;
 
-                case DeviceLinkingStatus.Linked:
+                case DeviceLinkingStatus.Confirmed:
                     DialogService.Show<SignOutDialog>();
                     break;
                 }

@@ -14,30 +14,30 @@ using NLog;
 using Prism.Commands;
 using Prism.Regions;
 using Unity;
-using Vpn.Client.Dialogs.Service;
-using Vpn.Client.Interface.CustomProtocol;
-using Vpn.Client.Interface.Common;
-using Vpn.Client.Interface.Events;
-using Vpn.Client.Interface.Events.MainWindow;
-using Vpn.Client.Interface.Logging;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Tracking.VL;
-using Vpn.Client.Interface.Trial;
-using Vpn.Client.Interface.ViewModels.Dialogs;
-using Vpn.Client.Interface.ViewModels.Enums;
-using Vpn.Client.Interface.Views;
-using Vpn.Client.Interface.Views.Dialogs;
-using Vpn.Client.Services.Bandwidth;
-using Vpn.Client.Services.Connection;
-using Vpn.Client.Services.DynamicSpace;
-using Vpn.Client.Services.NetworkAvailability;
-using Vpn.Client.Services.Subscription;
-using Vpn.Client.Services.Updater;
-using Vpn.Client.Services.UserIP;
-using Vpn.Client.Services.UserSettings;
-using Vpn.Client.Services.VirtualLocation;
+using Velbelor.Windows.Dialogs.Service;
+using Velbelor.Windows.Interface.CustomProtocol;
+using Velbelor.Windows.Interface.Common;
+using Velbelor.Windows.Interface.Events;
+using Velbelor.Windows.Infrastructure.Events;
+using Foundation.Vpn;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Tracking.VL;
+using Velbelor.Windows.Interface.Trial;
+using Velbelor.Windows.Interface.ViewModels.Dialogs;
+using Velbelor.Windows.Interface.ViewModels.Enums;
+using Velbelor.Windows.Interface.Views;
+using Velbelor.Windows.Interface.Views.Dialogs;
+using Velbelor.Windows.Services.Bandwidth;
+using Velbelor.Windows.Services.Connection;
+using Velbelor.Windows.Services.DynamicSpace;
+using Velbelor.Windows.Services.NetworkAvailability;
+using Velbelor.Windows.Services.Subscription;
+using Velbelor.Windows.Services.Updater;
+using Velbelor.Windows.Services.UserIP;
+using Velbelor.Windows.Services.UserSettings;
+using Velbelor.Windows.Services.VirtualLocation;
 
-namespace Vpn.Client.Interface.ViewModels
+namespace Velbelor.Windows.Interface.ViewModels
 {
     /// <summary>
     ///     View model facade for the main VPN screen
@@ -80,7 +80,7 @@ namespace Vpn.Client.Interface.ViewModels
 
             ConnectButtonState = ConnectButtonState.Disconnected;
             CharacterType = CharacterType.Disconnected;
-            DynamicSpaceType = DynamicSpaceType.FirstRun;
+            DynamicSpaceType = DynamicSpaceType.GdprNotice;
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace Vpn.Client.Interface.ViewModels
             base.Initialize();
 
             EventAggregator.GetEvent<MainWindowActivatedEvent>().Subscribe(OnActivated);
-            EventAggregator.GetEvent<MainWindowLoadedEvent>().Subscribe(OnLoaded);
+            EventAggregator.GetEvent<MainWindowShownEvent>().Subscribe(OnLoaded);
 
             SubscriptionService.SubscriptionInfoChanged += OnSubscriptionInfoChanged;
             VirtualLocationService.CurrentLocationChanged += VirtualLocationServiceOnCurrentLocationChanged;
@@ -352,29 +352,27 @@ namespace Vpn.Client.Interface.ViewModels
 
             switch (e.Value)
             {
-                case BandwidthLimitState.BandwidthAvailable:
-                    if (BandwidthLimitState == BandwidthLimitState.BandwidthLimitReachedAfterConnection)
+                // The service reports Limited when bandwidth is back; the "restored" dialog shows
+                // only after the limit was reached.
+                case BandwidthLimitState.Limited:
+                    if (BandwidthLimitState == BandwidthLimitState.Reached100Limit)
                     {
-                        DialogService.Show<BandwidthLimitDialog>(BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.BandwidthAvailable));
+                        DialogService.Show<BandwidthLimitDialog>(BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.Limited));
                     }
                     break;
-                case BandwidthLimitState.BandwidthLimitIsClose:
-                    DialogService.Show<BandwidthLimitDialog>(BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.BandwidthLimitIsClose));
+                case BandwidthLimitState.Reached50Limit:
+                case BandwidthLimitState.Reached80Limit:
+                case BandwidthLimitState.Reached100Limit:
+                    DialogService.Show<BandwidthLimitDialog>(BandwidthLimitDialogViewModel.CreateNavigationParameters(e.Value));
                     break;
-                case BandwidthLimitState.BandwidthLimitReachedBeforeConnecting:
-                    DialogService.Show<BandwidthLimitDialog>(BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.BandwidthLimitReachedBeforeConnecting));
-                    break;
-                case BandwidthLimitState.BandwidthLimitReachedAfterConnection:
-                    DialogService.Show<BandwidthLimitDialog>(BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.BandwidthLimitReachedAfterConnection));
-                    break;
-                case BandwidthLimitState.Unknown:
+                case BandwidthLimitState.Unlimited:
                     break;
                 default:
                     Logger.Warn(CultureInfo.InvariantCulture, "{0}: Unsupported bandwidth limit state value - {1}", nameof(HandleBandwidthLimitStateChanged), e.Value);
                     break;
             }
 
-            // The stored state is updated only after the switch. The BandwidthAvailable case needs
+            // The stored state is updated only after the switch. The Limited case needs
             // the previous value to show the "available again" dialog only when recovering from a
             // post-connection limit.
             BandwidthLimitState = e.Value;
@@ -395,9 +393,9 @@ namespace Vpn.Client.Interface.ViewModels
         private void TryShowBandwidthDialogWhenConnected()
         {
             Logger.Trace(nameof(TryShowBandwidthDialogWhenConnected));
-            if (BandwidthLimitState == BandwidthLimitState.BandwidthLimitReachedAfterConnection)
+            if (BandwidthLimitState == BandwidthLimitState.Reached100Limit)
             {
-                var parameters = BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.BandwidthLimitReachedAfterConnection);
+                var parameters = BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.Reached100Limit);
                 DialogService.Show<BandwidthLimitDialog>(parameters);
             }
         }
@@ -442,7 +440,7 @@ namespace Vpn.Client.Interface.ViewModels
 
             if (string.Equals(uri.Host, "show-main-window", StringComparison.OrdinalIgnoreCase))
             {
-                EventAggregator.GetEvent<ShowAndActivateMainWindowEvent>().Publish();
+                EventAggregator.GetEvent<OpenMainWindowEvent>().Publish();
             }
             else if (string.Equals(uri.Host, "check-status", StringComparison.OrdinalIgnoreCase))
             {
@@ -457,7 +455,7 @@ namespace Vpn.Client.Interface.ViewModels
                 // cleared, records nothing.
                 if (oldUserType == UserType.Free && UserType == UserType.Premium && !string.IsNullOrEmpty(purchasePlacement))
                 {
-                    NameValueCollection parameters = UrlUtility.ParseQueryString(uri.Query);
+                    NameValueCollection parameters = System.Web.HttpUtility.ParseQueryString(uri.Query);
                     if (string.Equals(parameters["reason"], "purchase",
                         StringComparison.OrdinalIgnoreCase))
                     {
@@ -474,7 +472,7 @@ namespace Vpn.Client.Interface.ViewModels
                 // The placement is cleared whether or not a purchase was tracked, so a later
                 // check-status link cannot report the same purchase twice.
                 this.SettingsService.PurchaseScreen.Value = string.Empty;
-                EventAggregator.GetEvent<ShowAndActivateMainWindowEvent>().Publish();
+                EventAggregator.GetEvent<OpenMainWindowEvent>().Publish();
             }
         }
 
@@ -499,7 +497,7 @@ namespace Vpn.Client.Interface.ViewModels
             // within the delay says nothing.
             if (_latestVpnState == ConnectionState.Connecting)
             {
-                Say(Vpn.Client.Interface.Common.VelbelorResources.Connection_TryingToConnect);
+                Say(Velbelor.Windows.Interface.Common.VelbelorResources.Connection_TryingToConnect);
             }
         }
 
@@ -588,7 +586,7 @@ namespace Vpn.Client.Interface.ViewModels
                         TryResetFirstTimeConnection();
                         break;
 
-                    case ConnectionAttemptResult.InternalVpnException:
+                    case ConnectionAttemptResult.VpnFailure:
                         HandleConnectionFailure("Failed to start vpn connection due to internal vpn exception occured");
                         break;
 
@@ -600,17 +598,17 @@ namespace Vpn.Client.Interface.ViewModels
                         HandleConnectionFailure("Failed to start vpn connection due to adapter failure");
                         break;
 
-                    case ConnectionAttemptResult.ServiceConnectionFailure:
+                    case ConnectionAttemptResult.ServiceFailure:
                         Logger.Error(CultureInfo.InvariantCulture, "{0}: Failed to start vpn connection due to service connection failure.", nameof(Connect));
-                        Disappoint(Vpn.Client.Interface.Common.VelbelorResources.Connection_ServiceConnectionFailure);
+                        Disappoint(Velbelor.Windows.Interface.Common.VelbelorResources.Connection_ServiceConnectionFailure);
                         break;
 
                     case ConnectionAttemptResult.Canceled:
                         Logger.Debug("Connection attempt was canceled.");
-                        Disappoint(Vpn.Client.Interface.Common.VelbelorResources.ConnectionStatus_Canceled);
+                        Disappoint(Velbelor.Windows.Interface.Common.VelbelorResources.ConnectionStatus_Canceled);
                         break;
 
-                    case ConnectionAttemptResult.Failure:
+                    case ConnectionAttemptResult.NotConnected:
                         // The timer is stopped here because a failed attempt may not raise a
                         // Disconnected state change that would stop it.
                         StopConnectingStateTimer();
@@ -618,16 +616,16 @@ namespace Vpn.Client.Interface.ViewModels
                         // The service's own state is read here, not the cached
                         // BandwidthLimitState, so a refusal is attributed to the limit even if the
                         // change event has not reached this view model yet.
-                        if (BandwidthService.BandwidthLimitState == BandwidthLimitState.BandwidthLimitReachedAfterConnection)
+                        if (BandwidthService.BandwidthLimitState == BandwidthLimitState.Reached100Limit)
                         {
                             Logger.Info(CultureInfo.InvariantCulture, "{0}: Connection attempt has been refused because bandwidth limit is reached.", nameof(Connect));
-                            Disappoint(Vpn.Client.Interface.Common.VelbelorResources.Bandwidth_LimitReachedBaloonText);
-                            DialogService.Show<BandwidthLimitDialog>(BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.BandwidthLimitReachedAfterConnection));
+                            Disappoint(Velbelor.Windows.Interface.Common.VelbelorResources.Bandwidth_LimitReachedBaloonText);
+                            DialogService.Show<BandwidthLimitDialog>(BandwidthLimitDialogViewModel.CreateNavigationParameters(BandwidthLimitState.Reached100Limit));
                         }
                         else
                         {
                             Logger.Error("Failed to start vpn connection");
-                            Disappoint(Vpn.Client.Interface.Common.VelbelorResources.Connection_FailedToConnect);
+                            Disappoint(Velbelor.Windows.Interface.Common.VelbelorResources.Connection_FailedToConnect);
                         }
 
                         break;
@@ -687,7 +685,7 @@ namespace Vpn.Client.Interface.ViewModels
                 }
                 else
                 {
-                    Say(Vpn.Client.Interface.Common.VelbelorResources.Connection_RepairApp);
+                    Say(Velbelor.Windows.Interface.Common.VelbelorResources.Connection_RepairApp);
                     Logger.Error("Failed to stop vpn connection");
                 }
             }
@@ -776,17 +774,17 @@ namespace Vpn.Client.Interface.ViewModels
             TrackUIClickEvent(description);
             switch (DynamicSpaceType)
             {
-                case DynamicSpaceType.FacebookLike:
+                case DynamicSpaceType.LikeFacebook:
                     AnalyticsService.ScreenView("DS [facebook-like][click]");
                     BrowserService.OpenUrl(new Uri("https://facebook.com/vendorapp"));
                     break;
 
-                case DynamicSpaceType.FacebookShare:
+                case DynamicSpaceType.ShareFacebook:
                     AnalyticsService.ScreenView("DS [facebook-share][click]");
                     BrowserService.OpenUrl(new Uri("https://www.facebook.com/sharer/sharer.php?u=https%3A//www.vendor.example"));
                     break;
 
-                case DynamicSpaceType.TwitterFollow:
+                case DynamicSpaceType.ShareTwitter:
                     AnalyticsService.ScreenView("DS [twitter-share][click]");
                     BrowserService.OpenUrl(new Uri("https://twitter.com/home?status=I+use+%23Velbelor+%23Free+%23VPN+to+securely+access+the+internet.+Check+it+out+here%3A+https%3A%2F%2Fwww.vendor.example"));
                     break;
@@ -826,8 +824,8 @@ namespace Vpn.Client.Interface.ViewModels
                     // no internet. User-initiated stops, and drops with the network up, show the
                     // plain disconnected status.
                     string reason = _disconnectedByUser || NetworkAvailabilityChecker.IsNetworkAvailable
-                        ? Vpn.Client.Interface.Common.VelbelorResources.ConnectionStatus_Disconnected
-                        : Vpn.Client.Interface.Common.VelbelorResources.Connection_NoInternetConnection;
+                        ? Velbelor.Windows.Interface.Common.VelbelorResources.ConnectionStatus_Disconnected
+                        : Velbelor.Windows.Interface.Common.VelbelorResources.Connection_NoInternetConnection;
                     Disappoint(reason);
                     // Notes is set to "after connection" on Connected and cleared here, so it only
                     // carries that value while a tunnel is up.
@@ -848,7 +846,7 @@ namespace Vpn.Client.Interface.ViewModels
 
                 case ConnectionState.Connected:
                     StopConnectingStateTimer();
-                    Say(Vpn.Client.Interface.Common.VelbelorResources.ConnectionStatus_Connected);
+                    Say(Velbelor.Windows.Interface.Common.VelbelorResources.ConnectionStatus_Connected);
                     IsConnected = true;
                     ConnectButtonState = ConnectButtonState.Connected;
                     CharacterType = CharacterType.Connected;
@@ -899,19 +897,19 @@ namespace Vpn.Client.Interface.ViewModels
             DynamicSpaceType = DynamicSpaceService.GetDynamicSpaceToShow();
             switch (DynamicSpaceType)
             {
-                case DynamicSpaceType.FacebookLike:
+                case DynamicSpaceType.LikeFacebook:
                     AnalyticsService.ScreenView("DS [Facebook like][turn]");
                     break;
 
-                case DynamicSpaceType.FacebookShare:
+                case DynamicSpaceType.ShareFacebook:
                     AnalyticsService.ScreenView("DS [Facebook share][turn]");
                     break;
 
-                case DynamicSpaceType.TwitterFollow:
+                case DynamicSpaceType.ShareTwitter:
                     AnalyticsService.ScreenView("DS [Twitter follow][turn]");
                     break;
 
-                case DynamicSpaceType.FirstRun:
+                case DynamicSpaceType.GdprNotice:
                     AnalyticsService.ScreenView("DS [First run PP TOS][turn]");
                     break;
             }
@@ -930,7 +928,7 @@ namespace Vpn.Client.Interface.ViewModels
         /// </summary>
         private void Say(string message)
         {
-            EventAggregator.GetEvent<CharacterSayEvent>().Publish(message);
+            EventAggregator.GetEvent<TrayBalloonEvent>().Publish(message);
         }
 
         private void OnUserTypeChanged(UserType e)
@@ -942,7 +940,7 @@ namespace Vpn.Client.Interface.ViewModels
         {
             if (SettingsService.FirstTimeConnection.Value)
             {
-                Say(Vpn.Client.Interface.Common.VelbelorResources.FirstTime_Message);
+                Say(Velbelor.Windows.Interface.Common.VelbelorResources.FirstTime_Message);
             }
         }
 
@@ -964,7 +962,7 @@ namespace Vpn.Client.Interface.ViewModels
 
             if (signedIn)
             {
-                DialogService.ShowSuccess(Vpn.Client.Interface.Common.VelbelorResources.SignIn_SignedIn);
+                DialogService.ShowSuccess(Velbelor.Windows.Interface.Common.VelbelorResources.SignIn_SignedIn);
             }
         }
 
@@ -979,13 +977,13 @@ namespace Vpn.Client.Interface.ViewModels
                 Logger.Error(CultureInfo.InvariantCulture,
                     "{0}: Failed to start vpn connection because internet connection is not available.",
                     nameof(HandleConnectionFailure));
-                Disappoint(Vpn.Client.Interface.Common.VelbelorResources.Connection_NoInternetConnection);
+                Disappoint(Velbelor.Windows.Interface.Common.VelbelorResources.Connection_NoInternetConnection);
             }
             else
             {
                 Logger.Error(CultureInfo.InvariantCulture, "{0}: {1}.",
                     nameof(HandleConnectionFailure), logMessage);
-                Disappoint(Vpn.Client.Interface.Common.VelbelorResources.Connection_RepairApp);
+                Disappoint(Velbelor.Windows.Interface.Common.VelbelorResources.Connection_RepairApp);
             }
         }
 

@@ -5,15 +5,15 @@ using Foundation.Common.Extensions;
 using Prism.Commands;
 using Prism.Regions;
 using Unity;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.ViewModels.Enums;
-using Vpn.Client.Interface.Views;
-using Vpn.Client.Interface.Views.Dialogs;
-using Vpn.Client.Services.Linking;
-using Vpn.Client.Services.Subscription;
-using IDialogService = Vpn.Client.Dialogs.Service.IDialogService;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.ViewModels.Enums;
+using Velbelor.Windows.Interface.Views;
+using Velbelor.Windows.Interface.Views.Dialogs;
+using Velbelor.Windows.Services.Linking;
+using Velbelor.Windows.Services.Subscription;
+using IDialogService = Velbelor.Windows.Dialogs.Service.IDialogService;
 
-namespace Vpn.Client.Interface.ViewModels
+namespace Velbelor.Windows.Interface.ViewModels
 {
     /// <summary>
     /// Main menu screen; mirrors the subscription's user type and linked/max device counts and

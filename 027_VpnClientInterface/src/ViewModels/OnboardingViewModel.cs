@@ -8,13 +8,14 @@ using Foundation.Common;
 using Prism.Commands;
 using Prism.Regions;
 using Unity;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Trial;
-using Vpn.Client.Interface.Views;
-using Vpn.Client.Services.Subscription;
-using IDialogService = Vpn.Client.Dialogs.Service.IDialogService;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Trial;
+using Velbelor.Windows.Interface.Properties;
+using Velbelor.Windows.Interface.Views;
+using Velbelor.Windows.Services.Subscription;
+using IDialogService = Velbelor.Windows.Dialogs.Service.IDialogService;
 
-namespace Vpn.Client.Interface.ViewModels
+namespace Velbelor.Windows.Interface.ViewModels
 {
     /// <summary>
     /// Onboarding carousel of five slides that advances automatically and offers trial, sign-in or

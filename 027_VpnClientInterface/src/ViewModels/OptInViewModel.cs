@@ -9,14 +9,15 @@ using NLog;
 using Prism.Commands;
 using Prism.Regions;
 using Unity;
-using Vpn.Client.Dialogs.Service;
-using Vpn.Client.Interface.Events;
-using Vpn.Client.Interface.Extensions;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Views.Dialogs;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Dialogs.Service;
+using Velbelor.Windows.Interface.Events;
+using Velbelor.Windows.Infrastructure.Events;
+using Velbelor.Windows.Interface.Extensions;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Views.Dialogs;
+using Velbelor.Windows.Services.Subscription;
 
-namespace Vpn.Client.Interface.ViewModels
+namespace Velbelor.Windows.Interface.ViewModels
 {
     /// <summary>
     /// Free-trial opt-in screen; accepting opens the trial page, declining shows a second offer,
@@ -86,7 +87,7 @@ namespace Vpn.Client.Interface.ViewModels
             TrackUIClickEvent(description);
 
             EventAggregator
-                .GetEvent<ApplicationExitEvent>()
+                .GetEvent<ShuttingDownEvent>()
                 .Publish();
         }
 

@@ -4,11 +4,11 @@ using System.Windows.Input;
 using Foundation.Annotations;
 using Prism.Commands;
 using Prism.Regions;
-using Vpn.Client.Interface.LaunchStrategy;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Services.PrivacyPolicyUpdate;
+using Velbelor.Windows.Interface.LaunchStrategy;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Services.PrivacyPolicyUpdate;
 
-namespace Vpn.Client.Interface.ViewModels
+namespace Velbelor.Windows.Interface.ViewModels
 {
     /// <summary>
     /// Notice shown after a privacy-policy change, with links to the policy and the blog post.

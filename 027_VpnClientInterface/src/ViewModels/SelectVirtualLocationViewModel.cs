@@ -1,4 +1,4 @@
-namespace Vpn.Client.Interface.ViewModels {
+namespace Velbelor.Windows.Interface.ViewModels {
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
@@ -8,6 +8,7 @@ namespace Vpn.Client.Interface.ViewModels {
     using Foundation.Common;
     using Foundation.Common.Data;
     using Foundation.Vpn.Common;
+    using Foundation.Vpn;
     using Prism.Commands;
     using Prism.Regions;
     using Services.Subscription;
@@ -42,7 +43,7 @@ namespace Vpn.Client.Interface.ViewModels {
         private VpnLocation _selectedLocation;
         private UserType _userType;
         private string _currentLocationCode;
-        private string _windowTitle = VelbelorResources.SelectVl_Title;
+        private string _windowTitle = VelbelorResources.SelectVl_SelectVirtualLocation;
 
         /// <summary> Constructor </summary>
         public SelectVirtualLocationViewModel() {
@@ -223,7 +224,7 @@ namespace Vpn.Client.Interface.ViewModels {
             } else {
                 SelectedLocation = null;
                 AvailableLocations = VirtualLocationService.AvailableLocations;
-                WindowTitle = VelbelorResources.SelectVl_Title;
+                WindowTitle = VelbelorResources.SelectVl_SelectVirtualLocation;
             }
         }
 

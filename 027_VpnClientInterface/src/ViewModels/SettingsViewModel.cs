@@ -1,4 +1,4 @@
-namespace Vpn.Client.Interface.ViewModels {
+namespace Velbelor.Windows.Interface.ViewModels {
     using System;
     using System.Globalization;
     using System.Windows.Input;

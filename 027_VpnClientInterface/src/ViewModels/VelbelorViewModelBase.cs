@@ -1,22 +1,23 @@
 using System.Windows.Input;
-using Vpn.Client.Interface.Events.MainWindow;
+using Velbelor.Windows.Interface.Events;
+using Velbelor.Windows.Infrastructure.Events;
 using Foundation.Annotations;
 using Foundation.Common.Data;
 using Foundation.Common.Tracking;
 using Prism.Commands;
 using Prism.Regions;
-using Vpn.Client.Infrastructure;
-using Vpn.Client.Infrastructure.Navigation;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Services.Analytics;
-using Vpn.Client.Services.ApplicationSettings;
-using Vpn.Client.Services.Browser;
-using Vpn.Client.Services.Connection;
-using Vpn.Client.Services.Linking;
-using Vpn.Client.Services.Subscription;
-using Vpn.Client.Services.VirtualLocation;
+using Velbelor.Windows.Infrastructure;
+using Velbelor.Windows.Infrastructure.Navigation;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Services.Analytics;
+using Velbelor.Windows.Services.ApplicationSettings;
+using Velbelor.Windows.Services.Browser;
+using Velbelor.Windows.Services.Connection;
+using Velbelor.Windows.Services.Linking;
+using Velbelor.Windows.Services.Subscription;
+using Velbelor.Windows.Services.VirtualLocation;
 
-namespace Vpn.Client.Interface.ViewModels {
+namespace Velbelor.Windows.Interface.ViewModels {
     /// <summary>
     /// Base view model to be inherited by all view models in the project.
     /// If you are using this you probably want to know about <see cref="INavigationAware"/>
@@ -103,8 +104,8 @@ namespace Vpn.Client.Interface.ViewModels {
                 SettingsService.UserEmailAddress.Value = userSubscription.Email;
             }
 
-            if (!userHasEmail && SettingsService.LinkingStatus.Value != DeviceLinkingStatus.Linked) {
-                SettingsService.LinkingStatus.Value = DeviceLinkingStatus.Linked;
+            if (!userHasEmail && SettingsService.LinkingStatus.Value != DeviceLinkingStatus.Confirmed) {
+                SettingsService.LinkingStatus.Value = DeviceLinkingStatus.Confirmed;
             }
         }
 
@@ -135,7 +136,7 @@ namespace Vpn.Client.Interface.ViewModels {
         protected virtual void Close(UIEventDescription description) {
 
             TrackUIClickEvent(description);
-            EventAggregator.GetEvent<HideMainWindowEvent>().Publish();
+            EventAggregator.GetEvent<MainWindowHideEvent>().Publish();
         }
 
         protected virtual void GoBack(UIEventDescription description) {
@@ -147,7 +148,7 @@ namespace Vpn.Client.Interface.ViewModels {
         private void Minimize(UIEventDescription description) {
 
             TrackUIClickEvent(description);
-            EventAggregator.GetEvent<MinimizeMainWindowEvent>().Publish();
+            EventAggregator.GetEvent<MainWindowMinimizeEvent>().Publish();
         }
 
         /// <summary>

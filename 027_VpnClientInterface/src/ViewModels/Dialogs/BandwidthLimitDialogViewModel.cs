@@ -1,4 +1,4 @@
-namespace Vpn.Client.Interface.ViewModels.Dialogs {
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs {
     using System.Globalization;
     using System.Windows.Input;
     using System.Windows.Media;
@@ -11,6 +11,7 @@ namespace Vpn.Client.Interface.ViewModels.Dialogs {
     using Tracking;
     using Views;
     using Unity;
+    using Velbelor.Windows.Infrastructure.Events;
 
     /// <summary>
     /// View model for bandwidth limit dialog.
@@ -89,7 +90,7 @@ namespace Vpn.Client.Interface.ViewModels.Dialogs {
             // view is still tracked and the window still shown.
             if (navigationContext.Parameters.TryGetValue(BandwidthLimitStateKey, out state)) {
                 switch (state) {
-                    case BandwidthLimitState.LimitRestored:
+                    case BandwidthLimitState.Limited:
                         Title = VelbelorResources.Bandwidth_ConnectionRestoredTitle;
                         Text = string.Format(CultureInfo.CurrentCulture, VelbelorResources.Bandwidth_ConnectionRestoredText,
                             DailyBandwidthService.TrafficLimit/1048576, DataUnit); // traffic limit is in bytes
@@ -99,20 +100,20 @@ namespace Vpn.Client.Interface.ViewModels.Dialogs {
                         // the view event.
                         Notes = "0";
                         break;
-                    case BandwidthLimitState.Limit50Reached:
+                    case BandwidthLimitState.Reached50Limit:
                         Title = VelbelorResources.Bandwidth_Limit50ReachedTitle;
                         Text = VelbelorResources.Bandwidth_Limit50ReachedText;
                         Brush = _warningColor;
                         Notes = "50";
                         break;
-                    case BandwidthLimitState.Limit80Reached:
+                    case BandwidthLimitState.Reached80Limit:
                         Title = VelbelorResources.Bandwidth_Limit80ReachedTitle;
                         Text = string.Format(CultureInfo.CurrentCulture, VelbelorResources.Bandwidth_Limit80ReachedText,
                             DailyBandwidthService.TrafficLimit/1048576, DataUnit); // traffic limit is in bytes
                         Brush = _warningColor;
                         Notes = "80";
                         break;
-                    case BandwidthLimitState.Limit100Reached:
+                    case BandwidthLimitState.Reached100Limit:
                         Title = VelbelorResources.Bandwidth_Limit100ReachedTitle;
                         Text = VelbelorResources.Bandwidth_Limit100ReachedText;
                         Brush = _errorColor;
@@ -123,7 +124,7 @@ namespace Vpn.Client.Interface.ViewModels.Dialogs {
             TrackUIViewEvent("Bandwidth Limit Dialog", Notes);
             // The main window is brought to front so the notice is seen even when the app is
             // minimised.
-            EventAggregator.GetEvent<Events.MainWindow.ShowAndActivateMainWindowEvent>().Publish();
+            EventAggregator.GetEvent<OpenMainWindowEvent>().Publish();
         }
 
         private void HandleUpgradeNowCommand(UIEventDescription description) {

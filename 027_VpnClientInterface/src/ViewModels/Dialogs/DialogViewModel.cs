@@ -1,9 +1,9 @@
-namespace Vpn.Client.Interface.ViewModels.Dialogs {
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs {
     using System.Windows.Input;
     using Foundation.Annotations;
     using Common;
     using Prism.Commands;
-    using Vpn.Client.Dialogs.Service;
+    using Velbelor.Windows.Dialogs.Service;
     using Tracking;
     using Unity;
 

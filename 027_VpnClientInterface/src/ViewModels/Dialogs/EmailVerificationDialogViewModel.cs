@@ -1,4 +1,4 @@
-namespace Vpn.Client.Interface.ViewModels.Dialogs {
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs {
     using System;
     using System.ComponentModel;
     using System.Windows.Input;

@@ -2,12 +2,12 @@ using System;
 using System.Threading.Tasks;
 using Prism.Commands;
 using Prism.Regions;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Services.Linking;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Services.Linking;
 using Unity;
 using System.Windows.Input;
 
-namespace Vpn.Client.Interface.ViewModels.Dialogs
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     internal sealed class ReconnectDialogViewModel : DialogViewModel
     {

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Foundation.Annotations;
 using Foundation.Common;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Views;
-using Vpn.Client.Services.Subscription;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Views;
+using Velbelor.Windows.Services.Subscription;
 using Prism.Commands;
 using Prism.Regions;
 using System.Windows.Input;
 
-namespace Vpn.Client.Interface.ViewModels.Dialogs
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     /// <summary>
     /// Offers the trial product to free users and sends them back to the main view whether they

@@ -1,19 +1,19 @@
 using System;
 using System.ComponentModel;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 using Foundation.Common.Data;
 using Foundation.UnifiedApi;
 using NLog;
 using Prism.Regions;
-using Vpn.Client.Interface.Common;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Views;
-using Vpn.Client.Services.Linking;
+using Velbelor.Windows.Interface.Common;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Views;
+using Velbelor.Windows.Services.Linking;
 using Prism.Commands;
 using Unity;
 using System.Windows.Input;
 
-namespace Vpn.Client.Interface.ViewModels.Dialogs
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     /// <summary>
     /// Validates the email through IDataErrorInfo but holds back the error until the user has tried

@@ -1,17 +1,17 @@
 using System;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 using Foundation.UnifiedApi;
 using NLog;
 using Prism.Commands;
 using Prism.Regions;
-using Vpn.Client.Interface.Common;
-using Vpn.Client.Interface.Tracking;
-using Vpn.Client.Interface.Views;
-using Vpn.Client.Services.Linking;
+using Velbelor.Windows.Interface.Common;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Views;
+using Velbelor.Windows.Services.Linking;
 using Unity;
 using System.Windows.Input;
 
-namespace Vpn.Client.Interface.ViewModels.Dialogs
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     internal sealed class SignOutDialogViewModel : DialogViewModel
     {
@@ -64,7 +64,7 @@ namespace Vpn.Client.Interface.ViewModels.Dialogs
 
                 // UnlinkDevice can return without throwing and still leave the device linked, so
                 // the stored status decides success.
-                if (SettingsService.LinkingStatus.Value == DeviceLinkingStatus.None)
+                if (SettingsService.LinkingStatus.Value == DeviceLinkingStatus.NotLinked)
                 {
                     // The stored email is cleared only after a confirmed unlink.
                     SettingsService.UserEmailAddress.Value = string.Empty;

@@ -1,4 +1,4 @@
-namespace Vpn.Client.Interface.ViewModels.Enums
+namespace Velbelor.Windows.Interface.ViewModels.Enums
 {
 	/// <summary>
 	/// Selects which paywall is shown: general, location or bandwidth.

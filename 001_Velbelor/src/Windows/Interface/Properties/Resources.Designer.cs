@@ -45,5 +45,20 @@ namespace Velbelor.Windows.Interface.Properties {
                 resourceCulture = value;
             }
         }
+            
+        /// <summary>Key of onboarding page 1; the onboarding view names its pages by these keys.</summary>
+        internal static string OnBoarding1 => ResourceManager.GetString("OnBoarding1", resourceCulture);
+        
+        /// <summary>Key of onboarding page 2; the onboarding view names its pages by these keys.</summary>
+        internal static string OnBoarding2 => ResourceManager.GetString("OnBoarding2", resourceCulture);
+        
+        /// <summary>Key of onboarding page 3; the onboarding view names its pages by these keys.</summary>
+        internal static string OnBoarding3 => ResourceManager.GetString("OnBoarding3", resourceCulture);
+        
+        /// <summary>Key of onboarding page 4; the onboarding view names its pages by these keys.</summary>
+        internal static string OnBoarding4 => ResourceManager.GetString("OnBoarding4", resourceCulture);
+        
+        /// <summary>Key of onboarding page 5; the onboarding view names its pages by these keys.</summary>
+        internal static string OnBoarding5 => ResourceManager.GetString("OnBoarding5", resourceCulture);
     }
 }

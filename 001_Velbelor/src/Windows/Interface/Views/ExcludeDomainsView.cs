@@ -5,7 +5,7 @@ namespace Velbelor.Windows.Interface.Views
     using System.Windows.Controls;
     using System.Runtime.CompilerServices;
     using Unity;
-    using Velbelor.Windows.Interface.Presentation;
+    using Velbelor.Windows.Interface.ViewModels;
 
     #endregion
 

@@ -1,4 +1,4 @@
-using Velbelor.Windows.Interface.Views.ViewModels;
+using Velbelor.Windows.Interface.ViewModels;
 using Unity;
 using Prism.Events;
 using Velbelor.Windows.Infrastructure.Events;

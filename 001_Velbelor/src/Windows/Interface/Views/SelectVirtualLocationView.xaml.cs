@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 using Unity;
-using Velbelor.Windows.Interface.Views.ViewModels;
+using Velbelor.Windows.Interface.ViewModels;
 
 namespace Velbelor.Windows.Interface.Views
 {

@@ -1,5 +1,5 @@
 using Unity;
-using Velbelor.Windows.Interface.Views.ViewModels;
+using Velbelor.Windows.Interface.ViewModels;
 using System.Windows.Controls;
 
 namespace Velbelor.Windows.Interface.Views

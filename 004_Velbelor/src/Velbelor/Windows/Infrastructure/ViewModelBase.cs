@@ -16,6 +16,10 @@ namespace Velbelor.Windows.Infrastructure
         [Dependency]
         public IEventAggregator EventAggregator { get; set; }
 
+        /// <summary>SetProperty naming the property by an expression (() => Property).</summary>
+        protected bool SetProperty<T>(ref T storage, T value, System.Linq.Expressions.Expression<System.Func<T>> property)
+            => SetProperty(ref storage, value, ((System.Linq.Expressions.MemberExpression)property.Body).Member.Name);
+
         public virtual void Initialize()
         {
         }

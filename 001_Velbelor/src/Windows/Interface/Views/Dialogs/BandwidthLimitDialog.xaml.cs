@@ -19,9 +19,9 @@ namespace Velbelor.Windows.Interface.Views.Dialogs
 		/// getter casts, and throws if the DataContext holds another type.
 		/// </summary>
 		[Dependency]
-		internal ViewModels.Dialogs.BandwidthLimitDialog ViewModel
+		internal ViewModels.Dialogs.BandwidthLimitDialogViewModel ViewModel
 		{
-			get => (ViewModels.Dialogs.BandwidthLimitDialog) DataContext;
+			get => (ViewModels.Dialogs.BandwidthLimitDialogViewModel) DataContext;
 			set => DataContext = value;
 		}
 	}

@@ -19,9 +19,9 @@ namespace Velbelor.Windows.Interface.Views.Dialogs
 		/// DataContext and cast back when read.
 		/// </summary>
 		[Dependency]
-		internal ViewModels.Dialogs.EmailVerificationDialog ViewModel
+		internal ViewModels.Dialogs.EmailVerificationDialogViewModel ViewModel
 		{
-			get => (ViewModels.Dialogs.EmailVerificationDialog) DataContext;
+			get => (ViewModels.Dialogs.EmailVerificationDialogViewModel) DataContext;
 			set => DataContext = value;
 		}
 	}

@@ -19,9 +19,9 @@ namespace Velbelor.Windows.Interface.Views.Dialogs
 		/// type throws when read.
 		/// </summary>
 		[Dependency]
-		internal ViewModels.Dialogs.ReconnectDialog ViewModel
+		internal ViewModels.Dialogs.ReconnectDialogViewModel ViewModel
 		{
-			get => (ViewModels.Dialogs.ReconnectDialog) DataContext;
+			get => (ViewModels.Dialogs.ReconnectDialogViewModel) DataContext;
 			set => DataContext = value;
 		}
 	}

@@ -19,9 +19,9 @@ namespace Velbelor.Windows.Interface.Views.Dialogs
 		/// after a rebind returns the new context.
 		/// </summary>
 		[Dependency]
-		internal ViewModels.Dialogs.SecondOptinDialog ViewModel
+		internal ViewModels.Dialogs.SecondOptinDialogViewModel ViewModel
 		{
-			get => (ViewModels.Dialogs.SecondOptinDialog) DataContext;
+			get => (ViewModels.Dialogs.SecondOptinDialogViewModel) DataContext;
 			set => DataContext = value;
 		}
 	}

@@ -19,9 +19,9 @@ namespace Velbelor.Windows.Interface.Views.Dialogs
 		/// getter casts it back.
 		/// </summary>
 		[Dependency]
-		internal ViewModels.Dialogs.SignInDialog ViewModel
+		internal ViewModels.Dialogs.SignInDialogViewModel ViewModel
 		{
-			get => (ViewModels.Dialogs.SignInDialog) DataContext;
+			get => (ViewModels.Dialogs.SignInDialogViewModel) DataContext;
 			set => DataContext = value;
 		}
 	}

@@ -19,9 +19,9 @@ namespace Velbelor.Windows.Interface.Views.Dialogs
 		/// with another type.
 		/// </summary>
 		[Dependency]
-		internal ViewModels.Dialogs.SignOutDialog ViewModel
+		internal ViewModels.Dialogs.SignOutDialogViewModel ViewModel
 		{
-			get => (ViewModels.Dialogs.SignOutDialog) DataContext;
+			get => (ViewModels.Dialogs.SignOutDialogViewModel) DataContext;
 			set => DataContext = value;
 		}
 	}
