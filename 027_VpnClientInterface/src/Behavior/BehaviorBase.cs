@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Interactivity;
 
-namespace Vpn.Client.Interface.Behavior
+namespace Velbelor.Windows.Interface.Behavior
 {
     /// <summary>
     /// Ties OnAttach and OnDetach to the element's load state, so handlers are dropped while

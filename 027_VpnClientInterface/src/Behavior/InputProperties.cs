@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace Vpn.Client.Interface.Behavior
+namespace Velbelor.Windows.Interface.Behavior
 {
     /// <summary>
     /// Attached placeholder text for input controls; a null element is ignored on both get and set.

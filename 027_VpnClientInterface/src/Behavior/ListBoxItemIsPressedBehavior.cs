@@ -2,7 +2,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interactivity;
 
-namespace Vpn.Client.Interface.Behavior
+namespace Velbelor.Windows.Interface.Behavior
 {
     /// <summary>
     /// Tracks the pressed state of a list item in the IsPressed attached property so styles can

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Interactivity;
 using Foundation.Annotations;
 
-namespace Vpn.Client.Interface.Behavior
+namespace Velbelor.Windows.Interface.Behavior
 {
     public static class ListBoxItemProperties
     {

@@ -1,7 +1,7 @@
 using System.Windows;
 using Microsoft.Expression.Interactivity.Core;
 
-namespace Vpn.Client.Interface.Behavior
+namespace Velbelor.Windows.Interface.Behavior
 {
     /// <summary>
     /// Reevaluates its condition each time the element loads, so actions run even when the bound

@@ -1,7 +1,7 @@
 using System.Windows;
 using Foundation.Annotations;
 
-namespace Vpn.Client.Interface.Behavior
+namespace Velbelor.Windows.Interface.Behavior
 {
     /// <summary>
     /// Lets a menu option button carry an arbitrary extra value, which may be null.

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace Vpn.Client.Interface.Behavior
+namespace Velbelor.Windows.Interface.Behavior
 {
     public class TextBoxVisibilityAutoFocusBehavior : BehaviorBase<TextBox>
     {

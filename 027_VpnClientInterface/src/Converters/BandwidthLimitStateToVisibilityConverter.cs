@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
-using Vpn.Client.Services.Bandwidth;
+using Velbelor.Windows.Services.Bandwidth;
 
 namespace Vpn.Client.Interface.Converters
 {

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
-using Vpn.Client.Sdk;
+using Velbelor.Windows.Sdk;
 
 #pragma warning disable 1591
 

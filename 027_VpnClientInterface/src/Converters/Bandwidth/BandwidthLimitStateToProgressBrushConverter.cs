@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows.Media;
-using Vpn.Client.Services.Bandwidth;
+using Velbelor.Windows.Services.Bandwidth;
 
 namespace Vpn.Client.Interface.Converters.Bandwidth
 {
@@ -50,27 +50,21 @@ namespace Vpn.Client.Interface.Converters.Bandwidth
 			{
 				switch ((BandwidthLimitState) value)
 				{
-					case BandwidthLimitState.Open:
+					case BandwidthLimitState.Limited:
 					{
-						// The Open state maps to LimitedBrush; no separate open brush is exposed.
+						// The Limited state maps to LimitedBrush.
 						return LimitedBrush;
 					}
 
-					case BandwidthLimitState.Reached50:
+					case BandwidthLimitState.Reached50Limit:
 					{
 						return Reached50Brush;
 					}
-					case BandwidthLimitState.Reached80:
+					case BandwidthLimitState.Reached80Limit:
 					{
 						return Reached80Brush;
 					}
-					case BandwidthLimitState.Reached100:
-					{
-						return Reached100Brush;
-					}
-					// Reached150 has no brush property of its own and reuses the 100% brush, so
-					// overuse looks the same as a fully used allowance.
-					case BandwidthLimitState.Reached150:
+					case BandwidthLimitState.Reached100Limit:
 					{
 						return Reached100Brush;
 					}

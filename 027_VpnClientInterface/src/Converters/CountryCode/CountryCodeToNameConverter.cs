@@ -3,8 +3,8 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
-using Vpn.Client.Services.Subscription;
-using Vpn.Client.Services.VirtualLocation;
+using Velbelor.Windows.Services.Subscription;
+using Velbelor.Windows.Services.VirtualLocation;
 
 namespace Vpn.Client.Interface.Converters.CountryCode
 {
@@ -61,7 +61,7 @@ namespace Vpn.Client.Interface.Converters.CountryCode
 
                             // The optimal entry is named by plan: paid users see Optimal and all
                             // others see the limited-speed label.
-                            return Truncate(userType == UserType.Paid ? OptimalName : OptimalFreeName);
+                            return Truncate(userType == UserType.Premium ? OptimalName : OptimalFreeName);
                         }
                     }
                 }

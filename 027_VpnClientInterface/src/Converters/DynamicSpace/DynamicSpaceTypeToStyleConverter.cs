@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
-using Vpn.Client.Services.DynamicSpace;
+using Velbelor.Windows.Services.DynamicSpace;
 
 namespace Vpn.Client.Interface.Converters.DynamicSpace
 {
@@ -28,9 +28,9 @@ namespace Vpn.Client.Interface.Converters.DynamicSpace
 
             StyleDictionary = new Dictionary<DynamicSpaceType, Style>
             {
-                { DynamicSpaceType.FacebookLike, facebookLikeStyle },
-                { DynamicSpaceType.FacebookShare, facebookShareStyle },
-                { DynamicSpaceType.TwitterTweet, twitterTweetStyle }
+                { DynamicSpaceType.LikeFacebook, facebookLikeStyle },
+                { DynamicSpaceType.ShareFacebook, facebookShareStyle },
+                { DynamicSpaceType.ShareTwitter, twitterTweetStyle }
             };
         }
 
@@ -44,7 +44,7 @@ namespace Vpn.Client.Interface.Converters.DynamicSpace
             {
                 var dynamicSpaceType = (DynamicSpaceType)value;
 
-                if (dynamicSpaceType != DynamicSpaceType.Unknown &&
+                if (dynamicSpaceType != DynamicSpaceType.None &&
                     StyleDictionary.ContainsKey(dynamicSpaceType))
                 {
                     return StyleDictionary[dynamicSpaceType];
