@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 
-namespace Vpn.Client.Interface.Controls
+namespace Velbelor.Windows.Interface.Controls
 {
 	/// <summary>
 	/// Interaction logic for ButtonWithHint.xaml

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 
-namespace Vpn.Client.Interface.Controls
+namespace Velbelor.Windows.Interface.Controls
 {
 	/// <summary>
 	/// Toggle button whose checked state mirrors its context menu's open state, so the button stays

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls.Primitives;
 
-namespace Vpn.Client.Interface.Controls
+namespace Velbelor.Windows.Interface.Controls
 {
 	/// <summary>
 	/// The template is expected to define visual states with these names. If one is missing,
