@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -9,6 +10,7 @@ using Foundation.Common.Rpc.Subscription;
 using Foundation.Vpn;
 using Foundation.Vpn.BackendMode;
 using Foundation.Vpn.BandwidthLimit;
+using Foundation.Vpn.BandwidthLimit.Reporting;
 using Foundation.Vpn.Networking;
 using Xunit;
 
@@ -137,6 +139,72 @@ namespace Velbelor.Tests.Bandwidth
 			await switcher.QueryBandwidthFor24Hours();
 			Assert.True(switcher.IsEnabled);
 			Assert.Equal(2, statuses.Count);
+		}
+	
+
+		private sealed class Daily : IBandwidth24HoursService
+		{
+			public long Consumed;
+			public TimeSpan ResetIn = TimeSpan.FromHours(1);
+
+			public event ValueEventHandler<BandwidthStatus> BandwidthStatusChanged;
+			public event ValueEventHandler<bool> IsEnabledChanged;
+
+			public bool IsEnabled => true;
+
+			public void Enable() => IsEnabledChanged?.Invoke(this, new ValueEventArgs<bool>(true));
+
+			private BandwidthStatus Status() => new BandwidthStatus { Limit = 1000, Consumed = Consumed, IsLimitReached = Consumed >= 1000, ResetTimeRemaining = ResetIn };
+
+			public Task<BandwidthStatus> QueryBandwidthFor24Hours(CancellationToken token = default)
+			{
+				var status = Status();
+				BandwidthStatusChanged?.Invoke(this, new ValueEventArgs<BandwidthStatus>(status));
+				return Task.FromResult(status);
+			}
+
+			public Task<BandwidthStatus> SubmitBandwidthLimitReached(CancellationToken token = default) => Task.FromResult(Status());
+		}
+
+		private sealed class Report : IBandwidthReport
+		{
+			public void StatusChanged(BandwidthStatus bandwidthStatus) { }
+			public void Unblocked(long consumed) { }
+			public void Blocked(long consumed) { }
+			public void LimitReached(long consumed, int usage) { }
+			public void ApiRequest(string reason) { }
+			public void ApiResponse(string reason, BandwidthStatus bandwidthStatus) { }
+			public void ApiError(string reason, Exception exception) { }
+		}
+
+		[Fact]
+		public void AFreeUserIsWarnedAt50And80Percent_BlockedAt100_AndFreedAtTheReset()
+		{
+			var daily = new Daily();
+			var session = new Session();
+			var catalog = new Catalog();
+			catalog.Values["is premium"] = Valuable.Create(Bool.False);
+			var service = new BandwidthLimitService(daily, new BandwidthLogger(), session, new Report(), session, catalog);
+			var notices = new ConcurrentQueue<BandwidthNotificationData>();
+			var statuses = 0;
+			service.BandwidthNotification += (s, e) => { if (e.Value.NotificationType != BandwidthNotificationType.BandwidthProgress) notices.Enqueue(e.Value); };
+			service.BandwidthStatusChanged += (s, e) => Interlocked.Increment(ref statuses);
+
+			daily.Enable();
+			Assert.True(SpinWait.SpinUntil(() => statuses > 0, 5000));
+			session.Count(600, 0);
+			session.Count(850, 0);
+			daily.Consumed = 1000;
+			daily.ResetIn = TimeSpan.FromMilliseconds(200);
+			session.Count(1000, 0);
+			Assert.True(SpinWait.SpinUntil(() => notices.Any(n => n.NotificationType == BandwidthNotificationType.BandwidthBlocked), 5000));
+
+			daily.Consumed = 0;
+			Assert.True(SpinWait.SpinUntil(() => notices.Any(n => n.NotificationType == BandwidthNotificationType.BandwidthAvailable), 5000));
+			Assert.Equal(
+				new[] { (BandwidthNotificationType.Bandwidth, 50), (BandwidthNotificationType.Bandwidth, 80), (BandwidthNotificationType.BandwidthBlocked, 100), (BandwidthNotificationType.BandwidthAvailable, 0) },
+				notices.Select(n => (n.NotificationType, n.Usage)));
+			service.Dispose();
 		}
 	}
 }
