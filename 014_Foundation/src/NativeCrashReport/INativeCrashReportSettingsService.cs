@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 
 namespace Foundation.NativeCrashReport;
 
