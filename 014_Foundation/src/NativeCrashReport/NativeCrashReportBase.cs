@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.NativeCrashReport;
 using NLog;
 
