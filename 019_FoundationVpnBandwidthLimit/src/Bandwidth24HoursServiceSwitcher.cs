@@ -212,8 +212,8 @@ internal class Bandwidth24HoursServiceSwitcher : IBandwidth24HoursService, IDisp
                 // service is looked up again.
                 _currentService = _bandwidthServices.FirstOrDefault(IsSupported)!;
 
-                // A partner backend always counts against the limit, so it is turned on right away
-                // without waiting for the query below.
+                // A partner backend would count against the limit at once, without waiting for the
+                // query below; no state maps to it in this program (see ToVpnBackendMode).
                 if (_currentVpnBackendMode == VpnBackendMode.Partner)
                 {
                     SwitchBandwidthCountConfig(isEnabled: true);
