@@ -1,5 +1,8 @@
+using Foundation.Analytics.ConnectionAnalytics;
+using Foundation.Analytics.Filters;
 using Foundation.Analytics.GA;
 using Foundation.Analytics.GA.Appender;
+using Foundation.Analytics.GA.Filter;
 using Foundation.Analytics.Identification;
 using Foundation.Annotations;
 using Foundation.Common.Web;
@@ -9,7 +12,8 @@ namespace Foundation.Analytics
 {
 	/// <summary>
 	/// Registers the Google Analytics measurement client: hit factory, identification factory,
-	/// property trackers with their appenders and filters.
+	/// property trackers with their appenders and filters; with the tracking ability, also the
+	/// tracker of VPN connection starts and ends.
 	/// </summary>
 	public sealed class AnalyticsModule : ICompositionModule
 	{
@@ -33,6 +37,16 @@ namespace Foundation.Analytics
 			// Every hit carries the protocol version; the product adds its own appenders to the
 			// same collection.
 			registrar.AppendToSingletonCollection<IAnalyticsParametersAppender, ProtocolVersionAppender>();
+
+			// The first filter that decides wins: analytics switched off, then the daily cap.
+			registrar.AppendToSingletonCollection<IAnalyticsHitFilter, UserOptOutFilter>();
+			registrar.AppendToSingletonCollection<IAnalyticsHitFilter, EventsCapHitFilter>();
+
+			registrar.RegisterSingleton<IConnectionAnalyticsParameters, EmptyConnectionAnalyticsParameters>();
+			if (mEnableTrackingAbility)
+			{
+				registrar.AppendToSingletonCollection<IModuleScopeService, ConnectionAnalyticsTracker>();
+			}
 		}
 	}
 }

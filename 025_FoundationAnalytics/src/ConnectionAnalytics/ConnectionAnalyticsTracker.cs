@@ -6,15 +6,15 @@ using Foundation.Analytics.ConnectionAnalytics;
 using Foundation.Analytics.GA;
 using Foundation.Analytics.GA.Builder;
 using Foundation.Analytics.GA.Parameters;
-using Foundation.Analytics.GA.Values;
 using Foundation.Common;
 using Foundation.Common.Threading;
+using Foundation.Vpn;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
 using Foundation.Composition;
 using Foundation.Vpn.Sdk;
-using JetBrains.Annotations;
+using Foundation.Annotations;
 using NLog;
 
 namespace Foundation.Analytics.ConnectionAnalytics
@@ -237,7 +237,8 @@ namespace Foundation.Analytics.ConnectionAnalytics
             var duration = _connectionStopwatch.ElapsedMilliseconds;
             // Received and transmitted traffic are reported as separate custom metrics next to the
             // duration.
-            var (received, transmitted) = connectionInfo.GetStatistics();
+            var statistics = connectionInfo.GetStatistics();
+            var (received, transmitted) = (statistics.ReceivedBytes, statistics.TransmittedBytes);
 
             var sessionId = connectionInfo.SessionId;
             var hit = AnalyticsHitFactory.Event(ConnectionAnalyticsParameters.ConnectionCategoryName, ConnectionAnalyticsParameters.ConnectionEndActionName).EventLabel(sessionId)

@@ -11,7 +11,7 @@ using NLog;
 
 using EncodedStrings;
 using Protection;
-using Validation;
+using Guard = Foundation.Analytics.Guards.Guard;
 
 using Foundation.Common;
 using Foundation.Common.Data;

@@ -1,17 +1,28 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using Foundation.Analytics;
+using Foundation.Analytics.Filters;
 using Foundation.Analytics.GA;
 using Foundation.Analytics.GA.Appender;
 using Foundation.Analytics.GA.Builder;
 using Foundation.Analytics.GA.Filter;
 using Foundation.Analytics.GA.Parameters;
 using Foundation.Analytics.Identification;
+using Foundation.Common;
 using Foundation.Common.Data;
+using Foundation.Common.Data.Persistence;
 using Foundation.Common.Web;
+using Foundation.Composition;
+using Foundation.Vpn;
+using Foundation.Vpn.Sdk;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
 using Velbelor.Stubs.Backend;
 using Xunit;
 
@@ -37,6 +48,36 @@ namespace Velbelor.Tests.Analytics
 			public SinkChannelFactory(Uri address) => mAddress = address;
 
 			public HttpChannel Create(Uri baseAddress, ChannelParameters parameters) => new HttpChannel(mAddress, new HttpChannelMessageHandlerFactory(), parameters);
+		}
+
+		// The discovered Google Analytics settings; the first query waits until the test answers it.
+		private sealed class Discoverer : IServiceConfigurationDiscoverer<GoogleAnalyticsSettings>
+		{
+			public readonly TaskCompletionSource<GoogleAnalyticsSettings> Query = new TaskCompletionSource<GoogleAnalyticsSettings>();
+
+			public event EventHandler<ValueEventArgs<GoogleAnalyticsSettings>> ConfigurationChanged;
+
+			public GoogleAnalyticsSettings DefaultConfiguration => GoogleAnalyticsSettings.Default;
+
+			public Task<GoogleAnalyticsSettings> QueryConfigurationAsync(VpnLocation location, CancellationToken cancellationToken) => Query.Task;
+
+			public void Change(GoogleAnalyticsSettings settings) => ConfigurationChanged?.Invoke(this, new ValueEventArgs<GoogleAnalyticsSettings>(settings));
+		}
+
+		private sealed class Product : IProductInstance
+		{
+			public string FullImageName => "test.exe";
+			public string DisplayName => "Test";
+			public string PrimaryCanonicalName => "Test";
+			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
+			public string Brand => "Test";
+			public Version Version => new Version(1, 0);
+			public int Release => 1;
+			public string PackageId => "test";
+			public IValueProvider<string> Channel => null;
+			public IValueProvider<string> ServiceDiscoveryChannel => null;
+			public IValueProvider<string> Tag => null;
+			public IValueProvider<string> DeviceHash => null;
 		}
 
 		private sealed class FixedFilter : IAnalyticsHitFilter
@@ -72,7 +113,24 @@ namespace Velbelor.Tests.Analytics
 		[Fact]
 		public async Task TrackedEventIsPostedWithVersionTrackingIdAndClient()
 		{
-			await Tracker().Track(mHits.Event("Connection", "Connection Start").EventLabel("s 1").EventValue(5));
+			var discoverer = new Discoverer();
+			discoverer.Query.SetResult(new GoogleAnalyticsSettings { IsEnabled = true, MaxEventsCap = 100 });
+			IServiceRegistry registry = new ServiceRegistryBuilder(new Product()).Initialize().RegisterBasicServices()
+				.RegisterRootDataContainer(new MemoryDataContainer())
+				.AddToRegistry(new AnalyticsModule(enableTrackingAbility: false))
+				.AddToRegistry(ServiceModule.Create(r =>
+				{
+					r.RegisterInstance<IServiceConfigurationDiscoverer<GoogleAnalyticsSettings>>(discoverer);
+					r.RegisterInstance<IHttpChannelFactory>(new SinkChannelFactory(new Uri(mServer.BaseAddress, "ga/")));
+				}))
+				.Build();
+			var parameters = GoogleAnalyticsParameters.Create("UA-1", registry.GetInstance<IAnalyticsIdentificationFactory>().Client(ClientId));
+			// Until the discovered settings switch analytics on, hits are denied.
+			var optOut = registry.GetInstance<IReadOnlyCollection<IAnalyticsHitFilter>>().OfType<UserOptOutFilter>().Single();
+			Assert.True(SpinWait.SpinUntil(() => optOut.Apply(null) == AnalyticsHitFilterResult.Ignore, 5000));
+
+			var hit = registry.GetInstance<IAnalyticsHitFactory>().Event("Connection", "Connection Start").EventLabel("s 1").EventValue(5);
+			await registry.GetInstance<IPropertyTrackerFactory>().Create(parameters).Track(hit);
 
 			var post = Assert.Single(Posted()).Split('\n');
 			Assert.Equal("/ga/hits", post[0]);
@@ -129,6 +187,40 @@ namespace Velbelor.Tests.Analytics
 			var trackers = new PropertyTrackerFactory(new IAnalyticsParametersAppender[0], new IAnalyticsHitFilter[0], new SinkChannelFactory(mServer.BaseAddress));
 			Assert.Same(trackers.Create("UA-1", mIds.User("Ann")), trackers.Create("ua-1", mIds.User("ANN")));
 			Assert.NotSame(trackers.Create("UA-1", mIds.User("Ann")), trackers.Create("UA-2", mIds.User("Ann")));
+		}
+
+		[Fact]
+		public void EventsCapDeniesPastTheDailyCapAndKeepsTheCountAcrossRestarts()
+		{
+			var container = new MemoryDataContainer();
+			var discoverer = new Discoverer();
+			discoverer.Query.SetResult(new GoogleAnalyticsSettings { IsEnabled = true, MaxEventsCap = 2 });
+			var filter = new EventsCapHitFilter(discoverer, container);
+			Assert.Equal(AnalyticsHitFilterResult.Ignore, filter.Apply(null));
+			Assert.Equal(AnalyticsHitFilterResult.Ignore, filter.Apply(null));
+			Assert.Equal(AnalyticsHitFilterResult.Deny, filter.Apply(null));
+			Assert.Equal(AnalyticsHitFilterResult.Deny, new EventsCapHitFilter(discoverer, container).Apply(null));
+
+			// A day after the period started the count starts again; a cap of 0 sets no limit.
+			container.CreateValuable(EncodedStrings.StringTable.Get(1184), DateTimeOffset.MinValue).Value = DateTimeOffset.UtcNow.AddDays(-1);
+			filter = new EventsCapHitFilter(discoverer, container);
+			Assert.Equal(AnalyticsHitFilterResult.Ignore, filter.Apply(null));
+			Assert.Equal(AnalyticsHitFilterResult.Ignore, filter.Apply(null));
+			Assert.Equal(AnalyticsHitFilterResult.Deny, filter.Apply(null));
+			discoverer.Change(new GoogleAnalyticsSettings { IsEnabled = true, MaxEventsCap = 0 });
+			Assert.Equal(AnalyticsHitFilterResult.Ignore, filter.Apply(null));
+		}
+
+		[Fact]
+		public void OptOutDeniesWhileTheSettingsSwitchAnalyticsOff()
+		{
+			var discoverer = new Discoverer();
+			var filter = new UserOptOutFilter(discoverer);
+			Assert.Equal(AnalyticsHitFilterResult.Deny, filter.Apply(null));
+			discoverer.Change(new GoogleAnalyticsSettings { IsEnabled = true });
+			Assert.Equal(AnalyticsHitFilterResult.Ignore, filter.Apply(null));
+			discoverer.Change(new GoogleAnalyticsSettings { IsEnabled = false });
+			Assert.Equal(AnalyticsHitFilterResult.Deny, filter.Apply(null));
 		}
 	}
 }

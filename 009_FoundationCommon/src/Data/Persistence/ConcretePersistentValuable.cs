@@ -97,8 +97,9 @@ namespace Foundation.Common.Data.Persistence
             {
                 lock(this.SyncRoot)
                 {
-                    // Setting the value already cached writes nothing and raises no event.
-                    if(this.ValueComparer.Equals(this.m_CachedValue, value))
+                    // Setting the value already held writes nothing and raises no event; the
+                    // stored value is loaded first, so default(T) replaces a stored value.
+                    if(this.ValueComparer.Equals(this.Value, value))
                     {
                         return;
                     }

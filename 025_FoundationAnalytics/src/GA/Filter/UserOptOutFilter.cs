@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using Foundation.Analytics.GA.Builder;
+using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
@@ -41,7 +43,7 @@ namespace Foundation.Analytics.GA.Filter
             // settings arrive.
             isEnabled = GoogleAnalyticsSettings.Default.IsEnabled;
 
-            settingsDiscoverer = discoverer.AssertNotNull(nameof(discoverer));
+            settingsDiscoverer = discoverer.NotNull(nameof(discoverer));
             // Subscribing before the initial query means a change raised while the query is in
             // flight is still applied.
             settingsDiscoverer.ConfigurationChanged += HandleSettingsUpdated;
@@ -59,7 +61,7 @@ namespace Foundation.Analytics.GA.Filter
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void HandleSettingsUpdated(object sender, ValueEventArgs<GoogleAnalyticsSettings> evt)
         {
-            evt.AssertNotNull(nameof(evt));
+            evt.NotNull(nameof(evt));
 
             Logger.Trace(CultureInfo.InvariantCulture,
                 "Handle settings updated (updated: {0}) ({1}).", nameof(UserOptOutFilter), nameof(HandleSettingsUpdated), evt.Value.IsEnabled);
