@@ -21,9 +21,29 @@ namespace Foundation.Vpn
 
         public long TotalBytes => ReceivedBytes + TransmittedBytes;
 
+        /// <summary>
+        /// The bytes counted since <paramref name="right" /> was taken; none taken yet (null) counts as zero.
+        /// </summary>
+        public static VpnConnectionCounters operator -(VpnConnectionCounters left, VpnConnectionCounters right) =>
+            new VpnConnectionCounters(left.ReceivedBytes - (right?.ReceivedBytes ?? 0), left.TransmittedBytes - (right?.TransmittedBytes ?? 0));
+
+        public void Deconstruct(out long receivedBytes, out long transmittedBytes)
+        {
+            receivedBytes = ReceivedBytes;
+            transmittedBytes = TransmittedBytes;
+        }
+
         public static bool operator ==(VpnConnectionCounters left, VpnConnectionCounters right) => Equals(left, right);
 
         public static bool operator !=(VpnConnectionCounters left, VpnConnectionCounters right) => !Equals(left, right);
+
+        /// <summary>
+        /// Lower when either count is lower, as after the engine reset its counters.
+        /// </summary>
+        public static bool operator <(VpnConnectionCounters left, VpnConnectionCounters right) =>
+            left.ReceivedBytes < right.ReceivedBytes || left.TransmittedBytes < right.TransmittedBytes;
+
+        public static bool operator >(VpnConnectionCounters left, VpnConnectionCounters right) => right < left;
 
         public bool Equals(VpnConnectionCounters other) =>
             other is not null && ReceivedBytes == other.ReceivedBytes && TransmittedBytes == other.TransmittedBytes;
