@@ -84,6 +84,11 @@ namespace Velbelor.Stubs.Backend
 		public long DailyLimitBytes { get; set; } = 500L * 1024 * 1024;
 
 		/// <summary>
+		/// Service discovery is answered with an HTTP error status instead of its sections.
+		/// </summary>
+		public bool DiscoveryFails { get; set; }
+
+		/// <summary>
 		/// The resources of the discovery sections the stand-in answers, by section key.
 		/// </summary>
 		public ConcurrentDictionary<string, JToken> DiscoverySections { get; } = new ConcurrentDictionary<string, JToken>
@@ -200,6 +205,7 @@ namespace Velbelor.Stubs.Backend
 			}
 			if (request.HttpMethod == "POST" && path == "/api/v2/discover/vpn/content")
 			{
+				if (DiscoveryFails) { context.Response.StatusCode = 503; return; }
 				// The names of a section's parameters and resources are the client's hidden strings;
 				// the stand-in asks the same stand-in table the client does.
 				var sections = new JObject();

@@ -244,10 +244,15 @@ namespace Foundation.Common.Data.Fusion
             // nested field then stores its own clone into that copy, so this Ret returns the copy.
             GetCloneMethodGenerator().Emit(OpCodes.Ret);
 
-            // Ensure storing static properties works.
-            _throwingStaticConstructorGenerator?.Emit(OpCodes.Ret);
-            // Without default values no constructor is defined, and TypeBuilder supplies a public
-            // parameterless one.
+            // Ensure storing static properties works. TypeBuilder supplies no parameterless
+            // constructor once a type initializer is defined, so one is defined here then.
+            if(_throwingStaticConstructorGenerator != null)
+            {
+                _throwingStaticConstructorGenerator.Emit(OpCodes.Ret);
+                GetDefaultConstructorGenerator();
+            }
+            // Without default values or codecs no constructor is defined, and TypeBuilder supplies
+            // a public parameterless one.
             _copyConstructorGenerator?.Emit(OpCodes.Ret);
 
             // Nested contracts are sealed by the code that SealNestedContracts appended before
