@@ -1,0 +1,57 @@
+using Foundation.Annotations;
+using Foundation.Common;
+using Foundation.Common.Data;
+using Foundation.Composition;
+using Foundation.Vpn.Commands;
+using Foundation.Vpn.Commands.Internal;
+using Foundation.Vpn.Common;
+using Foundation.Vpn.Hydra;
+using Foundation.Vpn.Internal;
+using Foundation.Vpn.Networking;
+using Foundation.Vpn.Sdk;
+
+namespace Foundation.Vpn
+{
+	/// <summary>
+	/// The VPN services of the product (what VpnComponent and HydraModule compose): the session
+	/// events and network state, the commands and the session manager, the hydra protocol, and the
+	/// shared values they read, at their defaults unless the product registered its own.
+	/// </summary>
+	public sealed class VpnModule : IServiceModule
+	{
+		public void Register(IServiceRegistrar registrar)
+		{
+			Check.NotNull(registrar, nameof(registrar));
+
+			if (registrar is IValueProviderRegistrar values)
+			{
+				values.Register(ValueKeys.VpnState.IsTrafficDiverted, Valuable.Create(Bool.False));
+				values.Register(VpnValueProviderKeys.VirtualLocation, Valuable.Create(VpnLocation.Default.Code));
+				values.Register(CommandCatalog.Vpn.VpnProtocol, Valuable.Create(HydraProtocol.ProtocolName));
+				values.Register(VpnConstants.VpnValueKeys.Success, Valuable.Create(Bool.False));
+				values.Register(KnownValues.KillSwitchEnabled, Valuable.Create(Bool.False));
+				values.Register(KnownValues.NetworkInterfaceName, Valuable.Create(string.Empty));
+				values.Register(typeof(TunnelSession<>).GetKeyName("sessionTerminationReason"), Valuable.Create<Reason>(null));
+			}
+
+			// One TunnelStateManager serves the session events and the network state.
+			registrar.RegisterSingleton(new[] { typeof(INetworkStateAwareness), typeof(IVpnSessionEvents), typeof(INotifyVpnSessionEvents) }, typeof(TunnelStateManager));
+			registrar.AppendContainerScopeService<TrafficDivertedValuableUpdateService>();
+			registrar.AppendContainerScopeService<VpnSessionIdTrackingService>();
+			registrar.RegisterSingleton<IVpnSessionStatistics, VpnSessionStatistics>();
+			registrar.RegisterSingleton<ILastConnectionInfoService, LastConnectionInfoService>();
+			registrar.RegisterSingleton<ICurrentConnectionInfoService, CurrentConnectionInfoService>();
+			registrar.RegisterSingleton(new[] { typeof(INetworkAdapterInfoService), typeof(ITunnelConnectionInfo) }, typeof(NetworkAdapterInfoService));
+			registrar.RegisterSingleton(new[] { typeof(Foundation.Common.Networking.ISocketFactory), typeof(ISocketFactoryRegistrar) }, typeof(SocketFactoryRegistry));
+
+			registrar.RegisterSingleton<IVpnConnectCommand, VpnConnectCommand>();
+			registrar.RegisterSingleton<IVpnDisconnectCommand, VpnDisconnectCommand>();
+			registrar.RegisterSingleton<Commands.IVpnReconnectCommand, VpnReconnectCommand>();
+			registrar.RegisterSingleton<IVpnConnectionConfigurator, VpnConnectionConfigurator>();
+			registrar.RegisterSingleton<IVpnPlatformOptionsProvider, VpnPlatformOptionsProvider>();
+
+			registrar.AppendToSingletonCollection<IVpnProtocol, HydraProtocol>();
+			registrar.RegisterSingleton<IHydraConfigurationFactory, HydraConfigurationFactory>();
+		}
+	}
+}
