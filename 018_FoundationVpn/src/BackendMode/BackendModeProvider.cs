@@ -83,7 +83,7 @@ namespace Foundation.Vpn.BackendMode
             // Partner or None.
             var backendMode = VpnBackendModeState.None;
 
-            if (e.Value.BackendMode == VpnBackendMode.Partner)
+            if (e.Value.BackendMode == Foundation.Vpn.VpnBackendMode.Partner)
             {
                 try
                 {
@@ -94,9 +94,9 @@ namespace Foundation.Vpn.BackendMode
 
                     Logger.Info($"Received {KnownValues.BackendMode} value {serverVersionInfo}");
 
-                    // Only a server reporting type Server counts as partner; any other reported
+                    // Only a server reporting the unified type counts as partner; any other reported
                     // type is treated as consumer.
-                    backendMode = serverVersionInfo.Type == ServerVersionInfo.ServerType.Server
+                    backendMode = serverVersionInfo.Type == ServerType.Unified
                         ? VpnBackendModeState.Partner
                         : VpnBackendModeState.Consumer;
                 }
@@ -113,7 +113,7 @@ namespace Foundation.Vpn.BackendMode
                     Logger.Error(ex);
                 }
             }
-            else if (e.Value.BackendMode == VpnBackendMode.None)
+            else if (e.Value.BackendMode == Foundation.Vpn.VpnBackendMode.Consumer)
             {
                 backendMode = VpnBackendModeState.Consumer;
             }

@@ -14,6 +14,7 @@ using Foundation.Sdk;
 using Foundation.Vpn.Sdk;
 using Foundation.Common.Tracking;
 using Foundation.Vpn.Diagnostics;
+using Foundation.Vpn.Common;
 using Foundation.Vpn.Reporting;
 using Foundation.Vpn.Reporting.Events;
 using NLog;
@@ -119,7 +120,7 @@ namespace Foundation.Vpn.Internal
         {
             _activeConnection?.Dispose();
 
-            _taskQueueAsyncDisposable.TryDispose();
+            Disposable.TryDispose(_taskQueueAsyncDisposable);
             _report.Dispose();
         }
 
@@ -180,9 +181,7 @@ namespace Foundation.Vpn.Internal
             var connectionAttemptInfo = await _protocol.CreateConnectionAttemptAsync(attemptId, options, reason)
                 .ConfigureAwait(false);
 
-            var attemptedAdapters = connectionAttemptInfo.NetworkAdapter == NetworkAdapter.EmptyAdapter
-                ? Array.Empty<NetworkAdapter>()
-                : new[] { connectionAttemptInfo.NetworkAdapter };
+            var attemptedAdapters = connectionAttemptInfo.NetworkAdapters.ToArray();
             connectionStartReport
                 .WithSupportedAdapters(attemptedAdapters.ToReadOnlyCollection());
 

@@ -8,6 +8,7 @@ namespace Foundation.Vpn.Internal
     using Foundation.Common.Tracking;
     using Foundation.Vpn.Diagnostics;
     using Foundation.Vpn.Reporting;
+    using Foundation.Vpn.Common;
     using NLog;
     using System;
     using System.Collections.Generic;
@@ -18,7 +19,7 @@ namespace Foundation.Vpn.Internal
     /// <summary>
     /// The VPN session manager that manages VPN connection status.
     /// </summary>
-    internal sealed class VpnSessionManager : IVpnSessionManager
+    internal sealed class VpnSessionManager : IVpnSessionManager, IVpnStateInfo, IAsyncDisposable, IDisposable
     {
         private static readonly ILogger _Logger = LogManager.GetCurrentClassLogger();
 
@@ -124,7 +125,7 @@ namespace Foundation.Vpn.Internal
         public void Dispose()
         {
             _VpnSession?.Dispose();
-            _VpnSessionDisposable.TryDispose();
+            Disposable.TryDispose(_VpnSessionDisposable);
         }
 
         #region Methods

@@ -45,9 +45,6 @@ namespace Foundation.Vpn
 
         public static bool operator >(VpnConnectionCounters left, VpnConnectionCounters right) => right < left;
 
-        public static VpnConnectionCounters operator -(VpnConnectionCounters left, VpnConnectionCounters right) =>
-            new VpnConnectionCounters(left.ReceivedBytes - right.ReceivedBytes, left.TransmittedBytes - right.TransmittedBytes);
-
         public bool Equals(VpnConnectionCounters other) =>
             other is not null && ReceivedBytes == other.ReceivedBytes && TransmittedBytes == other.TransmittedBytes;
 
