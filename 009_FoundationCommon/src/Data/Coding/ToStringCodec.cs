@@ -77,6 +77,8 @@ namespace Foundation.Common.Data.Coding
         /// </summary>
         object? ICodec<IFormattable, object>.Encode(IFormattable? value)
         {
+            // As in Encode(object): an unset value stays null rather than failing the conversion.
+            if (value == null) return null;
             return base.Encode(Encode(value));
         }
 

@@ -246,9 +246,10 @@ namespace Foundation.Common.Data.Fusion
 
             // Ensure storing static properties works.
             _throwingStaticConstructorGenerator?.Emit(OpCodes.Ret);
-            // Without default values no constructor is defined, and TypeBuilder supplies a public
-            // parameterless one.
-            _copyConstructorGenerator?.Emit(OpCodes.Ret);
+            // The public parameterless constructor is always defined here: TypeBuilder supplies
+            // one only when no constructor at all is defined, and under Mono the static
+            // constructor of a contract with codecs counts as one.
+            GetDefaultConstructorGenerator().Emit(OpCodes.Ret);
 
             // Nested contracts are sealed by the code that SealNestedContracts appended before
             // this point, so this instance's flag is set last.

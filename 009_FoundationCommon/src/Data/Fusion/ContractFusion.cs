@@ -274,9 +274,10 @@ namespace Foundation.Common.Data.Fusion
                         if (propertyType.IsInterface)
                             return ValidateContractInterface(propertyType, true, property.CanWrite, throwIfError) && property.CanRead;
 
-                        // DynamicBag and well-known system types are accepted as they are, then
-                        // fall through to the read and write check.
-                        if (propertyType != TypeCache.DynamicBag && !propertyType.IsWellKnownSystemType())
+                        // DynamicBag, well-known system types and properties written through a
+                        // codec ([ToString], ...) are accepted, then fall through to the read and
+                        // write check.
+                        if (propertyType != TypeCache.DynamicBag && !propertyType.IsWellKnownSystemType() && !property.IsDefined(typeof(Declarative.CodecAttribute), true))
                         {
                             if (!throwIfError)
                             {

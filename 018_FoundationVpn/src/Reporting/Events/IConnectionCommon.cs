@@ -137,6 +137,7 @@ namespace Foundation.Vpn.Reporting.Events {
         string ServerName { get; set; }
     }
 
+    [EventMetadata("connection_start", "vpn")]
     public interface IConnectionStart : IMetaEvent<IConnectionStart>, ICloneable<IConnectionStart>, ISerializable, IConnectionEvent {
         [ToUnixTime(Kind = UnixTimeKind.Milliseconds)]
         TimeSpan Duration { get; set; }
@@ -148,6 +149,7 @@ namespace Foundation.Vpn.Reporting.Events {
     /// <summary>
     /// Detailed variant adds per-step connection details to the start event.
     /// </summary>
+    [EventMetadata("connection_start_detailed", "vpn")]
     public interface IConnectionStartDetailed : IMetaEvent<IConnectionStartDetailed>, ICloneable<IConnectionStartDetailed>, ISerializable, IConnectionStart, IDetailedConnectionEvent {
         IContractCollection<IConnectionDetails> Details { get; }
     }

@@ -6,7 +6,9 @@ namespace Foundation.Vpn.Reporting.Events {
     using Foundation.Common.Data.Coding;
     using Foundation.Common.Data.Declarative;
     using Foundation.Common.Tracking;
+    using Foundation.Common.Tracking.Declarative;
 
+    [EventMetadata("connection_end", "vpn")]
     public interface IConnectionEnd : IMetaEvent<IConnectionEnd>, ICloneable<IConnectionEnd>, ISerializable, IConnectionEvent {
         [ToUnixTime(Kind = UnixTimeKind.Milliseconds)]
         TimeSpan Duration { get; set; }
@@ -18,6 +20,7 @@ namespace Foundation.Vpn.Reporting.Events {
     /// Unlike IConnectionEnd this extends IDetailedConnectionEvent, so it also carries notes and
     /// network availability.
     /// </summary>
+    [EventMetadata("connection_end_detailed", "vpn")]
     public interface IConnectionEndDetailed : IMetaEvent<IConnectionEndDetailed>, ICloneable<IConnectionEndDetailed>, ISerializable, IDetailedConnectionEvent {
         [ToUnixTime(Kind = UnixTimeKind.Milliseconds)]
         TimeSpan Duration { get; set; }
