@@ -244,16 +244,12 @@ namespace Foundation.Common.Data.Fusion
             // nested field then stores its own clone into that copy, so this Ret returns the copy.
             GetCloneMethodGenerator().Emit(OpCodes.Ret);
 
-            // Ensure storing static properties works. TypeBuilder supplies no parameterless
-            // constructor once a type initializer is defined, so one is defined here then.
-            if(_throwingStaticConstructorGenerator != null)
-            {
-                _throwingStaticConstructorGenerator.Emit(OpCodes.Ret);
-                GetDefaultConstructorGenerator();
-            }
-            // Without default values or codecs no constructor is defined, and TypeBuilder supplies
-            // a public parameterless one.
-            _copyConstructorGenerator?.Emit(OpCodes.Ret);
+            // Ensure storing static properties works.
+            _throwingStaticConstructorGenerator?.Emit(OpCodes.Ret);
+            // The public parameterless constructor is always defined here: TypeBuilder supplies
+            // one only when no constructor at all is defined, and under Mono the static
+            // constructor of a contract with codecs counts as one.
+            GetDefaultConstructorGenerator().Emit(OpCodes.Ret);
 
             // Nested contracts are sealed by the code that SealNestedContracts appended before
             // this point, so this instance's flag is set last.
