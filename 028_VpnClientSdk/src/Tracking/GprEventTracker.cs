@@ -179,7 +179,7 @@ namespace Velbelor.Windows.Sdk.Tracking
                 MaxIdleTime = MaxIdleTime
             };
 
-            _httpChannel = new HttpChannel(_endpointSwitch.Value, parameters);
+            _httpChannel = new HttpChannel(_endpointSwitch.Value, new HttpChannelMessageHandlerFactory(), parameters);
             _eventBacklog = new EventBacklog(policy, _httpChannel, IsTrafficDiverted, storage, adapterFactory,
                 eventSerializer);
             _eventBacklog.EndpointFailed += HandleEndpointFailed;
