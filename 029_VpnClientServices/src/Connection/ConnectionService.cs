@@ -97,7 +97,7 @@ namespace Velbelor.Windows.Services.Connection
 
                 return ConnectionAttemptResult.VpnFailure;
             }
-            catch (Foundation.Vpn.Common.VpnAdapterException ex)
+            catch (Foundation.Vpn.VpnAdapterException ex)
             {
                 Logger.Error(ex, CultureInfo.InvariantCulture, "{0}: Failed to start VPN connection due to adapter failure.", nameof(Start));
                 return ConnectionAttemptResult.AdapterFailure;
