@@ -1,11 +1,18 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
+using Foundation.Common;
 using Foundation.Common.Interop;
+using Foundation.Vpn;
+using Foundation.Vpn.Networking;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.Update;
 using Velbelor.Windows.Rpc;
 using Velbelor.Windows.Sdk;
 using Velbelor.Windows.Sdk.Management;
+using Velbelor.Windows.Services.Updater;
 using Xunit;
 
 namespace Velbelor.Tests.ClientSdk
@@ -54,6 +61,25 @@ namespace Velbelor.Tests.ClientSdk
 			}
 		}
 
+		[Fact]
+		public async Task The_update_check_asks_the_service_to_run_the_updater_with_the_discovered_thumbprints()
+		{
+			var channel = new Channel();
+			var updates = new Updates { Configuration = new UpdateAppConfiguration { Thumbprints = new[] { "AAAA", "BBBB" } } };
+			using( var management = new ServiceManagement( new Communication( channel ), new Launcher( true ) ) )
+			{
+				var updater = new UpdaterService( new Network(), updates, management );
+				await updater.StartUpdater( false );
+				Assert.Equal( new[] { "AAAA", "BBBB" }, channel.Thumbprints.OrderBy( x => x ) );
+
+				// Without an answer from discovery the default list (none) goes; the service's refusal stays in the service.
+				updates.Configuration = null;
+				channel.Fault = new FaultException<GenericFault>( new GenericFault { Type = nameof( UnauthorizedAccessException ), Message = "unsigned" } );
+				await updater.StartUpdater( false );
+				Assert.Empty( channel.Thumbprints );
+			}
+		}
+
 		private sealed class Channel : IManagementChannel
 		{
 			public int Calls;
@@ -65,7 +91,27 @@ namespace Velbelor.Tests.ClientSdk
 				return Fault != null ? Task.FromException<LaunchHydraResult>( Fault ) : Task.FromResult( new LaunchHydraResult { EventName = "ev" + clientProcessId } );
 			}
 
-			public Task<int> LaunchUpdater( bool waitForExit, string[] thumbprints ) => Task.FromResult( 0 );
+			public string[] Thumbprints;
+
+			public Task<int> LaunchUpdater( bool waitForExit, string[] thumbprints )
+			{
+				Thumbprints = thumbprints;
+				return Fault != null ? Task.FromException<int>( Fault ) : Task.FromResult( 0 );
+			}
+		}
+
+		private sealed class Updates : IServiceConfigurationDiscoverer<UpdateAppConfiguration>
+		{
+			public UpdateAppConfiguration Configuration;
+			public event EventHandler<ValueEventArgs<UpdateAppConfiguration>> ConfigurationChanged { add { } remove { } }
+			public UpdateAppConfiguration DefaultConfiguration => UpdateAppConfiguration.Default;
+			public Task<UpdateAppConfiguration> QueryConfigurationAsync( VpnLocation location, System.Threading.CancellationToken token ) => Configuration != null ? Task.FromResult( Configuration ) : throw new IOException( "no discovery" );
+		}
+
+		private sealed class Network : INetworkStateAwareness
+		{
+			public event ValueEventHandler<bool> IsTrafficDivertedChanged { add { } remove { } }
+			public bool IsTrafficDiverted => false;
 		}
 
 		private sealed class Communication : IServiceCommunication
