@@ -9,6 +9,7 @@ using Velbelor.Windows.Interface.LaunchStrategy;
 using Velbelor.Windows.Interface.Trial;
 using Velbelor.Windows.Interface.ViewModels;
 using Velbelor.Windows.Interface.Views;
+using Velbelor.Windows.Interface.Views.Dialogs;
 using Velbelor.Windows.Services.ApplicationSettings;
 using Velbelor.Windows.Services.PrivacyPolicyUpdate;
 
@@ -31,6 +32,20 @@ namespace Velbelor.Windows.Interface
             containerRegistry.RegisterForNavigation<MenuView>();
             containerRegistry.RegisterForNavigation<OnboardingView>();
             containerRegistry.RegisterForNavigation<PrivacyPolicyUpdateView>();
+            containerRegistry.RegisterForNavigation<OptInView>();
+            containerRegistry.RegisterForNavigation<SelectVirtualLocationView>();
+            containerRegistry.RegisterForNavigation<SubscriptionView>();
+            containerRegistry.RegisterForNavigation<SettingsView>();
+            containerRegistry.RegisterForNavigation<ExcludeDomainsView>();
+            containerRegistry.RegisterForNavigation<AboutView>();
+            containerRegistry.RegisterForNavigation<ContactUsView>();
+            // Dialogs are navigated to in the dialog region by DialogService.Show<T>.
+            containerRegistry.RegisterForNavigation<BandwidthLimitDialog>();
+            containerRegistry.RegisterForNavigation<EmailVerificationDialog>();
+            containerRegistry.RegisterForNavigation<ReconnectDialog>();
+            containerRegistry.RegisterForNavigation<SecondOptinDialog>();
+            containerRegistry.RegisterForNavigation<SignInDialog>();
+            containerRegistry.RegisterForNavigation<SignOutDialog>();
 
             containerRegistry.RegisterSingleton<ITrialController, TrialController>();
 

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows;
 using System.Windows.Input;
+using Velbelor.Windows.Interface.Tracking;
 using Forms = System.Windows.Forms;
 
 namespace Velbelor.Windows.Interface.Controls
@@ -24,8 +25,8 @@ namespace Velbelor.Windows.Interface.Controls
 			mIcon.Click += ( s, e ) => Execute( ClickCommand );
 			mIcon.ContextMenu = new Forms.ContextMenu( new[]
 			{
-				new Forms.MenuItem( "Menu", ( s, e ) => Execute( MenuCommand ) ),
-				new Forms.MenuItem( "Exit", ( s, e ) => Execute( ExitCommand ) )
+				new Forms.MenuItem( "Menu", ( s, e ) => Execute( MenuCommand, "Menu" ) ),
+				new Forms.MenuItem( "Exit", ( s, e ) => Execute( ExitCommand, "Exit" ) )
 			} );
 			Dispatcher.ShutdownStarted += ( s, e ) => mIcon.Dispose();
 		}
@@ -47,10 +48,12 @@ namespace Velbelor.Windows.Interface.Controls
 			if( info != null ) ((TrayIcon)d).mIcon.Icon = new Icon( info.Stream );
 		}
 
-		void Execute( ICommand command )
+		void Execute( ICommand command, string action = null )
 		{
-			// The menu commands take the click's description; none is sent from the tray.
-			if( command?.CanExecute( null ) == true ) command.Execute( null );
+			// The menu commands take the click's description (the menu view is navigated to with its
+			// action); the icon click takes none.
+			var description = action == null ? null : new UIEventDescription { Action = action, Placement = "Tray" };
+			if( command?.CanExecute( description ) == true ) command.Execute( description );
 		}
 	}
 }
