@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Analytics;
+using Foundation.Analytics.ConnectionAnalytics;
 using Foundation.Analytics.Filters;
 using Foundation.Analytics.GA;
 using Foundation.Analytics.GA.Appender;
@@ -78,6 +79,39 @@ namespace Velbelor.Tests.Analytics
 			public IValueProvider<string> ServiceDiscoveryChannel => null;
 			public IValueProvider<string> Tag => null;
 			public IValueProvider<string> DeviceHash => null;
+		}
+
+		private sealed class Sessions : IVpnSessionEvents
+		{
+			public event EventHandler<ValueEventArgs<IVpnConnectionInfo>> SessionStarted;
+			public event EventHandler<ValueEventArgs<IVpnConnectionInfo>> SessionRestarted;
+			public event EventHandler<ValueEventArgs<IVpnConnectionInfo>> SessionEnded;
+			public event EventHandler<ValueEventArgs<IVpnConnectionInfo>> ConnectionBroken;
+			public event EventHandler<ValueEventArgs<Reason>> SessionAutoTerminated;
+			public event EventHandler<FailedToConnectEventArgs> FailedToConnect;
+
+			public void Start(IVpnConnectionInfo info) => SessionStarted?.Invoke(this, new ValueEventArgs<IVpnConnectionInfo>(info));
+
+			public void End(IVpnConnectionInfo info) => SessionEnded?.Invoke(this, new ValueEventArgs<IVpnConnectionInfo>(info));
+		}
+
+		private sealed class Connection : IVpnConnectionInfo
+		{
+			public VpnBackendMode BackendMode => default;
+			public string ProtocolVersion => null;
+			public string Protocol => null;
+			public Guid SessionId => ClientId;
+			public Guid AttemptId => default;
+			public VpnLocation VirtualLocation => null;
+			public global::Foundation.Common.Networking.NetworkInterfaceIndex PrimaryNetworkAdapterId => default;
+			public global::Foundation.Common.Networking.NetworkInterfaceIndex VirtualNetworkAdapterId => default;
+			public IPEndPoint ServerEndPoint => null;
+			public IPAddress RemoteAddress => null;
+			public bool EnableBypassDomains => false;
+			public bool EnableRouteDomains => false;
+			public NetworkCredential Credentials => null;
+			public string ServerName => null;
+			public VpnConnectionCounters GetStatistics() => new VpnConnectionCounters(100, 50);
 		}
 
 		private sealed class FixedFilter : IAnalyticsHitFilter
@@ -221,6 +255,24 @@ namespace Velbelor.Tests.Analytics
 			Assert.Equal(AnalyticsHitFilterResult.Ignore, filter.Apply(null));
 			discoverer.Change(new GoogleAnalyticsSettings { IsEnabled = false });
 			Assert.Equal(AnalyticsHitFilterResult.Deny, filter.Apply(null));
+		}
+
+		[Fact]
+		public void ConnectionTrackerSendsSessionStartAndEndWithDurationAndTraffic()
+		{
+			var sessions = new Sessions();
+			var trackers = new PropertyTrackerFactory(new IAnalyticsParametersAppender[] { new ProtocolVersionAppender() }, new IAnalyticsHitFilter[0], new SinkChannelFactory(new Uri(mServer.BaseAddress, "ga/")));
+			var tracker = new ConnectionAnalyticsTracker(GoogleAnalyticsParameters.Create("UA-1", mIds.Client(ClientId)), new EmptyConnectionAnalyticsParameters(mIds), mHits, new Discoverer(), trackers, new Product(), sessions);
+			tracker.Initialize();
+
+			sessions.Start(new Connection());
+			sessions.End(new Connection());
+
+			Assert.True(SpinWait.SpinUntil(() => Posted().Length == 2, 5000));
+			var posts = Posted().Select(p => p.Split('\n')[1].Split('&').ToHashSet()).ToArray();
+			Assert.Subset(posts[0], new[] { "ec=Connection", "ea=Connection+Start", "el=" + ClientId }.ToHashSet());
+			Assert.Subset(posts[1], new[] { "ea=Connection+End", "el=" + ClientId, "cm2=100", "cm3=50" }.ToHashSet());
+			Assert.Contains(posts[1], f => f.StartsWith("cm1="));
 		}
 	}
 }
