@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using Foundation.Composition;
 using Foundation.Vpn.ServiceDiscovery.NativeCrashReport;
-using Foundation.Vpn;
 using Foundation.Vpn.ServiceDiscovery;
 using System.Threading.Tasks;
 using Foundation.Common;
