@@ -45,8 +45,13 @@ namespace Velbelor.Tests.Vpn
 		public async Task VirtualLocationsComeFromTheBackendAndThenFromTheCache()
 		{
 			var discoverer = Registry().GetInstance<IServiceConfigurationDiscoverer<VirtualLocationsSettings>>();
+			var told = new TaskCompletionSource<VirtualLocationsSettings>();
+			discoverer.ConfigurationChanged += ( s, e ) => told.TrySetResult( e.Value );
 
 			var first = await discoverer.QueryConfigurationAsync( VpnLocation.Any, CancellationToken.None );
+			// The arrived sections are told to the discoverers too.
+			Assert.Same( told.Task, await Task.WhenAny( told.Task, Task.Delay( 5000 ) ) );
+			Assert.Equal( "us", told.Task.Result.Locations.First().Code );
 			mServer.DiscoverySections["virtual_locations"] = JToken.Parse( "{'location_list':[{'code':'fr','available':true}]}" );
 			var second = await discoverer.QueryConfigurationAsync( VpnLocation.Any, CancellationToken.None );
 
