@@ -149,7 +149,7 @@ namespace Foundation.Common
         {
             // Detail takes part here, so reasons that differ only in Detail are unequal under the
             // default comparison.
-            return (this == other || (other != null && EqualityContract == other.EqualityContract && EqualityComparer<string>.Default.Equals(_name, other._name) && EqualityComparer<ReasonTrigger>.Default.Equals(_trigger, other._trigger) && EqualityComparer<string>.Default.Equals(_detail, other._detail)));
+            return ((object)this == other || ((object)other != null && EqualityContract == other.EqualityContract && EqualityComparer<string>.Default.Equals(_name, other._name) && EqualityComparer<ReasonTrigger>.Default.Equals(_trigger, other._trigger) && EqualityComparer<string>.Default.Equals(_detail, other._detail)));
         }
         /// <summary>
         /// Copy constructor used by with-expressions; it must copy every field or Detail would be
