@@ -108,8 +108,11 @@ namespace Foundation.Firewall
                     typeof(IBypassProcessesFirewallModulePropertiesInternal)
                 }, typeof(DefaultBypassProcessesFirewallModuleProperties));
             registrar.AppendToSingletonCollection<IFirewallModule, PreventIPLeakFirewallModule>();
-            // The kill-switch and bypass modules join here once the session events and the network
-            // adapter info service they take (018, not in the build yet) are registered.
+            registrar.AppendToSingletonCollection<IFirewallModule, KillSwitchFirewallModule>();
+            registrar.AppendToSingletonCollection<IFirewallModule, BypassProcessesFirewallModule>();
+            // The domain bypass module joins here once its settings, routing and DNS services
+            // (IBypassDomainsSettings, IBypassDomainRoutingService, IDnsPacketParser, IDnsCacheService)
+            // are registered.
         }
 
         /// <summary>

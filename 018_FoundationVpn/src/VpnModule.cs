@@ -6,6 +6,7 @@ using Foundation.Vpn.Commands;
 using Foundation.Vpn.Commands.Internal;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.Hydra;
+using Foundation.Vpn.Identity;
 using Foundation.Vpn.Internal;
 using Foundation.Vpn.Networking;
 using Foundation.Vpn.Sdk;
@@ -30,6 +31,9 @@ namespace Foundation.Vpn
 				values.Register(CommandCatalog.Vpn.VpnProtocol, Valuable.Create(HydraProtocol.ProtocolName));
 				values.Register(VpnConstants.VpnValueKeys.Success, Valuable.Create(Bool.False));
 				values.Register(KnownValues.KillSwitchEnabled, Valuable.Create(Bool.False));
+				values.Register(VpnValueProviderKeys.WasConnected, Valuable.Create(Bool.False));
+				values.Register(VpnValueProviderKeys.SessionId, Valuable.Create<GuidObject>(default));
+				values.Register("BlockFilterState", Valuable.Create(Bool.False));
 				values.Register(KnownValues.NetworkInterfaceName, Valuable.Create(string.Empty));
 				values.Register(typeof(TunnelSession<>).GetKeyName("sessionTerminationReason"), Valuable.Create<Reason>(null));
 			}
@@ -52,6 +56,10 @@ namespace Foundation.Vpn
 
 			registrar.AppendToSingletonCollection<IVpnProtocol, HydraProtocol>();
 			registrar.RegisterSingleton<IHydraConfigurationFactory, HydraConfigurationFactory>();
+			registrar.RegisterSingleton<IHydraConsumeFirewallRules, HydraFirewallModule>();
+			registrar.RegisterSingleton<IAuthorizationStringBuilderFactory, AuthorizationStringBuilderFactory>();
+			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkInterfaceCatalog, Foundation.Common.Networking.NetworkInterfaceCatalog>();
+			registrar.RegisterSingleton<IPrimaryNetworkInformation, PrimaryNetworkInformation>();
 		}
 	}
 }

@@ -53,6 +53,13 @@ namespace Velbelor.Tests.Firewall
 			}
 		}
 
+		private sealed class Adapters : INetworkAdapterInfoService
+		{
+			public event EventHandler InfoChanged { add { } remove { } }
+			public global::Foundation.Common.Networking.NetworkInterfaceIndex PrimaryAdapterInterfaceIndex => default;
+			public global::Foundation.Common.Networking.NetworkInterfaceIndex TunnelAdapterInterfaceIndex => default;
+		}
+
 		internal sealed class NetworkState : INetworkStateAwareness
 		{
 			public event ValueEventHandler<bool> IsTrafficDivertedChanged;
@@ -146,7 +153,10 @@ namespace Velbelor.Tests.Firewall
 			var network = new NetworkState();
 			var registry = new ServiceRegistryBuilder(new Product()).Initialize().RegisterBasicServices()
 				.AddToRegistry(new FirewallModule())
+				.AddToRegistry(new global::Foundation.Vpn.VpnModule())
 				.AddToRegistry(ServiceModule.Create(r => r.RegisterInstance<INetworkStateAwareness>(network)))
+				// The adapters' indices are asked of Windows (iphlpapi).
+				.AddToRegistry(ServiceModule.Create(r => r.RegisterInstance<INetworkAdapterInfoService>(new Adapters())))
 				.Build();
 			var firewall = registry.GetInstance<global::Foundation.Vpn.Firewall.IFirewall>();
 			Assert.True(firewall.IsEnabled);
