@@ -5,6 +5,7 @@ using Foundation.Composition;
 using Foundation.Vpn.Commands;
 using Foundation.Vpn.Commands.Internal;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Diagnostics;
 using Foundation.Vpn.Hydra;
 using Foundation.Vpn.Identity;
 using Foundation.Vpn.Internal;
@@ -14,7 +15,7 @@ using Foundation.Vpn.Sdk;
 namespace Foundation.Vpn
 {
 	/// <summary>
-	/// The VPN services of the product (what VpnComponent and HydraModule compose): the session
+	/// The VPN services of the product (what VpnComponent, VpnCommonComponent and HydraModule compose): the session
 	/// events and network state, the commands and the session manager, the hydra protocol, and the
 	/// shared values they read, at their defaults unless the product registered its own.
 	/// </summary>
@@ -60,6 +61,10 @@ namespace Foundation.Vpn
 			registrar.RegisterSingleton<IAuthorizationStringBuilderFactory, AuthorizationStringBuilderFactory>();
 			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkInterfaceCatalog, Foundation.Common.Networking.NetworkInterfaceCatalog>();
 			registrar.RegisterSingleton<IPrimaryNetworkInformation, PrimaryNetworkInformation>();
+
+			// What VpnCommonComponent registers of the diagnostics that are built.
+			registrar.RegisterSingleton<IConnectedVpnDetectionService, ConnectedVpnDetectionService>();
+			registrar.RegisterSingleton<IVpnDetectionService, VpnDetectionService>();
 		}
 	}
 }
