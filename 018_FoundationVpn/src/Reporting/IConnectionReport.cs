@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Foundation.Common;
 using Foundation.Common.Networking;
+using Foundation.Vpn.Common;
 using JetBrains.Annotations;
 
 namespace Foundation.Vpn.Reporting

@@ -1,4 +1,5 @@
 using Foundation.Common.Networking;
+using Foundation.Vpn.Common;
 
 namespace Foundation.Vpn.Reporting
 {

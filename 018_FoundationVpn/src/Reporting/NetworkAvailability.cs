@@ -84,7 +84,7 @@ namespace Foundation.Vpn.Reporting
         {
             // The subscription is held in _disposables and ends on Dispose. Until the first
             // notification, the Default domains set in the constructor stay in effect.
-            _disposables.Add(item: _reachabilityDomainsDiscoverer.GetObservable().Subscribe(onNext: OnConfigurationChanged));
+            _disposables.Add(_reachabilityDomainsDiscoverer.GetObservable().Subscribe(onNext: OnConfigurationChanged));
         }
 
         public async Task<(double Ratio, IContractCollection<INetworkAvailabilityTest> Tests)> Test(

@@ -105,22 +105,16 @@ namespace Foundation.Vpn.Reporting
             _networkAdapter = networkAdapter;
         }
 
-        public void SetServiceDiscoveryContent(VpnServiceDiscoveryConfiguration serviceDiscoveryConfiguration)
+        /// <summary>
+        /// The attempt carries the discovery content already gathered in one bag, and whether it
+        /// came from the unified service discovery.
+        /// </summary>
+        public void SetServiceDiscoveryContent(DynamicBag serviceDiscoveryContent, bool unifiedSd)
         {
-            Check.NotNull(serviceDiscoveryConfiguration, nameof(serviceDiscoveryConfiguration));
-
-            var serviceDiscoveryContent = new DynamicBag();
-            foreach (var section in serviceDiscoveryConfiguration.Sections)
-            {
-                // A repeated section name is passed on to DynamicBag.Add as it is.
-                serviceDiscoveryContent.Add(section.SectionKey.SectionName, JObject.FromObject(section.Metadata));
-            }
+            Check.NotNull(serviceDiscoveryContent, nameof(serviceDiscoveryContent));
 
             _connectionEvent.ServiceDiscoveryContent = serviceDiscoveryContent;
-            _connectionEvent.UnifiedSD = serviceDiscoveryConfiguration.UnifiedSd;
-            // Stored as 1 or 0 rather than as a bool.
-            _connectionEvent.ServiceDiscoveryInTunnel = serviceDiscoveryConfiguration.InTunnel ? 1 : 0;
-            _connectionEvent.ServiceDiscoverySource = serviceDiscoveryConfiguration.Source;
+            _connectionEvent.UnifiedSD = unifiedSd;
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using Foundation.Common.Networking;
 using Foundation.Common.Threading;
 using Foundation.Networking;
 using Foundation.Common.Tracking;
+using Foundation.Vpn.Common;
 using UnifiedSDK.Tunnel.Model.Exceptions;
 
 
@@ -126,7 +127,7 @@ namespace Foundation.Vpn.Reporting.Internal
         {
             _connectionAttemptInfo = Check.NotNull(connectionAttemptInfo, nameof(connectionAttemptInfo));
             _builder.SetProperties(connectionAttemptInfo.Properties);
-            _builder.SetServiceDiscoveryContent(connectionAttemptInfo.Configuration);
+            _builder.SetServiceDiscoveryContent(connectionAttemptInfo.Configuration, connectionAttemptInfo.UnifiedSd);
             return this;
         }
 
@@ -152,7 +153,7 @@ namespace Foundation.Vpn.Reporting.Internal
             // Completes the meter, so the durations cover the time up to success. With no meter a
             // null is passed.
             _builder.SetDurations(_operationMeter?.Complete());
-            _builder.SetVersion(_connectionAttemptInfo?.ProtocolVersion);
+            _builder.SetVersion(connectionInfo.ProtocolVersion);
             _builder.SetServerEndPoint(connectionInfo.ServerEndPoint);
             _builder.SetServerName(connectionInfo.ServerName);
             _builder.SetSessionId(connectionInfo.SessionId);
@@ -171,7 +172,7 @@ namespace Foundation.Vpn.Reporting.Internal
         {
             Check.NotNull(exception, nameof(exception));
 
-            _builder.SetVersion(_connectionAttemptInfo?.ProtocolVersion);
+            // The attempt info carries no protocol version; it is known only once established.
             _builder.SetDurations(_operationMeter?.Complete());
             // Each protocol-specific report may add server information, even when no attempt info
             // was given and the second argument is null.
@@ -210,7 +211,7 @@ namespace Foundation.Vpn.Reporting.Internal
 
         public void Canceled(bool unexpected)
         {
-            _builder.SetVersion(_connectionAttemptInfo?.ProtocolVersion);
+            // The attempt info carries no protocol version; it is known only once established.
             _builder.SetDurations(_operationMeter?.Complete());
             foreach (var protocolConnectionReport in _protocolConnectionStartReports)
             {
