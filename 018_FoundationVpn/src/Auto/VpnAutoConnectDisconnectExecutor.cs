@@ -27,7 +27,7 @@ namespace Foundation.Vpn.Auto
 
             // The provider is kept rather than its value, so the protocol is read from
             // _vpnProtocol.Value at each connect attempt.
-            _vpnProtocol = valueProviderCatalog.Get<string>( WellKnownValueProviders.VpnProtocol );
+            _vpnProtocol = valueProviderCatalog.Get<string>( CommandCatalog.Vpn.VpnProtocol );
 
             // The breaker counts a false result as a failure; three consecutive false results open
             // it for BreakDuration, and while open every Execute*Async call is rejected without
