@@ -67,7 +67,12 @@ namespace Foundation.Vpn.Sdk
                     return all;
                 };
                 this.container.RegisterFactory(serviceType.MakeArrayType(), null, resolveAll);
-                foreach (Type collectionType in CollectionTypes)
+                // IEnumerable<T> is a stream: its services are created as it is enumerated, so a
+                // service may take the collection that holds a service which takes it in turn
+                // (the feature resolvers and the feature state resolver).
+                MethodInfo cast = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast)).MakeGenericMethod(serviceType);
+                this.container.RegisterFactory(typeof(IEnumerable<>).MakeGenericType(serviceType), null, c => cast.Invoke(null, new object[] { implementations.Select(i => c.Resolve(i, null)) }));
+                foreach (Type collectionType in CollectionTypes.Skip(1))
                 {
                     this.container.RegisterFactory(collectionType.MakeGenericType(serviceType), null, resolveAll);
                 }
