@@ -25,7 +25,7 @@ namespace Foundation.Vpn.Auto
         private readonly ITaskQueue taskQueue;
         private readonly IAsyncDisposable taskQueueReference;
 
-        internal VpnAutoConnectDisconnectService(IEnumerable<IVpnAutoConnectDisconnectTrigger> autoConnectDisconnectTriggers,
+        public VpnAutoConnectDisconnectService(IEnumerable<IVpnAutoConnectDisconnectTrigger> autoConnectDisconnectTriggers,
                                                  IEnumerable<IVpnAutoConnectCondition> autoConnectConditions,
                                                  IEnumerable<IVpnAutoReconnectCondition> autoReconnectConditions,
                                                  IEnumerable<IVpnAutoDisconnectCondition> autoDisconnectConditions,
