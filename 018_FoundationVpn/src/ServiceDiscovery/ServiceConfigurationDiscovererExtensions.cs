@@ -1,6 +1,8 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Annotations;
+using Foundation.Common;
 
 namespace Foundation.Vpn.ServiceDiscovery
 {
@@ -34,6 +36,41 @@ namespace Foundation.Vpn.ServiceDiscovery
             Check.NotNull(serviceConfigurationDiscoverer, nameof(serviceConfigurationDiscoverer));
 
             return await serviceConfigurationDiscoverer.QueryConfigurationAsync(location, CancellationToken.None).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// The configuration as it is discovered: an observer gets the queried configuration, then
+        /// every change the discoverer tells of, until it unsubscribes.
+        /// </summary>
+        public static IObservable<TEntity> GetObservable<TEntity>(this IServiceConfigurationDiscoverer<TEntity> serviceConfigurationDiscoverer)
+        {
+            Check.NotNull(serviceConfigurationDiscoverer, nameof(serviceConfigurationDiscoverer));
+
+            return new ConfigurationObservable<TEntity>(serviceConfigurationDiscoverer);
+        }
+
+        private sealed class ConfigurationObservable<TEntity> : IObservable<TEntity>
+        {
+            private readonly IServiceConfigurationDiscoverer<TEntity> discoverer;
+
+            public ConfigurationObservable(IServiceConfigurationDiscoverer<TEntity> discoverer)
+            {
+                this.discoverer = discoverer;
+            }
+
+            public IDisposable Subscribe(IObserver<TEntity> observer)
+            {
+                EventHandler<ValueEventArgs<TEntity>> changed = (sender, e) => observer.OnNext(e.Value);
+                discoverer.ConfigurationChanged += changed;
+                discoverer.QueryConfigurationAsync().ContinueWith(query =>
+                {
+                    if (query.IsFaulted)
+                        observer.OnError(query.Exception.GetBaseException());
+                    else if (!query.IsCanceled)
+                        observer.OnNext(query.Result);
+                }, TaskScheduler.Default);
+                return Disposable.Create(() => discoverer.ConfigurationChanged -= changed);
+            }
         }
     }
 }
