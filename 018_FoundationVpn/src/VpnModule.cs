@@ -10,6 +10,8 @@ using Foundation.Vpn.Hydra;
 using Foundation.Vpn.Identity;
 using Foundation.Vpn.Internal;
 using Foundation.Vpn.Networking;
+using Foundation.Vpn.Reporting;
+using Foundation.Vpn.Reporting.Internal;
 using Foundation.Vpn.Sdk;
 
 namespace Foundation.Vpn
@@ -48,6 +50,11 @@ namespace Foundation.Vpn
 			registrar.RegisterSingleton<ICurrentConnectionInfoService, CurrentConnectionInfoService>();
 			registrar.RegisterSingleton(new[] { typeof(INetworkAdapterInfoService), typeof(ITunnelConnectionInfo) }, typeof(NetworkAdapterInfoService));
 			registrar.RegisterSingleton(new[] { typeof(Foundation.Common.Networking.ISocketFactory), typeof(ISocketFactoryRegistrar) }, typeof(SocketFactoryRegistry));
+
+			registrar.RegisterSingleton(new[] { typeof(IVpnSessionManager), typeof(IVpnStateInfo) }, typeof(VpnSessionManager));
+			registrar.RegisterSingleton<IReportFactory, ReportFactory>();
+			registrar.RegisterSingleton<ConnectionEventsTracker>();
+			registrar.RegisterSingleton<NetworkAvailability>();
 
 			registrar.RegisterSingleton<IVpnConnectCommand, VpnConnectCommand>();
 			registrar.RegisterSingleton<IVpnDisconnectCommand, VpnDisconnectCommand>();

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Threading;
+using System.Threading.Tasks;
+using Foundation.Common;
+using Foundation.Common.Data;
+using Foundation.Common.Networking;
+using Foundation.Common.Tracking;
+using Foundation.Networking;
+using Foundation.Vpn;
+using Foundation.Vpn.Common;
+using Foundation.Vpn.Diagnostics;
+using Foundation.Vpn.Internal;
+using Foundation.Vpn.Networking;
+using Foundation.Vpn.Reporting;
+using Foundation.Vpn.Reporting.Internal;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.Reachability;
+using Foundation.Vpn.Sdk;
+using Xunit;
+
+namespace Velbelor.Tests.Vpn
+{
+	/// <summary>
+	/// The session manager's states and session events around a protocol's connect.
+	/// </summary>
+	public class VpnSessionManagerTests
+	{
+		private static readonly Reason Manual = new Reason("test", Reason.ReasonTrigger.Manual);
+
+		[Fact]
+		public async Task EndWhileConnectingCancelsTheConnectAndNoFailureIsTold()
+		{
+			var protocol = new WaitingProtocol();
+			var (manager, events) = Create(protocol);
+			var states = new List<VpnState>();
+			manager.StateChanged += (s, e) => { lock (states) states.Add(e.Value); };
+			var failures = 0;
+			events.FailedToConnect += (s, e) => failures++;
+
+			var connect = manager.BeginSession(protocol.Name, new VpnLocation("DE"), Manual);
+			Assert.True(protocol.Connecting.Wait(TimeSpan.FromSeconds(10)));
+			await manager.EndSession(Manual);
+
+			await Assert.ThrowsAnyAsync<OperationCanceledException>(() => connect);
+			// The caller's wait ends with the cancel; the connect unwinds itself after it.
+			for (var i = 0; i < 100 && manager.State != VpnState.Disconnected; i++)
+				await Task.Delay(50);
+			Assert.Equal(new[] { VpnState.Connecting, VpnState.Canceling, VpnState.Disconnected }, states.ToArray());
+			Assert.Equal(0, failures);
+			await manager.DisposeAsync();
+		}
+
+		[Fact]
+		public async Task FailedConnectIsToldAndLeavesTheSessionDisconnected()
+		{
+			var (manager, events) = Create(new WaitingProtocol());
+			FailedToConnectEventArgs failure = null;
+			events.FailedToConnect += (s, e) => failure = e;
+
+			// No protocol has this name.
+			await Assert.ThrowsAsync<InvalidOperationException>(() => manager.BeginSession("none", new VpnLocation("DE"), Manual));
+
+			Assert.NotNull(failure);
+			Assert.Equal(VpnState.Disconnected, manager.State);
+			// Ending a session that never started changes nothing.
+			await manager.EndSession(Manual);
+			Assert.Equal(VpnState.Disconnected, manager.State);
+			await manager.DisposeAsync();
+		}
+
+		private static (VpnSessionManager, TunnelStateManager) Create(IVpnProtocol protocol)
+		{
+			var catalog = new Catalog();
+			catalog.Values[typeof(TunnelSession<>).GetKeyName("sessionTerminationReason")] = Valuable.Create<Reason>(null);
+			var events = new TunnelStateManager(catalog);
+			var interfaces = new Interfaces();
+			var tracker = new MetaEventTracker(new Sink());
+			var reports = new ReportFactory(new ConnectionEventsTracker(tracker, new NetworkAvailability(interfaces, new Reachability())), new Online(), Array.Empty<IProtocolConnectionStartReport>());
+			var manager = new VpnSessionManager(new[] { protocol }, new VpnConnectionConfigurator(), events, reports, new ConnectedVpnDetectionService(interfaces), new Product(), tracker);
+			return (manager, events);
+		}
+
+		/// <summary>
+		/// A protocol whose connect waits until it is cancelled.
+		/// </summary>
+		private sealed class WaitingProtocol : IVpnProtocol
+		{
+			public readonly ManualResetEventSlim Connecting = new ManualResetEventSlim();
+
+			public string Name => "waiting";
+			public string ConnectionProtocolName => Name;
+			public Task<bool> IsAvailable() => Task.FromResult(true);
+
+			public Task<IVpnConnectionAttemptInfo> CreateConnectionAttemptAsync(Guid attemptID, VpnOptions options, Reason reason) =>
+				Task.FromResult<IVpnConnectionAttemptInfo>(new Attempt { Options = options, Properties = new VpnConnectionProperties { ConnectionAttemptId = attemptID, Reason = reason } });
+
+			public async Task<IVpnConnection> ConnectAsync(IVpnConnectionAttemptInfo connectionAttemptInfo, IVpnConnectionLogConsumer connectionLogConsumer, IVpnOperationDurationTracker durationMeter, CancellationToken cancellationToken)
+			{
+				Connecting.Set();
+				await Task.Delay(Timeout.Infinite, cancellationToken);
+				throw new InvalidOperationException();
+			}
+		}
+
+		private sealed class Attempt : IVpnConnectionAttemptInfo
+		{
+			public VpnOptions Options { get; set; }
+			public string Protocol => "waiting";
+			public VpnConnectionProperties Properties { get; set; }
+			public DynamicBag Configuration { get; } = new DynamicBag();
+			public bool UnifiedSd => true;
+			public IReadOnlyCollection<NetworkAdapter> NetworkAdapters => Array.Empty<NetworkAdapter>();
+		}
+
+		private sealed class Catalog : IValueProviderCatalog
+		{
+			public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+
+			public IValueProvider<T> Get<T>(string key) => (IValueProvider<T>)Values[key];
+
+			public bool TryGet<T>(string key, out IValueProvider<T> provider)
+			{
+				provider = Values.TryGetValue(key, out var value) ? value as IValueProvider<T> : null;
+				return provider != null;
+			}
+		}
+
+		private sealed class Sink : IEventTracker
+		{
+			public void Track(string eventName, IReadOnlyDictionary<string, object> propertyBag) { }
+		}
+
+		private sealed class Interfaces : INetworkInterfaceCatalog
+		{
+			public IEnumerable<NetworkInterface> GetAllNetworkInterfaces() => Enumerable.Empty<NetworkInterface>();
+		}
+
+		private sealed class Reachability : IServiceConfigurationDiscoverer<ReachabilityDomains>
+		{
+			public event EventHandler<ValueEventArgs<ReachabilityDomains>> ConfigurationChanged { add { } remove { } }
+			public ReachabilityDomains DefaultConfiguration => ReachabilityDomains.Default;
+			public Task<ReachabilityDomains> QueryConfigurationAsync(VpnLocation location, CancellationToken cancellationToken) => Task.FromResult(ReachabilityDomains.Default);
+		}
+
+		private sealed class Online : INetworkConnectivityProvider
+		{
+			public bool IsConnected => true;
+			public bool IsConnectedToInternet => true;
+			public Task<bool> WaitForInternetConnection(TimeSpan timeout) => Task.FromResult(true);
+		}
+
+		private sealed class Product : IProductInstance
+		{
+			public string FullImageName => "test.exe";
+			public string DisplayName => "Test";
+			public string PrimaryCanonicalName => "Test";
+			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
+			public string Brand => "Test";
+			public Version Version => new Version(1, 0);
+			public int Release => 1;
+			public string PackageId => "test";
+			public IValueProvider<string> Channel => null;
+			public IValueProvider<string> ServiceDiscoveryChannel => null;
+			public IValueProvider<string> Tag => null;
+			public IValueProvider<string> DeviceHash => null;
+		}
+	}
+}
