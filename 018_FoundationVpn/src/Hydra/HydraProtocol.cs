@@ -209,9 +209,9 @@ namespace Foundation.Vpn.Hydra
 			}
 			catch (ExtProcException e)
 			{
-				// Failures of the helper process reach callers as VpnException, with the original
-				// exception kept as the inner exception.
-				throw new VpnException(e.Message, e);
+				// Failures of the helper process reach callers as InternalVpnException (a
+				// VpnException), with the original exception kept as the inner exception.
+				throw new InternalVpnException(e.Message, e);
 			}
 		}
 
