@@ -4,15 +4,21 @@ using Foundation.Common.Data;
 using Foundation.Composition;
 using Foundation.Vpn.Commands;
 using Foundation.Vpn.Commands.Internal;
+using Foundation.Vpn.BackendMode;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.Diagnostics;
 using Foundation.Vpn.Hydra;
 using Foundation.Vpn.Identity;
 using Foundation.Vpn.Internal;
+using Foundation.Vpn.Latency;
 using Foundation.Vpn.Networking;
 using Foundation.Vpn.Reporting;
 using Foundation.Vpn.Reporting.Internal;
 using Foundation.Vpn.Sdk;
+using Foundation.Vpn.ServerLoad;
+using Foundation.Vpn.ServerVersion;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.ServerVersion;
 
 namespace Foundation.Vpn
 {
@@ -37,6 +43,7 @@ namespace Foundation.Vpn
 				values.Register(VpnValueProviderKeys.WasConnected, Valuable.Create(Bool.False));
 				values.Register(VpnValueProviderKeys.SessionId, Valuable.Create<GuidObject>(default));
 				values.Register("BlockFilterState", Valuable.Create(Bool.False));
+				values.Register(KnownValues.BackendMode, Valuable.Create(VpnBackendModeState.None));
 				values.Register(KnownValues.NetworkInterfaceName, Valuable.Create(string.Empty));
 				values.Register(typeof(TunnelSession<>).GetKeyName("sessionTerminationReason"), Valuable.Create<Reason>(null));
 			}
@@ -68,6 +75,17 @@ namespace Foundation.Vpn
 			registrar.RegisterSingleton<IAuthorizationStringBuilderFactory, AuthorizationStringBuilderFactory>();
 			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkInterfaceCatalog, Foundation.Common.Networking.NetworkInterfaceCatalog>();
 			registrar.RegisterSingleton<IPrimaryNetworkInformation, PrimaryNetworkInformation>();
+
+			// Backend mode (partner or consumer) of the connected server, and the latency and load
+			// checks of the locations.
+			registrar.RegisterSingleton<IServiceConfigurationDiscoverer<ServerVersionCheckSettings>, ServerVersionCheckSettingsDiscoverer>();
+			registrar.RegisterSingleton<IServerVersionCheckParameters, ServerVersionCheckParameters>();
+			registrar.RegisterSingleton<IServerVersionChecker, ServerVersionChecker>();
+			registrar.RegisterSingleton<IBackendModeProvider, BackendModeProvider>();
+			registrar.RegisterSingleton(new[] { typeof(ILatencyCheckerParameters), typeof(ILatencyCheckerParametersInternal) }, typeof(DefaultLatencyCheckerParameters));
+			registrar.RegisterSingleton<ILatencyChecker, LatencyChecker>();
+			registrar.RegisterSingleton<IServerLoadParameters, ServerLoadParameters>();
+			registrar.RegisterSingleton<IServerLoadChecker, ServerLoadChecker>();
 
 			// What VpnCommonComponent registers of the diagnostics that are built.
 			registrar.RegisterSingleton<IConnectedVpnDetectionService, ConnectedVpnDetectionService>();
