@@ -34,6 +34,11 @@ namespace Velbelor.Tests.Vpn
 		public ServiceDiscoverySourcesTests()
 		{
 			typeof( HttpHeaderUtility ).GetField( "s_systemUserAgent", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, "Velbelor.Tests" );
+			// Under Mono, System.Web (HttpUtility, as other code under test uses it) puts its own
+			// configuration system in place, which reads no App.config; the client's is put back.
+			var configSystem = typeof( ConfigurationManager ).GetField( "configSystem", BindingFlags.NonPublic | BindingFlags.Static );
+			if( configSystem?.GetValue( null )?.GetType().Name == "HttpConfigurationSystem" )
+				configSystem.SetValue( null, Activator.CreateInstance( typeof( ConfigurationManager ).Assembly.GetType( "System.Configuration.ClientConfigurationSystem" ), true ) );
 			// The port of the setting ServiceDiscoveryUrl (App.config).
 			mServer = new BackendServer( new Uri( ConfigurationManager.AppSettings["ServiceDiscoveryUrl"] ).Port );
 			mServer.Start();

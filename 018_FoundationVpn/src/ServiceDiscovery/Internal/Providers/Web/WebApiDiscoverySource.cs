@@ -352,11 +352,11 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Web {
 
     private string CreateRelativeQuery(VpnLocation location) => string.Format(CultureInfo.InvariantCulture,
       "api/v2/discover/vpn/content?doorway_id={0}&brand={1}&product_version={2}&device_token={3}&location={4}&premium={5}",
-      System.Web.HttpUtility.UrlEncode(Product.ServiceDiscoveryChannel?.Value),
-      System.Web.HttpUtility.UrlEncode(Product.Brand.ToLowerInvariant()),
+      WebUtility.UrlEncode(Product.ServiceDiscoveryChannel?.Value),
+      WebUtility.UrlEncode(Product.Brand.ToLowerInvariant()),
       Product.Version.ToString(3),
-      System.Web.HttpUtility.UrlEncode(Product.DeviceHash.Value),
-      System.Web.HttpUtility.UrlEncode(location.Code),
+      WebUtility.UrlEncode(Product.DeviceHash.Value),
+      WebUtility.UrlEncode(location.Code),
       UserStatus.IsPremium ? "1" : "0");
   }
 }
