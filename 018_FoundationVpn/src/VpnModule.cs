@@ -5,7 +5,9 @@ using Foundation.Composition;
 using Foundation.Vpn.Commands;
 using Foundation.Vpn.Commands.Internal;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Diagnostics;
 using Foundation.Vpn.Hydra;
+using Foundation.Vpn.Identity;
 using Foundation.Vpn.Internal;
 using Foundation.Vpn.Networking;
 using Foundation.Vpn.Sdk;
@@ -13,7 +15,7 @@ using Foundation.Vpn.Sdk;
 namespace Foundation.Vpn
 {
 	/// <summary>
-	/// The VPN services of the product (what VpnComponent and HydraModule compose): the session
+	/// The VPN services of the product (what VpnComponent, VpnCommonComponent and HydraModule compose): the session
 	/// events and network state, the commands and the session manager, the hydra protocol, and the
 	/// shared values they read, at their defaults unless the product registered its own.
 	/// </summary>
@@ -30,6 +32,9 @@ namespace Foundation.Vpn
 				values.Register(CommandCatalog.Vpn.VpnProtocol, Valuable.Create(HydraProtocol.ProtocolName));
 				values.Register(VpnConstants.VpnValueKeys.Success, Valuable.Create(Bool.False));
 				values.Register(KnownValues.KillSwitchEnabled, Valuable.Create(Bool.False));
+				values.Register(VpnValueProviderKeys.WasConnected, Valuable.Create(Bool.False));
+				values.Register(VpnValueProviderKeys.SessionId, Valuable.Create<GuidObject>(default));
+				values.Register("BlockFilterState", Valuable.Create(Bool.False));
 				values.Register(KnownValues.NetworkInterfaceName, Valuable.Create(string.Empty));
 				values.Register(typeof(TunnelSession<>).GetKeyName("sessionTerminationReason"), Valuable.Create<Reason>(null));
 			}
@@ -52,6 +57,14 @@ namespace Foundation.Vpn
 
 			registrar.AppendToSingletonCollection<IVpnProtocol, HydraProtocol>();
 			registrar.RegisterSingleton<IHydraConfigurationFactory, HydraConfigurationFactory>();
+			registrar.RegisterSingleton<IHydraConsumeFirewallRules, HydraFirewallModule>();
+			registrar.RegisterSingleton<IAuthorizationStringBuilderFactory, AuthorizationStringBuilderFactory>();
+			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkInterfaceCatalog, Foundation.Common.Networking.NetworkInterfaceCatalog>();
+			registrar.RegisterSingleton<IPrimaryNetworkInformation, PrimaryNetworkInformation>();
+
+			// What VpnCommonComponent registers of the diagnostics that are built.
+			registrar.RegisterSingleton<IConnectedVpnDetectionService, ConnectedVpnDetectionService>();
+			registrar.RegisterSingleton<IVpnDetectionService, VpnDetectionService>();
 		}
 	}
 }
