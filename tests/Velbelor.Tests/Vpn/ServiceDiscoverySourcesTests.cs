@@ -84,6 +84,16 @@ namespace Velbelor.Tests.Vpn
 		}
 
 		[Fact]
+		public async Task ASectionThatMissesARequiredValueGivesTheDefaults()
+		{
+			mServer.DiscoverySections["latency"] = JToken.Parse( "{'enabled':false}" );
+
+			var latency = await Registry().GetInstance<IServiceConfigurationDiscoverer<LatencyCheckerSettings>>().QueryConfigurationAsync( VpnLocation.Any, CancellationToken.None );
+
+			Assert.Same( LatencyCheckerSettings.Default, latency );
+		}
+
+		[Fact]
 		public void CacheKeepsSectionsPerLocationAcrossInstances()
 		{
 			var container = new MemoryDataContainer();
