@@ -23,9 +23,9 @@ namespace Foundation.Vpn.BandwidthLimit
             Check.NotNull(registrar, nameof(registrar));
             registrar.RegisterSingleton<IBandwidthLogger, BandwidthLogger>();
             registrar.RegisterSingleton<IBackendNotifications, NullBackendNotifications>();
-            // One BandwidthInfoConfigurationProvider singleton serves both interfaces, so the
-            // public and internal views share the same state.
-            registrar.RegisterSingleton(new[] { typeof(IBandwidthInfoConfigurationProvider), typeof(IBandwidthInfoConfigurationProviderInternal) }, typeof(BandwidthInfoConfigurationProvider));
+            // The provider follows the discovered settings itself, so it is registered for the
+            // public view only; it does not implement IBandwidthInfoConfigurationProviderInternal.
+            registrar.RegisterSingleton<IBandwidthInfoConfigurationProvider, BandwidthInfoConfigurationProvider>();
 
             registrar.AppendToSingletonCollection<IBandwidth24HoursBackendService, Bandwidth24HoursServiceElite>();
             registrar.RegisterSingleton<IBandwidth24HoursService, Bandwidth24HoursServiceSwitcher>();

@@ -7,7 +7,13 @@ using System.Threading.Tasks;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Rpc.Subscription;
+using Foundation.Common.Tracking;
+using Foundation.Composition;
 using Foundation.Vpn;
+using Foundation.Vpn.Api;
+using Foundation.Vpn.Sdk;
+using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.Bandwidth;
 using Foundation.Vpn.BackendMode;
 using Foundation.Vpn.BandwidthLimit;
 using Foundation.Vpn.BandwidthLimit.Reporting;
@@ -205,6 +211,81 @@ namespace Velbelor.Tests.Bandwidth
 				new[] { (BandwidthNotificationType.Bandwidth, 50), (BandwidthNotificationType.Bandwidth, 80), (BandwidthNotificationType.BandwidthBlocked, 100), (BandwidthNotificationType.BandwidthAvailable, 0) },
 				notices.Select(n => (n.NotificationType, n.Usage)));
 			service.Dispose();
+		}
+	
+
+		private sealed class Api : IApiClient
+		{
+			public Task<SubscriptionStatus> QuerySubscription() => throw new NotSupportedException();
+			public Task<SubscriptionConfiguration> QuerySubscriptionConfiguration() => throw new NotSupportedException();
+			public Task<DeviceLinkStatus> LinkDevice(string email) => throw new NotSupportedException();
+			public Task<SubscriptionStatus> SignOut() => throw new NotSupportedException();
+			public Task<global::Foundation.Common.Rpc.Subscription.Bandwidth> QueryBandwidthFor24Hours(CancellationToken cancellationToken) =>
+				Task.FromResult(new global::Foundation.Common.Rpc.Subscription.Bandwidth { Status = new BandwidthStatus { Limit = 500, Consumed = 100 } });
+			public Task<BandwidthStatus> SubmitBandwidthLimitReached(CancellationToken cancellationToken) => throw new NotSupportedException();
+		}
+
+		private sealed class Settings : IServiceConfigurationDiscoverer<BandwidthSettings>
+		{
+			public event EventHandler<ValueEventArgs<BandwidthSettings>> ConfigurationChanged;
+			public BandwidthSettings DefaultConfiguration => new BandwidthSettings();
+			public Task<BandwidthSettings> QueryConfigurationAsync(VpnLocation location, CancellationToken cancellationToken) => Task.FromResult(DefaultConfiguration);
+			public void Discover(BandwidthSettings settings) => ConfigurationChanged?.Invoke(this, new ValueEventArgs<BandwidthSettings>(settings));
+		}
+
+		private sealed class Events : IMetaEventTracker
+		{
+			public void Track<TEvent>(TEvent metaEvent) where TEvent : class, IMetaEvent<TEvent> { }
+			public Task TrackAsync<TEvent>(TEvent metaEvent) where TEvent : class, IMetaEvent<TEvent> => Task.CompletedTask;
+		}
+
+		private sealed class Product : IProductInstance
+		{
+			public string FullImageName => "test.exe";
+			public string DisplayName => "Test";
+			public string PrimaryCanonicalName => "Test";
+			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
+			public string Brand => "Test";
+			public Version Version => new Version(1, 0);
+			public int Release => 1;
+			public string PackageId => "test";
+			public IValueProvider<string> Channel => null;
+			public IValueProvider<string> ServiceDiscoveryChannel => null;
+			public IValueProvider<string> Tag => null;
+			public IValueProvider<string> DeviceHash => null;
+		}
+
+		[Fact]
+		public async Task TheModuleComposesTheDailyLimit_FromTheBackendApiAndTheDiscoveredSettings()
+		{
+			var session = new Session();
+			var settings = new Settings();
+			var registry = new ServiceRegistryBuilder(new Product()).Initialize().RegisterBasicServices()
+				.RegisterValueProvider("TrafficStatisticsData", Valuable.Create(TrafficStatisticsData.Create()))
+				.RegisterValueProvider("is premium", Valuable.Create(Bool.False))
+				.AddToRegistry(new BandwidthLimitModule())
+				.AddToRegistry(ServiceModule.Create(r =>
+				{
+					r.RegisterInstance<INetworkStateAwareness>(session);
+					r.RegisterInstance<IVpnSessionStatistics>(session);
+					r.RegisterInstance<IBackendModeProvider>(new Modes());
+					r.RegisterInstance<IApiClient>(new Api());
+					r.RegisterInstance<IServiceConfigurationDiscoverer<BandwidthSettings>>(settings);
+					r.RegisterInstance<IMetaEventTracker>(new Events());
+				}))
+				.Build();
+			var daily = registry.GetInstance<IBandwidth24HoursService>();
+			var events = registry.GetInstance<IBandwidthEvents>();
+			Assert.NotNull(registry.GetInstance<IUserTrafficService>());
+			var statuses = 0;
+			events.BandwidthStatusChanged += (s, e) => Interlocked.Increment(ref statuses);
+
+			settings.Discover(new BandwidthSettings { IsEnabled = true, Threshold = 1000 });
+			var status = await daily.QueryBandwidthFor24Hours();
+
+			Assert.Equal((500L, 100L), (status.Limit, status.Consumed));
+			Assert.True(daily.IsEnabled);
+			Assert.True(SpinWait.SpinUntil(() => statuses > 0, 5000));
 		}
 	}
 }
