@@ -1,13 +1,23 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using Foundation.Common;
+using Foundation.Common.Data;
+using Foundation.Common.Data.Persistence;
 using Foundation.NativeCrashReport;
+using Foundation.NativeCrashReport.Handler;
+using Foundation.NativeCrashReport.Tracker;
 using Foundation.NativeCrashReport.Report;
 using Foundation.Sdk;
 using Foundation.Vpn.ServiceDiscovery.NativeCrashReport;
+using Sentry;
+using Sentry.Model;
 using Xunit;
 
 namespace Velbelor.Tests.Foundation
@@ -70,6 +80,68 @@ namespace Velbelor.Tests.Foundation
 			}
 			finally
 			{
+				Directory.Delete(paths.ApplicationCommonDataPath, true);
+			}
+		}
+	
+
+		private sealed class Handler : INativeCrashHandler
+		{
+			public event EventHandler<NativeCrashEventArgs> DumpInQueue;
+			public void Queue(string path) => DumpInQueue?.Invoke(this, new NativeCrashEventArgs(new FileInfo(path)));
+		}
+
+		private sealed class SettingsService : INativeCrashReportSettingsService
+		{
+			public event EventHandler<ValueEventArgs<NativeCrashReportSettings>> SettingsChanged { add { } remove { } }
+			public NativeCrashReportSettings Settings { get; } = new NativeCrashReportSettings { ModulesInternal = new Dictionary<string, NativeCrashReportModuleSettings> { ["hydra"] = new NativeCrashReportModuleSettings() } };
+			public Task RefreshAsync() => Task.CompletedTask;
+		}
+
+		private sealed class Sink : ISentryTracker
+		{
+			public readonly ConcurrentQueue<IReadOnlyDictionary<string, object>> Reports = new ConcurrentQueue<IReadOnlyDictionary<string, object>>();
+
+			public Task TrackErrorAsync(ModelException exception, bool isUnhandled, IEnumerable<System.IO.Abstractions.IFileInfo> attachments, IReadOnlyDictionary<string, object> fields)
+			{
+				Assert.True(attachments.Single().Exists);
+				Reports.Enqueue(fields);
+				return Task.CompletedTask;
+			}
+		}
+
+		[Fact]
+		public void AQueuedDumpIsReportedOnce_UntilTheModulesDailyCountIsReached()
+		{
+			var paths = new Paths();
+			var catalog = new NativeCrashReportPathCatalog(paths);
+			Directory.CreateDirectory(catalog.QueuePath);
+			Directory.CreateDirectory(Path.Combine(paths.ApplicationCommonDataPath, "Logs"));
+			var handler = new Handler();
+			var sink = new Sink();
+			var data = new MemoryDataContainer();
+			var tracker = new NativeCrashReportTracker(handler, new SettingsService(), sink, new NativeCrashReportBuilder(catalog, paths), data);
+			try
+			{
+				var first = Path.Combine(catalog.QueuePath, "hydra_1.dmp");
+				File.WriteAllBytes(first, Minidump());
+				handler.Queue(first);
+				Assert.True(SpinWait.SpinUntil(() => data.Open("NativeCrashReportTracker").Read("hydra", "") != "", 5000));
+				var fields = Assert.Single(sink.Reports);
+				Assert.Equal("C0000005", fields["exceptionCode"]);
+				Assert.Equal(DateTimeOffset.Now.DayOfYear.ToString("D3") + "001", data.Open("NativeCrashReportTracker").Read("hydra", ""));
+
+				// Ten reports a day at most: a dump past the count is dropped unsent.
+				data.Open("NativeCrashReportTracker").Write("hydra", DateTimeOffset.Now.DayOfYear.ToString("D3") + "010");
+				var second = Path.Combine(catalog.QueuePath, "hydra_2.dmp");
+				File.WriteAllBytes(second, Minidump());
+				handler.Queue(second);
+				Assert.True(SpinWait.SpinUntil(() => !File.Exists(second), 5000));
+				Assert.Single(sink.Reports);
+			}
+			finally
+			{
+				tracker.Dispose();
 				Directory.Delete(paths.ApplicationCommonDataPath, true);
 			}
 		}

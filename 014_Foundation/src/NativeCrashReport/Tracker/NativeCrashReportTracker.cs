@@ -1,6 +1,7 @@
 namespace Foundation.NativeCrashReport.Tracker {
   using Annotations;
   using Common;
+  using Common.Data;
   using Common.Data.Persistence;
   using Common.Diagnostics;
   using Common.Extensions;
@@ -268,7 +269,7 @@ namespace Foundation.NativeCrashReport.Tracker {
       finally {
         // Runs whether the build succeeded, failed or was skipped by settings, so the dump is not
         // processed again on a later event.
-        dumpFilePath.SafeDeleteOrRenameFile();
+        Common.Extensions.FileExtensions.SafeDeleteOrRenameFile(dumpFilePath, ".bak");
       }
 
       return ReportData.Empty;
