@@ -75,6 +75,7 @@ namespace Foundation.Vpn
 			registrar.RegisterSingleton<IAuthorizationStringBuilderFactory, AuthorizationStringBuilderFactory>();
 			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkInterfaceCatalog, Foundation.Common.Networking.NetworkInterfaceCatalog>();
 			registrar.RegisterSingleton<IPrimaryNetworkInformation, PrimaryNetworkInformation>();
+			registrar.RegisterSingleton<Foundation.Networking.INetworkConnectivityProvider, NetworkConnectivityProvider>();
 
 			// Backend mode (partner or consumer) of the connected server, and the latency and load
 			// checks of the locations.
