@@ -18,6 +18,7 @@ using Foundation.Vpn.Sdk;
 using Foundation.Vpn.ServerLoad;
 using Foundation.Vpn.ServerVersion;
 using Foundation.Vpn.ServiceDiscovery;
+using Foundation.Vpn.ServiceDiscovery.Reachability;
 using Foundation.Vpn.ServiceDiscovery.ServerVersion;
 
 namespace Foundation.Vpn
@@ -62,6 +63,7 @@ namespace Foundation.Vpn
 			registrar.RegisterSingleton<IReportFactory, ReportFactory>();
 			registrar.RegisterSingleton<ConnectionEventsTracker>();
 			registrar.RegisterSingleton<NetworkAvailability>();
+			registrar.RegisterSingleton<IServiceConfigurationDiscoverer<ReachabilityDomains>, ReachabilityDomainsDiscoverer>();
 
 			registrar.RegisterSingleton<IVpnConnectCommand, VpnConnectCommand>();
 			registrar.RegisterSingleton<IVpnDisconnectCommand, VpnDisconnectCommand>();
