@@ -23,7 +23,7 @@ namespace Foundation.Premium
 		{
 			Check.NotNull(valueProviderCatalog, nameof(valueProviderCatalog));
 
-			Subscription = valueProviderCatalog.Get<SubscriptionStatus>(nameof(Subscription));
+			Subscription = valueProviderCatalog.Get<SubscriptionStatus>(nameof(SubscriptionStatus));
 			Subscription.TryObserveValueChanged(HandleSubscriptionStatusChanged, out _isPremiumBinding);
 		}
 

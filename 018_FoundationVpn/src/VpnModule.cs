@@ -93,6 +93,11 @@ namespace Foundation.Vpn
 			// What VpnCommonComponent registers of the diagnostics that are built.
 			registrar.RegisterSingleton<IConnectedVpnDetectionService, ConnectedVpnDetectionService>();
 			registrar.RegisterSingleton<IVpnDetectionService, VpnDetectionService>();
+
+			// The service discovery (locations and settings) and the event bus its discoverers take.
+			new ServiceDiscoveryModule().Register(registrar);
+			registrar.RegisterSingleton<Foundation.Vpn.Auto.Connect.IAutoConnectPropertiesProvider, Foundation.Vpn.Auto.Connect.AutoConnectPropertiesProvider>();
+			registrar.RegisterSingleton<Foundation.Common.Events.IEventBus, Foundation.Common.Events.EventBus>();
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace Velbelor.Tests.Analytics
 		{
 			var subscription = Valuable.Create(status);
 			var catalog = new Catalog();
-			catalog.Values["Subscription"] = subscription;
+			catalog.Values["SubscriptionStatus"] = subscription;
 			return (new UserStatus(catalog), subscription);
 		}
 

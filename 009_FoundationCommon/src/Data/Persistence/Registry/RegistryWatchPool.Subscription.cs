@@ -23,7 +23,10 @@ namespace Foundation.Common.Data.Persistence.Registry
                 this.onError = onError;
 
                 ParseKeyName(key, out var rootKey, out var subKey);
-                var status = RegOpenKeyEx(rootKey, subKey, 0, KEY_NOTIFY, out registryHandle);
+                int status;
+                // Without the Windows registry API (Mono off Windows) the key has no watch, as when it cannot be opened.
+                try { status = RegOpenKeyEx(rootKey, subKey, 0, KEY_NOTIFY, out registryHandle); }
+                catch (DllNotFoundException ex) { throw new DataAccessException("Cannot open registry key " + key + " for change notification.", ex); }
                 if (status != 0)
                     throw new DataAccessException("Cannot open registry key " + key + " for change notification.", new Win32Exception(status));
 

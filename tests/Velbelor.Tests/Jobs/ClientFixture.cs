@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.Configuration;
+using System.Reflection;
+using Foundation.Common.Web;
+using Microsoft.Win32;
+using Prism.Events;
+using Prism.Ioc;
+using Prism.Modularity;
+using Prism.Unity;
+using Prism.Unity.Ioc;
+using Unity;
+using Velbelor.Stubs.Backend;
+using Velbelor.Windows.Infrastructure;
+using Velbelor.Windows.Infrastructure.Decorator;
+using Velbelor.Windows.Infrastructure.Initialization;
+using Velbelor.Windows.Sdk;
+using Xunit;
+
+namespace Velbelor.Tests.Jobs
+{
+	/// <summary>
+	/// The client's container as VelbelorApplication fills it (its CreateContainerExtension, the Prism
+	/// services, ConfigureModuleCatalog's modules in start order), with the backend stand-in on the
+	/// port of the test settings (App.config) and the engine stand-in hydra.exe next to the tests.
+	/// </summary>
+	public sealed class ClientFixture : IDisposable
+	{
+		public ClientFixture()
+		{
+			typeof( HttpHeaderUtility ).GetField( "s_systemUserAgent", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, "Velbelor.Tests" );
+			// Under Mono, System.Web puts its own configuration system in place, which reads no App.config.
+			var configSystem = typeof( ConfigurationManager ).GetField( "configSystem", BindingFlags.NonPublic | BindingFlags.Static );
+			if( configSystem?.GetValue( null )?.GetType().Name == "HttpConfigurationSystem" )
+				configSystem.SetValue( null, Activator.CreateInstance( typeof( ConfigurationManager ).Assembly.GetType( "System.Configuration.ClientConfigurationSystem" ), true ) );
+			// The test host has no entry assembly (the product instance reads its name and version from
+			// it); Mono takes the first assembly a domain executes: the engine stand-in, which exits at
+			// once without its arguments.
+			if( Assembly.GetEntryAssembly() == null )
+				AppDomain.CurrentDomain.ExecuteAssembly( System.IO.Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "hydra.exe" ) );
+			// Mono's registry (off Windows) shares one handle among the keys open on a path, so closing one
+			// closes all (the client opens Software\Velbelor as its data container and again for its
+			// device id); the test keeps the handles.
+			var handles = typeof( RegistryKey ).Assembly.GetType( "Microsoft.Win32.KeyHandler" )?.GetField( "key_to_handler", BindingFlags.NonPublic | BindingFlags.Static );
+			if( handles?.GetValue( null ) is Hashtable table && !( table is KeptHandles ) )
+				handles.SetValue( null, new KeptHandles( table ) );
+			Backend = new BackendServer( new Uri( ConfigurationManager.AppSettings["ApiBaseAddress"] ).Port );
+			Backend.Start();
+
+			var container = new UnityContainerExtension();
+			container.GetContainer().AddNewExtension<InitializableContainerExtension>();
+			container.GetContainer().AddNewExtension<DecoratorContainerExtension>();
+			var catalog = new ModuleCatalog();
+			container.RegisterInstance<IContainerExtension>( container );
+			container.RegisterInstance<IContainerProvider>( container );
+			container.RegisterInstance<IModuleCatalog>( catalog );
+			container.RegisterInstance<IEventAggregator>( new EventAggregator() );
+
+			catalog.AddModule<InfrastructureModule>();
+			catalog.AddModule<SdkModule>();
+			// DialogsModule registers the dialog service and its WPF views only: Mono loads no WPF type.
+			ModuleManager.Run( catalog, container );
+			Container = container;
+		}
+
+		internal BackendServer Backend { get; }
+
+		public IContainerProvider Container { get; }
+
+		public void Dispose() => Backend.Dispose();
+
+		sealed class KeptHandles : Hashtable
+		{
+			public KeptHandles( Hashtable table ) : base( table ) { }
+
+			public override void Remove( object key ) { }
+		}
+	}
+
+	[CollectionDefinition( "Client" )]
+	public sealed class ClientCollection : ICollectionFixture<ClientFixture>
+	{
+	}
+}
