@@ -36,7 +36,7 @@ namespace Foundation.Vpn.Identity
 
 			builder
 				.RequestedCountry(options.VirtualLocation.Code)
-				.DeriveAppName(_product.AlternativeCanonicalNames.Prepend(((IStaticProductInfo)_product).PrimaryCanonicalName))
+				.DeriveAppName(_product.AlternativeCanonicalNames.Prepend(_product.PrimaryCanonicalName))
 				.ConnectionAttemptId(properties.ConnectionAttemptId)
 				.Network(GetNetworkType())
 				.NetworkName(_primaryNetworkInformation.Name)

@@ -1,13 +1,19 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Tracking;
 using Foundation.Vpn;
+using Foundation.Vpn.Commands;
+using Foundation.Vpn.Common;
 using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.VirtualLocations;
 using Prism.Ioc;
 using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Sdk.Management;
 using Velbelor.Windows.Sdk.Tracking;
 using Xunit;
 
@@ -29,6 +35,23 @@ namespace Velbelor.Tests.Jobs
 			var settings = await discoverer.QueryConfigurationAsync( VpnLocation.Any, CancellationToken.None );
 
 			Assert.Equal( new[] { "us", "de", "uk" }, settings.Locations.Select( l => l.Code ) );
+		}
+
+		[Fact]
+		public async Task ConnectRunsTheSessionUpToTheEngineLaunchOfTheBackgroundService()
+		{
+			var states = new List<VpnState>();
+			var info = mClient.Container.Resolve<IVpnStateInfo>();
+			info.StateChanged += ( s, e ) => states.Add( e.Value );
+
+			// The engine is launched by the background service, which the client starts as a Windows
+			// service (ServiceLauncher): off Windows it does not start, and the launch gives up after
+			// the wait for its channel.
+			var refused = await Assert.ThrowsAnyAsync<Exception>( () => mClient.Container.Resolve<IVpnConnectCommand>().ConnectToAsync( "hydra", "DE", new Reason( "test", Reason.ReasonTrigger.Unknown ) ) );
+
+			Assert.True( refused is ServiceManagementException, refused.ToString() );
+			Assert.Equal( new[] { VpnState.Connecting, VpnState.Disconnected }, states.ToArray() );
+			Assert.Equal( VpnState.Disconnected, info.State );
 		}
 
 		[Fact]
