@@ -114,7 +114,7 @@ namespace Velbelor.Tests.ClientSdk
 			public bool IsTrafficDiverted => false;
 		}
 
-		private sealed class Communication : IServiceCommunication
+		internal sealed class Communication : IServiceCommunication
 		{
 			private readonly IManagementChannel mChannel;
 
@@ -126,7 +126,7 @@ namespace Velbelor.Tests.ClientSdk
 			public IManagementChannel GetChannel() => mChannel;
 		}
 
-		private sealed class Launcher : IServiceLauncher
+		internal sealed class Launcher : IServiceLauncher
 		{
 			private readonly bool mStarts;
 

@@ -4,6 +4,7 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using Velbelor.Windows.Rpc;
 using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Sdk.Management;
 using Velbelor.Windows.Service;
 using Xunit;
 
@@ -44,13 +45,17 @@ namespace Velbelor.Tests.ClientSdk
 		}
 
 		[Fact]
-		public async Task The_engine_for_a_client_that_is_gone_is_a_fault()
+		public async Task The_engine_for_a_client_that_is_gone_is_a_fault_that_reaches_the_client()
 		{
-			var service = new ManagementService( mDirectory, _ => null );
+			// The client's side of the channel (ServiceManagement) talks to the service's own implementation,
+			// in process here: Mono's WCF has no named-pipe channel between processes.
+			var communication = new EngineLaunchTests.Communication( new ManagementService( mDirectory, _ => null ) );
+			using( var management = new ServiceManagement( communication, new EngineLaunchTests.Launcher( true ) ) )
+			{
+				var fault = await Assert.ThrowsAsync<FaultException<GenericFault>>( () => management.LaunchHydra( -1 ) );
 
-			var fault = await Assert.ThrowsAsync<FaultException<GenericFault>>( () => service.LaunchHydra( -1 ) );
-
-			Assert.Equal( nameof( ArgumentException ), fault.Detail.Type );
+				Assert.Equal( nameof( ArgumentException ), fault.Detail.Type );
+			}
 		}
 	}
 }
