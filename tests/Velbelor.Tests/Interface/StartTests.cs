@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using Foundation.Common.Threading;
 using Velbelor.Windows.Interface;
 using Velbelor.Windows.Interface.CustomProtocol;
 using Xunit;
@@ -24,6 +26,24 @@ namespace Velbelor.Tests.Interface
 
 			Assert.Equal( "m_icon", args.Reason );
 			Assert.Null( args.CustomUri );
+		}
+
+		[Fact]
+		public void SecondStartIsRefusedAndAnnouncedToTheRunningCopy()
+		{
+			var id = "VelbelorTests" + Guid.NewGuid().ToString( "N" );
+			using( var first = new LimitSingleInstance( id ) )
+			using( var started = new ManualResetEventSlim() )
+			{
+				first.SecondInstanceStart += ( s, e ) => started.Set();
+				Assert.False( first.IsAnotherInstanceRunning() );
+
+				using( var second = new LimitSingleInstance( id ) )
+				{
+					Assert.True( second.IsAnotherInstanceRunning() );
+					Assert.True( started.Wait( 5000 ) );
+				}
+			}
 		}
 
 		[Fact]

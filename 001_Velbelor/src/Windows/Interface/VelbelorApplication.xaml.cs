@@ -29,6 +29,7 @@ using Velbelor.Windows.Services.Kochava;
 using Velbelor.Windows.Services.Power;
 using Velbelor.Windows.Services.Updater;
 using Velbelor.Windows.Services.VpnOptions;
+using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Debugging;
 using Foundation.Common.Diagnostics;
@@ -113,7 +114,7 @@ namespace Velbelor.Windows.Interface
 		[MethodImpl( MethodImplOptions.NoInlining )]
 		protected override void OnStartup( StartupEventArgs e )
 		{
-			e.ArgumentNotNull( nameof( e ) );
+			Guard.VerifyArgumentNotNull( e, nameof( e ) );
 
 			_log.Info( "Startup app." );
 
@@ -327,7 +328,7 @@ namespace Velbelor.Windows.Interface
 		[MethodImpl( MethodImplOptions.NoInlining )]
 		protected override void ConfigureModuleCatalog( IModuleCatalog moduleCatalog )
 		{
-			moduleCatalog.ArgumentNotNull( nameof( moduleCatalog ) );
+			Guard.VerifyArgumentNotNull( moduleCatalog, nameof( moduleCatalog ) );
 
 			base.ConfigureModuleCatalog( moduleCatalog );
 
@@ -413,9 +414,9 @@ namespace Velbelor.Windows.Interface
 			var error    = exceptionInfo.CreateAppError();
 			tracking.Track( error );
 
-			// Only fatal exceptions restart the app; other exceptions are reported and the app
-			// keeps running.
-			if( exceptionInfo.Path == ExceptionPath.Fatal )
+			// Only fatal exceptions (unhandled in the AppDomain) restart the app; other exceptions are
+			// reported and the app keeps running.
+			if( exceptionInfo.Path == ExceptionPath.AppDomain )
 			{
 				RestartApplication();
 			}

@@ -8,6 +8,10 @@ namespace Foundation.Common.Threading
         // fields
         private readonly Semaphore mSemaphore;
         private bool mHasHandle;
+        // Set by a later instance at its start; the running one waits on it (named: crosses processes).
+        private readonly EventWaitHandle mStartSignal;
+        private RegisteredWaitHandle mStartWait;
+        private EventHandler mSecondInstanceStart;
 
         // ctor/dtor
 
@@ -30,6 +34,29 @@ namespace Foundation.Common.Threading
             {
                 // ignored
             }
+
+            this.mStartSignal = new EventWaitHandle(false, EventResetMode.AutoReset, instanceId + ".Start");
+            if (!this.mHasHandle)
+            {
+                this.mStartSignal.Set();
+            }
+        }
+
+        /// <summary>
+        /// Raised (on a pool thread) in the instance that holds the slot each time another instance starts.
+        /// </summary>
+        public event EventHandler SecondInstanceStart
+        {
+            add
+            {
+                this.mSecondInstanceStart += value;
+                if (this.mHasHandle && this.mStartWait == null)
+                {
+                    this.mStartWait = ThreadPool.RegisterWaitForSingleObject(this.mStartSignal,
+                        (state, timedOut) => this.mSecondInstanceStart?.Invoke(this, EventArgs.Empty), null, Timeout.Infinite, false);
+                }
+            }
+            remove { this.mSecondInstanceStart -= value; }
         }
 
         ~LimitSingleInstance()
@@ -63,6 +90,8 @@ namespace Foundation.Common.Threading
                 return;
             }
 
+            this.mStartWait?.Unregister(null);
+            this.mStartSignal?.Dispose();
             if (this.mSemaphore == null)
             {
                 return;
