@@ -8,10 +8,13 @@ namespace Velbelor.Windows.Sdk
     using Foundation.Common.Tracking;
     using Foundation.Common.Tracking.Distribution.Events;
     using Foundation.ExtProc;
+    using IVpnSessionEvents = Foundation.Vpn.IVpnSessionEvents;
+    using IVpnSessionStatistics = Foundation.Vpn.IVpnSessionStatistics;
     using Foundation.Vpn.BandwidthLimit;
     using Foundation.Vpn.Common;
     using Foundation.Vpn.Commands;
     using Foundation.Vpn.Networking;
+    using INetworkChangePropertiesProvider = Foundation.Vpn.Auto.Connect.IAutoConnectPropertiesProvider;
     using Foundation.Vpn.Sdk;
     using Foundation.Vpn.ServiceDiscovery;
     using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;

@@ -25,7 +25,7 @@ namespace Foundation.Vpn.Auto
         private readonly ITaskQueue taskQueue;
         private readonly IAsyncDisposable taskQueueReference;
 
-        internal VpnAutoConnectDisconnectService(IEnumerable<IVpnAutoConnectDisconnectTrigger> autoConnectDisconnectTriggers,
+        public VpnAutoConnectDisconnectService(IEnumerable<IVpnAutoConnectDisconnectTrigger> autoConnectDisconnectTriggers,
                                                  IEnumerable<IVpnAutoConnectCondition> autoConnectConditions,
                                                  IEnumerable<IVpnAutoReconnectCondition> autoReconnectConditions,
                                                  IEnumerable<IVpnAutoDisconnectCondition> autoDisconnectConditions,
@@ -62,7 +62,7 @@ namespace Foundation.Vpn.Auto
                 autoConnectDisconnectTrigger.Cleanup();
                 autoConnectDisconnectTrigger.TriggerAutoConnectDisconnect -= AutoConnectDisconnectTrigger_TriggerAutoConnectDisconnect;
             }
-            taskQueueReference.TryDispose();
+            Disposable.TryDispose(taskQueueReference);
         }
 
         public async ValueTask DisposeAsync()

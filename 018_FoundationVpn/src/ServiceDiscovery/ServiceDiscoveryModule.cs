@@ -1,6 +1,7 @@
 using Foundation.Annotations;
 using Foundation.Common.Debugging;
 using Foundation.Vpn.Sdk;
+using Foundation.Composition;
 using Foundation.Vpn.ServiceDiscovery.Bandwidth;
 using Foundation.Vpn.ServiceDiscovery.Experiments;
 using Foundation.Vpn.ServiceDiscovery.GoogleAnalytics;
@@ -53,7 +54,7 @@ namespace Foundation.Vpn.ServiceDiscovery
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<InterfaceConfig>,   InterfaceConfigDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<LatencyChecker.LatencyCheckerSettings>,   LatencyChecker.LatencyCheckerSettingsDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<NativeCrashReport.NativeCrashReportSettings>,   NativeCrashReport.NativeCrashReportSettingsDiscoverer>();
-            registrar.RegisterSingleton<IServiceConfigurationDiscoverer<ServerLoad.ServerLoadSettings>,   ServerLoad.ServerLoadSettingsDiscoverer>();
+            registrar.RegisterSingleton<IServiceConfigurationDiscoverer<ServerLoadSettings>,   ServerLoad.ServerLoadSettingsDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<VirtualLocations.VirtualLocationsSettings>,   VirtualLocations.VirtualLocationsDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<TrackingSettings>,  TrackingSettingsDiscoverer>();
             registrar.RegisterSingleton<IServiceConfigurationDiscoverer<UpdateAppConfiguration>,  UpdateAppConfigurationDiscoverer>();

@@ -15,6 +15,7 @@ using Foundation.Common.Tracking.Distribution.Storage;
 using Foundation.Common.Web;
 using Foundation.Extensions;
 using Foundation.Vpn.Common;
+using Foundation.Vpn.Networking;
 using Foundation.Vpn.Sdk.IoC;
 using NLog;
 
@@ -135,6 +136,14 @@ namespace Velbelor.Windows.Sdk.Tracking
             endpoints.Add(new Uri("https://reports-c.example/api/report/velbelor_general/"));
             endpoints.Add(new Uri("https://reports-d.example/api/report/velbelor_general/"));
 
+            // The setting EventReportUrl (App.config) puts one endpoint in place of the built-in ones.
+            var reportUrl = System.Configuration.ConfigurationManager.AppSettings["EventReportUrl"];
+            if (reportUrl != null)
+            {
+                endpoints.Clear();
+                endpoints.Add(new Uri(reportUrl));
+            }
+
             _endpoints = endpoints.ToImmutable();
             // Shuffling gives each client a random starting endpoint and rotation order.
             _cyclingEndpointsProvider = new CyclingValueProvider<Uri>(_endpoints.ToReadOnlyList().Shuffle());
@@ -170,7 +179,7 @@ namespace Velbelor.Windows.Sdk.Tracking
                 MaxIdleTime = MaxIdleTime
             };
 
-            _httpChannel = new HttpChannel(_endpointSwitch.Value, parameters);
+            _httpChannel = new HttpChannel(_endpointSwitch.Value, new HttpChannelMessageHandlerFactory(), parameters);
             _eventBacklog = new EventBacklog(policy, _httpChannel, IsTrafficDiverted, storage, adapterFactory,
                 eventSerializer);
             _eventBacklog.EndpointFailed += HandleEndpointFailed;
