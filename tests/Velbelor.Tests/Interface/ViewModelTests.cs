@@ -25,12 +25,13 @@ using Velbelor.Windows.Services.Linking;
 using Velbelor.Windows.Services.NetworkAvailability;
 using Velbelor.Windows.Services.Subscription;
 using Velbelor.Windows.Services.UserIP;
+using Velbelor.Windows.Services.UserSettings;
 using Velbelor.Windows.Services.VirtualLocation;
 using Xunit;
 
 namespace Velbelor.Tests.Interface
 {
-	/// <summary>The screens' rules: the connect button, links reaching the main screen, the trial offer, the sign-in email.</summary>
+	/// <summary>The screens' rules: the connect button, links reaching the main screen, the trial offer, the sign-in email, settings.</summary>
 	public class ViewModelTests
 	{
 		// Connecting to the end (Connected) loads the bandwidth dialog's view model, whose brushes are WPF
@@ -109,6 +110,20 @@ namespace Velbelor.Tests.Interface
 			Assert.True( signIn.IsWaiting );
 		}
 
+		[Fact]
+		public void SettingsSwitchesReachTheUserSettingsAndAreReported()
+		{
+			var services = new Services();
+			var settings = new SettingsViewModel { UserSettingsService = services, AnalyticsService = services, EventTracker = services };
+
+			settings.KillSwitch    = true;
+			settings.PreventIPLeak = false;
+
+			Assert.True( services.KillSwitch.Value );
+			Assert.False( services.PreventIPLeaks.Value );
+			Assert.Equal( new[] { "Settings [Kill Switch][ON]", "Settings [Prevent IP Leak][OFF]" }, services.Screens );
+		}
+
 		static MainViewModel MainScreen( Services services )
 		{
 			var main = new MainViewModel
@@ -134,9 +149,10 @@ namespace Velbelor.Tests.Interface
 		/// <summary>The services the screens use; the connection reports the states it is given.</summary>
 		sealed class Services : IConnectionService, IVirtualLocationService, ISubscriptionService, IApplicationSettingsService, IUserService,
 			IGdprService, IDynamicSpaceService, INetworkAvailabilityChecker, ITrialController, IUserIPInformationService, IBandwidthService,
-			IDailyBandwidthService, IAnalyticsService, IMetaEventTracker, ILinkingService
+			IDailyBandwidthService, IAnalyticsService, IMetaEventTracker, ILinkingService, IUserSettingsService
 		{
-			public readonly List<string> Calls = new List<string>();
+			public readonly List<string> Calls   = new List<string>();
+			public readonly List<string> Screens = new List<string>();
 
 			public ConnectionState State { get; private set; }
 			public event ValueEventHandler<ConnectionState> StateChanged;
@@ -203,10 +219,18 @@ namespace Velbelor.Tests.Interface
 			public long TrafficLimit => 0;
 			public event ValueEventHandler<long> ConsumedChanged { add { } remove { } }
 			public event ValueEventHandler<long> TrafficLimitChanged { add { } remove { } }
-			public void ScreenView( string screenName ) { }
+			public void ScreenView( string screenName ) => Screens.Add( screenName );
 			public void Track<TEvent>( TEvent metaEvent ) where TEvent : class, IMetaEvent<TEvent> { }
 			public Task TrackAsync<TEvent>( TEvent metaEvent ) where TEvent : class, IMetaEvent<TEvent> => Task.CompletedTask;
 			public Task UnlinkDevice() => Task.CompletedTask;
+			public Valuable<bool> ReconnectAutomatically { get; } = Valuable.Create( false );
+			public Valuable<bool> PreventIPLeaks { get; } = Valuable.Create( true );
+			public Valuable<bool> KillSwitch { get; } = Valuable.Create( false );
+			public Valuable<bool> TurnOnForUnsafeHotspots { get; } = Valuable.Create( false );
+			public Valuable<bool> TurnOnForSafeHotspots { get; } = Valuable.Create( false );
+			public Valuable<bool> TurnOnForOtherNetworks { get; } = Valuable.Create( false );
+			public Valuable<bool> ExcludeDomains { get; } = Valuable.Create( false );
+			public Valuable<Velbelor.Windows.Sdk.VpnConfiguration.ExcludedDomain[]> ExcludedDomainsList { get; } = Valuable.Create( new Velbelor.Windows.Sdk.VpnConfiguration.ExcludedDomain[0] );
 		}
 	}
 }
