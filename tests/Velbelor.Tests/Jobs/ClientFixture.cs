@@ -14,7 +14,9 @@ using Velbelor.Stubs.Backend;
 using Velbelor.Windows.Infrastructure;
 using Velbelor.Windows.Infrastructure.Decorator;
 using Velbelor.Windows.Infrastructure.Initialization;
+using Velbelor.Windows.Interface.Helpers;
 using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Services;
 using Xunit;
 
 namespace Velbelor.Tests.Jobs
@@ -59,6 +61,7 @@ namespace Velbelor.Tests.Jobs
 			catalog.AddModule<InfrastructureModule>();
 			catalog.AddModule<SdkModule>();
 			// DialogsModule registers the dialog service and its WPF views only: Mono loads no WPF type.
+			catalog.RegisterModule<ServicesModule>( new[] { "InfrastructureModule", "SdkModule" } );
 			ModuleManager.Run( catalog, container );
 			Container = container;
 		}

@@ -1,0 +1,43 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Prism.Ioc;
+using Velbelor.Windows.Services.Subscription;
+using Velbelor.Windows.Services.UserIP;
+using Xunit;
+
+namespace Velbelor.Tests.Jobs
+{
+	/// <summary>The jobs of the client's services, as ServicesModule registers them over the SDK's.</summary>
+	[Collection( "Client" )]
+	public sealed class ServicesJobsTests
+	{
+		readonly ClientFixture mClient;
+
+		public ServicesJobsTests( ClientFixture client ) => mClient = client;
+
+		[Fact]
+		public async Task SubscriptionIsFreeAndOffersTheBackendsProducts()
+		{
+			var subscriptions = mClient.Container.Resolve<ISubscriptionService>();
+
+			await subscriptions.UpdateSubscriptionConfiguration();
+			await subscriptions.UpdateSubscriptionInfo();
+
+			Assert.Equal( UserType.Free, subscriptions.SubscriptionInfo.UserType );
+			Assert.Equal( "monthly", subscriptions.AvailableProducts.Single().Id );
+		}
+
+		[Fact]
+		public async Task UsersIPComesFromTheLookup()
+		{
+			var lookup = mClient.Container.Resolve<IUserIPInformationService>();
+			var told = new TaskCompletionSource<UserIPInformation>();
+			lookup.UserIPInformationChanged += ( s, e ) => told.TrySetResult( e.Value );
+
+			lookup.Update();
+
+			Assert.Same( told.Task, await Task.WhenAny( told.Task, Task.Delay( 5000 ) ) );
+			Assert.Equal( "127.0.0.1", told.Task.Result.Query );
+		}
+	}
+}
