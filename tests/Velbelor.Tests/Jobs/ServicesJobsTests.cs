@@ -1,7 +1,10 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Prism.Ioc;
+using Velbelor.Windows.Sdk.VpnConfiguration;
 using Velbelor.Windows.Services.Subscription;
+using Velbelor.Windows.Services.UserSettings;
+using Velbelor.Windows.Services.VpnOptions;
 using Velbelor.Windows.Services.UserIP;
 using Xunit;
 
@@ -25,6 +28,25 @@ namespace Velbelor.Tests.Jobs
 
 			Assert.Equal( UserType.Free, subscriptions.SubscriptionInfo.UserType );
 			Assert.Equal( "monthly", subscriptions.AvailableProducts.Single().Id );
+		}
+
+		[Fact]
+		public void SettingsReachTheVpnOptionsTheConnectionIsConfiguredWith()
+		{
+			var settings = mClient.Container.Resolve<IUserSettingsService>();
+			mClient.Container.Resolve<IVpnOptionsInitializer>().Initialize();
+			var options = mClient.Container.Resolve<IVelbelorVpnOptions>();
+			var before = settings.ExcludeDomains.Value;
+			try
+			{
+				settings.ExcludeDomains.Value = !before;
+
+				Assert.Equal( !before, options.ExcludeDomains.Value );
+			}
+			finally
+			{
+				settings.ExcludeDomains.Value = before;
+			}
 		}
 
 		[Fact]
