@@ -1,9 +1,11 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Prism.Ioc;
+using Velbelor.Windows.Sdk;
 using Velbelor.Windows.Sdk.VpnConfiguration;
 using Velbelor.Windows.Services.Subscription;
 using Velbelor.Windows.Services.UserSettings;
+using Velbelor.Windows.Services.VirtualLocation;
 using Velbelor.Windows.Services.VpnOptions;
 using Velbelor.Windows.Services.UserIP;
 using Xunit;
@@ -46,6 +48,24 @@ namespace Velbelor.Tests.Jobs
 			finally
 			{
 				settings.ExcludeDomains.Value = before;
+			}
+		}
+
+		[Fact]
+		public void ChosenLocationIsADiscoveredOneAndIsKeptForTheConnection()
+		{
+			var locations = mClient.Container.Resolve<IVirtualLocationService>();
+			var before = locations.CurrentLocation;
+			try
+			{
+				locations.CurrentLocation = locations.AvailableLocations.Single( l => l.Code == "DE" );
+
+				// The value the connect command reads its location from.
+				Assert.Equal( "DE", mClient.Container.Resolve<ValueProviderAggregator>().VirtualLocation.Value );
+			}
+			finally
+			{
+				locations.CurrentLocation = before;
 			}
 		}
 
