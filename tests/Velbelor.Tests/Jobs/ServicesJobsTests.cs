@@ -1,8 +1,10 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Prism.Ioc;
 using Velbelor.Windows.Sdk;
 using Velbelor.Windows.Sdk.VpnConfiguration;
+using Velbelor.Windows.Services.Bandwidth;
 using Velbelor.Windows.Services.Subscription;
 using Velbelor.Windows.Services.UserSettings;
 using Velbelor.Windows.Services.VirtualLocation;
@@ -67,6 +69,20 @@ namespace Velbelor.Tests.Jobs
 			{
 				locations.CurrentLocation = before;
 			}
+		}
+
+		[Fact]
+		public async Task DailyBandwidthIsTheBackendsUseAndLimit()
+		{
+			mClient.Backend.UsedBytes = 4096 + Environment.TickCount % 1000;
+			mClient.Backend.DailyLimitBytes = 100L * 1024 * 1024;
+
+			var bandwidth = mClient.Container.Resolve<IDailyBandwidthService>();
+			for( var i = 0; i < 100 && bandwidth.Consumed != mClient.Backend.UsedBytes; i++ )
+				await Task.Delay( 50 );
+
+			Assert.Equal( mClient.Backend.UsedBytes, bandwidth.Consumed );
+			Assert.Equal( 100L * 1024 * 1024, bandwidth.TrafficLimit );
 		}
 
 		[Fact]
