@@ -31,7 +31,10 @@ namespace Velbelor.Tests.Jobs
 		public ClientFixture()
 		{
 			typeof( HttpHeaderUtility ).GetField( "s_systemUserAgent", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, "Velbelor.Tests" );
-			// Under Mono, System.Web puts its own configuration system in place, which reads no App.config.
+			// Under Mono, System.Web (the client's analytics use HttpUtility, later and on other threads)
+			// puts its own configuration system in place once, which reads no App.config: it is made to
+			// happen here, and the client's is put back.
+			Type.GetType( "System.Web.HttpUtility, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a" )?.GetMethod( "UrlEncode", new[] { typeof( string ) } )?.Invoke( null, new object[] { "x" } );
 			var configSystem = typeof( ConfigurationManager ).GetField( "configSystem", BindingFlags.NonPublic | BindingFlags.Static );
 			if( configSystem?.GetValue( null )?.GetType().Name == "HttpConfigurationSystem" )
 				configSystem.SetValue( null, Activator.CreateInstance( typeof( ConfigurationManager ).Assembly.GetType( "System.Configuration.ClientConfigurationSystem" ), true ) );
