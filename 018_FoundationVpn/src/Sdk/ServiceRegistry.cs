@@ -27,6 +27,8 @@ namespace Foundation.Vpn.Sdk
         private readonly IUnityContainer container;
         private readonly Dictionary<string, object> valueProviders;
         private readonly IDataContainer rootDataContainer;
+        // The container holds an externally owned instance only weakly; the registry keeps it alive.
+        private readonly List<object> instances = new List<object>();
 
         public ServiceRegistry(ServiceRegistrar registrar)
         {
@@ -111,6 +113,7 @@ namespace Foundation.Vpn.Sdk
             {
                 case ServiceRegistrar.Instance instance:
                     this.container.RegisterInstance(serviceType, name, instance.Value, new ExternallyControlledLifetimeManager());
+                    this.instances.Add(instance.Value);
                     break;
                 case ServiceRegistrar.Factory factory:
                     // What a factory gives is owned elsewhere (the registry itself, for one), so
