@@ -65,22 +65,6 @@ namespace Velbelor.Tests.Analytics
 			public void Change(GoogleAnalyticsSettings settings) => ConfigurationChanged?.Invoke(this, new ValueEventArgs<GoogleAnalyticsSettings>(settings));
 		}
 
-		private sealed class Product : IProductInstance
-		{
-			public string FullImageName => "test.exe";
-			public string DisplayName => "Test";
-			public string PrimaryCanonicalName => "Test";
-			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
-			public string Brand => "Test";
-			public Version Version => new Version(1, 0);
-			public int Release => 1;
-			public string PackageId => "test";
-			public IValueProvider<string> Channel => null;
-			public IValueProvider<string> ServiceDiscoveryChannel => null;
-			public IValueProvider<string> Tag => null;
-			public IValueProvider<string> DeviceHash => null;
-		}
-
 		private sealed class Sessions : IVpnSessionEvents
 		{
 			public event EventHandler<ValueEventArgs<IVpnConnectionInfo>> SessionStarted;
@@ -149,7 +133,7 @@ namespace Velbelor.Tests.Analytics
 		{
 			var discoverer = new Discoverer();
 			discoverer.Query.SetResult(new GoogleAnalyticsSettings { IsEnabled = true, MaxEventsCap = 100 });
-			IServiceRegistry registry = new ServiceRegistryBuilder(new Product()).Initialize().RegisterBasicServices()
+			IServiceRegistry registry = new ServiceRegistryBuilder(new TestProductInstance()).Initialize().RegisterBasicServices()
 				.RegisterRootDataContainer(new MemoryDataContainer())
 				.AddToRegistry(new AnalyticsModule(enableTrackingAbility: false))
 				.AddToRegistry(ServiceModule.Create(r =>
@@ -262,7 +246,7 @@ namespace Velbelor.Tests.Analytics
 		{
 			var sessions = new Sessions();
 			var trackers = new PropertyTrackerFactory(new IAnalyticsParametersAppender[] { new ProtocolVersionAppender() }, new IAnalyticsHitFilter[0], new SinkChannelFactory(new Uri(mServer.BaseAddress, "ga/")));
-			var tracker = new ConnectionAnalyticsTracker(GoogleAnalyticsParameters.Create("UA-1", mIds.Client(ClientId)), new EmptyConnectionAnalyticsParameters(mIds), mHits, new Discoverer(), trackers, new Product(), sessions);
+			var tracker = new ConnectionAnalyticsTracker(GoogleAnalyticsParameters.Create("UA-1", mIds.Client(ClientId)), new EmptyConnectionAnalyticsParameters(mIds), mHits, new Discoverer(), trackers, new TestProductInstance(), sessions);
 			tracker.Initialize();
 
 			sessions.Start(new Connection());

@@ -239,28 +239,12 @@ namespace Velbelor.Tests.Bandwidth
 			public Task TrackAsync<TEvent>(TEvent metaEvent) where TEvent : class, IMetaEvent<TEvent> => Task.CompletedTask;
 		}
 
-		private sealed class Product : IProductInstance
-		{
-			public string FullImageName => "test.exe";
-			public string DisplayName => "Test";
-			public string PrimaryCanonicalName => "Test";
-			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
-			public string Brand => "Test";
-			public Version Version => new Version(1, 0);
-			public int Release => 1;
-			public string PackageId => "test";
-			public IValueProvider<string> Channel => null;
-			public IValueProvider<string> ServiceDiscoveryChannel => null;
-			public IValueProvider<string> Tag => null;
-			public IValueProvider<string> DeviceHash => null;
-		}
-
 		[Fact]
 		public async Task TheModuleComposesTheDailyLimit_FromTheBackendApiAndTheDiscoveredSettings()
 		{
 			var session = new Session();
 			var settings = new Settings();
-			var registry = new ServiceRegistryBuilder(new Product()).Initialize().RegisterBasicServices()
+			var registry = new ServiceRegistryBuilder(new TestProductInstance()).Initialize().RegisterBasicServices()
 				.RegisterValueProvider("TrafficStatisticsData", Valuable.Create(TrafficStatisticsData.Create()))
 				.RegisterValueProvider("is premium", Valuable.Create(Bool.False))
 				.AddToRegistry(new BandwidthLimitModule())

@@ -131,27 +131,11 @@ namespace Velbelor.Tests.Firewall
 			Assert.False(firewall.IsEnabled);
 		}
 
-		private sealed class Product : IProductInstance
-		{
-			public string FullImageName => "test.exe";
-			public string DisplayName => "Test";
-			public string PrimaryCanonicalName => "Test";
-			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
-			public string Brand => "Test";
-			public Version Version => new Version(1, 0);
-			public int Release => 1;
-			public string PackageId => "test";
-			public IValueProvider<string> Channel => null;
-			public IValueProvider<string> ServiceDiscoveryChannel => null;
-			public IValueProvider<string> Tag => null;
-			public IValueProvider<string> DeviceHash => null;
-		}
-
 		[Fact]
 		public void ComposedFirewall_StartsWithTheRegistry_AndHandsTheRulesOfItsSettingsToTheFilteringPlatform()
 		{
 			var network = new NetworkState();
-			var registry = new ServiceRegistryBuilder(new Product()).Initialize().RegisterBasicServices()
+			var registry = new ServiceRegistryBuilder(new TestProductInstance()).Initialize().RegisterBasicServices()
 				.AddToRegistry(new FirewallModule())
 				.AddToRegistry(new global::Foundation.Vpn.VpnModule())
 				.AddToRegistry(ServiceModule.Create(r => r.RegisterInstance<INetworkStateAwareness>(network)))

@@ -73,7 +73,7 @@ namespace Velbelor.Tests.Sdk
 			Assert.Throws<InvalidOperationException>( () => builder.AddToRegistry( ServiceModule.Create( r => r.RegisterSingletonDecorator<IStore, Decorator>() ) ) );
 		}
 
-		private static ServiceRegistryBuilder Builder() => new ServiceRegistryBuilder( new Product() ).Initialize().RegisterBasicServices();
+		private static ServiceRegistryBuilder Builder() => new ServiceRegistryBuilder( new TestProductInstance() ).Initialize().RegisterBasicServices();
 
 		public interface IStore { }
 
@@ -134,22 +134,6 @@ namespace Velbelor.Tests.Sdk
 				registrar.AppendToSingletonCollection<IPart>( typeof( Starter ) );
 				registrar.AppendToSingletonCollection<IPart, Store>();
 			}
-		}
-
-		private sealed class Product : IProductInstance
-		{
-			public string FullImageName => "test.exe";
-			public string DisplayName => "Test";
-			public string PrimaryCanonicalName => "Test";
-			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
-			public string Brand => "Test";
-			public Version Version => new Version( 1, 0 );
-			public int Release => 1;
-			public string PackageId => "test";
-			public IValueProvider<string> Channel => null;
-			public IValueProvider<string> ServiceDiscoveryChannel => null;
-			public IValueProvider<string> Tag => null;
-			public IValueProvider<string> DeviceHash => null;
 		}
 	}
 }

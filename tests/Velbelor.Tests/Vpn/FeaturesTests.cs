@@ -18,21 +18,6 @@ namespace Velbelor.Tests.Vpn
 {
 	public class FeaturesTests
 	{
-		private sealed class Product : IProductInstance
-		{
-			public string FullImageName => "test.exe";
-			public string DisplayName => "Test";
-			public string PrimaryCanonicalName => "Test";
-			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
-			public string Brand => "Test";
-			public Version Version => new Version(1, 0);
-			public int Release => 1;
-			public string PackageId => "test";
-			public IValueProvider<string> Channel => null;
-			public IValueProvider<string> ServiceDiscoveryChannel => null;
-			public IValueProvider<string> Tag => null;
-			public IValueProvider<string> DeviceHash => null;
-		}
 
 		private sealed class Experiments : IServiceConfigurationDiscoverer<ExperimentsToggles>
 		{
@@ -58,7 +43,7 @@ namespace Velbelor.Tests.Vpn
 		public void ToggleFollowsItsExperimentAndTellsTheChange()
 		{
 			var experiments = new Experiments();
-			IServiceRegistry registry = new ServiceRegistryBuilder(new Product()).Initialize().RegisterBasicServices()
+			IServiceRegistry registry = new ServiceRegistryBuilder(new TestProductInstance()).Initialize().RegisterBasicServices()
 				.AddToRegistry(new FeaturesModule())
 				.AddToRegistry(ServiceModule.Create(r =>
 				{

@@ -79,7 +79,7 @@ namespace Velbelor.Tests.Vpn
 			var interfaces = new Interfaces();
 			var tracker = new MetaEventTracker(new Sink());
 			var reports = new ReportFactory(new ConnectionEventsTracker(tracker, new NetworkAvailability(interfaces, new Reachability())), new Online(), Array.Empty<IProtocolConnectionStartReport>());
-			var manager = new VpnSessionManager(new[] { protocol }, new VpnConnectionConfigurator(), events, reports, new ConnectedVpnDetectionService(interfaces), new Product(), tracker);
+			var manager = new VpnSessionManager(new[] { protocol }, new VpnConnectionConfigurator(), events, reports, new ConnectedVpnDetectionService(interfaces), new TestProductInstance(), tracker);
 			return (manager, events);
 		}
 
@@ -150,22 +150,6 @@ namespace Velbelor.Tests.Vpn
 			public bool IsConnected => true;
 			public bool IsConnectedToInternet => true;
 			public Task<bool> WaitForInternetConnection(TimeSpan timeout) => Task.FromResult(true);
-		}
-
-		private sealed class Product : IProductInstance
-		{
-			public string FullImageName => "test.exe";
-			public string DisplayName => "Test";
-			public string PrimaryCanonicalName => "Test";
-			public ICollection<string> AlternativeCanonicalNames => new[] { "Test" };
-			public string Brand => "Test";
-			public Version Version => new Version(1, 0);
-			public int Release => 1;
-			public string PackageId => "test";
-			public IValueProvider<string> Channel => null;
-			public IValueProvider<string> ServiceDiscoveryChannel => null;
-			public IValueProvider<string> Tag => null;
-			public IValueProvider<string> DeviceHash => null;
 		}
 	}
 }
