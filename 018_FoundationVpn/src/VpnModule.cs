@@ -1,7 +1,15 @@
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
+using Foundation.Common.Threading;
 using Foundation.Composition;
+using Foundation.Networking;
+using Foundation.Networking.Wireless;
+using Foundation.Vpn.Auto;
+using Foundation.Vpn.Auto.Connect;
+using Foundation.Vpn.Auto.Disconnect;
+using Foundation.Vpn.Auto.Reconnect;
+using Foundation.Vpn.Auto.Triggers;
 using Foundation.Vpn.Commands;
 using Foundation.Vpn.Commands.Internal;
 using Foundation.Vpn.BackendMode;
@@ -47,6 +55,9 @@ namespace Foundation.Vpn
 				values.Register(KnownValues.BackendMode, Valuable.Create(VpnBackendModeState.None));
 				values.Register(KnownValues.NetworkInterfaceName, Valuable.Create(string.Empty));
 				values.Register(typeof(TunnelSession<>).GetKeyName("sessionTerminationReason"), Valuable.Create<Reason>(null));
+				// What the automatic connect, reconnect and disconnect conditions read.
+				values.Register("VpnSettingsEnabled", Valuable.Create(Bool.True));
+				values.Register("HandleUnexpectedBrake", Valuable.Create(Bool.True));
 			}
 
 			// One TunnelStateManager serves the session events and the network state.
@@ -76,7 +87,7 @@ namespace Foundation.Vpn
 			registrar.RegisterSingleton<IHydraConsumeFirewallRules, HydraFirewallModule>();
 			registrar.RegisterSingleton<IAuthorizationStringBuilderFactory, AuthorizationStringBuilderFactory>();
 			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkInterfaceCatalog, Foundation.Common.Networking.NetworkInterfaceCatalog>();
-			registrar.RegisterSingleton<IPrimaryNetworkInformation, PrimaryNetworkInformation>();
+			registrar.RegisterSingleton(new[] { typeof(IPrimaryNetworkInformation), typeof(IPrimaryNetworkInterfaceProvider) }, typeof(PrimaryNetworkInformation));
 			registrar.RegisterSingleton<Foundation.Networking.INetworkConnectivityProvider, NetworkConnectivityProvider>();
 
 			// Backend mode (partner or consumer) of the connected server, and the latency and load
@@ -97,6 +108,20 @@ namespace Foundation.Vpn
 			// The service discovery (locations and settings) and the event bus its discoverers take.
 			new ServiceDiscoveryModule().Register(registrar);
 			registrar.RegisterSingleton<Foundation.Vpn.Auto.Connect.IAutoConnectPropertiesProvider, Foundation.Vpn.Auto.Connect.AutoConnectPropertiesProvider>();
+
+			// Automatic connect, reconnect and disconnect on network changes and unexpected drops
+			// (what VpnComponent registers): the product starts VpnAutoConnectDisconnectService,
+			// which runs them on its own queue.
+			registrar.RegisterSingleton<ITaskQueue, TaskQueue>();
+			registrar.RegisterSingleton<IAutoConfigurationEvents, AutoConfigurationEvents>();
+			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkSecurityService, Foundation.Common.Networking.NetworkSecurityService>();
+			registrar.RegisterSingleton<IVpnAutoConnectDisconnectExecutor, VpnAutoConnectDisconnectExecutor>();
+			registrar.AppendToSingletonCollection<IVpnAutoConnectCondition, NetworkInterfaceChangedCondition>();
+			registrar.AppendToSingletonCollection<IVpnAutoConnectCondition, VpnIsDisconnectedCondition>();
+			registrar.AppendToSingletonCollection<IVpnAutoReconnectCondition, AutomaticReconnectCondition>();
+			registrar.AppendToSingletonCollection<IVpnAutoDisconnectCondition, AutomaticDisconnectCondition>();
+			registrar.AppendToSingletonCollection<IVpnAutoConnectDisconnectTrigger, NetworkInterfaceChangedTrigger>();
+			registrar.AppendToSingletonCollection<IVpnAutoConnectDisconnectTrigger, UnexpectedConnectionBrakeDisconnectTrigger>();
 			registrar.RegisterSingleton<Foundation.Common.Events.IEventBus, Foundation.Common.Events.EventBus>();
 		}
 	}

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
@@ -18,16 +19,39 @@ namespace Foundation.Vpn.Networking
 		string Name { get; }
 	}
 
-	internal sealed class PrimaryNetworkInformation : IPrimaryNetworkInformation
+	/// <summary>
+	/// Also the primary IPv4 hardware interface of the automatic connect triggers: its index, and
+	/// a change of it whenever the system's addresses change.
+	/// </summary>
+	internal sealed class PrimaryNetworkInformation : IPrimaryNetworkInformation, IPrimaryNetworkInterfaceProvider, IDisposable
 	{
 		private readonly INetworkInterfaceCatalog mCatalog;
+		private NetworkInterfaceIndex mPrimary;
 
 		public PrimaryNetworkInformation(INetworkInterfaceCatalog catalog)
 		{
 			mCatalog = Check.NotNull(catalog, nameof(catalog));
+			mPrimary = PrimaryIPv4HardwareNetworkInterface;
+			NetworkChange.NetworkAddressChanged += OnNetworkAddressChanged;
 		}
 
+		public event EventHandler<PrimaryNetworkInterfaceChangedEventArgs> PrimaryIPv4HardwareNetworkInterfaceChanged;
+
 		public string Name => mCatalog.TryGetCurrentPrimaryNetworkInterface(out NetworkInterface nic) ? nic.Name : string.Empty;
+
+		public NetworkInterfaceIndex PrimaryIPv4HardwareNetworkInterface => mCatalog.TryGetCurrentPrimaryNetworkInterface(out NetworkInterface nic)
+			? (NetworkInterfaceIndex)nic.GetIPProperties().GetIPv4Properties().Index
+			: NetworkInterfaceIndex.Unknown;
+
+		public void Dispose() => NetworkChange.NetworkAddressChanged -= OnNetworkAddressChanged;
+
+		private void OnNetworkAddressChanged(object sender, EventArgs e)
+		{
+			var old = mPrimary;
+			mPrimary = PrimaryIPv4HardwareNetworkInterface;
+			if (mPrimary != old)
+				PrimaryIPv4HardwareNetworkInterfaceChanged?.Invoke(this, new PrimaryNetworkInterfaceChangedEventArgs(old, mPrimary));
+		}
 	}
 
 	public static class PrimaryNetworkInterfaceExtensions

@@ -93,7 +93,11 @@ namespace Foundation.Vpn.Sdk
         {
             this.Register("SessionId", Valuable.Create<GuidObject>(default));
             this.Register("BlockFilterState", Valuable.Create(Bool.False));
-            this.Register("ReconnectAutomatically", Valuable.Create(Bool.True));
+            // The user's "reconnect automatically" is what the auto-reconnect conditions read as
+            // the handling of an unexpected brake of the connection.
+            var reconnectAutomatically = Valuable.Create(Bool.True);
+            this.Register("ReconnectAutomatically", reconnectAutomatically);
+            this.Register("HandleUnexpectedBrake", reconnectAutomatically);
         }
 
         internal void RegisterFactory(Type serviceType, Func<ServiceRegistry, object> factory)

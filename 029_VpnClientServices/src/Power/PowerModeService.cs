@@ -191,7 +191,7 @@ namespace Velbelor.Windows.Services.Power
                     try
                     {
                         await ConnectionService.Start(
-                            _location ?? VpnLocation.Any,
+                            _location ?? VpnLocation.Default,
                             "a_sleep");
 
                         return;

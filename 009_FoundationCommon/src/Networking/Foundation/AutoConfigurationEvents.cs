@@ -68,7 +68,7 @@ namespace Foundation.Networking.Wireless
 				mClient = Wlan.OpenClient();
 				mClient.RegisterNotification(WlanNotificationSource.ACM, true, mCallback);
 			}
-			catch (Exception e) when (e is DllNotFoundException || e is System.Runtime.InteropServices.ExternalException)
+			catch (Exception e) when (e is DllNotFoundException || e is TypeInitializationException || e is System.Runtime.InteropServices.ExternalException)
 			{
 				Logger.Warn(e, "WLAN notifications are not available.");
 			}
