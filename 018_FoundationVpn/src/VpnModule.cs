@@ -108,6 +108,7 @@ namespace Foundation.Vpn
 			// The service discovery (locations and settings) and the event bus its discoverers take.
 			new ServiceDiscoveryModule().Register(registrar);
 			registrar.RegisterSingleton<Foundation.Vpn.Auto.Connect.IAutoConnectPropertiesProvider, Foundation.Vpn.Auto.Connect.AutoConnectPropertiesProvider>();
+			registrar.RegisterSingleton<Foundation.Common.Events.IEventBus, Foundation.Common.Events.EventBus>();
 
 			// Automatic connect, reconnect and disconnect on network changes and unexpected drops
 			// (what VpnComponent registers): the product starts VpnAutoConnectDisconnectService,
@@ -122,7 +123,6 @@ namespace Foundation.Vpn
 			registrar.AppendToSingletonCollection<IVpnAutoDisconnectCondition, AutomaticDisconnectCondition>();
 			registrar.AppendToSingletonCollection<IVpnAutoConnectDisconnectTrigger, NetworkInterfaceChangedTrigger>();
 			registrar.AppendToSingletonCollection<IVpnAutoConnectDisconnectTrigger, UnexpectedConnectionBrakeDisconnectTrigger>();
-			registrar.RegisterSingleton<Foundation.Common.Events.IEventBus, Foundation.Common.Events.EventBus>();
 		}
 	}
 }

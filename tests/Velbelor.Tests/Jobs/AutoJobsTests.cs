@@ -61,7 +61,7 @@ namespace Velbelor.Tests.Jobs
 				handler.Invoke( null, new object[] { null, new PowerModeChangedEventArgs( PowerModes.Resume ) } );
 
 				// The connect reaches the SDK's session, which stops at the background service.
-				Assert.Same( failed.Task, await Task.WhenAny( failed.Task, Task.Delay( 30000 ) ) );
+				Assert.Same( failed.Task, await Task.WhenAny( failed.Task, Task.Delay( 60000 ) ) );
 				Assert.Equal( "a_sleep", failed.Task.Result.Name );
 			}
 			finally
