@@ -3,6 +3,8 @@ using System.Collections;
 using System.Configuration;
 using System.Reflection;
 using Foundation.Common.Web;
+using Foundation.ExtProc.Hydra;
+using Foundation.Vpn.Sdk;
 using Microsoft.Win32;
 using Prism.Events;
 using Prism.Ioc;
@@ -11,11 +13,14 @@ using Prism.Unity;
 using Prism.Unity.Ioc;
 using Unity;
 using Velbelor.Stubs.Backend;
+using Velbelor.Tests.ClientSdk;
 using Velbelor.Windows.Infrastructure;
 using Velbelor.Windows.Infrastructure.Decorator;
 using Velbelor.Windows.Infrastructure.Initialization;
 using Velbelor.Windows.Interface.Helpers;
 using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Sdk.Management;
+using Velbelor.Windows.Service;
 using Velbelor.Windows.Services;
 using Xunit;
 
@@ -66,6 +71,7 @@ namespace Velbelor.Tests.Jobs
 			// DialogsModule registers the dialog service and its WPF views only: Mono loads no WPF type.
 			catalog.RegisterModule<ServicesModule>( new[] { "InfrastructureModule", "SdkModule" } );
 			ModuleManager.Run( catalog, container );
+			UseServiceInProcess( container );
 			Container = container;
 		}
 
@@ -74,6 +80,25 @@ namespace Velbelor.Tests.Jobs
 		public IContainerProvider Container { get; }
 
 		public void Dispose() => Backend.Dispose();
+
+		/// <summary>
+		/// The client starts its background service through the Windows service manager and talks to it
+		/// over net.pipe WCF (Windows-only): in the SDK registry that SdkModule built, the service is found
+		/// ready and its channel is the service's own ManagementService in process (files beside the
+		/// tests); the management and the engine launcher over them are made anew.
+		/// </summary>
+		static void UseServiceInProcess( IContainerExtension container )
+		{
+			var registry = (IServiceRegistry)typeof( ServiceRegistryFinalizer ).GetProperty( "Registry", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( container.Resolve<IServiceRegistryFinalizer>() );
+			var inner = (IUnityContainer)registry.GetType().GetField( "container", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( registry );
+			var communication = new EngineLaunchTests.Communication( new ManagementService( AppDomain.CurrentDomain.BaseDirectory ) );
+			var management = new ServiceManagement( communication, new EngineLaunchTests.Launcher( true ) );
+			inner.RegisterInstance<IServiceCommunication>( communication );
+			inner.RegisterInstance<IServiceManagement>( management );
+			inner.RegisterInstance<IHydraLauncher>( new ServiceBasedHydraLauncher( registry.GetInstance<IExtProcConfiguration>(), communication, management ) );
+			container.RegisterInstance<IServiceCommunication>( communication );
+			container.RegisterInstance<IServiceManagement>( management );
+		}
 
 		sealed class KeptHandles : Hashtable
 		{

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Common;
@@ -13,7 +14,7 @@ using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.VirtualLocations;
 using Prism.Ioc;
 using Velbelor.Windows.Interface.Tracking;
-using Velbelor.Windows.Sdk.Management;
+using Velbelor.Windows.Rpc;
 using Velbelor.Windows.Sdk.Tracking;
 using Xunit;
 
@@ -38,18 +39,19 @@ namespace Velbelor.Tests.Jobs
 		}
 
 		[Fact]
-		public async Task ConnectRunsTheSessionUpToTheEngineLaunchOfTheBackgroundService()
+		public async Task ConnectRunsTheSessionThroughTheBackgroundServiceUpToItsEngineLaunch()
 		{
 			var states = new List<VpnState>();
 			var info = mClient.Container.Resolve<IVpnStateInfo>();
 			info.StateChanged += ( s, e ) => states.Add( e.Value );
 
-			// The engine is launched by the background service, which the client starts as a Windows
-			// service (ServiceLauncher): off Windows it does not start, and the launch gives up after
-			// the wait for its channel.
-			var refused = await Assert.ThrowsAnyAsync<Exception>( () => mClient.Container.Resolve<IVpnConnectCommand>().ConnectToAsync( "hydra", "DE", new Reason( "test", Reason.ReasonTrigger.Unknown ) ) );
+			// The session's hydra protocol asks the background service (its ManagementService, in
+			// process) for the engine; the service stops at the bitness of the client process
+			// (IsWow64Process, Windows-only), before it starts hydra.exe.
+			var refused = await Assert.ThrowsAsync<InvalidOperationException>( () => mClient.Container.Resolve<IVpnConnectCommand>().ConnectToAsync( "hydra", "DE", new Reason( "test", Reason.ReasonTrigger.Unknown ) ) );
 
-			Assert.True( refused is ServiceManagementException, refused.ToString() );
+			var fault = Assert.IsType<FaultException<GenericFault>>( refused.InnerException );
+			Assert.Equal( nameof( EntryPointNotFoundException ), fault.Detail.Type );
 			Assert.Equal( new[] { VpnState.Connecting, VpnState.Disconnected }, states.ToArray() );
 			Assert.Equal( VpnState.Disconnected, info.State );
 		}
