@@ -24,9 +24,10 @@ namespace Foundation.UnifiedApi
         /// MemberList.None keeps configuration validation from flagging unmapped members on the
         /// forward map. The ForMember and ForPath calls after ReverseMap apply only to the reverse
         /// direction, backend product to Product. ForPath builds the nested Duration, so
-        /// DurationDays "30" gives Duration.Days 30.
+        /// DurationDays "30" gives Duration.Days 30, and DurationUnit Year with DurationUnitsNum 1
+        /// gives Duration.Months 12 (the months the subscription screen picks its plans by).
         /// </summary>
-        private static void CreateProductMap(AutoMapper.IProfileExpression target) => target.CreateMap<Product, ConfigResponse.Types.Product>(AutoMapper.MemberList.None).ReverseMap().ForMember(x => x.DataContractVersion, y => y.UseDestinationValue()).ForMember(x => x.LinkToWeb, y => y.MapFrom(x => x.LinkToWeb)).ForPath(x => x.Duration.Days, y => y.MapFrom(x => String.IsNullOrEmpty(x.DurationDays) ? 0 : Int32.Parse(x.DurationDays, System.Globalization.CultureInfo.InvariantCulture)));
+        private static void CreateProductMap(AutoMapper.IProfileExpression target) => target.CreateMap<Product, ConfigResponse.Types.Product>(AutoMapper.MemberList.None).ReverseMap().ForMember(x => x.DataContractVersion, y => y.UseDestinationValue()).ForMember(x => x.LinkToWeb, y => y.MapFrom(x => x.LinkToWeb)).ForPath(x => x.Duration.Days, y => y.MapFrom(x => String.IsNullOrEmpty(x.DurationDays) ? 0 : Int32.Parse(x.DurationDays, System.Globalization.CultureInfo.InvariantCulture))).ForPath(x => x.Duration.Months, y => y.MapFrom(x => (int)x.DurationUnitsNum * (x.DurationUnit == ConfigResponse.Types.Product.Types.DurationUnit.Year ? 12 : x.DurationUnit == ConfigResponse.Types.Product.Types.DurationUnit.Month ? 1 : 0)));
 
         /// <summary>
         /// UpsellType needs an explicit source because it is named Type on UpsellData.

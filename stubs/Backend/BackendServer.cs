@@ -2,8 +2,9 @@
 // - the backend API (017 Foundation.UnifiedApi): protobuf messages of the program's own Rpc classes,
 //   POSTed to {base}/{version}/{key}/{resource} and AES-encrypted as AesRequestContentFilter does;
 //   it answers sign in/up/out, device linking, subscription status and configuration, bandwidth,
-//   VPN authentication and service discovery from the data it keeps. Every purchase and subscription
-//   answer is unpaid, unless a test's own call (SetPremium) says otherwise;
+//   VPN authentication and service discovery from the data it keeps (a device link waits for the
+//   test's ConfirmLink, the e-mail's link being opened). Every purchase and subscription answer is
+//   unpaid, unless a test's own call (SetPremium) says otherwise; the products' pages are on loopback;
 // - the service discovery of 018 (WebApiDiscoverySource): POST /api/v2/discover/vpn/content with the
 //   asked section keys as JSON; each section it keeps (DiscoverySections) is answered with the
 //   parameters it was asked with, the others are left out;
@@ -43,6 +44,7 @@ namespace Velbelor.Stubs.Backend
 		private readonly Dictionary<string, MessageParser> _parsers = new Dictionary<string, MessageParser>();
 		private readonly ConcurrentDictionary<string, string> _tokenEmails = new ConcurrentDictionary<string, string>();
 		private readonly ConcurrentDictionary<string, bool> _premium = new ConcurrentDictionary<string, bool>();
+		private readonly ConcurrentDictionary<string, string> _links = new ConcurrentDictionary<string, string>();
 		private readonly string _files;
 
 		public BackendServer(int port, string files = null)
@@ -55,9 +57,9 @@ namespace Velbelor.Stubs.Backend
 			Handle<SigninWithTokenRequest>(r => SignedIn(r.DeviceInfo, EmailOf(r.Token), (s, u, t) => new SigninWithTokenResponse { ResponseStatus = s, UserStatus = u, Token = t }));
 			Handle<SignoutRequest>(r => { var t = NewToken(null); return new SignoutResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
 			Handle<StatusRequest>(r => { var t = TokenOf(r.DeviceInfo); return new StatusResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
-			Handle<BNLinkRequest>(r => new BNLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? BNLinkResponse.Types.LinkStatus.Accepted : BNLinkResponse.Types.LinkStatus.BadRequest });
+			Handle<BNLinkRequest>(r => { if (r.Email.Contains("@")) _links[r.Email] = r.DeviceInfo.Token; return new BNLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? BNLinkResponse.Types.LinkStatus.Accepted : BNLinkResponse.Types.LinkStatus.BadRequest }; });
 			Handle<Vpn360MagicLinkRequest>(r => new Vpn360MagicLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? Vpn360MagicLinkResponse.Types.LinkStatus.Accepted : Vpn360MagicLinkResponse.Types.LinkStatus.BadRequest });
-			Handle<ConfigRequest>(r => new ConfigResponse { ResponseStatus = Ok(), ChatUrl = BaseAddress + "chat", Products = { new ConfigResponse.Types.Product { Id = "monthly", Title = "1 month", DurationUnit = ConfigResponse.Types.Product.Types.DurationUnit.Month, DurationUnitsNum = 1, Currency = "USD", PriceTotal = "9.99" } } });
+			Handle<ConfigRequest>(r => new ConfigResponse { ResponseStatus = Ok(), ChatUrl = BaseAddress + "chat", Products = { new ConfigResponse.Types.Product { Id = "monthly", Title = "1 month", DurationUnit = ConfigResponse.Types.Product.Types.DurationUnit.Month, DurationUnitsNum = 1, Currency = "USD", PriceTotal = "9.99", LinkToWeb = BaseAddress + "purchase/monthly" }, new ConfigResponse.Types.Product { Id = "monthlytrial", Title = "7 days free", DurationUnit = ConfigResponse.Types.Product.Types.DurationUnit.Month, DurationUnitsNum = 1, Currency = "USD", PriceTotal = "9.99", IsOptinTrial = true, LinkToWeb = BaseAddress + "purchase/monthlytrial" } } });
 			Handle<BandwidthRequest>(r => new BandwidthResponse { ResponseStatus = Ok(), SoftLimitBytes = (ulong)DailyLimitBytes, BandwidthStatus = Bandwidth(), Last24Hours = { new KeyValue { Key = "_Timestamp_" + Now, Value = UsedBytes.ToString() } } });
 			Handle<BandwidthLimitReachedRequest>(r => new BandwidthLimitReachedResponse { ResponseStatus = Ok(), BandwidthStatus = Bandwidth() });
 			Handle<VPNAuthRequest>(r => { var t = TokenOf(r.DeviceInfo); return new VPNAuthResponse { ResponseStatus = Ok(), JWT = "vpn-" + t, AuthMethod = VPNAuthResponse.Types.AuthMethod.Elite, UserStatus = StatusOf(t) }; });
@@ -115,6 +117,12 @@ namespace Velbelor.Stubs.Backend
 
 		/// <summary>The test's own call that makes an account paid.</summary>
 		public void SetPremium(string email, bool premium) => _premium[email] = premium;
+
+		/// <summary>The link of the e-mail a device link (BNLink) sent is opened: the device now signs in as that account.</summary>
+		public void ConfirmLink(string email)
+		{
+			if (_links.TryRemove(email, out var token)) _tokenEmails[token] = email;
+		}
 
 		public void Start()
 		{

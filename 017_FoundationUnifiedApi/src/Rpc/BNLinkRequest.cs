@@ -40,7 +40,7 @@ namespace Foundation.UnifiedApi.Rpc {
     public BNLinkRequest() {
       // Email starts as "" so the Length checks never meet null. An empty email counts as unset.
       email_ = "";
-      resource_ = "";
+      resource_ = MD5Service.DefaultMD5Service.Hash("Foundation.UnifiedApi.Rpc.BNLinkRequest");
     }
 
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]

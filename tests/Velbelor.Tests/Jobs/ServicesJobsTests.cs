@@ -31,7 +31,9 @@ namespace Velbelor.Tests.Jobs
 			await subscriptions.UpdateSubscriptionInfo();
 
 			Assert.Equal( UserType.Free, subscriptions.SubscriptionInfo.UserType );
-			Assert.Equal( "monthly", subscriptions.AvailableProducts.Single().Id );
+			// "Go premium" opens the page of the one-month plan the subscription screen picks.
+			var monthly = subscriptions.AvailableProducts.Single( p => p.DurationMonths == 1 && !p.IsOptionTrial );
+			Assert.Equal( new Uri( mClient.Backend.BaseAddress, "purchase/monthly" ), monthly.LinkToWeb );
 		}
 
 		[Fact]
