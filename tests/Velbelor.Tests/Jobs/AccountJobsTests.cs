@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Foundation.Common;
 using Foundation.Common.Rpc.Subscription;
 using Foundation.UnifiedApi.Rpc;
 using Foundation.Vpn.Api;
-using Foundation.Common;
 using Prism.Ioc;
 using Prism.Regions;
 using Prism.Unity;
