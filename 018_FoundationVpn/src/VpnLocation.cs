@@ -36,7 +36,8 @@ namespace Foundation.Vpn
         public static readonly VpnLocation Any;
 
         /// <summary>
-        /// The location chosen when the user chose none: the auto strategy
+        /// The location chosen when the user chose none: the optimal location, "OP" as the client
+        /// lists it (a country-sized code, as the engine's authorization takes it)
         /// </summary>
         public static readonly VpnLocation Default;
 
@@ -69,7 +70,7 @@ namespace Foundation.Vpn
             // Any is created last because the private constructor reads EmptyLocations, which must
             // already be assigned by then.
             Any = new VpnLocation();
-            Default = new VpnLocation(Auto);
+            Default = new VpnLocation("OP");
         }
 
         /// <summary>

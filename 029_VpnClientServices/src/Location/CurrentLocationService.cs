@@ -76,7 +76,7 @@ namespace Velbelor.Windows.Services.Location
             // names a location that failed.
             CurrentLocation = result == ConnectionAttemptResult.Success
                 ? location
-                : VpnLocation.Any;
+                : VpnLocation.Default;
             return result;
         }
 
@@ -86,7 +86,7 @@ namespace Velbelor.Windows.Services.Location
 
             // Cleared before stopping, so readers never see the old location while the disconnect
             // is in progress.
-            CurrentLocation = VpnLocation.Any;
+            CurrentLocation = VpnLocation.Default;
             return await DecoratedService.Stop(reason);
         }
 
@@ -107,7 +107,7 @@ namespace Velbelor.Windows.Services.Location
             // Connecting is kept as well as Connected, so a location set by Start survives the
             // state transitions during connection.
             if (e.Value != ConnectionState.Connecting && e.Value != ConnectionState.Connected)
-                CurrentLocation = VpnLocation.Any;
+                CurrentLocation = VpnLocation.Default;
 
             StateChanged.SafeEmit(this, e.Value);
         }

@@ -17,7 +17,7 @@ using Foundation.Vpn.Common;
 
     /// <summary>
     /// Lists the locations a user may pick and holds the current choice, persisted through
-    /// ValueProviderAggregator; a null choice stands for VpnLocation.Any.
+    /// ValueProviderAggregator; a null choice stands for VpnLocation.Default.
     /// </summary>
     internal sealed class VirtualLocationService : IVirtualLocationService, IDisposable
     {
@@ -57,7 +57,7 @@ using Foundation.Vpn.Common;
             // Starts with no explicit choice (null) when the stored code is the default or the
             // user is on a free account, so a free user never starts on a stored paid location.
             CurrentLocation = valueProviderAggregator.VirtualLocation.Value ==
-                VpnLocation.Any.Code || UserService.UserType == UserType.Free
+                VpnLocation.Default.Code || UserService.UserType == UserType.Free
                 ? null
                 : new VpnLocation(valueProviderAggregator.VirtualLocation.Value);
 
@@ -124,7 +124,7 @@ using Foundation.Vpn.Common;
                 _currentLocation = value;
                 // Null is stored as the default code, matching the check in the constructor that
                 // turns that code back into null.
-                ValueProviderAggregator.VirtualLocation.Value = value?.Code ?? VpnLocation.Any.Code;
+                ValueProviderAggregator.VirtualLocation.Value = value?.Code ?? VpnLocation.Default.Code;
 
                 OnCurrentLocationChanged(value);
             }

@@ -118,7 +118,7 @@ namespace Velbelor.Tests.ClientServices
 			service = new VirtualLocationService(new Locations(), new CountryNameResolver(), user, aggregator);
 			user.Become(UserType.Free);
 			Assert.Null(service.CurrentLocation);
-			Assert.Equal(VpnLocation.Any.Code, stored.Value);
+			Assert.Equal(VpnLocation.Default.Code, stored.Value);
 		}
 
 		[Fact]

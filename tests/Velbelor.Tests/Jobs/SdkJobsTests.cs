@@ -45,10 +45,10 @@ namespace Velbelor.Tests.Jobs
 			var info = mClient.Container.Resolve<IVpnStateInfo>();
 			info.StateChanged += ( s, e ) => states.Add( e.Value );
 
-			// The session's hydra protocol asks the background service (its ManagementService, in
+			// The main button with no location chosen connects to the default one. The session's hydra protocol asks the background service (its ManagementService, in
 			// process) for the engine; the service stops at the bitness of the client process
 			// (IsWow64Process, Windows-only), before it starts hydra.exe.
-			var refused = await Assert.ThrowsAsync<InvalidOperationException>( () => mClient.Container.Resolve<IVpnConnectCommand>().ConnectToAsync( "hydra", "DE", new Reason( "test", Reason.ReasonTrigger.Unknown ) ) );
+			var refused = await Assert.ThrowsAsync<InvalidOperationException>( () => mClient.Container.Resolve<IVpnConnectCommand>().ConnectToAsync( "hydra", VpnLocation.Default.Code, new Reason( "m_ui", Reason.ReasonTrigger.Unknown ) ) );
 
 			var fault = Assert.IsType<FaultException<GenericFault>>( refused.InnerException );
 			Assert.Equal( nameof( EntryPointNotFoundException ), fault.Detail.Type );
