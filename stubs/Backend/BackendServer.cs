@@ -57,7 +57,7 @@ namespace Velbelor.Stubs.Backend
 			Handle<StatusRequest>(r => { var t = TokenOf(r.DeviceInfo); return new StatusResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
 			Handle<BNLinkRequest>(r => new BNLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? BNLinkResponse.Types.LinkStatus.Accepted : BNLinkResponse.Types.LinkStatus.BadRequest });
 			Handle<Vpn360MagicLinkRequest>(r => new Vpn360MagicLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? Vpn360MagicLinkResponse.Types.LinkStatus.Accepted : Vpn360MagicLinkResponse.Types.LinkStatus.BadRequest });
-			Handle<ConfigRequest>(r => new ConfigResponse { ResponseStatus = Ok(), ChatUrl = BaseAddress + "chat", Products = { new ConfigResponse.Types.Product { Id = "monthly", Title = "1 month", DurationUnit = ConfigResponse.Types.Product.Types.DurationUnit.Month, DurationUnitsNum = 1, Currency = "USD", PriceTotal = "9.99" } } });
+			Handle<ConfigRequest>(r => new ConfigResponse { ResponseStatus = Ok(), ChatUrl = BaseAddress + "chat", Products = { new ConfigResponse.Types.Product { Id = "monthly", Title = "1 month", DurationUnit = ConfigResponse.Types.Product.Types.DurationUnit.Month, DurationUnitsNum = 1, Currency = "USD", PriceTotal = "9.99" } }, ConfigWindows = new ConfigWindows { Experiments = { Experiments.Select(e => new KeyValue { Key = e.Key, Value = e.Value }) } } });
 			Handle<BandwidthRequest>(r => new BandwidthResponse { ResponseStatus = Ok(), SoftLimitBytes = (ulong)DailyLimitBytes, BandwidthStatus = Bandwidth(), Last24Hours = { new KeyValue { Key = "_Timestamp_" + Now, Value = UsedBytes.ToString() } } });
 			Handle<BandwidthLimitReachedRequest>(r => new BandwidthLimitReachedResponse { ResponseStatus = Ok(), BandwidthStatus = Bandwidth() });
 			Handle<VPNAuthRequest>(r => { var t = TokenOf(r.DeviceInfo); return new VPNAuthResponse { ResponseStatus = Ok(), JWT = "vpn-" + t, AuthMethod = VPNAuthResponse.Types.AuthMethod.Elite, UserStatus = StatusOf(t) }; });
@@ -83,6 +83,9 @@ namespace Velbelor.Stubs.Backend
 
 		public long DailyLimitBytes { get; set; } = 500L * 1024 * 1024;
 
+		/// <summary>The seconds until the daily bandwidth is reset.</summary>
+		public long ResetSeconds { get; set; } = 86400;
+
 		/// <summary>
 		/// Service discovery is answered with an HTTP error status instead of its sections.
 		/// </summary>
@@ -100,6 +103,12 @@ namespace Velbelor.Stubs.Backend
 		};
 
 		public long UsedBytes { get; set; }
+
+		/// <summary>The devices an account may link (its status's DevicesMax).</summary>
+		public int DevicesMax { get; set; }
+
+		/// <summary>The experiments of the subscription configuration (key, JSON value), as the client's feature hints.</summary>
+		public ConcurrentDictionary<string, string> Experiments { get; } = new ConcurrentDictionary<string, string>();
 
 		/// <summary>The device information of every API request, in order.</summary>
 		public ConcurrentQueue<DeviceInfo> Devices { get; } = new ConcurrentQueue<DeviceInfo>();
@@ -155,12 +164,12 @@ namespace Velbelor.Stubs.Backend
 		{
 			var email = EmailOf(token) ?? string.Empty;
 			var paid = _premium.TryGetValue(email, out var p) && p;
-			var status = new UserStatus { Login = email, IsAnonymous = email.Length == 0 };
+			var status = new UserStatus { Login = email, IsAnonymous = email.Length == 0, DevicesMax = DevicesMax };
 			if (paid) status.Packages.Add(new Package { ExpirationTime = Google.Protobuf.WellKnownTypes.Timestamp.FromDateTime(DateTime.UtcNow.AddDays(30)), Id = Package.Types.Id.Premium });
 			return status;
 		}
 
-		private BandwidthStatus Bandwidth() => new BandwidthStatus { ConsumedBytes = UsedBytes, LimitBytes = DailyLimitBytes, IsLimitReached = UsedBytes >= DailyLimitBytes, PeriodDurationSeconds = 86400, ResetSecondsTimestamp = Now + 86400, ResetSecondsRemaining = 86400 };
+		private BandwidthStatus Bandwidth() => new BandwidthStatus { ConsumedBytes = UsedBytes, LimitBytes = DailyLimitBytes, IsLimitReached = UsedBytes >= DailyLimitBytes, PeriodDurationSeconds = 86400, ResetSecondsTimestamp = Now + ResetSeconds, ResetSecondsRemaining = ResetSeconds };
 
 		private static ResponseStatus Ok() => new ResponseStatus { Success = true };
 

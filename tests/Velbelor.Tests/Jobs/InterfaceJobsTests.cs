@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Foundation.Common;
+using Foundation.Common.Data;
+using Foundation.Common.Tracking;
+using Foundation.Vpn.BandwidthLimit;
+using Foundation.UnifiedApi.Rpc;
+using Foundation.Vpn.Sdk;
+using Prism.Events;
+using Prism.Ioc;
+using Prism.Regions;
+using Prism.Unity;
+using Unity;
+using Velbelor.Windows.Infrastructure.Events;
+using Velbelor.Windows.Infrastructure.Navigation;
+using Velbelor.Windows.Interface.CustomProtocol;
+using Velbelor.Windows.Interface.LaunchStrategy;
+using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.ViewModels;
+using Velbelor.Windows.Services.ApplicationSettings;
+using Velbelor.Windows.Services.Bandwidth;
+using Velbelor.Windows.Services.Browser;
+using Velbelor.Windows.Services.FirstRun;
+using Velbelor.Windows.Services.PrivacyPolicyUpdate;
+using Velbelor.Windows.Services.Subscription;
+using Velbelor.Windows.Services.Support;
+using Velbelor.Windows.Services.UserIP;
+using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Sdk.VpnConfiguration;
+using Velbelor.Windows.Services.VpnOptions;
+using Foundation.Vpn.Auto.Connect;
+using Xunit;
+
+namespace Velbelor.Tests.Jobs
+{
+	/// <summary>
+	/// The jobs of the client's screens, their view models resolved as the views get them (Unity property
+	/// injection) from the client's container. Only what ends in WPF is replaced: the browser (its error
+	/// dialog takes IDialogService), the navigation (Prism's region manager) and the support service over
+	/// that browser.
+	/// </summary>
+	[Collection( "Client" )]
+	public sealed class InterfaceJobsTests
+	{
+		readonly ClientFixture mClient;
+		readonly IUnityContainer mScreens;
+		readonly Browser mBrowser = new Browser();
+		readonly Navigation mNavigation = new Navigation();
+
+		public InterfaceJobsTests( ClientFixture client )
+		{
+			mClient  = client;
+			mScreens = ((IContainerExtension)client.Container).GetContainer().CreateChildContainer();
+			mScreens.RegisterInstance<IBrowserService>( mBrowser );
+			mScreens.RegisterInstance<INavigationService>( mNavigation );
+			mScreens.RegisterInstance<ISupportService>( new SupportService( mBrowser, Resolve<IProductInstance>(), Resolve<IUserIPInformationService>() ) );
+		}
+
+		T Resolve<T>() => mClient.Container.Resolve<T>();
+
+		[Fact]
+		public async Task LinkHandedToTheRunningCopyRefreshesTheSubscriptionAndShowsTheWindow()
+		{
+			// MainViewModel, the links' handler, takes IDialogService: it is built with the services the link uses.
+			var main = new MainViewModel { EventAggregator = Resolve<IEventAggregator>(), SubscriptionService = Resolve<ISubscriptionService>(), SettingsService = Resolve<IApplicationSettingsService>(), EventTracker = Resolve<IMetaEventTracker>() };
+			var handler = (ValueEventHandler<Uri>)Delegate.CreateDelegate( typeof( ValueEventHandler<Uri> ), main, "OnUriArrived" );
+			var shown = new TaskCompletionSource<bool>();
+			main.EventAggregator.GetEvent<OpenMainWindowEvent>().Subscribe( () => shown.TrySetResult( true ) );
+			main.SettingsService.PurchaseScreen.Value = "Onboarding Screen";
+			// The client's first query of the account has ended (a link arriving during a query is not queried again).
+			for( var i = 0; i < 50 && main.SubscriptionService.SubscriptionInfo.MaxDevices != mClient.Backend.DevicesMax; i++ )
+				await Task.WhenAll( main.SubscriptionService.UpdateSubscriptionInfo(), Task.Delay( 100 ) );
+			mClient.Backend.DevicesMax = 3;
+			try
+			{
+				new UriHandler().HandleUri( new Uri( "velbelor://check-status?reason=purchase" ) );
+
+				Assert.Same( shown.Task, await Task.WhenAny( shown.Task, Task.Delay( 5000 ) ) );
+				Assert.Equal( 3, main.SubscriptionService.SubscriptionInfo.MaxDevices );
+				Assert.Equal( string.Empty, main.SettingsService.PurchaseScreen.Value );
+			}
+			finally
+			{
+				UriHandler.UriArrived -= handler;
+				mClient.Backend.DevicesMax = 0;
+				await main.SubscriptionService.UpdateSubscriptionInfo();
+			}
+		}
+
+		// Its items navigate to the view types (SettingsView, AboutView, …) and OnNavigatedTo names the sign-in
+		// dialog's: WPF controls. The menu follows the account as the subscription service reports it.
+		[Fact]
+		public async Task MenuShowsTheAccountOfTheBackend()
+		{
+			// MenuViewModel takes IDialogService (its sign-in dialog): it is built with the services the menu uses.
+			var subscriptions = Resolve<ISubscriptionService>();
+			var menu = new MenuViewModel { SubscriptionService = subscriptions, SettingsService = Resolve<IApplicationSettingsService>() };
+			menu.Initialize();
+			mClient.Backend.DevicesMax = 5;
+			try
+			{
+				for( var i = 0; i < 50 && menu.MaxDevices != 5; i++ )
+					await Task.WhenAll( subscriptions.UpdateSubscriptionInfo(), Task.Delay( 100 ) );
+				Assert.Equal( UserType.Free, menu.UserType );
+				Assert.Equal( 5, menu.MaxDevices );
+			}
+			finally
+			{
+				mClient.Backend.DevicesMax = 0;
+				await subscriptions.UpdateSubscriptionInfo();
+			}
+		}
+
+		[Fact]
+		public void AboutShowsTheProductVersionAndOpensThePrivacyPolicy()
+		{
+			var about = mScreens.Resolve<AboutViewModel>();
+
+			Assert.Equal( Resolve<IProductInstance>().Version.ToString(), about.Version );
+			about.ShowPrivacyPolicyCommand.Execute( new UIEventDescription() );
+			Assert.Equal( "/privacy-policy", mBrowser.Last.AbsolutePath );
+		}
+
+		[Fact]
+		public void ContactUsOpensTheSupportAddressOfTheSettings()
+		{
+			mScreens.Resolve<ContactUsViewModel>().SupportCommand.Execute( new UIEventDescription() );
+
+			// The test settings point the support address at the stand-in.
+			Assert.Equal( new Uri( mClient.Backend.BaseAddress, "support/" ), mBrowser.Last );
+		}
+
+		[Fact]
+		public void FirstRunShowsOnboardingAndTheStoredMarkSkipsItNextTime()
+		{
+			var settings = Resolve<IApplicationSettingsService>();
+			var before = settings.OnboardingShown.Value;
+			try
+			{
+				settings.OnboardingShown.Value = false;
+				LaunchChain( Resolve<IPrivacyPolicyUpdateService>() ).Execute();
+				Assert.Equal( "OnboardingView", mNavigation.Targets.Last() );
+
+				// The next start reads the mark from the client's storage.
+				Assert.True( new ApplicationSettingsService( Resolve<IDataContainer>() ).OnboardingShown.Value );
+				LaunchChain( Resolve<IPrivacyPolicyUpdateService>() ).Execute();
+				Assert.True( SpinWait.SpinUntil( () => mNavigation.Targets.Last() == "MainView", 5000 ) );
+			}
+			finally
+			{
+				settings.OnboardingShown.Value = before;
+			}
+		}
+
+		[Fact]
+		public void PolicyUpdateOfTheBackendIsShownOnceOnTheFirstRunAfterAnUpdate()
+		{
+			var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			mClient.Backend.Experiments["privacy_policy_update"] = "{\"enable_popup_timestamp\":" + (now - 1) + ",\"policy_effective_timestamp\":" + (now + 86400) + "}";
+			var onboarded = Resolve<IApplicationSettingsService>().OnboardingShown;
+			var before = onboarded.Value;
+			try
+			{
+				onboarded.Value = true;
+				// The installer's marker file (CommonApplicationData) tells the first run after an update.
+				var policy = new PrivacyPolicyUpdateService( Resolve<IDataContainer>(), new UpdatedRun(), Resolve<ISubscriptionServiceInternal>() );
+				LaunchChain( policy ).Execute();
+				Assert.True( SpinWait.SpinUntil( () => mNavigation.Targets.LastOrDefault() == "PrivacyPolicyUpdateView", 5000 ) );
+
+				// Its view model marks it shown when navigated to; the next start goes on to the main view.
+				new PrivacyPolicyUpdateViewModel( LaunchChain( policy ), policy ) { EventTracker = Resolve<IMetaEventTracker>() }.OnNavigatedTo( new NavigationContext( null ) );
+				LaunchChain( policy ).Execute();
+				Assert.True( SpinWait.SpinUntil( () => mNavigation.Targets.Last() == "MainView", 5000 ) );
+			}
+			finally
+			{
+				mClient.Backend.Experiments.TryRemove( "privacy_policy_update", out _ );
+				onboarded.Value = before;
+			}
+		}
+
+		// BandwidthLimitDialogViewModel (its brushes) and MainViewModel's IDialogService, which shows it, are WPF:
+		// the job is followed to the states MainViewModel shows the dialog for (limit reached, data back).
+		[Fact]
+		public async Task BackendsReachedLimitAndItsResetGiveTheStatesOfTheLimitDialog()
+		{
+			var bandwidth = Resolve<IBandwidthService>();
+			var states = new List<BandwidthLimitState>();
+			ValueEventHandler<BandwidthLimitState> changed = ( s, e ) => { lock( states ) states.Add( e.Value ); };
+			Assert.True( SpinWait.SpinUntil( () => bandwidth.BandwidthLimitState == BandwidthLimitState.Limited, 5000 ) );
+			bandwidth.BandwidthLimitStateChanged += changed;
+			try
+			{
+				mClient.Backend.ResetSeconds = 1;
+				mClient.Backend.UsedBytes = mClient.Backend.DailyLimitBytes;
+				await Resolve<IBandwidth24HoursService>().QueryBandwidthFor24Hours();
+				Assert.True( SpinWait.SpinUntil( () => bandwidth.BandwidthLimitState == BandwidthLimitState.Reached100Limit, 5000 ) );
+
+				mClient.Backend.UsedBytes = 0;
+				Assert.True( SpinWait.SpinUntil( () => bandwidth.BandwidthLimitState == BandwidthLimitState.Limited, 5000 ) );
+				Assert.Equal( new[] { BandwidthLimitState.Reached100Limit, BandwidthLimitState.Limited }, states.ToArray() );
+			}
+			finally
+			{
+				bandwidth.BandwidthLimitStateChanged -= changed;
+				mClient.Backend.UsedBytes = 0;
+				mClient.Backend.ResetSeconds = 86400;
+			}
+		}
+
+		[Fact]
+		public void SettingsSwitchesReachTheVpnSdk()
+		{
+			var settings = mScreens.Resolve<SettingsViewModel>();
+			Resolve<IVpnOptionsInitializer>().Initialize();
+			bool reconnect = settings.ReconnectAutomatically, leak = settings.PreventIPLeak, hotspots = settings.UnsafeWiFiHotspots;
+			try
+			{
+				settings.ReconnectAutomatically = !reconnect;
+				settings.PreventIPLeak          = !leak;
+				settings.UnsafeWiFiHotspots     = !hotspots;
+
+				Assert.Equal( !reconnect, (bool)Resolve<ValueProviderAggregator>().ReconnectAutomatically.Value );
+				Assert.Equal( !leak, Resolve<IVelbelorVpnOptions>().PreventIPLeaks.Value );
+				Assert.Equal( !hotspots, Resolve<IAutoConnectPropertiesProvider>().TurnOnForUnsafeHotspots );
+			}
+			finally
+			{
+				settings.ReconnectAutomatically = reconnect;
+				settings.PreventIPLeak          = leak;
+				settings.UnsafeWiFiHotspots     = hotspots;
+			}
+		}
+
+		/// <summary>The launch chain as InterfaceModule registers it: onboarding, privacy-policy update, main view.</summary>
+		IApplicationLaunchStrategy LaunchChain( IPrivacyPolicyUpdateService policy )
+			=> new OnboardingLaunchStrategy( new PrivacyPolicyUpdateLaunchStrategy( new DefaultApplicationLaunchStrategy( mNavigation ), mNavigation, policy ), mNavigation, Resolve<IApplicationSettingsService>() );
+
+		sealed class Browser : IBrowserService
+		{
+			public Uri Last;
+			public void OpenUrl( Uri url ) => Last = url;
+		}
+
+		sealed class Navigation : INavigationService
+		{
+			public readonly List<string> Targets = new List<string>();
+			public event ValueEventHandler<NavigationFailedEventParameters> NavigationFailed { add { } remove { } }
+			public void Navigate( string region, string target, NavigationParameters parameters = null ) { lock( Targets ) Targets.Add( target ); }
+			public bool CanNavigateTo( string region ) => true;
+			public void GoBack( string region ) { }
+		}
+
+		sealed class UpdatedRun : IFirstRunService
+		{
+			public bool FirstRun => false;
+			public bool FirstRunAfterUpdate => true;
+		}
+	}
+}
