@@ -35,6 +35,8 @@ namespace Velbelor.Windows.Interface.Windows
         public Shell()
         {
             InitializeComponent();
+            // The region DialogService (022) shows every dialog in, under the name it navigates to.
+            Prism.Regions.RegionManager.SetRegionName(DialogHost, OHLEINBPKGCFADMBGLHJGFFNGDHHPEEBLGLP.AGBEFAFKIBGIOHAHKCEDONLPOHEBDJGCNECG.FPOELELEPKHACOHJADHKFJFBGNGHBHFMJIFK(938));
         }
 
         #endregion
