@@ -20,6 +20,7 @@ using Velbelor.Windows.Infrastructure.Navigation;
 using Velbelor.Windows.Interface.CustomProtocol;
 using Velbelor.Windows.Interface.LaunchStrategy;
 using Velbelor.Windows.Interface.Tracking;
+using Velbelor.Windows.Interface.Trial;
 using Velbelor.Windows.Interface.ViewModels;
 using Velbelor.Windows.Services.ApplicationSettings;
 using Velbelor.Windows.Services.Bandwidth;
@@ -58,6 +59,8 @@ namespace Velbelor.Tests.Jobs
 			mScreens.RegisterInstance<IBrowserService>( mBrowser );
 			mScreens.RegisterInstance<INavigationService>( mNavigation );
 			mScreens.RegisterInstance<ISupportService>( new SupportService( mBrowser, Resolve<IProductInstance>(), Resolve<IUserIPInformationService>() ) );
+			// As InterfaceModule registers it.
+			mScreens.RegisterSingleton<ITrialController, TrialController>();
 		}
 
 		T Resolve<T>() => mClient.Container.Resolve<T>();
@@ -98,8 +101,10 @@ namespace Velbelor.Tests.Jobs
 		{
 			// MenuViewModel takes IDialogService (its sign-in dialog): it is built with the services the menu uses.
 			var subscriptions = Resolve<ISubscriptionService>();
-			var menu = new MenuViewModel { SubscriptionService = subscriptions, SettingsService = Resolve<IApplicationSettingsService>() };
-			menu.Initialize();
+			var menu = new MenuViewModel { SubscriptionService = subscriptions };
+			// What its Initialize subscribes (and the test takes back).
+			var handler = (ValueEventHandler<SubscriptionInfo>)Delegate.CreateDelegate( typeof( ValueEventHandler<SubscriptionInfo> ), menu, "SubscriptionServiceOnSubscriptionInfoChanged" );
+			subscriptions.SubscriptionInfoChanged += handler;
 			mClient.Backend.DevicesMax = 5;
 			try
 			{
@@ -110,6 +115,7 @@ namespace Velbelor.Tests.Jobs
 			}
 			finally
 			{
+				subscriptions.SubscriptionInfoChanged -= handler;
 				mClient.Backend.DevicesMax = 0;
 				await subscriptions.UpdateSubscriptionInfo();
 			}
@@ -135,7 +141,7 @@ namespace Velbelor.Tests.Jobs
 		}
 
 		[Fact]
-		public void FirstRunShowsOnboardingAndTheStoredMarkSkipsItNextTime()
+		public async Task FirstRunShowsOnboardingAndTheStoredMarkSkipsItNextTime()
 		{
 			var settings = Resolve<IApplicationSettingsService>();
 			var before = settings.OnboardingShown.Value;
@@ -149,9 +155,19 @@ namespace Velbelor.Tests.Jobs
 				Assert.True( new ApplicationSettingsService( Resolve<IDataContainer>() ).OnboardingShown.Value );
 				LaunchChain( Resolve<IPrivacyPolicyUpdateService>() ).Execute();
 				Assert.True( SpinWait.SpinUntil( () => mNavigation.Targets.Last() == "MainView", 5000 ) );
+
+				// Its screen's trial button opens the backend's trial offer and goes on with the start.
+				await Resolve<ISubscriptionService>().UpdateSubscriptionConfiguration();
+				mScreens.RegisterInstance( LaunchChain( Resolve<IPrivacyPolicyUpdateService>() ) );
+				var onboarding = mScreens.Resolve<OnboardingViewModel>();
+				onboarding.OnNavigatedTo( new NavigationContext( null ) );
+				onboarding.StartTrialCommand.Execute( new UIEventDescription() );
+				Assert.Equal( new Uri( mClient.Backend.BaseAddress, "purchase/monthlytrial" ), mBrowser.Last );
+				Assert.Equal( "Onboarding Screen", settings.PurchaseScreen.Value );
 			}
 			finally
 			{
+				settings.PurchaseScreen.Value = string.Empty;
 				settings.OnboardingShown.Value = before;
 			}
 		}
