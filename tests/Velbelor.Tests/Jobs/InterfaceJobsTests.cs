@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Tracking;
+using Foundation.Vpn.Auto.Connect;
 using Foundation.Vpn.BandwidthLimit;
-using Foundation.UnifiedApi.Rpc;
 using Foundation.Vpn.Sdk;
 using Prism.Events;
 using Prism.Ioc;
@@ -22,6 +21,8 @@ using Velbelor.Windows.Interface.LaunchStrategy;
 using Velbelor.Windows.Interface.Tracking;
 using Velbelor.Windows.Interface.Trial;
 using Velbelor.Windows.Interface.ViewModels;
+using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Sdk.VpnConfiguration;
 using Velbelor.Windows.Services.ApplicationSettings;
 using Velbelor.Windows.Services.Bandwidth;
 using Velbelor.Windows.Services.Browser;
@@ -30,10 +31,7 @@ using Velbelor.Windows.Services.PrivacyPolicyUpdate;
 using Velbelor.Windows.Services.Subscription;
 using Velbelor.Windows.Services.Support;
 using Velbelor.Windows.Services.UserIP;
-using Velbelor.Windows.Sdk;
-using Velbelor.Windows.Sdk.VpnConfiguration;
 using Velbelor.Windows.Services.VpnOptions;
-using Foundation.Vpn.Auto.Connect;
 using Xunit;
 
 namespace Velbelor.Tests.Jobs
