@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Common;
@@ -11,6 +12,7 @@ using Foundation.Vpn.Auto;
 using Foundation.Vpn.Auto.Connect;
 using Foundation.Vpn.Auto.Reconnect;
 using Foundation.Vpn.Auto.Triggers;
+using Foundation.Vpn.Commands;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.Hydra;
 using Foundation.Vpn.Networking;
@@ -18,6 +20,7 @@ using Foundation.Vpn.Sdk;
 using Microsoft.Win32;
 using Prism.Ioc;
 using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Sdk.Tracking;
 using Velbelor.Windows.Sdk.VpnConfiguration;
 using Velbelor.Windows.Services.Connection;
 using Velbelor.Windows.Services.Location;
@@ -45,8 +48,8 @@ namespace Velbelor.Tests.Jobs
 		[Fact]
 		public async Task AfterResumeTheTunnelUpAtSuspendIsConnectedAgain()
 		{
-			var failed = new TaskCompletionSource<Reason>();
-			mClient.Container.Resolve<IVpnSessionEvents>().FailedToConnect += ( s, e ) => failed.TrySetResult( e.ConnectionReason );
+			var connected = new TaskCompletionSource<bool>();
+			mClient.Container.Resolve<IVpnStateInfo>().StateChanged += ( s, e ) => { if( e.Value == VpnState.Connected ) connected.TrySetResult( true ); };
 			// The tunnel is up at suspend and gone after it; the wait for the network adapter asks
 			// the Windows routing table (GetBestInterfaceEx), which answers only on Windows.
 			var tunnel = new Tunnel { IsTrafficDiverted = true };
@@ -60,13 +63,15 @@ namespace Velbelor.Tests.Jobs
 				tunnel.IsTrafficDiverted = false;
 				handler.Invoke( null, new object[] { null, new PowerModeChangedEventArgs( PowerModes.Resume ) } );
 
-				// The connect reaches the SDK's session, which stops at the background service.
-				Assert.Same( failed.Task, await Task.WhenAny( failed.Task, Task.Delay( 60000 ) ) );
-				Assert.Equal( "a_sleep", failed.Task.Result.Name );
+				Assert.Same( connected.Task, await Task.WhenAny( connected.Task, Task.Delay( 60000 ) ) );
+				// The session reports the connection's start with its reason.
+				await mClient.Container.Resolve<IEventQueue>().Flush();
+				Assert.Contains( mClient.Backend.Records["gpr"], r => Regex.IsMatch( r, "\"connection_start\",\"payload\":{[^{]*\"reason\":\"a_sleep\",\"error_code\":0," ) );
 			}
 			finally
 			{
 				power.Teardown();
+				await mClient.Container.Resolve<IVpnDisconnectCommand>().DisconnectAsync( new Reason( "m_ui", Reason.ReasonTrigger.Unknown ) );
 			}
 		}
 

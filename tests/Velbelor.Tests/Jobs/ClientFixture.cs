@@ -2,9 +2,12 @@ using System;
 using System.Collections;
 using System.Configuration;
 using System.Reflection;
+using System.Threading.Tasks;
+using Foundation.Common.Networking;
 using Foundation.Common.Web;
 using Foundation.ExtProc.Hydra;
 using Foundation.Vpn.Sdk;
+using HarmonyLib;
 using Microsoft.Win32;
 using Prism.Events;
 using Prism.Ioc;
@@ -14,6 +17,7 @@ using Prism.Unity.Ioc;
 using Unity;
 using Velbelor.Stubs.Backend;
 using Velbelor.Tests.ClientSdk;
+using Velbelor.Tests.Vpn;
 using Velbelor.Windows.Infrastructure;
 using Velbelor.Windows.Infrastructure.Decorator;
 using Velbelor.Windows.Infrastructure.Initialization;
@@ -39,7 +43,7 @@ namespace Velbelor.Tests.Jobs
 			// Under Mono, System.Web (the client's analytics use HttpUtility, later and on other threads)
 			// puts its own configuration system in place once, which reads no App.config: it is made to
 			// happen here, and the client's is put back.
-			Type.GetType( "System.Web.HttpUtility, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a" )?.GetMethod( "UrlEncode", new[] { typeof( string ) } )?.Invoke( null, new object[] { "x" } );
+			Type.GetType( "System.Web.HttpUtility, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a" )?.GetMethod( "UrlEncode", new[] { typeof( string ) } )?.Invoke( null, new object[] { "x y" } );
 			var configSystem = typeof( ConfigurationManager ).GetField( "configSystem", BindingFlags.NonPublic | BindingFlags.Static );
 			if( configSystem?.GetValue( null )?.GetType().Name == "HttpConfigurationSystem" )
 				configSystem.SetValue( null, Activator.CreateInstance( typeof( ConfigurationManager ).Assembly.GetType( "System.Configuration.ClientConfigurationSystem" ), true ) );
@@ -72,6 +76,7 @@ namespace Velbelor.Tests.Jobs
 			catalog.RegisterModule<ServicesModule>( new[] { "InfrastructureModule", "SdkModule" } );
 			ModuleManager.Run( catalog, container );
 			UseServiceInProcess( container );
+			new Harmony( nameof( ClientFixture ) ).Patch( typeof( NetworkAdapterManager ).GetMethod( nameof( NetworkAdapterManager.GetNetworkAdapter ), new[] { typeof( string ) } ), new HarmonyMethod( typeof( ClientFixture ), nameof( NoAdapter ) ) );
 			Container = container;
 		}
 
@@ -79,15 +84,18 @@ namespace Velbelor.Tests.Jobs
 
 		public IContainerProvider Container { get; }
 
+		internal HydraConnectTests.Launcher Engine { get; } = new HydraConnectTests.Launcher();
+
 		public void Dispose() => Backend.Dispose();
 
 		/// <summary>
 		/// The client starts its background service through the Windows service manager and talks to it
 		/// over net.pipe WCF (Windows-only): in the SDK registry that SdkModule built, the service is found
 		/// ready and its channel is the service's own ManagementService in process (files beside the
-		/// tests); the management and the engine launcher over them are made anew.
+		/// tests); the management over them is made anew. The service's engine launch is Windows-only
+		/// (IsWow64Process, Windows command-line rules): the engine stand-in is started directly.
 		/// </summary>
-		static void UseServiceInProcess( IContainerExtension container )
+		void UseServiceInProcess( IContainerExtension container )
 		{
 			var registry = (IServiceRegistry)typeof( ServiceRegistryFinalizer ).GetProperty( "Registry", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( container.Resolve<IServiceRegistryFinalizer>() );
 			var inner = (IUnityContainer)registry.GetType().GetField( "container", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( registry );
@@ -95,9 +103,16 @@ namespace Velbelor.Tests.Jobs
 			var management = new ServiceManagement( communication, new EngineLaunchTests.Launcher( true ) );
 			inner.RegisterInstance<IServiceCommunication>( communication );
 			inner.RegisterInstance<IServiceManagement>( management );
-			inner.RegisterInstance<IHydraLauncher>( new ServiceBasedHydraLauncher( registry.GetInstance<IExtProcConfiguration>(), communication, management ) );
+			inner.RegisterInstance<IHydraLauncher>( Engine );
 			container.RegisterInstance<IServiceCommunication>( communication );
 			container.RegisterInstance<IServiceManagement>( management );
+		}
+
+		/// <summary>The adapter lookup asks WMI (Windows-only): it finds no adapter, its answer when none matches.</summary>
+		static bool NoAdapter( ref Task<NetworkAdapter> __result )
+		{
+			__result = Task.FromResult( NetworkAdapter.EmptyAdapter );
+			return false;
 		}
 
 		sealed class KeptHandles : Hashtable

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
-using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Common;
@@ -14,8 +14,8 @@ using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.VirtualLocations;
 using Prism.Ioc;
 using Velbelor.Windows.Interface.Tracking;
-using Velbelor.Windows.Rpc;
 using Velbelor.Windows.Sdk.Tracking;
+using Velbelor.Windows.Services.SessionStatistics;
 using Xunit;
 
 namespace Velbelor.Tests.Jobs
@@ -39,22 +39,63 @@ namespace Velbelor.Tests.Jobs
 		}
 
 		[Fact]
-		public async Task ConnectRunsTheSessionThroughTheBackgroundServiceUpToItsEngineLaunch()
+		public async Task ConnectToTheDefaultLocationRunsTheEngine()
 		{
 			var states = new List<VpnState>();
-			var info = mClient.Container.Resolve<IVpnStateInfo>();
-			info.StateChanged += ( s, e ) => states.Add( e.Value );
+			mClient.Container.Resolve<IVpnStateInfo>().StateChanged += ( s, e ) => states.Add( e.Value );
+			try
+			{
+				// The main button with no location chosen connects to the default one.
+				Assert.True( await Connect() );
 
-			// The main button with no location chosen connects to the default one. The session's hydra protocol asks the background service (its ManagementService, in
-			// process) for the engine; the service stops at the bitness of the client process
-			// (IsWow64Process, Windows-only), before it starts hydra.exe.
-			var refused = await Assert.ThrowsAsync<InvalidOperationException>( () => mClient.Container.Resolve<IVpnConnectCommand>().ConnectToAsync( "hydra", VpnLocation.Default.Code, new Reason( "m_ui", Reason.ReasonTrigger.Unknown ) ) );
-
-			var fault = Assert.IsType<FaultException<GenericFault>>( refused.InnerException );
-			Assert.Equal( nameof( EntryPointNotFoundException ), fault.Detail.Type );
-			Assert.Equal( new[] { VpnState.Connecting, VpnState.Disconnected }, states.ToArray() );
-			Assert.Equal( VpnState.Disconnected, info.State );
+				Assert.Equal( new[] { VpnState.Connecting, VpnState.Connected }, states.ToArray() );
+				Assert.False( mClient.Engine.Process.HasExited );
+			}
+			finally
+			{
+				await Disconnect();
+			}
 		}
+
+		[Fact]
+		public async Task DisconnectEndsTheSessionAndStopsTheEngine()
+		{
+			await Connect();
+			// The session disposes of the engine's process object once it has ended.
+			var engine = Process.GetProcessById( mClient.Engine.Process.Id );
+			var states = new List<VpnState>();
+			mClient.Container.Resolve<IVpnStateInfo>().StateChanged += ( s, e ) => states.Add( e.Value );
+
+			await Disconnect();
+
+			Assert.Equal( new[] { VpnState.Disconnecting, VpnState.Disconnected }, states.ToArray() );
+			Assert.True( engine.WaitForExit( 10000 ) );
+		}
+
+		[Fact]
+		public async Task SessionTrafficCountersShowWhileConnectedAndZeroAtItsEnd()
+		{
+			var statistics = mClient.Container.Resolve<ISessionStatisticsService>();
+			var counted = new TaskCompletionSource<TrafficCounters>();
+			statistics.SessionCountersChanged += ( s, e ) => counted.TrySetResult( e.Value );
+			try
+			{
+				await Connect();
+
+				// The session polls the engine's counters every five seconds.
+				Assert.Same( counted.Task, await Task.WhenAny( counted.Task, Task.Delay( 15000 ) ) );
+				Assert.True( counted.Task.Result.Rx > 0 && counted.Task.Result.Tx > 0 );
+			}
+			finally
+			{
+				await Disconnect();
+			}
+			Assert.Equal( TrafficCounters.Zero, statistics.SessionCounters );
+		}
+
+		Task<bool> Connect() => mClient.Container.Resolve<IVpnConnectCommand>().ConnectToAsync( "hydra", VpnLocation.Default.Code, new Reason( "m_ui", Reason.ReasonTrigger.Unknown ) );
+
+		Task Disconnect() => mClient.Container.Resolve<IVpnDisconnectCommand>().DisconnectAsync( new Reason( "m_ui", Reason.ReasonTrigger.Unknown ) );
 
 		[Fact]
 		public async Task TrackedEventReachesTheEventSink()

@@ -146,7 +146,7 @@ namespace Velbelor.Tests.Vpn
 		/// <summary>
 		/// Starts the engine stand-in next to the tests and keeps its process.
 		/// </summary>
-		private sealed class Launcher : HydraLauncherBase
+		internal sealed class Launcher : HydraLauncherBase
 		{
 			public Process Process;
 
