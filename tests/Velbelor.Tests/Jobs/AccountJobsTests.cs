@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Foundation.Common;
 using Foundation.Common.Rpc.Subscription;
 using Foundation.UnifiedApi.Rpc;
 using Foundation.Vpn.Api;
 using Prism.Ioc;
-using Prism.Regions;
 using Prism.Unity;
 using Unity;
 using Unity.Resolution;
@@ -97,22 +95,14 @@ namespace Velbelor.Tests.Jobs
 		public async Task TrialIsOfferedToTheUnpaidUserWithTheBackendsTrialPage()
 		{
 			// The controller InterfaceModule registers for ITrialController (that module's views are WPF), with
-			// a navigation that goes nowhere: the registered one holds the region manager, a WPF type.
-			var trial = ( (IContainerExtension)mClient.Container ).GetContainer().Resolve<TrialController>( new DependencyOverride<INavigationService>( new NoNavigation() ) );
+			// a navigation that only records: the registered one holds the region manager, a WPF type.
+			var trial = ( (IContainerExtension)mClient.Container ).GetContainer().Resolve<TrialController>( new DependencyOverride<INavigationService>( new InterfaceJobsTests.Navigation() ) );
 			await Subscriptions.UpdateSubscriptionConfiguration();
 			await Subscriptions.UpdateSubscriptionInfo();
 
 			Assert.True( trial.NeedToShow() );
 			// The page the trial screen's "start trial" opens.
 			Assert.Equal( new Uri( mClient.Backend.BaseAddress, "purchase/monthlytrial" ), Subscriptions.AvailableProducts.First( p => p.IsOptionTrial ).LinkToWeb );
-		}
-
-		sealed class NoNavigation : INavigationService
-		{
-			public event ValueEventHandler<NavigationFailedEventParameters> NavigationFailed { add { } remove { } }
-			public void Navigate( string region, string target, NavigationParameters parameters = null ) { }
-			public bool CanNavigateTo( string region ) => false;
-			public void GoBack( string region ) { }
 		}
 	}
 }

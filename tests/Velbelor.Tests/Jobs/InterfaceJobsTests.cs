@@ -260,7 +260,7 @@ namespace Velbelor.Tests.Jobs
 			public void OpenUrl( Uri url ) => Last = url;
 		}
 
-		sealed class Navigation : INavigationService
+		internal sealed class Navigation : INavigationService
 		{
 			public readonly List<string> Targets = new List<string>();
 			public event ValueEventHandler<NavigationFailedEventParameters> NavigationFailed { add { } remove { } }
