@@ -5,7 +5,7 @@ namespace Foundation.Vpn
     /// <summary>
     /// The bytes a VPN connection received and transmitted.
     /// </summary>
-    public sealed class VpnConnectionCounters : IEquatable<VpnConnectionCounters>
+    public readonly struct VpnConnectionCounters : IEquatable<VpnConnectionCounters>
     {
         public static readonly VpnConnectionCounters Zero = new VpnConnectionCounters(0, 0);
 
@@ -22,10 +22,10 @@ namespace Foundation.Vpn
         public long TotalBytes => ReceivedBytes + TransmittedBytes;
 
         /// <summary>
-        /// The bytes counted since <paramref name="right" /> was taken; none taken yet (null) counts as zero.
+        /// The bytes counted since <paramref name="right" /> was taken; none taken yet (default) counts as zero.
         /// </summary>
         public static VpnConnectionCounters operator -(VpnConnectionCounters left, VpnConnectionCounters right) =>
-            new VpnConnectionCounters(left.ReceivedBytes - (right?.ReceivedBytes ?? 0), left.TransmittedBytes - (right?.TransmittedBytes ?? 0));
+            new VpnConnectionCounters(left.ReceivedBytes - right.ReceivedBytes, left.TransmittedBytes - right.TransmittedBytes);
 
         public void Deconstruct(out long receivedBytes, out long transmittedBytes)
         {
@@ -33,9 +33,9 @@ namespace Foundation.Vpn
             transmittedBytes = TransmittedBytes;
         }
 
-        public static bool operator ==(VpnConnectionCounters left, VpnConnectionCounters right) => Equals(left, right);
+        public static bool operator ==(VpnConnectionCounters left, VpnConnectionCounters right) => left.Equals(right);
 
-        public static bool operator !=(VpnConnectionCounters left, VpnConnectionCounters right) => !Equals(left, right);
+        public static bool operator !=(VpnConnectionCounters left, VpnConnectionCounters right) => !left.Equals(right);
 
         /// <summary>
         /// Lower when either count is lower, as after the engine reset its counters.
@@ -46,9 +46,9 @@ namespace Foundation.Vpn
         public static bool operator >(VpnConnectionCounters left, VpnConnectionCounters right) => right < left;
 
         public bool Equals(VpnConnectionCounters other) =>
-            other is not null && ReceivedBytes == other.ReceivedBytes && TransmittedBytes == other.TransmittedBytes;
+            ReceivedBytes == other.ReceivedBytes && TransmittedBytes == other.TransmittedBytes;
 
-        public override bool Equals(object obj) => Equals(obj as VpnConnectionCounters);
+        public override bool Equals(object obj) => obj is VpnConnectionCounters other && Equals(other);
 
         public override int GetHashCode() => unchecked((ReceivedBytes.GetHashCode() * 397) ^ TransmittedBytes.GetHashCode());
 
