@@ -109,14 +109,7 @@ namespace Velbelor.Tests.Analytics
 
 		public GoogleAnalyticsTests()
 		{
-			// HttpChannel asks urlmon.dll (Windows) for the system's user agent; Mono has none.
-			typeof(HttpHeaderUtility).GetField("s_systemUserAgent", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "Velbelor.Tests");
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			mServer = new BackendServer(port);
-			mServer.Start();
+			mServer = TestBackend.Start();
 		}
 
 		public void Dispose() => mServer.Dispose();

@@ -10,18 +10,6 @@ namespace Velbelor.Tests.Analytics
 {
 	public class PremiumTests
 	{
-		private sealed class Catalog : IValueProviderCatalog
-		{
-			public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-
-			public IValueProvider<T> Get<T>(string key) => (IValueProvider<T>)Values[key];
-
-			public bool TryGet<T>(string key, out IValueProvider<T> provider)
-			{
-				provider = Values.TryGetValue(key, out var value) ? (IValueProvider<T>)value : null;
-				return provider != null;
-			}
-		}
 
 		private static SubscriptionStatus Status(params Package[] packages) => new SubscriptionStatus { IsAnonymous = false, Packages = packages };
 
@@ -31,7 +19,7 @@ namespace Velbelor.Tests.Analytics
 		private static (UserStatus, Valuable<SubscriptionStatus>) Create(SubscriptionStatus status)
 		{
 			var subscription = Valuable.Create(status);
-			var catalog = new Catalog();
+			var catalog = new TestValueCatalog();
 			catalog.Values["SubscriptionStatus"] = subscription;
 			return (new UserStatus(catalog), subscription);
 		}
@@ -80,7 +68,7 @@ namespace Velbelor.Tests.Analytics
 		public void IsPremiumValueFollowsTheUserStatus()
 		{
 			var (status, subscription) = Create(Status());
-			var catalog = new Catalog();
+			var catalog = new TestValueCatalog();
 			var isPremium = Valuable.Create(Bool.False);
 			catalog.Values["is premium"] = isPremium;
 			new IsPremiumSubscriptionValuableSynchronizer(status, catalog).Initialize();

@@ -24,14 +24,7 @@ namespace Velbelor.Tests.Api
 		public UnifiedApiClientTests()
 		{
 			// HttpChannel asks urlmon.dll (Windows) for the system's user agent; Mono has none, so the
-			// tests give the value it would cache.
-			typeof( HttpHeaderUtility ).GetField( "s_systemUserAgent", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, "Velbelor.Tests" );
-			var probe = new TcpListener( IPAddress.Loopback, 0 );
-			probe.Start();
-			var port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
-			probe.Stop();
-			mServer = new BackendServer( port );
-			mServer.Start();
+			mServer = TestBackend.Start();
 			mMetadata = new ClientMetadata { DeviceHash = ValueProvider.Create( "device-hash" ) };
 			mClient = new UnifiedApiClient( ValueProvider.Create( mServer.BaseAddress ), mMetadata );
 		}

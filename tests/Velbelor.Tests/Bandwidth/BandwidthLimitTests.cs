@@ -24,18 +24,6 @@ namespace Velbelor.Tests.Bandwidth
 {
 	public class BandwidthLimitTests
 	{
-		private sealed class Catalog : IValueProviderCatalog
-		{
-			public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-
-			public IValueProvider<T> Get<T>(string key) => (IValueProvider<T>)Values[key];
-
-			public bool TryGet<T>(string key, out IValueProvider<T> provider)
-			{
-				provider = Values.TryGetValue(key, out var value) ? (IValueProvider<T>)value : null;
-				return provider != null;
-			}
-		}
 
 		private sealed class Stored : IValueProvider<TrafficStatisticsData>, IValuable<TrafficStatisticsData>
 		{
@@ -74,7 +62,7 @@ namespace Velbelor.Tests.Bandwidth
 			data.FreeUserTrafficStatistics[DateTime.Now.Hour].Rx = storedRx;
 			data.FreeUserLastActiveSessionDateTime = lastActive;
 			var stored = new Stored(data);
-			var catalog = new Catalog();
+			var catalog = new TestValueCatalog();
 			catalog.Values["TrafficStatisticsData"] = stored;
 			catalog.Values["is premium"] = Valuable.Create(Bool.False);
 			var session = new Session();
@@ -188,7 +176,7 @@ namespace Velbelor.Tests.Bandwidth
 		{
 			var daily = new Daily();
 			var session = new Session();
-			var catalog = new Catalog();
+			var catalog = new TestValueCatalog();
 			catalog.Values["is premium"] = Valuable.Create(Bool.False);
 			var service = new BandwidthLimitService(daily, new BandwidthLogger(), session, new Report(), session, catalog);
 			var notices = new ConcurrentQueue<BandwidthNotificationData>();

@@ -20,18 +20,6 @@ namespace Velbelor.Tests.Vpn
 {
 	public class AutoConnectTests
 	{
-		private sealed class Catalog : IValueProviderCatalog
-		{
-			public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-
-			public IValueProvider<T> Get<T>(string key) => (IValueProvider<T>)Values[key];
-
-			public bool TryGet<T>(string key, out IValueProvider<T> provider)
-			{
-				provider = Values.TryGetValue(key, out var value) ? (IValueProvider<T>)value : null;
-				return provider != null;
-			}
-		}
 
 		private sealed class StateInfo : IVpnStateInfo
 		{
@@ -90,7 +78,7 @@ namespace Velbelor.Tests.Vpn
 		/// </summary>
 		private static (VpnAutoConnectDisconnectService Service, Trigger Trigger, Executor Executor) CreateService(StateInfo state, bool autoSettingsEnabled, bool handleUnexpectedBrake)
 		{
-			var catalog = new Catalog();
+			var catalog = new TestValueCatalog();
 			catalog.Values["VpnSettingsEnabled"] = Valuable.Create(autoSettingsEnabled ? Bool.True : Bool.False);
 			catalog.Values["HandleUnexpectedBrake"] = Valuable.Create(handleUnexpectedBrake ? Bool.True : Bool.False);
 			var properties = new AutoConnectPropertiesProvider { IsEnabled = true, TurnOnForSafeHotspots = true };

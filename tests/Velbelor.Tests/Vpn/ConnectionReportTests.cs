@@ -54,29 +54,6 @@ namespace Velbelor.Tests.Vpn
 			}
 		}
 
-		private sealed class Interfaces : INetworkInterfaceCatalog
-		{
-			public IEnumerable<NetworkInterface> GetAllNetworkInterfaces() => Enumerable.Empty<NetworkInterface>();
-		}
-
-		private sealed class Reachability : IServiceConfigurationDiscoverer<ReachabilityDomains>
-		{
-			public event EventHandler<ValueEventArgs<ReachabilityDomains>> ConfigurationChanged;
-
-			public ReachabilityDomains DefaultConfiguration => ReachabilityDomains.Default;
-
-			public Task<ReachabilityDomains> QueryConfigurationAsync(VpnLocation location, CancellationToken cancellationToken) => Task.FromResult(ReachabilityDomains.Default);
-		}
-
-		private sealed class Online : INetworkConnectivityProvider
-		{
-			public bool IsConnected => true;
-
-			public bool IsConnectedToInternet => true;
-
-			public Task<bool> WaitForInternetConnection(TimeSpan timeout) => Task.FromResult(true);
-		}
-
 		private sealed class Attempt : IVpnConnectionAttemptInfo
 		{
 			public VpnOptions Options { get; set; }
@@ -110,7 +87,7 @@ namespace Velbelor.Tests.Vpn
 		public void EstablishedAndEndedConnectionIsReportedWithItsProperties()
 		{
 			var sink = new Sink();
-			var tracker = new ConnectionEventsTracker(new MetaEventTracker(sink), new NetworkAvailability(new Interfaces(), new Reachability()));
+			var tracker = new ConnectionEventsTracker(new MetaEventTracker(sink), new NetworkAvailability(new NoNetworkInterfaces(), new DefaultReachability()));
 			var factory = new ReportFactory(tracker, new Online(), Array.Empty<IProtocolConnectionStartReport>());
 			var attemptId = Guid.NewGuid();
 			var sessionId = Guid.NewGuid();

@@ -43,13 +43,7 @@ namespace Velbelor.Tests.Vpn
 
 		public HydraConnectTests()
 		{
-			typeof(HttpHeaderUtility).GetField("s_systemUserAgent", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, "Velbelor.Tests");
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			mServer = new BackendServer(port);
-			mServer.Start();
+			mServer = TestBackend.Start();
 			mClient = new UnifiedApiClient(ValueProvider.Create(mServer.BaseAddress), new ClientMetadata { DeviceHash = ValueProvider.Create("device-hash") });
 
 			mProtocol = CreateProtocol(mClient, mServer.BaseAddress);
@@ -58,7 +52,7 @@ namespace Velbelor.Tests.Vpn
 		private HydraProtocol CreateProtocol(UnifiedApiClient client, Uri discoveryAddress)
 		{
 			var product = new Product();
-			var catalog = new EmptyCatalog();
+			var catalog = new NoNetworkInterfaces();
 			return new HydraProtocol(
 				new HydraConfigurationFactory(new SdManager(client, discoveryAddress, new List<Uri>())),
 				new AuthorizationStringBuilderFactory(product, catalog, new PrimaryNetworkInformation(catalog)),
@@ -172,11 +166,6 @@ namespace Velbelor.Tests.Vpn
 			public void ForbidSocket(SocketInfo socketInfo) { }
 			public IDisposable PermitNetworkAdapter(NetworkInterfaceIndex networkAdapterIndex) => Disposable.Create(() => { });
 			public IDisposable PermitProcess(string path) => Disposable.Create(() => { });
-		}
-
-		private sealed class EmptyCatalog : INetworkInterfaceCatalog
-		{
-			public IEnumerable<System.Net.NetworkInformation.NetworkInterface> GetAllNetworkInterfaces() => new System.Net.NetworkInformation.NetworkInterface[0];
 		}
 
 		private sealed class Product : IProductInstance, IStaticProductInfo

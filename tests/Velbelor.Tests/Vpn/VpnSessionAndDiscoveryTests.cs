@@ -90,13 +90,7 @@ namespace Velbelor.Tests.Vpn
 
 		public SdManagerTests()
 		{
-			typeof( HttpHeaderUtility ).GetField( "s_systemUserAgent", BindingFlags.NonPublic | BindingFlags.Static ).SetValue( null, "Velbelor.Tests" );
-			var probe = new TcpListener( IPAddress.Loopback, 0 );
-			probe.Start();
-			var port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
-			probe.Stop();
-			mServer = new BackendServer( port );
-			mServer.Start();
+			mServer = TestBackend.Start();
 			mClient = new UnifiedApiClient( ValueProvider.Create( mServer.BaseAddress ), new ClientMetadata { DeviceHash = ValueProvider.Create( "device-hash" ) } );
 		}
 

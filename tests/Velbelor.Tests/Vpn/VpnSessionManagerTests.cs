@@ -73,12 +73,12 @@ namespace Velbelor.Tests.Vpn
 
 		private static (VpnSessionManager, TunnelStateManager) Create(IVpnProtocol protocol)
 		{
-			var catalog = new Catalog();
+			var catalog = new TestValueCatalog();
 			catalog.Values[typeof(TunnelSession<>).GetKeyName("sessionTerminationReason")] = Valuable.Create<Reason>(null);
 			var events = new TunnelStateManager(catalog);
-			var interfaces = new Interfaces();
+			var interfaces = new NoNetworkInterfaces();
 			var tracker = new MetaEventTracker(new Sink());
-			var reports = new ReportFactory(new ConnectionEventsTracker(tracker, new NetworkAvailability(interfaces, new Reachability())), new Online(), Array.Empty<IProtocolConnectionStartReport>());
+			var reports = new ReportFactory(new ConnectionEventsTracker(tracker, new NetworkAvailability(interfaces, new DefaultReachability())), new Online(), Array.Empty<IProtocolConnectionStartReport>());
 			var manager = new VpnSessionManager(new[] { protocol }, new VpnConnectionConfigurator(), events, reports, new ConnectedVpnDetectionService(interfaces), new TestProductInstance(), tracker);
 			return (manager, events);
 		}
@@ -115,41 +115,9 @@ namespace Velbelor.Tests.Vpn
 			public IReadOnlyCollection<NetworkAdapter> NetworkAdapters => Array.Empty<NetworkAdapter>();
 		}
 
-		private sealed class Catalog : IValueProviderCatalog
-		{
-			public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-
-			public IValueProvider<T> Get<T>(string key) => (IValueProvider<T>)Values[key];
-
-			public bool TryGet<T>(string key, out IValueProvider<T> provider)
-			{
-				provider = Values.TryGetValue(key, out var value) ? value as IValueProvider<T> : null;
-				return provider != null;
-			}
-		}
-
 		private sealed class Sink : IEventTracker
 		{
 			public void Track(string eventName, IReadOnlyDictionary<string, object> propertyBag) { }
-		}
-
-		private sealed class Interfaces : INetworkInterfaceCatalog
-		{
-			public IEnumerable<NetworkInterface> GetAllNetworkInterfaces() => Enumerable.Empty<NetworkInterface>();
-		}
-
-		private sealed class Reachability : IServiceConfigurationDiscoverer<ReachabilityDomains>
-		{
-			public event EventHandler<ValueEventArgs<ReachabilityDomains>> ConfigurationChanged { add { } remove { } }
-			public ReachabilityDomains DefaultConfiguration => ReachabilityDomains.Default;
-			public Task<ReachabilityDomains> QueryConfigurationAsync(VpnLocation location, CancellationToken cancellationToken) => Task.FromResult(ReachabilityDomains.Default);
-		}
-
-		private sealed class Online : INetworkConnectivityProvider
-		{
-			public bool IsConnected => true;
-			public bool IsConnectedToInternet => true;
-			public Task<bool> WaitForInternetConnection(TimeSpan timeout) => Task.FromResult(true);
 		}
 	}
 }
