@@ -21,7 +21,7 @@ namespace Foundation.Vpn
 			{
 				registrar.RegisterSingleton<IConnectedVpnDetectionService, ConnectedVpnDetectionService>();
 				registrar.RegisterSingleton<IVpnDetectionService, VpnDetectionService>();
-				registrar.RegisterSingleton<IConnectionTrafficChecker, ConnectionTrafficChecker>();
+				// ConnectionTrafficChecker is out of the build (needs IP-information and internet-availability services that stand nowhere).
 			});
 		}
 	}

@@ -10,6 +10,7 @@ using Foundation.Vpn.Auto.Disconnect;
 using Foundation.Vpn.Auto.Reconnect;
 using Foundation.Vpn.Auto.Triggers;
 using Foundation.Vpn.BackendMode;
+using Foundation.Vpn.Common;
 using Foundation.Vpn.Commands;
 using Foundation.Vpn.Commands.Internal;
 using Foundation.Vpn.Identity;
@@ -20,7 +21,6 @@ using Foundation.Vpn.Reporting;
 using Foundation.Vpn.Reporting.Internal;
 using Foundation.Vpn.ServerLoad;
 using Foundation.Vpn.ServerVersion;
-using Foundation.Vpn.UserIP;
 
 namespace Foundation.Vpn
 {
@@ -102,10 +102,10 @@ namespace Foundation.Vpn
                 container.RegisterSingleton<ConnectionEventsTracker>();
                 container.RegisterSingleton<NetworkAvailability>();
                 
-                container.RegisterSingleton<IVpnProtocols, VpnProtocols>();
+                // IVpnProtocols (VpnProtocols) is out of the build: nothing calls it, the session manager takes the protocols themselves.
                 container.RegisterSingleton<IVpnConnectCommand, VpnConnectCommand>();
                 container.RegisterSingleton<IVpnDisconnectCommand, VpnDisconnectCommand>();
-                container.RegisterSingleton<IVpnReconnectCommand, VpnReconnectCommand>();
+                container.RegisterSingleton<Commands.IVpnReconnectCommand, VpnReconnectCommand>();
                 
                 container.RegisterSingleton<IVpnAutoConnectDisconnectExecutor, VpnAutoConnectDisconnectExecutor>();
                 // Connect conditions
@@ -125,11 +125,8 @@ namespace Foundation.Vpn
                 
                 container.AppendToSingletonCollection<IContainerScopeService, VpnAutoConnectDisconnectService>();
 
-                // AutoVpnProtocol is both a member of the protocol collection and the single
-                // resolved IVpnProtocol; removing either line changes what one of those lookups
-                // returns.
-                container.AppendToSingletonCollection<IVpnProtocol, AutoVpnProtocol>();
-                container.RegisterSingleton(typeof(IVpnProtocol), typeof(AutoVpnProtocol));
+                // AutoVpnProtocol ("auto") is out of the build: the session manager picks its protocol by
+                // the name the connect passes (hydra), so the protocols are the ones appended by name.
 
                 container.RegisterSingleton<ILastConnectionInfoService, LastConnectionInfoService>();
                 // Registered twice on purpose: as the interface singleton and as a container scope
@@ -139,19 +136,16 @@ namespace Foundation.Vpn
                 container.RegisterSingleton<ICurrentConnectionInfoService, CurrentConnectionInfoService>();
                 container.AppendContainerScopeService<CurrentConnectionInfoService>();
 
-                container.AppendToSingletonCollection<IContainerScopeService, VpnProtocolsConfigurationCachingService>();
+                // VpnProtocolsConfigurationCachingService is out of the build (needs the location-parameterised discoverer observable).
 
-                // Defaults only: an empty device GUID, an empty user id and permissive LAN access
-                // apply until another provider supplies real values.
-                valueProviderRegistrar.Register(CommonKeys.DeviceId, Valuable.Create<GuidObject>(default));
-                valueProviderRegistrar.Register(CommonKeys.UserId, Valuable.Create(string.Empty));
-                valueProviderRegistrar.Register(UserSettings.LocalAreaNetworkAccess, Valuable.Create(Bool.True));    // by default, be permissive
+                // The device id, user id and LAN access defaults are left out: their keys (CommonKeys,
+                // UserSettings) stand nowhere and nothing built reads them.
 
                 // A single DefaultLatencyCheckerParameters instance backs both the public and the
                 // internal parameter interfaces.
                 container.RegisterSingleton(new[] { typeof(ILatencyCheckerParameters), typeof(ILatencyCheckerParametersInternal) }, typeof(DefaultLatencyCheckerParameters));
                 container.RegisterSingleton<ILatencyChecker, LatencyChecker>();
-                container.RegisterSingleton<IUserIPInformationService, UserIPInformationService>();
+                // IUserIPInformationService is out of the build (the client's user IP is 029's UserIPInformationService).
                 container.RegisterSingleton<IServerLoadParameters, ServerLoadParameters>();
                 container.RegisterSingleton<IServerLoadChecker, ServerLoadChecker>();
                 container.RegisterSingleton<IServerVersionCheckParameters, ServerVersionCheckParameters>();
@@ -164,15 +158,15 @@ namespace Foundation.Vpn
                 container.RegisterSingleton(new[] { typeof(INetworkAdapterInfoService), typeof(ITunnelConnectionInfo) }, typeof(NetworkAdapterInfoService));
                 // The registry is both the socket factory and the place factories are registered,
                 // so registrations affect the resolved factory.
-                container.RegisterSingleton(new[] { typeof(global::Foundation.Networking.Sockets.ISocketFactory), typeof(ISocketFactoryRegistrar) }, typeof(SocketFactoryRegistry));
+                container.RegisterSingleton(new[] { typeof(global::Foundation.Common.Networking.ISocketFactory), typeof(ISocketFactoryRegistrar) }, typeof(SocketFactoryRegistry));
                 container.AppendToSingletonCollection<IContainerScopeService>(typeof(FlushDnsOnConnectService));
                 container.AppendToSingletonCollection<IContainerScopeService>(typeof(VpnSessionIdTrackingService));
-                container.AppendToSingletonCollection<IContainerScopeService>(typeof(TunnelRoutingService));
-                container.AppendToSingletonCollection<IFeatureToggleCatalog, VpnFeatureToggleCatalog>();
+                // TunnelRoutingService and VpnFeatureToggleCatalog are out of the build (routing-table and
+                // feature-catalog APIs that stand nowhere).
                 
                 container.RegisterSingleton<IAutoConnectPropertiesProvider, AutoConnectPropertiesProvider>();
                 
-                container.AppendToSingletonCollection<IContainerScopeService, ServiceDiscoveryScheduler>();
+                // ServiceDiscoveryScheduler is out of the build: the built discovery retries through its own DiscoveryScheduler.
                 
                 container.RegisterSingleton<IBackendModeProvider, BackendModeProvider>();
             }

@@ -32,9 +32,9 @@ using Foundation.Vpn.ServiceDiscovery.ServerVersion;
 namespace Foundation.Vpn
 {
 	/// <summary>
-	/// The VPN services of the product (what VpnComponent, VpnCommonComponent and HydraModule compose): the session
-	/// events and network state, the commands and the session manager, the hydra protocol, and the
-	/// shared values they read, at their defaults unless the product registered its own.
+	/// The VPN services of the product: VpnComponent (with VpnCommonComponent), and beside it the hydra
+	/// protocol, the configurator, the service discovery and what they take, and the shared values they
+	/// read, at their defaults unless the product registered its own.
 	/// </summary>
 	public sealed class VpnModule : IServiceModule
 	{
@@ -60,69 +60,33 @@ namespace Foundation.Vpn
 				values.Register("HandleUnexpectedBrake", Valuable.Create(Bool.True));
 			}
 
-			// One TunnelStateManager serves the session events and the network state.
-			registrar.RegisterSingleton(new[] { typeof(INetworkStateAwareness), typeof(IVpnSessionEvents), typeof(INotifyVpnSessionEvents) }, typeof(TunnelStateManager));
-			registrar.AppendContainerScopeService<TrafficDivertedValuableUpdateService>();
-			registrar.AppendContainerScopeService<VpnSessionIdTrackingService>();
-			registrar.RegisterSingleton<IVpnSessionStatistics, VpnSessionStatistics>();
-			registrar.RegisterSingleton<ILastConnectionInfoService, LastConnectionInfoService>();
-			registrar.RegisterSingleton<ICurrentConnectionInfoService, CurrentConnectionInfoService>();
-			registrar.RegisterSingleton(new[] { typeof(INetworkAdapterInfoService), typeof(ITunnelConnectionInfo) }, typeof(NetworkAdapterInfoService));
-			registrar.RegisterSingleton(new[] { typeof(Foundation.Common.Networking.ISocketFactory), typeof(ISocketFactoryRegistrar) }, typeof(SocketFactoryRegistry));
+			// The session events, network state, commands, session manager, reports, checks, automatic
+			// connect/disconnect and their container scope services come from the product's VpnComponent.
+			new VpnComponent((IValueProviderRegistrar)registrar).Register(registrar);
 
-			registrar.RegisterSingleton(new[] { typeof(IVpnSessionManager), typeof(IVpnStateInfo) }, typeof(VpnSessionManager));
-			registrar.RegisterSingleton<IReportFactory, ReportFactory>();
-			registrar.RegisterSingleton<ConnectionEventsTracker>();
-			registrar.RegisterSingleton<NetworkAvailability>();
 			registrar.RegisterSingleton<IServiceConfigurationDiscoverer<ReachabilityDomains>, ReachabilityDomainsDiscoverer>();
-
-			registrar.RegisterSingleton<IVpnConnectCommand, VpnConnectCommand>();
-			registrar.RegisterSingleton<IVpnDisconnectCommand, VpnDisconnectCommand>();
-			registrar.RegisterSingleton<Commands.IVpnReconnectCommand, VpnReconnectCommand>();
 			registrar.RegisterSingleton<IVpnConnectionConfigurator, VpnConnectionConfigurator>();
 			registrar.RegisterSingleton<IVpnPlatformOptionsProvider, VpnPlatformOptionsProvider>();
 
 			registrar.AppendToSingletonCollection<IVpnProtocol, HydraProtocol>();
 			registrar.RegisterSingleton<IHydraConfigurationFactory, HydraConfigurationFactory>();
 			registrar.RegisterSingleton<IHydraConsumeFirewallRules, HydraFirewallModule>();
-			registrar.RegisterSingleton<IAuthorizationStringBuilderFactory, AuthorizationStringBuilderFactory>();
 			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkInterfaceCatalog, Foundation.Common.Networking.NetworkInterfaceCatalog>();
 			registrar.RegisterSingleton(new[] { typeof(IPrimaryNetworkInformation), typeof(IPrimaryNetworkInterfaceProvider) }, typeof(PrimaryNetworkInformation));
 			registrar.RegisterSingleton<Foundation.Networking.INetworkConnectivityProvider, NetworkConnectivityProvider>();
-
-			// Backend mode (partner or consumer) of the connected server, and the latency and load
-			// checks of the locations.
+			// The DNS cache that VpnComponent's FlushDnsOnConnectService clears (the product's NetworkingModule, which is out, registers it).
+			registrar.RegisterSingleton<Foundation.Common.Networking.DomainName.IDnsCacheService, Foundation.Common.Networking.DomainName.Internal.DnsCacheService>();
 			registrar.RegisterSingleton<IServiceConfigurationDiscoverer<ServerVersionCheckSettings>, ServerVersionCheckSettingsDiscoverer>();
-			registrar.RegisterSingleton<IServerVersionCheckParameters, ServerVersionCheckParameters>();
-			registrar.RegisterSingleton<IServerVersionChecker, ServerVersionChecker>();
-			registrar.RegisterSingleton<IBackendModeProvider, BackendModeProvider>();
-			registrar.RegisterSingleton(new[] { typeof(ILatencyCheckerParameters), typeof(ILatencyCheckerParametersInternal) }, typeof(DefaultLatencyCheckerParameters));
-			registrar.RegisterSingleton<ILatencyChecker, LatencyChecker>();
-			registrar.RegisterSingleton<IServerLoadParameters, ServerLoadParameters>();
-			registrar.RegisterSingleton<IServerLoadChecker, ServerLoadChecker>();
-
-			// What VpnCommonComponent registers of the diagnostics that are built.
-			registrar.RegisterSingleton<IConnectedVpnDetectionService, ConnectedVpnDetectionService>();
-			registrar.RegisterSingleton<IVpnDetectionService, VpnDetectionService>();
 
 			// The service discovery (locations and settings) and the event bus its discoverers take.
 			new ServiceDiscoveryModule().Register(registrar);
-			registrar.RegisterSingleton<Foundation.Vpn.Auto.Connect.IAutoConnectPropertiesProvider, Foundation.Vpn.Auto.Connect.AutoConnectPropertiesProvider>();
 			registrar.RegisterSingleton<Foundation.Common.Events.IEventBus, Foundation.Common.Events.EventBus>();
 
-			// Automatic connect, reconnect and disconnect on network changes and unexpected drops
-			// (what VpnComponent registers): the product starts VpnAutoConnectDisconnectService,
-			// which runs them on its own queue.
+			// What the automatic connect, reconnect and disconnect of VpnComponent take: they run on
+			// their own queue.
 			registrar.RegisterSingleton<ITaskQueue, TaskQueue>();
 			registrar.RegisterSingleton<IAutoConfigurationEvents, AutoConfigurationEvents>();
 			registrar.RegisterSingleton<Foundation.Common.Networking.INetworkSecurityService, Foundation.Common.Networking.NetworkSecurityService>();
-			registrar.RegisterSingleton<IVpnAutoConnectDisconnectExecutor, VpnAutoConnectDisconnectExecutor>();
-			registrar.AppendToSingletonCollection<IVpnAutoConnectCondition, NetworkInterfaceChangedCondition>();
-			registrar.AppendToSingletonCollection<IVpnAutoConnectCondition, VpnIsDisconnectedCondition>();
-			registrar.AppendToSingletonCollection<IVpnAutoReconnectCondition, AutomaticReconnectCondition>();
-			registrar.AppendToSingletonCollection<IVpnAutoDisconnectCondition, AutomaticDisconnectCondition>();
-			registrar.AppendToSingletonCollection<IVpnAutoConnectDisconnectTrigger, NetworkInterfaceChangedTrigger>();
-			registrar.AppendToSingletonCollection<IVpnAutoConnectDisconnectTrigger, UnexpectedConnectionBrakeDisconnectTrigger>();
 		}
 	}
 }

@@ -158,14 +158,6 @@ namespace Velbelor.Windows.Sdk
                     ServiceModule.Create(
                         x =>
                             {
-                                // The VPN's automatic connect, reconnect and disconnect, with the
-                                // conditions and triggers VpnModule registers.
-                                x.AppendContainerScopeService<Foundation.Vpn.Auto.VpnAutoConnectDisconnectService>();
-                            }))
-                .AddToRegistry(
-                    ServiceModule.Create(
-                        x =>
-                            {
                                 x.RegisterSingleton<IServiceRegistryFinalizer, ServiceRegistryFinalizer>();
                             }))
                 .AddToRegistry(

@@ -7,7 +7,7 @@ namespace Foundation.Vpn.Internal;
 /// Holds the connection of the session in progress; it becomes null when the session ends or the
 /// connection breaks, so null means no live session.
 /// </summary>
-internal sealed class CurrentConnectionInfoService : ICurrentConnectionInfoService {
+internal sealed class CurrentConnectionInfoService : ICurrentConnectionInfoService, Foundation.Composition.IContainerScopeService {
     private readonly IVpnSessionEvents events;
 
     private IVpnConnectionInfo? connectionInfo;

@@ -8,7 +8,7 @@ namespace Foundation.Vpn.Internal;
 /// Unlike the current-connection service, this keeps the last started session's info after the
 /// session ends or breaks; only a new start replaces it.
 /// </summary>
-internal sealed class LastConnectionInfoService : ILastConnectionInfoService {
+internal sealed class LastConnectionInfoService : ILastConnectionInfoService, Foundation.Composition.IContainerScopeService {
     private readonly IVpnSessionEvents vpnSessionEvents;
 
     private IVpnConnectionInfo? vpnConnectionInfo;

@@ -53,6 +53,11 @@ namespace Velbelor.Tests.Firewall
 			}
 		}
 
+		private sealed class NoTracking : global::Foundation.Common.Tracking.IEventTracker
+		{
+			public void Track(string eventName, IReadOnlyDictionary<string, object> propertyBag) { }
+		}
+
 		private sealed class Adapters : INetworkAdapterInfoService
 		{
 			public event EventHandler InfoChanged { add { } remove { } }
@@ -135,10 +140,17 @@ namespace Velbelor.Tests.Firewall
 		public void ComposedFirewall_StartsWithTheRegistry_AndHandsTheRulesOfItsSettingsToTheFilteringPlatform()
 		{
 			var network = new NetworkState();
-			var registry = new ServiceRegistryBuilder(new TestProductInstance()).Initialize().RegisterBasicServices()
+			// HttpChannel (of the location discovery) asks urlmon.dll (Windows) for the system's user agent.
+			typeof(global::Foundation.Common.Web.HttpHeaderUtility).GetField("s_systemUserAgent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "Velbelor.Tests");
+			var registry = new ServiceRegistryBuilder(new TestProductInstance()).Initialize().RegisterBasicServices().RegisterRootDataContainer(new global::Foundation.Common.Data.Persistence.MemoryDataContainer())
 				.AddToRegistry(new FirewallModule())
 				.AddToRegistry(new global::Foundation.Vpn.VpnModule())
 				.AddToRegistry(ServiceModule.Create(r => r.RegisterInstance<INetworkStateAwareness>(network)))
+				// The VPN's session manager (started with the automatic connect) tracks its meta events.
+				.AddToRegistry(ServiceModule.Create(r => r.RegisterInstance<global::Foundation.Common.Tracking.IMetaEventTracker>(new global::Foundation.Common.Tracking.MetaEventTracker(new NoTracking()))))
+				// ... and its location discovery asks the user's status.
+				.RegisterValueProvider("SubscriptionStatus", Valuable.Create(global::Foundation.Common.Rpc.Subscription.SubscriptionStatus.Undefined))
+				.AddToRegistry(ServiceModule.Create(r => new global::Foundation.Premium.PremiumModule((IValueProviderRegistrar)r).Register(r)))
 				// The adapters' indices are asked of Windows (iphlpapi).
 				.AddToRegistry(ServiceModule.Create(r => r.RegisterInstance<INetworkAdapterInfoService>(new Adapters())))
 				.Build();

@@ -77,6 +77,7 @@ namespace Velbelor.Tests.Jobs
 			ModuleManager.Run( catalog, container );
 			UseServiceInProcess( container );
 			new Harmony( nameof( ClientFixture ) ).Patch( typeof( NetworkAdapterManager ).GetMethod( nameof( NetworkAdapterManager.GetNetworkAdapter ), new[] { typeof( string ) } ), new HarmonyMethod( typeof( ClientFixture ), nameof( NoAdapter ) ) );
+			new Harmony( nameof( ClientFixture ) ).Patch( typeof( global::Foundation.Common.Networking.DomainName.Internal.DnsCache ).GetMethod( "Clear" ), new HarmonyMethod( typeof( ClientFixture ), nameof( NoDnsFlush ) ) );
 			Container = container;
 		}
 
@@ -107,6 +108,9 @@ namespace Velbelor.Tests.Jobs
 			container.RegisterInstance<IServiceCommunication>( communication );
 			container.RegisterInstance<IServiceManagement>( management );
 		}
+
+		/// <summary>The DNS cache flush on connect (FlushDnsOnConnectService) calls dnsapi (Windows-only): it is skipped.</summary>
+		static bool NoDnsFlush() => false;
 
 		/// <summary>The adapter lookup asks WMI (Windows-only): it finds no adapter, its answer when none matches.</summary>
 		static bool NoAdapter( ref Task<NetworkAdapter> __result )
