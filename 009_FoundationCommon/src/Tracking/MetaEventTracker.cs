@@ -10,8 +10,8 @@ namespace Foundation.Common.Tracking
 {
     /// <summary>
     /// Tracks a declarative event through the <see cref="IEventTracker"/>: under the name of its
-    /// <see cref="EventMetadataAttribute"/>, with its properties in snake case (a property's
-    /// metadata name as given).
+    /// <see cref="EventMetadataAttribute"/> (or, without one, its interface name without the leading
+    /// 'I' in snake case), with its properties in snake case (a property's metadata name as given).
     /// </summary>
     public sealed class MetaEventTracker : IMetaEventTracker
     {
@@ -27,11 +27,11 @@ namespace Foundation.Common.Tracking
         {
             Check.NotNull(metaEvent, nameof(metaEvent));
 
-            EventMetadataAttribute metadata = typeof(TEvent).GetCustomAttribute<EventMetadataAttribute>()
-                ?? throw new System.ArgumentException($"{typeof(TEvent)} has no event metadata.", nameof(metaEvent));
+            string name = typeof(TEvent).GetCustomAttribute<EventMetadataAttribute>()?.Name
+                ?? StringExtensions.ToSnakeCase(typeof(TEvent).Name, 1);
             IDictionary<string, object> properties = DataContract.ToPropertyBag(metaEvent, StringExtensions.ToSnakeCase);
 
-            this.eventTracker.Track(metadata.Name, new Dictionary<string, object>(properties));
+            this.eventTracker.Track(name, new Dictionary<string, object>(properties));
         }
 
         public Task TrackAsync<TEvent>(TEvent metaEvent)

@@ -1,8 +1,12 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Foundation.Common.Data;
+using Foundation.Common.Tracking;
 using Prism.Ioc;
+using Velbelor.Windows.Interface.Tracking.VL;
 using Velbelor.Windows.Sdk;
+using Velbelor.Windows.Sdk.Tracking;
 using Velbelor.Windows.Sdk.VpnConfiguration;
 using Velbelor.Windows.Services.Bandwidth;
 using Velbelor.Windows.Services.Subscription;
@@ -55,14 +59,22 @@ namespace Velbelor.Tests.Jobs
 			}
 		}
 
+		// SelectVirtualLocationViewModel's pick (its NavigateTo<MainView> is WPF) tracks the choice, then takes it.
 		[Fact]
-		public void ChosenLocationIsADiscoveredOneAndIsKeptForTheConnection()
+		public async Task ChosenLocationIsTrackedAndKeptForTheConnection()
 		{
 			var locations = mClient.Container.Resolve<IVirtualLocationService>();
 			var before = locations.CurrentLocation;
 			try
 			{
+				var tracking = DataContract.Create<IVirtualLocationSelected>();
+				tracking.Location = "DE";
+				mClient.Container.Resolve<IMetaEventTracker>().Track( tracking );
 				locations.CurrentLocation = locations.AvailableLocations.Single( l => l.Code == "DE" );
+				await mClient.Container.Resolve<IEventQueue>().Flush();
+
+				// Tracked under its type's name (it has no event metadata).
+				Assert.Contains( mClient.Backend.Records["gpr"], r => r.Contains( "virtual_location_selected" ) && r.Contains( "DE" ) );
 
 				// The value the connect command reads its location from.
 				Assert.Equal( "DE", mClient.Container.Resolve<ValueProviderAggregator>().VirtualLocation.Value );
