@@ -43,7 +43,7 @@ namespace Velbelor.Windows.Interface.ViewModels {
         private VpnLocation _selectedLocation;
         private UserType _userType;
         private string _currentLocationCode;
-        private string _windowTitle = VelbelorResources.SelectVl_SelectVirtualLocation;
+        private string _windowTitle = VelbelorResources.SelectVl_Title;
 
         /// <summary> Constructor </summary>
         public SelectVirtualLocationViewModel() {
@@ -224,7 +224,7 @@ namespace Velbelor.Windows.Interface.ViewModels {
             } else {
                 SelectedLocation = null;
                 AvailableLocations = VirtualLocationService.AvailableLocations;
-                WindowTitle = VelbelorResources.SelectVl_SelectVirtualLocation;
+                WindowTitle = VelbelorResources.SelectVl_Title;
             }
         }
 

@@ -830,6 +830,15 @@ namespace Velbelor.Windows.Interface.Common {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Virtual Locations.
+        /// </summary>
+        public static string SelectVl_Title {
+            get {
+                return ResourceManager.GetString("SelectVl_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to {0} received.
         /// </summary>
         public static string SessionCounters_ReceivedFormat {

@@ -8,6 +8,7 @@ namespace Velbelor.Windows.Services.Connection
 
     using Bandwidth;
     using Foundation.Common;
+    using Foundation.Vpn;
     using Foundation.Vpn.Common;
     using NLog;
 

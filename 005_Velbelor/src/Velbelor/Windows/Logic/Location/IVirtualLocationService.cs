@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Velbelor.Windows.Common.Entities;
 using Foundation.Common;
 
 namespace Velbelor.Windows.Logic.Location

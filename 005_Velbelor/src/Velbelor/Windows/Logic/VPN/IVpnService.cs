@@ -1,4 +1,3 @@
-using Velbelor.Windows.Common.Entities;
 using System;
 
 namespace Velbelor.Windows.Logic.VPN
