@@ -1,4 +1,6 @@
 using System;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using System.ServiceModel;
 using System.Threading;
 using NLog;
@@ -16,6 +18,7 @@ namespace Velbelor.Windows.Service
 		private readonly string mDirectory;
 		private readonly ManualResetEvent mStopped = new ManualResetEvent( false );
 		private ServiceHost mHost;
+		private EventWaitHandle mReady;
 		private string mStopEventName;
 
 		public ServiceHostRunner( string directory )
@@ -33,11 +36,15 @@ namespace Velbelor.Windows.Service
 			mHost.Open();
 			_log.Info( "Management channel open at {0}", RpcConfiguration.DefaultEndpointAddress.Uri );
 
-			// The client created the ready event (Windows named global event) before starting the service.
-			if( readyEventName != null && EventWaitHandle.TryOpenExisting( readyEventName, out EventWaitHandle ready ) )
+			// The client creates its ready event only once the service runs, so it may not stand yet:
+			// it is created or opened here with the access the client gives it, set, and kept until
+			// the service stops, so the client's event opens already set.
+			if( readyEventName != null )
 			{
-				using( ready )
-					ready.Set();
+				var security = new EventWaitHandleSecurity();
+				security.AddAccessRule( new EventWaitHandleAccessRule( new SecurityIdentifier( WellKnownSidType.WorldSid, null ), EventWaitHandleRights.FullControl, AccessControlType.Allow ) );
+				mReady = new EventWaitHandle( false, EventResetMode.ManualReset, readyEventName, out _, security );
+				mReady.Set();
 			}
 		}
 
@@ -58,6 +65,7 @@ namespace Velbelor.Windows.Service
 		public void Stop()
 		{
 			mStopped.Set();
+			mReady?.Dispose();
 			if( mHost == null )
 				return;
 			try

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.ServiceModel;
+using System.Threading;
 using System.Threading.Tasks;
 using Velbelor.Windows.Rpc;
 using Velbelor.Windows.Sdk;
@@ -22,6 +23,24 @@ namespace Velbelor.Tests.ClientSdk
 		}
 
 		public void Dispose() => Directory.Delete( mDirectory, true );
+
+		[Fact]
+		public void The_ready_event_the_client_creates_after_the_start_is_found_set()
+		{
+			var ready = "VelbelorTestsReady" + Guid.NewGuid().ToString( "N" );
+			var service = new ServiceHostRunner( mDirectory );
+			service.Start( new[] { "--ready", ready, "--stop", ready + "Stop" } );
+			try
+			{
+				// ServiceLauncher creates its ready event once the service is Running, then waits on it.
+				using( var client = new EventWaitHandle( false, EventResetMode.ManualReset, ready ) )
+					Assert.True( client.WaitOne( 0 ) );
+			}
+			finally
+			{
+				service.Stop();
+			}
+		}
 
 		[Fact]
 		public void A_64_bit_client_gets_the_x64_engine_and_a_32_bit_client_the_x86_one()
