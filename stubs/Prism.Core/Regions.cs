@@ -6,21 +6,22 @@ using System.Collections.Generic;
 
 namespace Prism.Regions
 {
-	/// <summary>Values handed to the views and view models a navigation reaches; a missing key reads as null.</summary>
+	/// <summary>Values handed to the views and view models a navigation reaches; a key may stand more than once (the lookup gives the first), a missing key reads as null.</summary>
 	public class NavigationParameters : IEnumerable<KeyValuePair<string, object>>
 	{
-		readonly Dictionary<string, object> mValues = new Dictionary<string, object>();
+		readonly List<KeyValuePair<string, object>> mValues = new List<KeyValuePair<string, object>>();
 
-		public object this[string key] => mValues.TryGetValue(key, out var value) ? value : null;
+		public object this[string key] => TryGetValue(key, out object value) ? value : null;
 
-		public void Add(string key, object value) => mValues.Add(key, value);
+		public void Add(string key, object value) => mValues.Add(new KeyValuePair<string, object>(key, value));
 
-		public bool ContainsKey(string key) => mValues.ContainsKey(key);
+		public bool ContainsKey(string key) => mValues.Exists(pair => pair.Key == key);
 
-		/// <summary>False when the key is missing or its value is not a <typeparamref name="T"/>.</summary>
+		/// <summary>False when the key is missing or its (first) value is not a <typeparamref name="T"/>.</summary>
 		public bool TryGetValue<T>(string key, out T value)
 		{
-			var found = mValues.TryGetValue(key, out var stored) && stored is T;
+			var stored = mValues.Find(pair => pair.Key == key).Value;
+			var found = stored is T;
 			value = found ? (T)stored : default;
 			return found;
 		}

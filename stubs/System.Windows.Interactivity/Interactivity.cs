@@ -1,11 +1,13 @@
 // Stand-in for System.Windows.Interactivity and the DataTrigger of Microsoft.Expression.Interactions
 // (Blend SDK), written for this project: behaviors and triggers attached to elements through
-// Interaction.Behaviors / Interaction.Triggers, and a trigger that fires when a bound value equals
-// a given one.
+// Interaction.Behaviors / Interaction.Triggers, a trigger on an element's event, an action that runs
+// a command, and a trigger that fires when a bound value equals a given one.
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Reflection;
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Interactivity;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
@@ -93,11 +95,60 @@ namespace System.Windows.Interactivity
 	[ContentProperty("Actions")]
 	public abstract class TriggerBase : Behavior
 	{
-		public FreezableCollection<TriggerAction> Actions { get; } = new FreezableCollection<TriggerAction>();
+		// Held in a dependency property, so bindings on the actions see the element's DataContext too.
+		static readonly DependencyProperty ActionsProperty = DependencyProperty.Register("ShadowActions", typeof(FreezableCollection<TriggerAction>), typeof(TriggerBase));
+
+		protected TriggerBase() => SetValue(ActionsProperty, new FreezableCollection<TriggerAction>());
+
+		public FreezableCollection<TriggerAction> Actions => (FreezableCollection<TriggerAction>)GetValue(ActionsProperty);
 
 		protected void InvokeActions(object parameter)
 		{
 			foreach (var action in Actions) action.CallInvoke(parameter);
+		}
+	}
+
+	/// <summary>Fires its actions when the element raises the event named EventName.</summary>
+	public class EventTrigger : TriggerBase
+	{
+		Delegate mHandler;
+
+		public string EventName { get; set; }
+
+		protected override void OnAttached()
+		{
+			var info = AssociatedObject.GetType().GetEvent(EventName);
+			mHandler = Delegate.CreateDelegate(info.EventHandlerType, this, typeof(EventTrigger).GetMethod(nameof(OnEvent), BindingFlags.NonPublic | BindingFlags.Instance));
+			info.AddEventHandler(AssociatedObject, mHandler);
+		}
+
+		protected override void OnDetaching() => AssociatedObject.GetType().GetEvent(EventName).RemoveEventHandler(AssociatedObject, mHandler);
+
+		void OnEvent(object sender, EventArgs e) => InvokeActions(e);
+	}
+
+	/// <summary>Runs Command with CommandParameter when it can run.</summary>
+	public class InvokeCommandAction : TriggerAction
+	{
+		public static readonly DependencyProperty CommandProperty = DependencyProperty.Register("Command", typeof(ICommand), typeof(InvokeCommandAction));
+
+		public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(object), typeof(InvokeCommandAction));
+
+		public ICommand Command
+		{
+			get => (ICommand)GetValue(CommandProperty);
+			set => SetValue(CommandProperty, value);
+		}
+
+		public object CommandParameter
+		{
+			get => GetValue(CommandParameterProperty);
+			set => SetValue(CommandParameterProperty, value);
+		}
+
+		protected override void Invoke(object parameter)
+		{
+			if (Command?.CanExecute(CommandParameter) == true) Command.Execute(CommandParameter);
 		}
 	}
 

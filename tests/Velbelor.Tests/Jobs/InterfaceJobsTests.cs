@@ -139,6 +139,19 @@ namespace Velbelor.Tests.Jobs
 		}
 
 		[Fact]
+		public void LeavingAboutContactUsAndOnboardingGoesOnWithTheNotesOfTheNavigation()
+		{
+			mScreens.RegisterInstance( LaunchChain( Resolve<IPrivacyPolicyUpdateService>() ) );
+			foreach( INavigationAware screen in new object[] { mScreens.Resolve<AboutViewModel>(), mScreens.Resolve<ContactUsViewModel>(), mScreens.Resolve<OnboardingViewModel>() } )
+			{
+				// The navigation that leaves the screen already carries its notes, as NavigateTo and the journal give them.
+				var parameters = new NavigationParameters { { "notes", "Menu screen" } };
+				screen.OnNavigatedFrom( new NavigationContext( parameters ) );
+				Assert.Equal( "Menu screen", parameters["notes"] );
+			}
+		}
+
+		[Fact]
 		public async Task FirstRunShowsOnboardingAndTheStoredMarkSkipsItNextTime()
 		{
 			var settings = Resolve<IApplicationSettingsService>();
