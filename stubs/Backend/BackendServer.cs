@@ -3,16 +3,18 @@
 //   POSTed to {base}/{version}/{key}/{resource} and AES-encrypted as AesRequestContentFilter does;
 //   it answers sign in/up/out, device linking, subscription status and configuration, bandwidth,
 //   VPN authentication and service discovery from the data it keeps (a device link waits for the
-//   test's ConfirmLink, the e-mail's link being opened). Every purchase and subscription answer is
+//   e-mail's link being opened: GET /confirm-link?email={address}); an account's status counts the
+//   devices linked to it, of a maximum of DevicesMax. Every purchase and subscription answer is
 //   unpaid, unless a test's own call (SetPremium) says otherwise; the products' pages are on loopback;
 // - the service discovery of 018 (WebApiDiscoverySource): POST /api/v2/discover/vpn/content with the
 //   asked section keys as JSON; each section it keeps (DiscoverySections) is answered with the
-//   parameters it was asked with, the others are left out;
+//   parameters it was asked with, the others are left out (the bandwidth section turns the daily limit on);
 // - the update server: GET /updates/windows_update_v1 is the update configuration the updater reads
 //   (latest version, address and MD5 of the folder's installer.exe), GET /updates/{file} a file of
 //   the folder it is given;
 // - the trackers (GPR event batches, Google Analytics hits, Kochava posts, crash reports): every
-//   other POST is recorded under its first path segment, read back with GET /_records/{kind}.
+//   other POST is recorded under its first path segment, read back with GET /_records/{kind};
+//   a Kochava post is answered {"success":1}, as the tracker tells a track it took.
 // Start: mono stubs/Backend/bin/Debug/net48/Backend.exe [port] [files folder] (or VELBELOR_BACKEND_PORT,
 // default 5080 as the updater's App.config; VELBELOR_BACKEND_FILES; VELBELOR_BACKEND_UPDATE_VERSION).
 using System;
@@ -44,7 +46,9 @@ namespace Velbelor.Stubs.Backend
 		private readonly Dictionary<string, MessageParser> _parsers = new Dictionary<string, MessageParser>();
 		private readonly ConcurrentDictionary<string, string> _tokenEmails = new ConcurrentDictionary<string, string>();
 		private readonly ConcurrentDictionary<string, bool> _premium = new ConcurrentDictionary<string, bool>();
-		private readonly ConcurrentDictionary<string, string> _links = new ConcurrentDictionary<string, string>();
+		private readonly ConcurrentDictionary<string, DeviceInfo> _links = new ConcurrentDictionary<string, DeviceInfo>();
+		// The account e-mail each device (its hash) is linked to.
+		private readonly ConcurrentDictionary<string, string> _deviceEmails = new ConcurrentDictionary<string, string>();
 		private readonly string _files;
 
 		public BackendServer(int port, string files = null)
@@ -55,9 +59,9 @@ namespace Velbelor.Stubs.Backend
 			Handle<SigninRequest>(r => SignedIn(r.DeviceInfo, r.Login, (s, u, t) => new SigninResponse { ResponseStatus = s, UserStatus = u, Token = t, JWT = "jwt-" + t, JWTRefresh = "refresh-" + t }));
 			Handle<SignupRequest>(r => SignedIn(r.DeviceInfo, r.Login, (s, u, t) => new SignupResponse { ResponseStatus = s, UserStatus = u, Token = t }));
 			Handle<SigninWithTokenRequest>(r => SignedIn(r.DeviceInfo, EmailOf(r.Token), (s, u, t) => new SigninWithTokenResponse { ResponseStatus = s, UserStatus = u, Token = t }));
-			Handle<SignoutRequest>(r => { var t = NewToken(null); return new SignoutResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
+			Handle<SignoutRequest>(r => { _deviceEmails.TryRemove(r.DeviceInfo.Hash, out _); var t = NewToken(null); return new SignoutResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
 			Handle<StatusRequest>(r => { var t = TokenOf(r.DeviceInfo); return new StatusResponse { ResponseStatus = Ok(), UserStatus = StatusOf(t), Token = t }; });
-			Handle<BNLinkRequest>(r => { if (r.Email.Contains("@")) _links[r.Email] = r.DeviceInfo.Token; return new BNLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? BNLinkResponse.Types.LinkStatus.Accepted : BNLinkResponse.Types.LinkStatus.BadRequest }; });
+			Handle<BNLinkRequest>(r => { if (r.Email.Contains("@")) _links[r.Email] = r.DeviceInfo; return new BNLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? BNLinkResponse.Types.LinkStatus.Accepted : BNLinkResponse.Types.LinkStatus.BadRequest }; });
 			Handle<Vpn360MagicLinkRequest>(r => new Vpn360MagicLinkResponse { ResponseStatus = EmailStatus(r.Email), LinkStatus = r.Email.Contains("@") ? Vpn360MagicLinkResponse.Types.LinkStatus.Accepted : Vpn360MagicLinkResponse.Types.LinkStatus.BadRequest });
 			Handle<ConfigRequest>(r => new ConfigResponse { ResponseStatus = Ok(), ChatUrl = BaseAddress + "chat", Products = { new ConfigResponse.Types.Product { Id = "monthly", Title = "1 month", DurationUnit = ConfigResponse.Types.Product.Types.DurationUnit.Month, DurationUnitsNum = 1, Currency = "USD", PriceTotal = "9.99", LinkToWeb = BaseAddress + "purchase/monthly" }, new ConfigResponse.Types.Product { Id = "monthlytrial", Title = "7 days free", DurationUnit = ConfigResponse.Types.Product.Types.DurationUnit.Month, DurationUnitsNum = 1, Currency = "USD", PriceTotal = "9.99", IsOptinTrial = true, LinkToWeb = BaseAddress + "purchase/monthlytrial" } }, ConfigWindows = new ConfigWindows { Experiments = { Experiments.Select(e => new KeyValue { Key = e.Key, Value = e.Value }) } } });
 			Handle<BandwidthRequest>(r => new BandwidthResponse { ResponseStatus = Ok(), SoftLimitBytes = (ulong)DailyLimitBytes, BandwidthStatus = Bandwidth(), Last24Hours = { new KeyValue { Key = "_Timestamp_" + Now, Value = UsedBytes.ToString() } } });
@@ -102,12 +106,14 @@ namespace Velbelor.Stubs.Backend
 			["update"] = JToken.Parse("{'update-check-interval':3600,'thumbprints':[]}"),
 			["latency"] = JToken.Parse("{'enabled':true,'pings':3,'warmup_pings':1,'check_interval':1800000}"),
 			["google_analytics"] = JToken.Parse("{'enabled':true,'events_cap':500,'tracking_id':'UA-00000000-1'}"),
+			// The daily limit counts while the limit of a status is at most the threshold (1 GiB).
+			["bandwidth"] = JToken.Parse("{'enable':true,'threshold':1073741824,'timeout':30000}"),
 		};
 
 		public long UsedBytes { get; set; }
 
 		/// <summary>The devices an account may link (its status's DevicesMax).</summary>
-		public int DevicesMax { get; set; }
+		public int DevicesMax { get; set; } = 5;
 
 		/// <summary>The experiments of the subscription configuration (key, JSON value), as the client's feature hints.</summary>
 		public ConcurrentDictionary<string, string> Experiments { get; } = new ConcurrentDictionary<string, string>();
@@ -128,9 +134,12 @@ namespace Velbelor.Stubs.Backend
 		public void SetPremium(string email, bool premium) => _premium[email] = premium;
 
 		/// <summary>The link of the e-mail a device link (BNLink) sent is opened: the device now signs in as that account.</summary>
-		public void ConfirmLink(string email)
+		private bool ConfirmLink(string email)
 		{
-			if (_links.TryRemove(email, out var token)) _tokenEmails[token] = email;
+			if (!_links.TryRemove(email, out var device)) return false;
+			_tokenEmails[device.Token] = email;
+			_deviceEmails[device.Hash] = email;
+			return true;
 		}
 
 		public void Start()
@@ -154,6 +163,7 @@ namespace Velbelor.Stubs.Backend
 		{
 			if (string.IsNullOrEmpty(email) || !email.Contains("@")) return answer(Error(ResponseStatus.Types.Errno.ErrWrongUrl, "Invalid email"), null, device.Token);
 			var token = NewToken(email);
+			_deviceEmails[device.Hash] = email;
 			return answer(Ok(), StatusOf(token), token);
 		}
 
@@ -172,7 +182,9 @@ namespace Velbelor.Stubs.Backend
 		{
 			var email = EmailOf(token) ?? string.Empty;
 			var paid = _premium.TryGetValue(email, out var p) && p;
-			var status = new UserStatus { Login = email, IsAnonymous = email.Length == 0, DevicesMax = DevicesMax };
+			// An anonymous account is the asking device's own.
+			var used = email.Length == 0 ? 1 : _deviceEmails.Values.Count(e => e == email);
+			var status = new UserStatus { Login = email, IsAnonymous = email.Length == 0, DevicesUsed = used, DevicesMax = DevicesMax };
 			if (paid) status.Packages.Add(new Package { ExpirationTime = Google.Protobuf.WellKnownTypes.Timestamp.FromDateTime(DateTime.UtcNow.AddDays(30)), Id = Package.Types.Id.Premium });
 			return status;
 		}
@@ -234,6 +246,12 @@ namespace Velbelor.Stubs.Backend
 				Write(context, Encoding.UTF8.GetBytes(new JObject { ["sections"] = sections }.ToString(Formatting.None)));
 				return;
 			}
+			if (request.HttpMethod == "GET" && path == "/confirm-link")
+			{
+				// The link of the e-mail a device link sent; not found when no device waits for that address.
+				if (!ConfirmLink(request.QueryString["email"] ?? string.Empty)) context.Response.StatusCode = 404;
+				return;
+			}
 			if (request.HttpMethod == "GET" && path.StartsWith("/_records/", StringComparison.Ordinal))
 			{
 				var kind = path.Substring("/_records/".Length);
@@ -250,7 +268,8 @@ namespace Velbelor.Stubs.Backend
 			{
 				var kind = path.Trim('/').Split('/')[0];
 				Records.GetOrAdd(kind, _ => new ConcurrentQueue<string>()).Enqueue(request.Url.PathAndQuery + "\n" + Encoding.UTF8.GetString(body));
-				context.Response.StatusCode = 204;
+				if (kind == "kochava") Write(context, Encoding.UTF8.GetBytes("{\"success\":1}"));
+				else context.Response.StatusCode = 204;
 				return;
 			}
 

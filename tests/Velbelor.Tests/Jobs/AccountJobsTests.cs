@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using System.Threading.Tasks;
 using Foundation.Common.Rpc.Subscription;
 using Foundation.UnifiedApi.Rpc;
@@ -30,6 +31,13 @@ namespace Velbelor.Tests.Jobs
 
 		ISubscriptionService Subscriptions => mClient.Container.Resolve<ISubscriptionService>();
 
+		/// <summary>The user opens the link of the e-mail the device link sent: the stand-in's GET route.</summary>
+		void OpenEmailLink( string email )
+		{
+			using( var web = new WebClient() )
+				web.DownloadString( new Uri( mClient.Backend.BaseAddress, "confirm-link?email=" + Uri.EscapeDataString( email ) ) );
+		}
+
 		[Fact]
 		public async Task SignInLinksTheDeviceToTheAccountOnceTheEmailIsConfirmed()
 		{
@@ -43,12 +51,13 @@ namespace Velbelor.Tests.Jobs
 				await Subscriptions.UpdateSubscriptionInfo();
 				Assert.Equal( string.Empty, Subscriptions.SubscriptionInfo.Email );
 
-				mClient.Backend.ConfirmLink( email );
+				OpenEmailLink( email );
 				await Subscriptions.UpdateSubscriptionInfo();
 
 				// The account's e-mail and its paid type: both set the linking status Confirmed.
 				Assert.Equal( email, Subscriptions.SubscriptionInfo.Email );
 				Assert.Equal( UserType.Premium, user.UserType );
+				Assert.Equal( 1, Subscriptions.SubscriptionInfo.LinkedDevices );
 			}
 			finally
 			{
@@ -64,7 +73,7 @@ namespace Velbelor.Tests.Jobs
 			const string email = "signout@example.com";
 			var user = mClient.Container.Resolve<IUserService>();
 			await Api.LinkDevice( email );
-			mClient.Backend.ConfirmLink( email );
+			OpenEmailLink( email );
 			await Subscriptions.UpdateSubscriptionInfo();
 			Assert.True( user.SignedIn );
 

@@ -73,7 +73,8 @@ namespace Velbelor.Tests.Jobs
 			main.EventAggregator.GetEvent<OpenMainWindowEvent>().Subscribe( () => shown.TrySetResult( true ) );
 			main.SettingsService.PurchaseScreen.Value = "Onboarding Screen";
 			// The client's first query of the account has ended (a link arriving during a query is not queried again).
-			for( var i = 0; i < 50 && main.SubscriptionService.SubscriptionInfo.MaxDevices != mClient.Backend.DevicesMax; i++ )
+			var max = mClient.Backend.DevicesMax;
+			for( var i = 0; i < 50 && main.SubscriptionService.SubscriptionInfo.MaxDevices != max; i++ )
 				await Task.WhenAll( main.SubscriptionService.UpdateSubscriptionInfo(), Task.Delay( 100 ) );
 			mClient.Backend.DevicesMax = 3;
 			try
@@ -87,7 +88,7 @@ namespace Velbelor.Tests.Jobs
 			finally
 			{
 				UriHandler.UriArrived -= handler;
-				mClient.Backend.DevicesMax = 0;
+				mClient.Backend.DevicesMax = max;
 				await main.SubscriptionService.UpdateSubscriptionInfo();
 			}
 		}
@@ -103,19 +104,17 @@ namespace Velbelor.Tests.Jobs
 			// What its Initialize subscribes (and the test takes back).
 			var handler = (ValueEventHandler<SubscriptionInfo>)Delegate.CreateDelegate( typeof( ValueEventHandler<SubscriptionInfo> ), menu, "SubscriptionServiceOnSubscriptionInfoChanged" );
 			subscriptions.SubscriptionInfoChanged += handler;
-			mClient.Backend.DevicesMax = 5;
 			try
 			{
-				for( var i = 0; i < 50 && menu.MaxDevices != 5; i++ )
+				for( var i = 0; i < 50 && menu.MaxDevices == 0; i++ )
 					await Task.WhenAll( subscriptions.UpdateSubscriptionInfo(), Task.Delay( 100 ) );
 				Assert.Equal( UserType.Free, menu.UserType );
-				Assert.Equal( 5, menu.MaxDevices );
+				// This device, of the stand-in's own maximum.
+				Assert.Equal( ( 1, mClient.Backend.DevicesMax ), ( menu.LinkedDevices, menu.MaxDevices ) );
 			}
 			finally
 			{
 				subscriptions.SubscriptionInfoChanged -= handler;
-				mClient.Backend.DevicesMax = 0;
-				await subscriptions.UpdateSubscriptionInfo();
 			}
 		}
 
@@ -205,14 +204,20 @@ namespace Velbelor.Tests.Jobs
 			var bandwidth = Resolve<IBandwidthService>();
 			var states = new List<BandwidthLimitState>();
 			ValueEventHandler<BandwidthLimitState> changed = ( s, e ) => { lock( states ) states.Add( e.Value ); };
+			var blocked = new TaskCompletionSource<bool>();
+			ValueEventHandler<BandwidthNotificationData> notified = ( s, e ) => { if( e.Value.NotificationType == BandwidthNotificationType.BandwidthBlocked ) blocked.TrySetResult( true ); };
 			Assert.True( SpinWait.SpinUntil( () => bandwidth.BandwidthLimitState == BandwidthLimitState.Limited, 5000 ) );
 			bandwidth.BandwidthLimitStateChanged += changed;
+			Resolve<IBandwidthEvents>().BandwidthNotification += notified;
 			try
 			{
 				mClient.Backend.ResetSeconds = 1;
 				mClient.Backend.UsedBytes = mClient.Backend.DailyLimitBytes;
 				await Resolve<IBandwidth24HoursService>().QueryBandwidthFor24Hours();
-				Assert.True( SpinWait.SpinUntil( () => bandwidth.BandwidthLimitState == BandwidthLimitState.Reached100Limit, 5000 ) );
+				// The limit service (019), on by the stand-in's bandwidth section, tells of the block once it has
+				// gone through what it was told before (it waits two seconds after each change of the VPN's traffic).
+				Assert.Same( blocked.Task, await Task.WhenAny( blocked.Task, Task.Delay( 15000 ) ) );
+				Assert.Equal( BandwidthLimitState.Reached100Limit, bandwidth.BandwidthLimitState );
 
 				mClient.Backend.UsedBytes = 0;
 				Assert.True( SpinWait.SpinUntil( () => bandwidth.BandwidthLimitState == BandwidthLimitState.Limited, 5000 ) );
@@ -220,6 +225,7 @@ namespace Velbelor.Tests.Jobs
 			}
 			finally
 			{
+				Resolve<IBandwidthEvents>().BandwidthNotification -= notified;
 				bandwidth.BandwidthLimitStateChanged -= changed;
 				mClient.Backend.UsedBytes = 0;
 				mClient.Backend.ResetSeconds = 86400;

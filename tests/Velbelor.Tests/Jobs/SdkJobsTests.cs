@@ -15,6 +15,7 @@ using Foundation.Vpn.ServiceDiscovery.VirtualLocations;
 using Prism.Ioc;
 using Velbelor.Windows.Interface.Tracking;
 using Velbelor.Windows.Sdk.Tracking;
+using Velbelor.Windows.Services.Kochava;
 using Velbelor.Windows.Services.SessionStatistics;
 using Xunit;
 
@@ -108,6 +109,9 @@ namespace Velbelor.Tests.Jobs
 
 			Assert.True( mClient.Backend.Records.TryGetValue( "gpr", out var records ) );
 			Assert.Contains( records, r => r.Contains( "app_start" ) && r.Contains( "jobs-test" ) );
+			// The install's track at the start (Kochava) is done once the tracker takes it (the client's storage outlives a run).
+			mClient.Container.Resolve<IDataContainer>().Write( "KochavaTrack", false );
+			Assert.True( await mClient.Container.Resolve<IKochavaService>().TryTrackAsync() );
 		}
 	}
 }
