@@ -100,6 +100,7 @@ namespace Velbelor.Windows.Sdk
                 .RegisterValueProvider("TrafficStatisticsData", trafficStatisticsDataProvider)
                 .RegisterValueProvider("TimeZone", _timeZone)
                 .AddToRegistry(new VpnModule())
+                .AddToRegistry(new Foundation.Firewall.FirewallModule())
                 .AddToRegistry(
                     ServiceModule.Create(
                         x =>

@@ -64,6 +64,7 @@ namespace Velbelor.Windows.Sdk
             containerRegistry.RegisterInstance(registry.GetInstance<GlobalPropertiesEventBuilder>());
             containerRegistry.RegisterInstance(registry.GetInstance<INetworkChangePropertiesProvider>());
             containerRegistry.RegisterInstance(registry.GetInstance<ValueProviderAggregator>());
+            containerRegistry.RegisterInstance(registry.GetInstance<Foundation.Vpn.Firewall.IFirewall>());
             containerRegistry.RegisterInstance(registry.GetInstance<IServiceRegistryFinalizer>());
             containerRegistry.RegisterInstance(registry.GetInstance<IBandwidthEvents>());
             containerRegistry.RegisterInstance(registry.GetInstance<IBandwidth24HoursService>());

@@ -21,7 +21,8 @@ namespace Velbelor.Windows.Sdk
             [Key("VirtualLocation")] IValueProvider<string> virtualLocation,
             [Key("SubscriptionStatus")] IValueProvider<SubscriptionStatus> subscriptionProvider,
             [Key("SubscriptionConfiguration")] IValueProvider<SubscriptionConfiguration> subscriptionConfigurationProvider,
-            [Key("ReconnectAutomatically")] IValueProvider<Bool> reconnectAutomaticallyProvider)
+            [Key("ReconnectAutomatically")] IValueProvider<Bool> reconnectAutomaticallyProvider,
+            [Key("KillSwitchEnabled")] IValueProvider<Bool> killSwitchEnabledProvider)
         {
             // Uses "as", not a cast. A provider that is not also IValuable passes the null check
             // but leaves the property null, so callers that write values must allow for null.
@@ -30,6 +31,7 @@ namespace Velbelor.Windows.Sdk
             SubscriptionStatus = Check.NotNull(subscriptionProvider, nameof(subscriptionProvider)) as IValuable<SubscriptionStatus>;
             SubscriptionConfiguration = Check.NotNull(subscriptionConfigurationProvider, nameof(subscriptionConfigurationProvider)) as IValuable<SubscriptionConfiguration>;
             ReconnectAutomatically = Check.NotNull(reconnectAutomaticallyProvider, nameof(reconnectAutomaticallyProvider)) as IValuable<Bool>;
+            KillSwitchEnabled = Check.NotNull(killSwitchEnabledProvider, nameof(killSwitchEnabledProvider)) as IValuable<Bool>;
         }
 
         /// <summary>
@@ -56,5 +58,10 @@ namespace Velbelor.Windows.Sdk
         /// Provides automatically reconnect setting value.
         /// </summary>
         public IValuable<Bool> ReconnectAutomatically { get; }
+
+        /// <summary>
+        /// Provides the kill switch value the VPN commands read.
+        /// </summary>
+        public IValuable<Bool> KillSwitchEnabled { get; }
     }
 }

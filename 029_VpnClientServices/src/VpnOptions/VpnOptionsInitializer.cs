@@ -2,6 +2,7 @@ using System;
 using Foundation.Annotations;
 using Foundation.Common;
 using Foundation.Common.Data;
+using Foundation.Vpn.Firewall;
 using Foundation.Vpn.Networking;
 using INetworkChangePropertiesProvider = Foundation.Vpn.Auto.Connect.IAutoConnectPropertiesProvider;
 using Velbelor.Windows.Sdk;
@@ -22,13 +23,15 @@ namespace Velbelor.Windows.Services.VpnOptions
             [NotNull] IVelbelorVpnOptions velbelorVpnOptions,
             [NotNull] INetworkChangePropertiesProvider networkChangePropertiesProvider,
             [NotNull] IUserSettingsService userSettingsService,
-            [NotNull] ValueProviderAggregator valueProviderAggregator)
+            [NotNull] ValueProviderAggregator valueProviderAggregator,
+            [NotNull] IFirewall firewall)
         {
             BandwidthService = Check.NotNull(bandwidthService, nameof(bandwidthService));
             VelbelorVpnOptions = Check.NotNull(velbelorVpnOptions, nameof(velbelorVpnOptions));
             NetworkChangePropertiesProvider = Check.NotNull(networkChangePropertiesProvider, nameof(networkChangePropertiesProvider));
             UserSettingsService = Check.NotNull(userSettingsService, nameof(userSettingsService));
             ValueProviderAggregator = Check.NotNull(valueProviderAggregator, nameof(valueProviderAggregator));
+            Firewall = Check.NotNull(firewall, nameof(firewall));
         }
 
         private IBandwidthService BandwidthService { get; }
@@ -36,6 +39,7 @@ namespace Velbelor.Windows.Services.VpnOptions
         private INetworkChangePropertiesProvider NetworkChangePropertiesProvider { get; }
         private IUserSettingsService UserSettingsService { get; }
         private ValueProviderAggregator ValueProviderAggregator { get; }
+        private IFirewall Firewall { get; }
 
         /// <summary>
         /// Call once. A second call attaches every handler again, and each change is then applied
@@ -68,6 +72,11 @@ namespace Velbelor.Windows.Services.VpnOptions
             // starts from the saved setting.
             ValueProviderAggregator.ReconnectAutomatically.Value = UserSettingsService.ReconnectAutomatically.Value;
             UserSettingsService.ReconnectAutomatically.ValueChanged += HandleReconnectAutomaticallyValueChanged;
+
+            // The kill switch likewise: the value the VPN commands read and the firewall's.
+            ValueProviderAggregator.KillSwitchEnabled.Value = UserSettingsService.KillSwitch.Value;
+            Firewall.KillSwitch = UserSettingsService.KillSwitch.Value;
+            UserSettingsService.KillSwitch.ValueChanged += HandleKillSwitchValueChanged;
         }
 
         /// <summary>
@@ -83,6 +92,7 @@ namespace Velbelor.Windows.Services.VpnOptions
             BandwidthService.BandwidthLimitStateChanged -= HandleBandwidthLimitStateChanged;
 
             UserSettingsService.ReconnectAutomatically.ValueChanged -= HandleReconnectAutomaticallyValueChanged;
+            UserSettingsService.KillSwitch.ValueChanged -= HandleKillSwitchValueChanged;
         }
 
         private void HandleTurnOnForSafeHotspotsValueChanged(object sender, ValueEventArgs<bool> e)
@@ -110,6 +120,12 @@ namespace Velbelor.Windows.Services.VpnOptions
         private void HandleReconnectAutomaticallyValueChanged(object sender, ValueEventArgs<bool> e)
         {
             ValueProviderAggregator.ReconnectAutomatically.Value = e.Value;
+        }
+
+        private void HandleKillSwitchValueChanged(object sender, ValueEventArgs<bool> e)
+        {
+            ValueProviderAggregator.KillSwitchEnabled.Value = e.Value;
+            Firewall.KillSwitch = e.Value;
         }
     }
 }

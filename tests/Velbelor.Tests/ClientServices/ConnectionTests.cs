@@ -23,7 +23,7 @@ namespace Velbelor.Tests.ClientServices
 		{
 			var vpn = new Vpn();
 			var wasConnected = Valuable.Create(Bool.False);
-			var aggregator = new ValueProviderAggregator(wasConnected, Valuable.Create("DE"), Valuable.Create(new SubscriptionStatus()), Valuable.Create(new SubscriptionConfiguration()), Valuable.Create(Bool.True));
+			var aggregator = new ValueProviderAggregator(wasConnected, Valuable.Create("DE"), Valuable.Create(new SubscriptionStatus()), Valuable.Create(new SubscriptionConfiguration()), Valuable.Create(Bool.True), Valuable.Create(Bool.False));
 			var states = new List<ConnectionState>();
 			using (var service = new ConnectionService(vpn, vpn, vpn, aggregator))
 			{

@@ -106,7 +106,7 @@ namespace Velbelor.Tests.ClientServices
 		public void AFreeUserStartsAndFallsBackOnTheDefaultLocation()
 		{
 			var stored = Valuable.Create("DE");
-			var aggregator = new ValueProviderAggregator(Valuable.Create(Bool.False), stored, Valuable.Create(new SubscriptionStatus()), Valuable.Create(new SubscriptionConfiguration()), Valuable.Create(Bool.False));
+			var aggregator = new ValueProviderAggregator(Valuable.Create(Bool.False), stored, Valuable.Create(new SubscriptionStatus()), Valuable.Create(new SubscriptionConfiguration()), Valuable.Create(Bool.False), Valuable.Create(Bool.False));
 			var user = new User { UserType = UserType.Premium };
 			Assert.Equal("DE", new VirtualLocationService(new Locations(), new CountryNameResolver(), user, aggregator).CurrentLocation.Code);
 
@@ -129,8 +129,8 @@ namespace Velbelor.Tests.ClientServices
 			var options = new VelbelorVpnOptions();
 			var autoConnect = new AutoConnect();
 			var bandwidth = new Limit { BandwidthLimitState = BandwidthLimitState.Reached100Limit };
-			var aggregator = new ValueProviderAggregator(Valuable.Create(Bool.False), Valuable.Create("DE"), Valuable.Create(new SubscriptionStatus()), Valuable.Create(new SubscriptionConfiguration()), Valuable.Create(Bool.False));
-			using (var initializer = new VpnOptionsInitializer(bandwidth, options, autoConnect, settings, aggregator))
+			var aggregator = new ValueProviderAggregator(Valuable.Create(Bool.False), Valuable.Create("DE"), Valuable.Create(new SubscriptionStatus()), Valuable.Create(new SubscriptionConfiguration()), Valuable.Create(Bool.False), Valuable.Create(Bool.False));
+			using (var initializer = new VpnOptionsInitializer(bandwidth, options, autoConnect, settings, aggregator, Firewall.FirewallTests.CreateFirewall(new Firewall.FirewallTests.RecordingConsumer())))
 			{
 				initializer.Initialize();
 				Assert.Equal((false, false, true, true), (autoConnect.IsEnabled, autoConnect.TurnOnForSafeHotspots, autoConnect.TurnOnForUnsafeHotspots, (bool)aggregator.ReconnectAutomatically.Value));

@@ -74,6 +74,7 @@ namespace Velbelor.Tests.Jobs
 			catalog.AddModule<SdkModule>();
 			// DialogsModule registers the dialog service and its WPF views only: Mono loads no WPF type.
 			catalog.RegisterModule<ServicesModule>( new[] { "InfrastructureModule", "SdkModule" } );
+			new Harmony( nameof( ClientFixture ) ).Patch( typeof( global::Foundation.Vpn.Networking.NetworkAdapterInfoService ).GetMethod( "RefreshInfo", BindingFlags.NonPublic | BindingFlags.Instance ), new HarmonyMethod( typeof( ClientFixture ), nameof( NoAdapterInfoRefresh ) ) );
 			ModuleManager.Run( catalog, container );
 			UseServiceInProcess( container );
 			new Harmony( nameof( ClientFixture ) ).Patch( typeof( NetworkAdapterManager ).GetMethod( nameof( NetworkAdapterManager.GetNetworkAdapter ), new[] { typeof( string ) } ), new HarmonyMethod( typeof( ClientFixture ), nameof( NoAdapter ) ) );
@@ -111,6 +112,9 @@ namespace Velbelor.Tests.Jobs
 
 		/// <summary>The DNS cache flush on connect (FlushDnsOnConnectService) calls dnsapi (Windows-only): it is skipped.</summary>
 		static bool NoDnsFlush() => false;
+
+		/// <summary>The adapter info (the firewall takes it) asks iphlpapi (Windows-only) for the primary interface's index: it is not asked.</summary>
+		static bool NoAdapterInfoRefresh() => false;
 
 		/// <summary>The adapter lookup asks WMI (Windows-only): it finds no adapter, its answer when none matches.</summary>
 		static bool NoAdapter( ref Task<NetworkAdapter> __result )

@@ -8,6 +8,7 @@ using Foundation.Common.Data;
 using Foundation.Common.Tracking;
 using Foundation.Vpn.Auto.Connect;
 using Foundation.Vpn.BandwidthLimit;
+using Foundation.Vpn.Firewall;
 using Foundation.Vpn.Sdk;
 using Prism.Events;
 using Prism.Ioc;
@@ -231,22 +232,27 @@ namespace Velbelor.Tests.Jobs
 		{
 			var settings = mScreens.Resolve<SettingsViewModel>();
 			Resolve<IVpnOptionsInitializer>().Initialize();
-			bool reconnect = settings.ReconnectAutomatically, leak = settings.PreventIPLeak, hotspots = settings.UnsafeWiFiHotspots;
+			bool reconnect = settings.ReconnectAutomatically, leak = settings.PreventIPLeak, hotspots = settings.UnsafeWiFiHotspots, killSwitch = settings.KillSwitch;
 			try
 			{
 				settings.ReconnectAutomatically = !reconnect;
 				settings.PreventIPLeak          = !leak;
 				settings.UnsafeWiFiHotspots     = !hotspots;
+				settings.KillSwitch             = true;
 
 				Assert.Equal( !reconnect, (bool)Resolve<ValueProviderAggregator>().ReconnectAutomatically.Value );
 				Assert.Equal( !leak, Resolve<IVelbelorVpnOptions>().PreventIPLeaks.Value );
 				Assert.Equal( !hotspots, Resolve<IAutoConnectPropertiesProvider>().TurnOnForUnsafeHotspots );
+				// The value the VPN commands read and the firewall's kill switch (no filters, Windows-only, until a connection breaks).
+				Assert.True( Resolve<ValueProviderAggregator>().KillSwitchEnabled.Value );
+				Assert.True( Resolve<IFirewall>().KillSwitch );
 			}
 			finally
 			{
 				settings.ReconnectAutomatically = reconnect;
 				settings.PreventIPLeak          = leak;
 				settings.UnsafeWiFiHotspots     = hotspots;
+				settings.KillSwitch             = killSwitch;
 			}
 		}
 
