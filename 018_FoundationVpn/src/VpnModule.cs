@@ -53,7 +53,6 @@ namespace Foundation.Vpn
 				values.Register(VpnValueProviderKeys.SessionId, Valuable.Create<GuidObject>(default));
 				values.Register("BlockFilterState", Valuable.Create(Bool.False));
 				values.Register(KnownValues.BackendMode, Valuable.Create(VpnBackendModeState.None));
-				values.Register(KnownValues.NetworkInterfaceName, Valuable.Create(string.Empty));
 				values.Register(typeof(TunnelSession<>).GetKeyName("sessionTerminationReason"), Valuable.Create<Reason>(null));
 				// What the automatic connect, reconnect and disconnect conditions read.
 				values.Register("VpnSettingsEnabled", Valuable.Create(Bool.True));

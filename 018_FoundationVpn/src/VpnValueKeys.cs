@@ -8,7 +8,7 @@ namespace Foundation.Vpn
 		public const string BackendMode = VpnValueProviderKeys.VpnBackendModeState;
 		public const string VpnLocation = VpnValueProviderKeys.VirtualLocation;
 		public const string KillSwitchEnabled = "KillSwitchEnabled";
-		public const string NetworkInterfaceName = "NetworkInterfaceName";
+		public const string NetworkInterfaceName = CommandCatalog.Vpn.VpnProtocol;
 	}
 
 	public static class CommandCatalog

@@ -107,7 +107,7 @@ namespace Velbelor.Windows.Services.Bandwidth
 			var notification = e.Value;
 			switch (notification.NotificationType)
 			{
-				case BandwidthNotificationType.BandwidthProgress:
+				case BandwidthNotificationType.Bandwidth:
 				{
 					// Currently 50% and 80% notifications are sent to the client. The notification does not specify 
 					// which of them was reached, but the used amount of data can be taken as a clue.

@@ -153,7 +153,7 @@ namespace Velbelor.Windows.Services.Bandwidth
 		{
 			Logger.Trace(CultureInfo.InvariantCulture, "{0}({1} = {2})", nameof(HandleBandwidthNotification), nameof(e.Value), e.Value);
 
-			if (e.Value.NotificationType == BandwidthNotificationType.Bandwidth)
+			if (e.Value.NotificationType == BandwidthNotificationType.BandwidthProgress)
 			{
 				Consumed = e.Value.Traffic;
 			}

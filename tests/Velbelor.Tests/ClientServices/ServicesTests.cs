@@ -62,7 +62,7 @@ namespace Velbelor.Tests.ClientServices
 			var service = new BandwidthService(new MemoryDataContainer(), user, events, daily, watcher);
 			Await(() => service.BandwidthLimitState == BandwidthLimitState.Reached50Limit);
 
-			events.Raise(new BandwidthNotificationData { NotificationType = BandwidthNotificationType.BandwidthProgress, Usage = 80 });
+			events.Raise(new BandwidthNotificationData { NotificationType = BandwidthNotificationType.Bandwidth, Usage = 80 });
 			Assert.Equal(BandwidthLimitState.Reached80Limit, service.BandwidthLimitState);
 			events.Raise(new BandwidthNotificationData { NotificationType = BandwidthNotificationType.BandwidthBlocked });
 			Assert.Equal(BandwidthLimitState.Reached100Limit, service.BandwidthLimitState);

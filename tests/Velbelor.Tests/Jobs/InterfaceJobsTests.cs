@@ -211,11 +211,14 @@ namespace Velbelor.Tests.Jobs
 		}
 
 		// BandwidthLimitDialogViewModel (its brushes) and MainViewModel's IDialogService, which shows it, are WPF:
-		// the job is followed to the states MainViewModel shows the dialog for (limit reached, data back).
+		// the job is followed to the states MainViewModel shows the dialog for (half used, limit reached, data back).
 		[Fact]
 		public async Task BackendsReachedLimitAndItsResetGiveTheStatesOfTheLimitDialog()
 		{
 			var bandwidth = Resolve<IBandwidthService>();
+			var daily = Resolve<IDailyBandwidthService>();
+			// Their first queries, started as they are made, go before this one through the 24-hour service's lock.
+			await Resolve<IBandwidth24HoursService>().QueryBandwidthFor24Hours();
 			var states = new List<BandwidthLimitState>();
 			ValueEventHandler<BandwidthLimitState> changed = ( s, e ) => { lock( states ) states.Add( e.Value ); };
 			var blocked = new TaskCompletionSource<bool>();
@@ -226,6 +229,12 @@ namespace Velbelor.Tests.Jobs
 			try
 			{
 				mClient.Backend.ResetSeconds = 1;
+				// Past half of the day's limit the limit service warns at 50 %, and the day's used data follows its count.
+				mClient.Backend.UsedBytes = mClient.Backend.DailyLimitBytes * 6 / 10;
+				await Resolve<IBandwidth24HoursService>().QueryBandwidthFor24Hours();
+				Assert.True( SpinWait.SpinUntil( () => bandwidth.BandwidthLimitState == BandwidthLimitState.Reached50Limit, 15000 ) );
+				Assert.Equal( mClient.Backend.UsedBytes, daily.Consumed );
+
 				mClient.Backend.UsedBytes = mClient.Backend.DailyLimitBytes;
 				await Resolve<IBandwidth24HoursService>().QueryBandwidthFor24Hours();
 				// The limit service (019), on by the stand-in's bandwidth section, tells of the block once it has
@@ -235,7 +244,7 @@ namespace Velbelor.Tests.Jobs
 
 				mClient.Backend.UsedBytes = 0;
 				Assert.True( SpinWait.SpinUntil( () => bandwidth.BandwidthLimitState == BandwidthLimitState.Limited, 5000 ) );
-				Assert.Equal( new[] { BandwidthLimitState.Reached100Limit, BandwidthLimitState.Limited }, states.ToArray() );
+				Assert.Equal( new[] { BandwidthLimitState.Reached50Limit, BandwidthLimitState.Reached100Limit, BandwidthLimitState.Limited }, states.ToArray() );
 			}
 			finally
 			{

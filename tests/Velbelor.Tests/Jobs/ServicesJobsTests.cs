@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Foundation.Common.Data;
 using Foundation.Common.Tracking;
+using Foundation.Vpn.BandwidthLimit;
 using Prism.Ioc;
 using Velbelor.Windows.Interface.Tracking.VL;
 using Velbelor.Windows.Sdk;
@@ -89,14 +90,15 @@ namespace Velbelor.Tests.Jobs
 		public async Task DailyBandwidthIsTheBackendsUseAndLimit()
 		{
 			mClient.Backend.UsedBytes = 4096 + Environment.TickCount % 1000;
-			mClient.Backend.DailyLimitBytes = 100L * 1024 * 1024;
 
+			// Made here, it reads the day from the backend; made before, it follows the limit service's count of the next query.
 			var bandwidth = mClient.Container.Resolve<IDailyBandwidthService>();
+			await mClient.Container.Resolve<IBandwidth24HoursService>().QueryBandwidthFor24Hours();
 			for( var i = 0; i < 100 && bandwidth.Consumed != mClient.Backend.UsedBytes; i++ )
 				await Task.Delay( 50 );
 
 			Assert.Equal( mClient.Backend.UsedBytes, bandwidth.Consumed );
-			Assert.Equal( 100L * 1024 * 1024, bandwidth.TrafficLimit );
+			Assert.Equal( mClient.Backend.DailyLimitBytes, bandwidth.TrafficLimit );
 		}
 
 		[Fact]

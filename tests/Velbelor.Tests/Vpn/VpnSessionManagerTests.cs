@@ -10,6 +10,7 @@ using Foundation.Common.Networking;
 using Foundation.Common.Tracking;
 using Foundation.Networking;
 using Foundation.Vpn;
+using Foundation.Vpn.Commands.Internal;
 using Foundation.Vpn.Common;
 using Foundation.Vpn.Diagnostics;
 using Foundation.Vpn.Internal;
@@ -71,6 +72,22 @@ namespace Velbelor.Tests.Vpn
 			await manager.DisposeAsync();
 		}
 
+		[Fact]
+		public async Task ReconnectWhileConnectingBeginsTheSessionWithTheConnectsProtocol()
+		{
+			// The values the commands read, as VpnModule registers them.
+			var catalog = new TestValueCatalog();
+			catalog.Values[CommandCatalog.Vpn.Location] = Valuable.Create(VpnLocation.Default.Code);
+			catalog.Values[CommandCatalog.Vpn.VpnProtocol] = Valuable.Create("hydra");
+			catalog.Values[VpnConstants.VpnValueKeys.Success] = Valuable.Create(Bool.False);
+			catalog.Values[KnownValues.KillSwitchEnabled] = Valuable.Create(Bool.False);
+			var sessions = new ConnectingSessions();
+
+			Assert.True(await new VpnConnectCommand(sessions, sessions, catalog).ConnectToAsync("waiting", "DE", Manual));
+			Assert.True(await new VpnReconnectCommand(sessions, sessions, catalog).ReconnectAsync(Manual));
+			Assert.Equal(new[] { "waiting", "waiting" }, sessions.Protocols);
+		}
+
 		private static (VpnSessionManager, TunnelStateManager) Create(IVpnProtocol protocol)
 		{
 			var catalog = new TestValueCatalog();
@@ -103,6 +120,27 @@ namespace Velbelor.Tests.Vpn
 				await Task.Delay(Timeout.Infinite, cancellationToken);
 				throw new InvalidOperationException();
 			}
+		}
+
+		/// <summary>
+		/// Sessions that stay connecting once begun.
+		/// </summary>
+		private sealed class ConnectingSessions : IVpnSessionManager, IVpnStateInfo
+		{
+			public readonly List<string> Protocols = new List<string>();
+
+			public event ValueEventHandler<VpnState> StateChanged { add { } remove { } }
+			public VpnState State { get; private set; } = VpnState.Disconnected;
+
+			public Task BeginSession(string protocol, VpnLocation virtualLocation, Reason reason)
+			{
+				Protocols.Add(protocol);
+				State = VpnState.Connecting;
+				return Task.CompletedTask;
+			}
+
+			public Task RestartSession(VpnLocation virtualLocation, Reason reason) => throw new InvalidOperationException();
+			public Task EndSession(Reason reason) => Task.CompletedTask;
 		}
 
 		private sealed class Attempt : IVpnConnectionAttemptInfo
