@@ -61,13 +61,11 @@ using Foundation.Vpn.Common;
                 ? null
                 : new VpnLocation(valueProviderAggregator.VirtualLocation.Value);
 
+            _orderByCountry = Comparer<VpnLocation>.Create(CompareVirtualLocations);
+
             // Runs in the background so construction does not wait on discovery; readers of
             // AvailableLocations block until the list arrives or the first query fails.
             Task.Run(InvalidateVirtualLocations);
-
-            // Set after Task.Run, yet UpdateVirtualLocations sorts with it; this relies on the
-            // discovery query taking long enough that the comparer is assigned before use.
-            _orderByCountry = Comparer<VpnLocation>.Create(CompareVirtualLocations);
         }
 
         #endregion
