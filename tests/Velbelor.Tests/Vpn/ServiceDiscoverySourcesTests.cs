@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Common;
@@ -87,6 +88,9 @@ namespace Velbelor.Tests.Vpn
 		public async Task ASectionThatMissesARequiredValueGivesTheDefaults()
 		{
 			mServer.DiscoverySections["latency"] = JToken.Parse( "{'enabled':false}" );
+			// Newtonsoft.Json works out a type's required members on its first use without a lock, so a second thread in that moment skips the check: read the type once here first.
+			var incomplete = new Section( SectionMetadata.Create( "latency", new JObject() ), mServer.DiscoverySections["latency"] );
+			Assert.Throws<SerializationException>( () => incomplete.ExtractValue<LatencyCheckerSettings>() );
 
 			var latency = await Registry().GetInstance<IServiceConfigurationDiscoverer<LatencyCheckerSettings>>().QueryConfigurationAsync( VpnLocation.Any, CancellationToken.None );
 
