@@ -60,14 +60,28 @@ namespace Foundation.Vpn.ServiceDiscovery
 
             public IDisposable Subscribe(IObserver<TEntity> observer)
             {
-                EventHandler<ValueEventArgs<TEntity>> changed = (sender, e) => observer.OnNext(e.Value);
+                // A queried configuration that arrives after a change is older and is not handed on;
+                // the lock keeps the two from reaching the observer at once.
+                var gate = new object();
+                var changeHandedOn = false;
+                EventHandler<ValueEventArgs<TEntity>> changed = (sender, e) =>
+                {
+                    lock (gate)
+                    {
+                        changeHandedOn = true;
+                        observer.OnNext(e.Value);
+                    }
+                };
                 discoverer.ConfigurationChanged += changed;
                 discoverer.QueryConfigurationAsync().ContinueWith(query =>
                 {
-                    if (query.IsFaulted)
-                        observer.OnError(query.Exception.GetBaseException());
-                    else if (!query.IsCanceled)
-                        observer.OnNext(query.Result);
+                    lock (gate)
+                    {
+                        if (query.IsFaulted)
+                            observer.OnError(query.Exception.GetBaseException());
+                        else if (!query.IsCanceled && !changeHandedOn)
+                            observer.OnNext(query.Result);
+                    }
                 }, TaskScheduler.Default);
                 return Disposable.Create(() => discoverer.ConfigurationChanged -= changed);
             }
