@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Pipes;
 using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
@@ -39,6 +40,10 @@ namespace Velbelor.Tests.ClientSdk
 			finally
 			{
 				service.Stop();
+				// Mono's named-pipe listener still waits for a client after its host closes; one connection ends
+				// that wait, so no thread is left blocked in native code when the test domain unloads (Mono crashes then).
+				using( var pipe = new NamedPipeClientStream( ".", @"VelbelorSvc\Management" ) )
+					pipe.Connect( 5000 );
 			}
 		}
 
