@@ -35,13 +35,16 @@ namespace ConnectionReporting
             if(persistedState.ReportingState != ReportingStates.None)
             {
                 // Local storage still holds a session that was running when the process ended, so
-                // it is reported once here before the state is reset below.
+                // it is reported once here; that report resets the state when it finishes.
                 FinishPreviousSession();
             }
-            // Runs right after FinishPreviousSession starts. The report methods are async void and
-            // may still be awaiting when this clears the fields they read, so the order of these
-            // two steps matters.
-            persistedState.Reset();
+            else
+            {
+                // Runs only when nothing is stored to report. The report methods are async void and
+                // may still be awaiting, so the fields they read must not be cleared here while
+                // they run.
+                persistedState.Reset();
+            }
         }
 
         private void FinishPreviousSession()
@@ -263,12 +266,27 @@ namespace ConnectionReporting
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread without taking the semaphore, so it can overlap the report
-        /// methods.
+        /// Runs on a thread-pool thread and takes the semaphore, so it runs one at a time with the
+        /// report methods.
         /// </summary>
         private async void OnTimerElapsed(object state)
         {
-            await TrackConnectionStatusAsync();
+            await semaphore.WaitAsync();
+            try
+            {
+                if (persistedState.ReportingState.HasFlag(ReportingStates.StatusPending))
+                {
+                    await TrackConnectionStatusAsync();
+                }
+            }
+            catch (Exception exc)
+            {
+                LogManager.GetCurrentClassLogger().Error(exc, "Timed status report failed.");
+            }
+            finally
+            {
+                semaphore.Release();
+            }
         }
 
         /// <summary>
@@ -287,14 +305,14 @@ namespace ConnectionReporting
             try
             {
                 // An exact Connecting check: the error is put on the pending attempt. In every
-                // other state it goes on sessionEvent, which is null if no connection was reported
+                // other state it goes on sessionEvent, when a connection was reported
                 // in this process.
                 if(persistedState.ReportingState == ReportingStates.Connecting)
                 {
                     persistedState.Error = vpnError.ToString();
                     persistedState.ErrorCode = ConnectionAttemptError.Connection;
                 }
-                else
+                else if (sessionEvent != null)
                 {
                     sessionEvent.Error = vpnError.ToString();
                     sessionEvent.ErrorCode = ConnectionAttemptError.Connection;
