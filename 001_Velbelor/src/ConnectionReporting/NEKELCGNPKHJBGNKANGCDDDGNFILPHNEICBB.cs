@@ -80,11 +80,11 @@ namespace ConnectionReporting
         {
             get
             {
-                // The contact time is measured from one second after InitiatedAtUtc. For example,
-                // a start at 10:00:00.000 with the HTTP request at 10:00:02.500 gives 1500 ms. A
-                // request within that first second gives a negative value, and the cast drops any
+                // The contact time is measured from InitiatedAtUtc. For example,
+                // a start at 10:00:00.000 with the HTTP request at 10:00:02.500 gives 2500 ms. The
+                // cast drops any
                 // fraction of a millisecond.
-                return (long)(HttpRequestStart - InitiatedAtUtc.AddSeconds(1)).TotalMilliseconds;
+                return (long)(HttpRequestStart - InitiatedAtUtc).TotalMilliseconds;
             }
         }
 
