@@ -57,6 +57,7 @@ namespace Velbelor
             catch (Exception ex)
             {
                 Logger.Error(ex, "Unable to link device");
+                IsWaiting = false;
                 TrackLinkEvent(VelbelorResources.SignIn_UnableToLink);
                 DialogService.ShowError(VelbelorResources.SignIn_UnableToLink);
             }
@@ -122,7 +123,7 @@ namespace Velbelor
             IUIClickWithErrorEvent linkEvent = DataContract.Create<IUIClickWithErrorEvent>();
             linkEvent.Placement = "account-link";
             linkEvent.Action = "submit";
-            linkEvent.Error = string.IsNullOrWhiteSpace(linkError) ? "true" : "false";
+            linkEvent.Error = string.IsNullOrWhiteSpace(linkError) ? "false" : "true";
             linkEvent.Notes = linkError;
             EventTracker.Track(linkEvent);
         }
