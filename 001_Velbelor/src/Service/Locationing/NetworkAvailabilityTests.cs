@@ -282,12 +282,15 @@ namespace Velbelor.Service.Locationing
                     httpClient.Timeout = TimeSpan.FromSeconds(3);
                     try
                     {
-                        // Result is set by ValidateCertificate during the TLS handshake, not by
-                        // the response status. A clean certificate means "Success", and any policy
+                        // For HTTPS, Result is set by ValidateCertificate during the TLS handshake;
+                        // otherwise it comes from the response status. A clean certificate means "Success", and any policy
                         // error means "Failure".
                         ServicePointManager.ServerCertificateValidationCallback = result.ValidateCertificate;
                         var HttpClientRequest = await httpClient.GetAsync(result.Url);
-                        _ = HttpClientRequest.IsSuccessStatusCode;
+                        if (result.Result == null)
+                        {
+                            result.Result = HttpClientRequest.IsSuccessStatusCode ? "Success" : "Failure";
+                        }
                     }
                     catch (TaskCanceledException)
                     {
