@@ -58,6 +58,10 @@ namespace Velbelor
                 Logger.Error(ex, "Failed to unsubscribe device");
                 DialogService.ShowError(VelbelorResources.SignOut_FailedToSignOut);
             }
+            finally
+            {
+                IsWaiting = false;
+            }
         }));
 
         /// <inheritdoc/>
