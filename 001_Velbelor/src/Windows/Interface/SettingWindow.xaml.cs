@@ -126,6 +126,8 @@ namespace Velbelor.Windows.Interface
             }
             else
             {
+                Dispatcher.Invoke(() =>
+                {
                 // This flag is set only by a click on the linking button while waiting for
                 // confirmation. An unconfirmed reply from the check in Window_Loaded leaves the
                 // screen unchanged.
@@ -157,6 +159,7 @@ namespace Velbelor.Windows.Interface
                     // Reset so later user-info replies do not reopen the e-mail window.
                     shouldOpenEditMailAfterCheckingForConfirmation = false;
                 }
+                });
             }
         }
 
