@@ -79,6 +79,26 @@ namespace Velbelor.Tests.Sdk
 		}
 
 		[Fact]
+		public async Task InstallerEventsAfterAnEmptyOrNonJsonLineAreStillTracked()
+		{
+			string path = Path.Combine( Path.GetTempPath(), "Velbelor.Installer.Events" );
+			string Line( string json ) => Convert.ToBase64String( Encoding.UTF8.GetBytes( json ) );
+			File.WriteAllLines( path, new[] { "", Line( "not json" ), Line( "{\"EventType\":\"install_finished\",\"Payload\":{\"step\":\"done\"}}" ) } );
+			try
+			{
+				var tracker = new RecordingTracker();
+				await new global::Velbelor.Windows.Interface.Tracking.InstallerEventsTracker( tracker ).TrackAllFromStorageAsync();
+
+				Assert.Equal( "install_finished", tracker.Name );
+				Assert.False( File.Exists( path ) );
+			}
+			finally
+			{
+				File.Delete( path );
+			}
+		}
+
+		[Fact]
 		public void UnsentEventsSurviveARestartWithinCapacity()
 		{
 			string path = Path.GetTempFileName();

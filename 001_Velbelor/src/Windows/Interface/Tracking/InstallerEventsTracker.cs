@@ -60,6 +60,10 @@ namespace Velbelor.Windows.Interface.Tracking
 						{
 							Logger.Error(e, "Invalid installer event, cannot decode Utf8 event. File={@File}, Event={@Event}", filePath, text);
 						}
+						catch (JsonException e)
+						{
+							Logger.Error(e, "Invalid installer event, cannot parse json. File={@File}, Event={@Event}", filePath, text);
+						}
 					}
 				}
 
@@ -84,7 +88,7 @@ namespace Velbelor.Windows.Interface.Tracking
 				new DictionaryFromJsonConverter());
 
 			object eventType;
-			if (!evt.TryGetValue("EventType", out eventType))
+			if (evt == null || !evt.TryGetValue("EventType", out eventType))
 			{
 				Logger.Warn(CultureInfo.InvariantCulture, "Event {@Event} doesn't have mandatory field EventType", json);
 				return;
