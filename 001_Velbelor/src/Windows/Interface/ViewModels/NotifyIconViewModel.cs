@@ -107,7 +107,7 @@ namespace Velbelor.Windows.Interface.ViewModels
         {
             TrackUIClickEvent(description);
 
-            NavigationService?.NavigateTo<MenuView>(description.Action);
+            NavigationService?.NavigateTo<MenuView>(description?.Action);
 
             // The window is opened after navigating so it shows the menu instead of the previous
             // view.
