@@ -16,6 +16,8 @@ namespace Velbelor.Windows.Interface.Views
 
 		public DependencyProperty NotesProperty;
 
+		private static DependencyProperty registeredNotesProperty;
+
 		public static readonly ICommand ConnectionProblemCommand;
 
 		public static readonly ICommand SpeedProblemCommand;
@@ -49,7 +51,7 @@ namespace Velbelor.Windows.Interface.Views
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ContactUsControl()
 		{
-			NotesProperty = DependencyProperty.Register(WrappingFunctions.GetString(486), typeof(string), typeof(ContactUsControl));
+			NotesProperty = registeredNotesProperty ?? (registeredNotesProperty = DependencyProperty.Register(WrappingFunctions.GetString(486), typeof(string), typeof(ContactUsControl)));
 			InitializeComponent();
 			base.DataContext = this;
 		}
