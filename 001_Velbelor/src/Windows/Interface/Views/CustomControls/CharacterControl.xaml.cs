@@ -348,9 +348,13 @@ namespace Velbelor.Windows.Interface.Views.CustomControls
             };
             // Only the outer ring signals the end, because at 1200 ms it is the longest of the
             // three. Width and height share one timeline, but Completed is raised for each clock,
-            // so this handler can run twice.
+            // so this handler can run twice; only the first run acts.
+            var connectedCompleted = false;
             connectedOuterAnimation.Completed += (sender, args) =>
             {
+                if (connectedCompleted)
+                    return;
+                connectedCompleted = true;
                 State = AnimationState.None;
                 // The sender is null here, not this control.
                 ConnectedAnimationCompleted?.Invoke(null, new EventArgs());
@@ -407,8 +411,12 @@ namespace Velbelor.Windows.Interface.Views.CustomControls
             };
             // State returns to None only when the outer ring is gone, which is also when the
             // delayed inner rings finish.
+            var disconnectedCompleted = false;
             stageTwoAnimation.Completed += (sender, args) =>
             {
+                if (disconnectedCompleted)
+                    return;
+                disconnectedCompleted = true;
                 State = AnimationState.None;
             };
             ConnectedOuterEllipse.BeginAnimation(WidthProperty, stageTwoAnimation);
@@ -460,8 +468,12 @@ namespace Velbelor.Windows.Interface.Views.CustomControls
                     EasingMode = EasingMode.EaseOut
                 }
             };
+            var errorCompleted = false;
             connectedOuterAnimation.Completed += (sender, args) =>
             {
+                if (errorCompleted)
+                    return;
+                errorCompleted = true;
                 State = AnimationState.None;
             };
             ConnectedOuterEllipse.BeginAnimation(WidthProperty, connectedOuterAnimation);
@@ -551,8 +563,12 @@ namespace Velbelor.Windows.Interface.Views.CustomControls
                         EasingMode = EasingMode.EaseIn
                     }
                 };
+                var errorDisconnectedCompleted = false;
                 stageTwoAnimation.Completed += (sender, args) =>
                 {
+                    if (errorDisconnectedCompleted)
+                        return;
+                    errorDisconnectedCompleted = true;
                     State = AnimationState.None;
                 };
                 ConnectedOuterEllipse.BeginAnimation(WidthProperty, stageTwoAnimation);
