@@ -64,9 +64,18 @@ namespace Velbelor.Windows.Interface.Views.CustomControls.Link
                 EmailCredentials credentials = new EmailCredentials(Email);
 
                 // The cast throws InvalidCastException if SignIn returns anything other than a
-                // UserIdentity. Because this handler is async void, that exception and any SignIn
-                // failure are raised on the dispatcher, not returned to the command source.
-                var userIdentity = (UserIdentity)(await VpnSdk.ServiceProvider.AccountManager.SignIn(credentials));
+                // UserIdentity. That exception and any SignIn failure show the unable-to-link
+                // message instead of reaching the dispatcher.
+                UserIdentity userIdentity;
+                try
+                {
+                    userIdentity = (UserIdentity)(await VpnSdk.ServiceProvider.AccountManager.SignIn(credentials));
+                }
+                catch (Exception)
+                {
+                    SetDeviceMessageCommand(DeviceLinkStatus.ErrorNetwork);
+                    return;
+                }
                 // A missing link status throws before any dialog is shown or dismissed, so the
                 // settings dialog stays as it was.
                 if (!userIdentity.CurrentDeviceLinkStatus.HasValue)
@@ -93,12 +102,13 @@ namespace Velbelor.Windows.Interface.Views.CustomControls.Link
         }
 
         /// <summary>
-        /// The main window is always told the device is Linked, whatever value arrives here,
-        /// including the failure cases.
+        /// The main window is told the device is Linked only for the success statuses, not for
+        /// the failure cases.
         /// </summary>
         private void SetDeviceMessageCommand(DeviceLinkStatus devicelink)
         {
-            ((RoutedCommand)MainWindow.UpdateUserStatusCommand).Execute(DeviceLinkingStatus.Linked, this);
+            if (devicelink == DeviceLinkStatus.Linked || devicelink == DeviceLinkStatus.DeviceAlreadyLinkedToAnotherUser)
+                ((RoutedCommand)MainWindow.UpdateUserStatusCommand).Execute(DeviceLinkingStatus.Linked, this);
 
             MessageControlParams messageControlParams = null;
 
