@@ -50,7 +50,7 @@ namespace Velbelor.Windows.Interface.Views.CustomControls.Link
         {
             var builder = ImmutableDictionary.CreateBuilder<string, object>();
             builder.Add("a", "login");
-            builder.Add("l", ((notes != null) ? "success" : "failure"));
+            builder.Add("l", ((notes == null) ? "success" : "failure"));
             builder.Add("m", "email");
             if (notes != null)
             {
@@ -73,6 +73,7 @@ namespace Velbelor.Windows.Interface.Views.CustomControls.Link
             {
                 // The inputs and both buttons are disabled before the first await. This stops the
                 // command from starting a second sign-in while this one is still running.
+                var signInContent = SignInButton.Content;
                 CancelButton.IsEnabled = false;
                 SignInButton.IsEnabled = false;
                 EmailTextBox.IsEnabled = false;
@@ -117,6 +118,13 @@ namespace Velbelor.Windows.Interface.Views.CustomControls.Link
                         Replace = false
                     };
                     (SettingsControl.ShowDialogCommand as RoutedCommand).Execute(messageControlParams, this);
+                }
+                finally
+                {
+                    CancelButton.IsEnabled = true;
+                    SignInButton.IsEnabled = true;
+                    EmailTextBox.IsEnabled = true;
+                    SignInButton.Content = signInContent;
                 }
             }
             else
