@@ -40,11 +40,25 @@ namespace Velbelor.Windows.Interface.Views.CustomControls.Link
         {
             // The sign-out event is reported before the account call, so it is sent even when
             // sign-out fails or leaves the device linked.
-            await GprHelpers.TrackEventAsync("user_sign_out", new Dictionary<string, object> { { "user_id", "USER_ID_PLACEHOLDER" }, { "device_id", "DEVICE_ID_PLACEHOLDER" } }.ToImmutableDictionary());
+            try
+            {
+                await GprHelpers.TrackEventAsync("user_sign_out", new Dictionary<string, object> { { "user_id", "USER_ID_PLACEHOLDER" }, { "device_id", "DEVICE_ID_PLACEHOLDER" } }.ToImmutableDictionary());
+            }
+            catch
+            {
+            }
 
             // The cast assumes SignOut returns a UserIdentity; any other type throws
             // InvalidCastException here.
-            var id = (UserIdentity)await VpnSdk.ServiceProvider.AccountManager.SignOut();
+            UserIdentity id;
+            try
+            {
+                id = (UserIdentity)await VpnSdk.ServiceProvider.AccountManager.SignOut();
+            }
+            catch
+            {
+                return;
+            }
             // Status update and confirmation run only when the returned identity is unlinked;
             // otherwise the handler ends silently.
             if (!id.Linked)
