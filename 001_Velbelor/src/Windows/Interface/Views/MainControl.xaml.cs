@@ -632,7 +632,20 @@ namespace Velbelor.Windows.Interface.Views
             if (_hasInternetAccessBeforeConnection)
             {
                 _isConnectionInProgress = true;
-                StartVpn();
+                try
+                {
+                    _vpnManager.StartVpn(null);
+                }
+                catch (Exception exception)
+                {
+                    Logger.Error(exception, "Cannot start VPN");
+                    _isConnectionInProgress = false;
+                    Character.CharacterType = CharacterType.Error;
+                    UpdateConnectButtonPresentation(VpnState.Disconnected);
+                    ConnectButton.IsEnabled = true;
+                    return;
+                }
+
                 UpdateConnectButtonPresentation(VpnState.Connecting);
                 // Free users get the priority-connection upsell if the connection has not
                 // completed within two seconds.
@@ -862,7 +875,16 @@ namespace Velbelor.Windows.Interface.Views
 
             // The updater is started elevated through the "runas" verb. Start may return null,
             // which the null-conditional calls below allow for.
-            Process process = Process.Start(new ProcessStartInfo {Verb = "runas", FileName = updaterPath});
+            Process process;
+            try
+            {
+                process = Process.Start(new ProcessStartInfo {Verb = "runas", FileName = updaterPath});
+            }
+            catch (System.ComponentModel.Win32Exception exception)
+            {
+                Logger.Warn(exception, "Updater was not started");
+                return;
+            }
             if (needToWait)
             {
                 process?.WaitForExit();
