@@ -87,6 +87,9 @@ namespace Velbelor.Windows.Interface.Views
         /// </summary>
         public DependencyProperty NotesProperty;
 
+        private static readonly DependencyProperty RegisteredNotesProperty =
+            DependencyProperty.Register("Notes", typeof (string), typeof (SelectVlControl));
+
         /// <summary>
         /// Gets or sets the notes.
         /// </summary>
@@ -104,8 +107,8 @@ namespace Velbelor.Windows.Interface.Views
         /// </summary>
         public SelectVlControl()
         {
-            // Registered per instance, unlike the static properties below.
-            NotesProperty = DependencyProperty.Register("Notes", typeof (string), typeof (SelectVlControl));
+            // Registered once for the type and exposed through each instance.
+            NotesProperty = RegisteredNotesProperty;
 
             _levelList = new Stack<ObservableCollection<HydraVirtualLocation>>();
             _currentLevelList = new Stack<HydraVirtualLocation>();
