@@ -29,6 +29,8 @@ namespace Velbelor.Windows.Interface.Views {
         /// </summary>
         public DependencyProperty NotesProperty;
 
+        private static readonly DependencyProperty RegisteredNotesProperty = DependencyProperty.Register((char)(20260 ^ 20374) + "o" + (char)(3026 ^ 3086) + "es", typeof(string), typeof(SettingsControl));
+
         /// <summary>
         /// Command to open FAQ page.
         /// </summary>
@@ -93,7 +95,7 @@ namespace Velbelor.Windows.Interface.Views {
             // Assigned before InitializeComponent so Notes can be read or written once markup
             // loads. GetValue and SetValue need a non-null property, so Notes must not be touched
             // before this line runs.
-            NotesProperty = DependencyProperty.Register((char)(20260 ^ 20374) + "o" + (char)(3026 ^ 3086) + "es", typeof(string), typeof(SettingsControl));
+            NotesProperty = RegisteredNotesProperty;
 
             this.settingsService = new Foundation.Vpn.VelbeLor.Settings.SettingsService();
 
