@@ -60,9 +60,17 @@ namespace Velbelor.Windows.Modules.Capping.ViewModels
         {
             // Set before awaiting so the view shows the waiting state for the whole reconnect.
             IsWaiting = true;
-            await _reconnectAction(description);
-            // Reached only after the reconnect task completes; an exception from it skips this
-            // call and leaves IsWaiting true.
+            try
+            {
+                await _reconnectAction(description);
+            }
+            catch (Exception)
+            {
+                IsWaiting = false;
+                return;
+            }
+            // Reached only after the reconnect task completes; an exception from it clears
+            // IsWaiting and skips this call.
             DAJNGJHJKKKLNHOOJABEGJANPABEHAFODJGP(description);
         }
 
