@@ -37,8 +37,8 @@ namespace Velbelor.Windows.Sdk.ViewModels
             this.privacyPolicyUpdateService = ArgumentNotNull(privacyPolicyUpdateService, "AAAAAAAAABIDAAALBHOBCJBJFKJIEKNCHPHPJOPFIPMOCDJCLFLDPEAHFBOALJOPIDCBEFMGPBHEFOJJGADJCIFEIPDAFEPJJEKNKNIHPPJFLIPDJOJLKAIFOJKGFEJBDMFFMOKJMALADBHPGBEMGHCAHJJJPDFFFNJDHKKKNMIAEBIAP");
 
             // Loads the date on a worker thread without awaiting, so EffectiveDate stays
-            // default(DateTimeOffset) until the query finishes. The setter raises no change
-            // notification, so bindings read earlier will not see the loaded value, and a failure
+            // default(DateTimeOffset) until the query finishes. The setter raises a change
+            // notification, so bindings read earlier pick up the loaded value; a failure
             // in the query is not observed here.
             Task.Run(LoadEffectiveDateAsync);
         }
@@ -77,7 +77,7 @@ namespace Velbelor.Windows.Sdk.ViewModels
             }
             private set
             {
-                effectiveDate = value;
+                SetProperty(ref effectiveDate, value);
             }
         }
 
