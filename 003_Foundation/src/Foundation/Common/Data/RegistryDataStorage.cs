@@ -128,7 +128,7 @@ namespace Foundation.Common.Data
             // Any other type falls back to its TypeConverter's invariant string, so it must
             // convert back from string when read.
             var converter = TypeDescriptor.GetConverter(type);
-            if (converter.CanConvertTo(typeof(string)))
+            if (converter.CanConvertTo(typeof(string)) && converter.CanConvertFrom(typeof(string)))
             {
                 o = converter.ConvertToInvariantString(o);
                 return RegistryValueKind.String;
