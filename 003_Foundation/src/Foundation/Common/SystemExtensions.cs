@@ -150,7 +150,7 @@ namespace Foundation.Common
             {
                 // Reads the HResult through reflection; if the property is not found, every
                 // non-Win32 exception reports 0.
-                var hresultProperty = typeof(Exception).GetProperty("_HResult");
+                var hresultProperty = typeof(Exception).GetProperty("HResult", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
                 // Default to zero if we cannot determine the HRESULT
                 if(hresultProperty != null)
@@ -160,7 +160,7 @@ namespace Foundation.Common
                     getHResultImplementation = (Func<Exception, int>)Delegate.CreateDelegate(typeof(
                         Func <Exception, int>), 
                         null, 
-                        hresultProperty.GetGetMethod());
+                        hresultProperty.GetGetMethod(true));
                     
                 }
                 else
