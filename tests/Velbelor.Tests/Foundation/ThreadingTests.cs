@@ -74,5 +74,18 @@ namespace Velbelor.Tests.Foundation
 			Assert.Equal( 13, await joint.Execute( 3 ) );
 			Assert.Equal( 2, runs );
 		}
+
+		[Fact]
+		public async Task TaskJointRunsAgainAfterTheFactoryThrows()
+		{
+			var runs = 0;
+			var joint = new TaskJoint<int>( () => { if( ++runs == 1 ) throw new InvalidOperationException(); return Task.FromResult( 5 ); } );
+
+			Assert.IsType<InvalidOperationException>( Record.Exception( () => { joint.Execute(); } ) );
+			var next = joint.Execute();
+
+			Assert.Same( next, await Task.WhenAny( next, Task.Delay( 5000 ) ) );
+			Assert.Equal( 5, await next );
+		}
 	}
 }

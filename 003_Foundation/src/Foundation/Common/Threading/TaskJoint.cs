@@ -71,9 +71,18 @@ namespace Foundation.Common.Threading
 
             // The policy sees the shared placeholder before the request starts, so anything it
             // attaches is in place before any outcome.
-            this.taskPolicy?.Invoke(tcs.Task);
+            try
+            {
+                this.taskPolicy?.Invoke(tcs.Task);
 
-            task = taskFactory.Invoke();
+                task = taskFactory.Invoke();
+            }
+            catch (Exception ex)
+            {
+                tcs.TrySetException(ex);
+                Interlocked.Exchange(ref taskInProgress, null);
+                throw;
+            }
             task.ContinueWith(
                delegate (Task<T> antecedent)
                {
