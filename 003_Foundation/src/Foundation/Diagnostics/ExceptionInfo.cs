@@ -168,12 +168,12 @@ namespace Foundation.Common.Diagnostics
 
             // Prefix method name with declaring type.
             string result = methodBase.ToString();
-            // Inserts the declaring type after the first "(" found. For "Void Run(Int32)" declared
-            // in "App.Worker", the result is "Void Run(App.Worker.Int32)".
+            // Inserts the declaring type before the method name that precedes the first "(". For
+            // "Void Run(Int32)" declared in "App.Worker", the result is "Void App.Worker.Run(Int32)".
             int index = result.IndexOf('(');
             if (index != -1 && methodBase.DeclaringType != null)
             {
-                result = result.Insert(index + 1, methodBase.DeclaringType.FullName + '.');
+                result = result.Insert(result.LastIndexOf(' ', index) + 1, methodBase.DeclaringType.FullName + '.');
             }
 
             return result;
