@@ -157,7 +157,7 @@ namespace Velbelor.Windows.Common.Context
         public bool Remove(string key) { return this.CreateMutableByIntent().Remove(key); }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool TryGetValue(string key, out object value) { return this.currentContext.TryGetValue(key, out value); }
-        public object this[string key] { [MethodImpl(MethodImplOptions.NoInlining)] get { return this.currentContext[key]; } [MethodImpl(MethodImplOptions.NoInlining)] set { this.currentContext[key] = value; } }
+        public object this[string key] { [MethodImpl(MethodImplOptions.NoInlining)] get { return this.currentContext[key]; } [MethodImpl(MethodImplOptions.NoInlining)] set { this.CreateMutableByIntent()[key] = value; } }
         public ICollection<string> Keys { [MethodImpl(MethodImplOptions.NoInlining)] get { return this.currentContext.Keys; } }
         public ICollection<object> Values { [MethodImpl(MethodImplOptions.NoInlining)] get { return this.currentContext.Values; } }
         #endregion
