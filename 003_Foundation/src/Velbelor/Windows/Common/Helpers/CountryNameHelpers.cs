@@ -11,13 +11,15 @@ namespace Velbelor.Windows.Common.Helpers
 
         static CountryNameHelpers()
         {
-            // Keys are English region names and the comparer is case-sensitive. ToDictionary
-            // throws if two distinct regions share an English name, which would fail the type
-            // initializer.
+            // Keys are English region names and the comparer is case-sensitive. A region built from
+            // a culture name keeps that name (en-US, es-US), so regions are told apart by their
+            // ISO code. ToDictionary throws if two distinct regions share an English name, which
+            // would fail the type initializer.
             s_dictionary = CultureInfo.GetCultures(CultureTypes.SpecificCultures)
                 .Where(x => !x.IsNeutralCulture)
-                .Select(x => new RegionInfo(x.LCID))
-                .Distinct()
+                .Select(x => new RegionInfo(x.Name))
+                .GroupBy(x => x.TwoLetterISORegionName)
+                .Select(x => x.First())
                 .ToDictionary(x => x.EnglishName, x => x.TwoLetterISORegionName);
         }
 
