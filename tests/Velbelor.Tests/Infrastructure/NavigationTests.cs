@@ -56,6 +56,18 @@ namespace Velbelor.Tests.Infrastructure
 			Assert.Equal( 1, mRegions.BackCount );
 		}
 
+		[Fact]
+		public void RefusedNavigationWithoutAnErrorIsReported()
+		{
+			var failed = new List<NavigationFailedEventParameters>();
+			mNavigation.NavigationFailed += ( s, e ) => failed.Add( e.Value );
+			mRegions.Refuse = true;
+
+			mNavigation.Navigate( "Main", "Home" );
+
+			Assert.Equal( "Home", Assert.Single( failed ).Target );
+		}
+
 		sealed class FakeRegionManager : IRegionManager, IRegionCollection, IRegion, IRegionNavigationService, IRegionNavigationJournal
 		{
 			readonly string mName;
@@ -65,6 +77,7 @@ namespace Velbelor.Tests.Infrastructure
 			public List<string> Requests { get; } = new List<string>();
 			public List<NavigationParameters> Parameters { get; } = new List<NavigationParameters>();
 			public Exception Fail { get; set; }
+			public bool Refuse { get; set; }
 			public int BackCount { get; private set; }
 
 			public IRegionCollection Regions => this;
@@ -78,7 +91,7 @@ namespace Velbelor.Tests.Infrastructure
 			{
 				Requests.Add( regionName + "/" + target );
 				Parameters.Add( navigationParameters );
-				navigationCallback( Fail == null ? new NavigationResult( true ) : new NavigationResult( Fail ) );
+				navigationCallback( Refuse ? new NavigationResult( false ) : Fail == null ? new NavigationResult( true ) : new NavigationResult( Fail ) );
 			}
 
 			public void GoBack() => BackCount++;

@@ -39,8 +39,8 @@ namespace Velbelor.Windows.Infrastructure
 namespace Velbelor.Windows.Infrastructure.Navigation
 {
     /// <summary>
-    /// Describes a failed navigation. All four values are checked in the constructor, so a created
-    /// instance never holds a null or empty value.
+    /// Describes a failed navigation. Region, target and parameters are checked in the constructor, so
+    /// a created instance never holds a null or empty value for them; the error may be null.
     /// </summary>
     public sealed class NavigationFailedEventParameters
     {
@@ -54,7 +54,7 @@ namespace Velbelor.Windows.Infrastructure.Navigation
             // Parameters must be present even when there are none to pass; an empty collection is
             // accepted.
             this.Parameters = Guard.NotNull<Prism.Regions.NavigationParameters>(parameters, StringTable.Get(526));
-            this.Error = Guard.NotNull<Exception>(error, StringTable.Get(550));
+            this.Error = error;
         }
 
         public string Region { [MethodImpl(MethodImplOptions.NoInlining)] get; }
