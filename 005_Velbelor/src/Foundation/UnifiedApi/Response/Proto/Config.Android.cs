@@ -101,7 +101,7 @@ namespace Foundation.UnifiedApi.Response.Proto {
         // builder classes, or building the table fails at type initialization.
         internal__static_Foundation_UnifiedApi_Response_ConfigAndroid__FieldAccessorTable =
             new pb::FieldAccess.FieldAccessorTable<global::Foundation.UnifiedApi.Response.ConfigAndroid, global::Foundation.UnifiedApi.Response.ConfigAndroid.Builder>(internal__static_Foundation_UnifiedApi_Response_ConfigAndroid__Descriptor,
-                new string[] { "AdIcon", "AdsConfig", });
+                new string[] { "AdsConfig", });
         // AdsConfig is read as the first nested type of ConfigAndroid, and AdAction as the first
         // nested type of AdsConfig. Both lookups depend on the nesting shown in the type names.
         internal__static_Foundation_UnifiedApi_Response_ConfigAndroid_AdsConfig__Descriptor = internal__static_Foundation_UnifiedApi_Response_ConfigAndroid__Descriptor.NestedTypes[0];
