@@ -237,7 +237,7 @@ namespace Velbelor.Windows.Logic.Database
                         expirationPeriod = configuration.EventExpirationPeriod;
                     }
 
-                    foreach (var ev in context.Events)
+                    foreach (var ev in context.Events.ToList())
                     {
                         if (DateTime.UtcNow.Subtract(ev.Created).TotalSeconds > expirationPeriod)
                         {
