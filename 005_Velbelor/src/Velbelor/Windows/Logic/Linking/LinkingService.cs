@@ -43,8 +43,7 @@ namespace Velbelor.Windows.Logic.Linking
                 try
                 {
                     // A body that is not JSON leaves responseData null, so the status cases below
-                    // that read "data" throw NullReferenceException rather than returning a
-                    // response.
+                    // check for it before reading "data".
                     responseData = JObject.Parse(responseStr);
                 }
                 catch
@@ -60,6 +59,8 @@ namespace Velbelor.Windows.Logic.Linking
                     case System.Net.HttpStatusCode.Accepted:
                         // On 202 the link waits for confirmation, and "data" holds the expiry as
                         // an int that becomes DeviceLinkingTimeOut.
+                        if (responseData == null)
+                            break;
                         var expires = responseData["data"].ToObject<int>();
                         data = expires;
                         
@@ -69,9 +70,9 @@ namespace Velbelor.Windows.Logic.Linking
                         break;
 
                     case System.Net.HttpStatusCode.NoContent:
-                        // On 204 the link is already confirmed and "data" carries the user id,
-                        // which is stored with the Confirmed status.
-                        var userId = responseData["data"].ToObject<string>();
+                        // On 204 the link is already confirmed; a body's "data", if any, carries the
+                        // user id, which is stored with the Confirmed status.
+                        var userId = responseData != null ? responseData["data"].ToObject<string>() : settings.UserId;
                         data = userId;
                         settings.UserId = userId;
                         settings.LinkingStatus = User.DeviceLinkingStatus.Confirmed;
@@ -81,7 +82,7 @@ namespace Velbelor.Windows.Logic.Linking
                     case System.Net.HttpStatusCode.BadRequest:
                         // On 400 "data" is read as a string and returned as-is, and settings are
                         // not saved.
-                        data = responseData["data"].ToObject<string>();
+                        data = responseData != null ? responseData["data"].ToObject<string>() : null;
                         break;
                 }
 
