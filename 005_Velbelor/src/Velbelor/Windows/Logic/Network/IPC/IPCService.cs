@@ -153,9 +153,17 @@ namespace Velbelor.Windows.Logic.Network.IPC
         private void AcceptCallback(IAsyncResult ar)
         {
             Socket handler = (Socket)ar.AsyncState;
-            // EndAccept is outside any try, so an accept that fails or is cancelled throws on the
-            // callback thread.
-            Socket acceptedSocket = handler.EndAccept(ar);
+            // An accept that fails with a socket error is dropped; no further accept is posted
+            // here.
+            Socket acceptedSocket;
+            try
+            {
+                acceptedSocket = handler.EndAccept(ar);
+            }
+            catch (SocketException)
+            {
+                return;
+            }
 
             IPCState state = new IPCState();
             state.workSocket = acceptedSocket;
@@ -183,7 +191,16 @@ namespace Velbelor.Windows.Logic.Network.IPC
             Socket handler = state.workSocket;
 
             // Read data from the client socket.
-            int bytesRead = handler.EndReceive(ar);
+            int bytesRead;
+            try
+            {
+                bytesRead = handler.EndReceive(ar);
+            }
+            catch (SocketException)
+            {
+                handler.Close();
+                return;
+            }
 
             // A zero-byte read means the client closed without sending; nothing is raised and the
             // accepted socket is left open.
