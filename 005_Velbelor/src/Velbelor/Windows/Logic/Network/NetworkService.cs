@@ -135,6 +135,7 @@ namespace Velbelor.Windows.Logic.Network
             // Ambiguous is 300, so only 200 to 299 counts as success.
             if (response == null || response.StatusCode < HttpStatusCode.OK || response.StatusCode >= HttpStatusCode.Ambiguous)
             {
+                response?.Close();
                 return content;
             }
 
@@ -269,6 +270,8 @@ namespace Velbelor.Windows.Logic.Network
                         StatusCode = HttpStatusCode.InternalServerError
                     }
                 );
+
+                response?.Close();
             }
 
             #endregion
@@ -297,14 +300,21 @@ namespace Velbelor.Windows.Logic.Network
         public event CheckForInternetAccessEventArgs OnCheckForInternetAccessCompleted;
 
         /// <summary>
-        /// Each call adds another OpenReadCompleted handler to the shared WebClient, so after n
-        /// calls one completion raises the event n times; a second call while one is running makes
-        /// WebClient throw.
+        /// Each call adds a one-shot OpenReadCompleted handler to the shared WebClient; a call while
+        /// a check is running is ignored and that check's result is raised.
         /// </summary>
         public void CheckForInternetAccess()
         {
-            _webClient.OpenReadCompleted += (sender, args) =>
+            if (_webClient.IsBusy)
             {
+                return;
+            }
+
+            OpenReadCompletedEventHandler handler = null;
+            handler = (sender, args) =>
+            {
+                _webClient.OpenReadCompleted -= handler;
+
                 // A cancelled, failed or empty read counts as no access; the stream from a good
                 // read is not used.
                 if (args.Cancelled || args.Error != null || args.Result == null)
@@ -315,6 +325,7 @@ namespace Velbelor.Windows.Logic.Network
 
                 OnCheckForInternetAccessCompleted?.Invoke(true);
             };
+            _webClient.OpenReadCompleted += handler;
             _webClient.OpenReadAsync(new Uri(StringTable.Get(29920)));
         }
 
