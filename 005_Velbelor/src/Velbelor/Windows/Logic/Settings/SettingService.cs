@@ -25,12 +25,16 @@ namespace Velbelor.Windows.Logic.Settings
             try
             {
                 Setting mySetting = null;
-                using (Stream file = File.Open(settingPath, FileMode.Open))
+                using (Stream file = File.Open(settingPath, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     var bf = new BinaryFormatter { Binder = new SettingBinder() };
                     mySetting = (Setting) bf.Deserialize(file);
                 }
                 return mySetting;
+            }
+            catch (IOException)
+            {
+                return DefaultSettings;
             }
             catch
             {
