@@ -230,8 +230,10 @@ namespace Velbelor.Windows.Logic.User
                     break;            
                 
                 // On 204 No Content the helper returns "userId", and linking counts as confirmed.
+                // Without a body the stored user id is kept.
                 case HttpStatusCode.NoContent:
-                        settings.UserId = linkingResult;
+                        if (!string.IsNullOrEmpty(linkingResult))
+                            settings.UserId = linkingResult;
                         settings.LinkingStatus = DeviceLinkingStatus.Confirmed;
                         _settingsService.SaveSettings(settings);
                         ReceivedUserId?.Invoke(networkResult);
@@ -297,6 +299,11 @@ namespace Velbelor.Windows.Logic.User
         private string HandleUserIdWasReceived(NetworkResult networkResult)
         {
             var statusCode = networkResult.StatusCode;
+            if (string.IsNullOrWhiteSpace(networkResult.Content))
+            {
+                return string.Empty;
+            }
+
             dynamic rawResponse = JObject.Parse(networkResult.Content);
 
             switch (statusCode)
