@@ -142,9 +142,9 @@ namespace Velbelor.Windows.Logic
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Depends on the current working directory, not the executable folder, so it
-                // changes if the process is started elsewhere.
-                return Path.Combine(Environment.CurrentDirectory, "Assets");
+                // Resolves against the application base folder, so it does not depend on the
+                // working directory the process was started from.
+                return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Assets");
             }
         }
 
@@ -260,10 +260,10 @@ namespace Velbelor.Windows.Logic
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Treats the process as elevated only when the account name contains
-                // "systemprofile", as for a service account; an interactive administrator yields
-                // false.
-                return WindowsIdentity.GetCurrent().Name.ToLower().Contains("systemprofile");
+                // Treats the process as elevated when it runs as the system account or its token
+                // holds the Administrators role.
+                WindowsIdentity identity = WindowsIdentity.GetCurrent();
+                return identity.IsSystem || new WindowsPrincipal(identity).IsInRole(WindowsBuiltInRole.Administrator);
             }
         }
 
