@@ -32,6 +32,7 @@ namespace Velbelor.Windows.Logic.VPN
         private volatile bool _isNeedToStopVpnProcessCheck;
         private string _ovpnTempFile;
         private Process _vpnProcess;
+        private static string _authTempFile;
         #endregion
 
         #region Constructor
@@ -157,7 +158,7 @@ namespace Velbelor.Windows.Logic.VPN
         public void Dispose()
         {
             Stop();
-            _vpnProcess.Dispose();
+            _vpnProcess?.Dispose();
         }
 
         #endregion
@@ -237,6 +238,7 @@ namespace Velbelor.Windows.Logic.VPN
                 File.Delete(tempAuthFile);
             }
             File.WriteAllLines(tempAuthFile, new[] { server.UserName, server.Password });
+            _authTempFile = tempAuthFile;
             // The path is quoted and uses forward slashes so the config parser accepts spaces and
             // backslashes. For example, C:\Temp\a.tmp becomes auth-user-pass "C:/Temp/a.tmp".
             return "auth-user-pass \"" + Path.GetFullPath(tempAuthFile).Replace("\\", "/") + "\"";
@@ -253,7 +255,7 @@ namespace Velbelor.Windows.Logic.VPN
                     RedirectStandardOutput = true,
                     RedirectStandardInput = true,
                     FileName = $"{_ovpnPath}\\bin\\openvpn.exe",
-                    Arguments = $"--management-query-passwords --management 127.0.0.1 {9020} --config {_ovpnTempFile}",
+                    Arguments = $"--management-query-passwords --management 127.0.0.1 {9020} --config \"{_ovpnTempFile}\"",
                     CreateNoWindow = true,
                     Verb = "runas"
                 }
@@ -299,6 +301,11 @@ namespace Velbelor.Windows.Logic.VPN
                 File.Delete(_ovpnTempFile);
             }
             catch { }
+            try
+            {
+                if (_authTempFile != null) File.Delete(_authTempFile);
+            }
+            catch { }
         }
 
         private void OutputDataReceivedHandler(object sendingProcess, DataReceivedEventArgs outLine)
@@ -325,7 +332,9 @@ namespace Velbelor.Windows.Logic.VPN
                     OnError(VpnError.AuthError, outLine.Data + " for ovpn file : " + _ovpnTempFile);
                     Stop();
                 }
-                else if (outLine.Data.IndexOf("route addition failed", StringComparison.OrdinalIgnoreCase) > -1)
+                else if ((outLine.Data.IndexOf("route addition failed", StringComparison.OrdinalIgnoreCase) > -1
+                          || outLine.Data.IndexOf("Initialization Sequence Completed", StringComparison.OrdinalIgnoreCase) > -1)
+                         && _currentVpnStatus != VpnStatus.Connected)
                 {
                     ConnectionEstablished?.Invoke(this, new EventArgs<string>(_currentConnectedServerAddress));
                     StartVpnProcessCheck();
@@ -357,7 +366,12 @@ namespace Velbelor.Windows.Logic.VPN
                         {
                             // When the Bind value is absent, GetValue returns null and ToString
                             // throws. In that case the subkey name is recorded instead.
-                            if (registryKey2 != null) result.Add(registryKey2.GetValue("Bind").ToString());
+                            if (registryKey2 != null)
+                            {
+                                var bind = registryKey2.GetValue("Bind");
+                                var values = bind as string[];
+                                result.Add(values != null ? string.Join(" ", values) : bind.ToString());
+                            }
                         }
                         catch (NullReferenceException)
                         {
