@@ -77,6 +77,13 @@ internal class SdkRunner : ISdkRunner
         {
             ThrowIfDisposed();
 
+            // Releasing a terminator stops the service by name, so one bound to a process that is no
+            // longer the service's is released before the service is started.
+            if (_currentServiceTerminator != null && !IsCurrentServiceProcess(Constants.ServiceName))
+            {
+                await DisposeInternalAsync().ConfigureAwait(false);
+            }
+
             // On success the controller's ownership passes to the terminator; on failure it is
             // disposed here, since nothing else holds it.
             var serviceController = EnsureServiceStarted(Constants.ServiceName);
@@ -190,6 +197,21 @@ internal class SdkRunner : ISdkRunner
             _currentServiceTerminator = _serviceTerminatorFactory.Create(
                     _currentServiceTerminatorLifetimeStrategy = new ExplicitLifetimeStrategy<ISdkServiceTerminator>(),
                     ExplicitDependency.From(new SdkServiceTerminateInfo(processId, serviceController)));
+        }
+    }
+
+    private bool IsCurrentServiceProcess(string serviceName)
+    {
+        try
+        {
+            using var serviceController = new ServiceController(serviceName);
+            var status = default(ServiceStatus);
+            return ServiceUtility.QueryServiceStatus(serviceController.ServiceHandle, ref status)
+                && _currentServiceTerminator?.ProcessId == status.ProcessId;
+        }
+        catch (InvalidOperationException)
+        {
+            return false;
         }
     }
 
