@@ -240,12 +240,19 @@ namespace Calnoren.Service.Application
 
             // The revocation check runs after the new status has been broadcast, so the UI sees
             // the change even when the session is then dropped.
-            var isRevoked = await _authenticationFacade.IsRevokedAsync().ConfigureAwait(continueOnCapturedContext: false);
-            if (isRevoked)
+            try
             {
-                // A revoked session forces a disconnect with the Required reason, whatever the
-                // user last asked for.
-                await DisconnectAsync(ConnectionReason.Required).ConfigureAwait(continueOnCapturedContext: false);
+                var isRevoked = await _authenticationFacade.IsRevokedAsync().ConfigureAwait(continueOnCapturedContext: false);
+                if (isRevoked)
+                {
+                    // A revoked session forces a disconnect with the Required reason, whatever the
+                    // user last asked for.
+                    await DisconnectAsync(ConnectionReason.Required).ConfigureAwait(continueOnCapturedContext: false);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex, "{TraceableId:Signature}", Signature.Invoke(this));
             }
         }
 
