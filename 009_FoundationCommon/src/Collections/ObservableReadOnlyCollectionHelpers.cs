@@ -132,9 +132,9 @@ namespace Foundation.Common.Collections
 				get
 				{
 					var value = _value;
-					// A null item counts as no value here, so Value throws even when HasValue is
-					// true.
-					if (value == null)
+					// A null item is a valid value here, so Value throws only when HasValue is
+					// false.
+					if (!_hasValue)
 					{
 						throw new InvalidOperationException();
 					}
