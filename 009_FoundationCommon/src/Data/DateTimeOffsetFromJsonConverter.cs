@@ -27,7 +27,7 @@ namespace Foundation.Common.Data
             {
                 // Non-object tokens, such as plain date strings, are deserialized without this
                 // converter's object format.
-                return serializer.Deserialize(reader);
+                return JToken.Load(reader).ToObject(objectType);
             }
 
             var jObject = JObject.Load(reader);
@@ -63,9 +63,10 @@ namespace Foundation.Common.Data
                 offset = TimeSpan.FromMinutes(jOffsetMinutes.ToObject<long>(serializer));
                 if (offset != TimeSpan.Zero)
                 {
-                    // A non-zero offset needs a local-kind time. For example, 90 minutes gives an
-                    // offset of 1:30 applied to the local-converted date-hour.
-                    dateTime = dateTime.ToLocalTime();
+                    // A non-zero offset shows the same instant at that offset. For example, 90
+                    // minutes gives an offset of 1:30 applied to the local-converted date-hour.
+                    result = new DateTimeOffset(dateTime.ToLocalTime()).ToOffset(offset);
+                    return true;
                 }
             }
 
