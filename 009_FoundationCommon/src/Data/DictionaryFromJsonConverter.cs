@@ -60,10 +60,10 @@ namespace Foundation.Common.Data
                                          existingValue,
                                          serializer);
                 case JsonToken.StartArray:
-                    // The reader has already been consumed by JToken.Load at this point. When the
-                    // array is not made of pairs, the fallback deserializes from wherever the
-                    // reader now stands.
-                    return TryParseKeyValuePairs(reader, serializer, out var collection) ? collection : serializer.Deserialize(reader);
+                    // The array is loaded once here. When it is not made of pairs, the fallback
+                    // deserializes it again from the loaded token.
+                    var arrayToken = JToken.Load(reader);
+                    return TryParseKeyValuePairs(arrayToken.CreateReader(), serializer, out var collection) ? collection : serializer.Deserialize(arrayToken.CreateReader());
                 default:
                     return serializer.Deserialize(reader);
             }
