@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Foundation.Common.Data.Fusion
 {
@@ -37,7 +38,7 @@ namespace Foundation.Common.Data.Fusion
         /// </summary>
         public IContractCollection<TPrototype> Clone()
         {
-            return new DeepCloneContractCollection<TPrototype>(this);
+            return new DeepCloneContractCollection<TPrototype>(this.Select(item => item == null ? null : item.Clone()));
         }
 
         /// <summary>
