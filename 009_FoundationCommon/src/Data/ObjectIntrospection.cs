@@ -104,9 +104,9 @@ namespace Foundation.Common.Data
                 var current = enumerator.Current;
 
                 inspector.PropertyKey(current.Name);
-                // The declared ObjectType from the serialization info is passed on, so an element
-                // typed as an interface or object is still resolved from its runtime value.
-                InspectValue(current.Value, current.ObjectType, inspector);
+                // The declared ObjectType from the serialization info is passed on unless it is an
+                // interface or object, in which case the value is resolved from its runtime type.
+                InspectValue(current.Value, current.ObjectType.IsInterface || current.ObjectType == TypeCache.Object ? null : current.ObjectType, inspector);
             }
         }
 
