@@ -48,14 +48,21 @@ namespace Foundation.Common.Data.Persistence.Registry
         {
             // There is one shared watch per key name, whatever RegistryKey instance the caller
             // passes.
-            var subscription = this.activeSubscriptionsByKey.GetOrAdd(
-                registryKey.Name,
-                k => new Subscription(registryKey, this.OnError));
+            IDisposable handle;
+            do
+            {
+                var subscription = this.activeSubscriptionsByKey.GetOrAdd(
+                    registryKey.Name,
+                    k => new Subscription(registryKey, this.OnError));
 
-            // This wakes the worker so that its next WaitAny includes the watch for a key added
-            // after the worker's current snapshot.
-            this.subscribedEvent.Set();
-            return subscription.Subscribe(onValueChanged);
+                // This wakes the worker so that its next WaitAny includes the watch for a key added
+                // after the worker's current snapshot.
+                this.subscribedEvent.Set();
+                handle = subscription.Subscribe(onValueChanged);
+            }
+            while (handle == null);
+
+            return handle;
         }
 
         public void Dispose()
@@ -241,12 +248,17 @@ namespace Foundation.Common.Data.Persistence.Registry
                     keyParts.Length - 1);
             }
 
-            [NotNull]
             public IDisposable Subscribe([NotNull] Action action)
             {
                 var result = new SubscriptionHandle(action, this.Unsubscribe);
                 lock (this.subscriptionHandlesLock)
                 {
+                    // A subscription already marked for cleanup accepts no new handles.
+                    if (this.NeedsCleanup)
+                    {
+                        return null;
+                    }
+
                     this.subscriptionHandles.Add(result);
                 }
 
