@@ -77,7 +77,7 @@ namespace Foundation.Common.Data
             // 32.
             return new PipelineVersion
             {
-                Versions = new BitVector32(Int32.MaxValue << version)
+                Versions = new BitVector32(version == 32 ? 0 : Int32.MaxValue << version)
             };
         }
 
