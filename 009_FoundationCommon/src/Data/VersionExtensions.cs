@@ -12,6 +12,9 @@ namespace Foundation.Common.Data
         {
             Annotations.Check.NotNull(version, nameof(version));
 
+            if (version.Build < 0)
+                return new Version(version.Major, version.Minor);
+
             return new Version(
                 version.Major,
                 version.Minor,
