@@ -44,9 +44,14 @@ public static class DetailsExtensions
                 var fvi = FileVersionInfo.GetVersionInfo(imagePath);
                 details.ProductVersion = fvi.ProductVersion;
                 details.FileVersion = fvi.FileVersion;
-                // This throws if the image is not a managed assembly, and that exception is not
-                // caught here.
-                details.AssemblyVersion = AssemblyName.GetAssemblyName(imagePath).Version!.ToString();
+                // This throws if the image is not a managed assembly; in that case the assembly
+                // version stays unset.
+                try
+                {
+                    details.AssemblyVersion = AssemblyName.GetAssemblyName(imagePath).Version!.ToString();
+                }
+                catch (BadImageFormatException)
+                { /* 非托管映像，忽略 */ }
             }
 
             if (ProcessInformation.TryQueryProcessTimes(hProcess, out var times))
