@@ -500,7 +500,7 @@ namespace Foundation.Common
       switch (disposables.Count)
       {
         case 0:  return AsyncEmpty;
-        case 1:  return new SimpleAsyncDisposable(disposables.First().DisposeAsync);
+        case 1:  return disposables.First() is { } single ? new SimpleAsyncDisposable(single.DisposeAsync) : AsyncEmpty;
         default: return new AggregateAsyncDisposable(disposables);
       }
     }
