@@ -92,14 +92,32 @@ namespace Foundation.Common.Events
 		public ISubscription Subscribe<TEvent>(Action<TEvent> handler) where TEvent : EventBase
 		{
 			Check.NotNull(handler, nameof(handler));
-			var block = new ActionBlock<object>(x => handler((TEvent)x));
+			var block = new ActionBlock<object>(x => {
+				try
+				{
+					handler((TEvent)x);
+				}
+				catch (Exception ex)
+				{
+					_log.Error(ex, "Обработчик события {@EventType} завершился с ошибкой.", typeof(TEvent));
+				}
+			});
 			return SetupSubscription<TEvent>(_publishBlock, block, DICT_SUBS_PUBLISH);
 		}
 
 		public ISubscription Subscribe<TEvent>(Action<TEvent> handler, Func<TEvent, bool> predicate) where TEvent : EventBase
 		{
 			Check.NotNull(handler, nameof(handler));
-			var block = new ActionBlock<object>(x => handler((TEvent)x));
+			var block = new ActionBlock<object>(x => {
+				try
+				{
+					handler((TEvent)x);
+				}
+				catch (Exception ex)
+				{
+					_log.Error(ex, "Обработчик события {@EventType} завершился с ошибкой.", typeof(TEvent));
+				}
+			});
 			return SetupSubscription(_publishBlock, block, DICT_SUBS_PUBLISH, predicate);
 		}
 
@@ -108,14 +126,32 @@ namespace Foundation.Common.Events
 			Check.NotNull(handler, nameof(handler));
 			// The lambda returns the handler's Task, so the block waits for it before taking the
 			// next message.
-			var block = new ActionBlock<object>(x => handler((TEvent)x));
+			var block = new ActionBlock<object>(async x => {
+				try
+				{
+					await handler((TEvent)x);
+				}
+				catch (Exception ex)
+				{
+					_log.Error(ex, "Обработчик события {@EventType} завершился с ошибкой.", typeof(TEvent));
+				}
+			});
 			return SetupSubscription<TEvent>(_publishBlock, block, DICT_SUBS_PUBLISH);
 		}
 
 		public ISubscription Subscribe<TEvent>(Func<TEvent, Task> handler, Func<TEvent, bool> predicate) where TEvent : EventBase
 		{
 			Check.NotNull(handler, nameof(handler));
-			var block = new ActionBlock<object>(x => handler((TEvent)x));
+			var block = new ActionBlock<object>(async x => {
+				try
+				{
+					await handler((TEvent)x);
+				}
+				catch (Exception ex)
+				{
+					_log.Error(ex, "Обработчик события {@EventType} завершился с ошибкой.", typeof(TEvent));
+				}
+			});
 			return SetupSubscription(_publishBlock, block, DICT_SUBS_PUBLISH, predicate);
 		}
 
@@ -213,28 +249,64 @@ namespace Foundation.Common.Events
 		public ISubscription AddUnhandledEventsHandler<TEvent>(Action<TEvent> handler) where TEvent : EventBase
 		{
 			Check.NotNull(handler, nameof(handler));
-			var block = new ActionBlock<object>(x => handler((TEvent)x));
+			var block = new ActionBlock<object>(x => {
+				try
+				{
+					handler((TEvent)x);
+				}
+				catch (Exception ex)
+				{
+					_log.Error(ex, "Обработчик события {@EventType} завершился с ошибкой.", typeof(TEvent));
+				}
+			});
 			return SetupSubscription<TEvent>(_unhandledBlock, block, DICT_SUBS_UNHANDLED);
 		}
 
 		public ISubscription AddUnhandledEventsHandler<TEvent>(Action<TEvent> handler, Func<TEvent, bool> predicate) where TEvent : EventBase
 		{
 			Check.NotNull(handler, nameof(handler));
-			var block = new ActionBlock<object>(x => handler((TEvent)x));
+			var block = new ActionBlock<object>(x => {
+				try
+				{
+					handler((TEvent)x);
+				}
+				catch (Exception ex)
+				{
+					_log.Error(ex, "Обработчик события {@EventType} завершился с ошибкой.", typeof(TEvent));
+				}
+			});
 			return SetupSubscription(_unhandledBlock, block, DICT_SUBS_UNHANDLED, predicate);
 		}
 
 		public ISubscription AddUnhandledEventsHandler<TEvent>(Func<TEvent, Task> handler) where TEvent : EventBase
 		{
 			Check.NotNull(handler, nameof(handler));
-			var block = new ActionBlock<object>(x => handler((TEvent)x));
+			var block = new ActionBlock<object>(async x => {
+				try
+				{
+					await handler((TEvent)x);
+				}
+				catch (Exception ex)
+				{
+					_log.Error(ex, "Обработчик события {@EventType} завершился с ошибкой.", typeof(TEvent));
+				}
+			});
 			return SetupSubscription<TEvent>(_unhandledBlock, block, DICT_SUBS_UNHANDLED);
 		}
 
 		public ISubscription AddUnhandledEventsHandler<TEvent>(Func<TEvent, Task> handler, Func<TEvent, bool> predicate) where TEvent : EventBase
 		{
 			Check.NotNull(handler, nameof(handler));
-			var block = new ActionBlock<object>(x => handler((TEvent)x));
+			var block = new ActionBlock<object>(async x => {
+				try
+				{
+					await handler((TEvent)x);
+				}
+				catch (Exception ex)
+				{
+					_log.Error(ex, "Обработчик события {@EventType} завершился с ошибкой.", typeof(TEvent));
+				}
+			});
 			return SetupSubscription(_unhandledBlock, block, DICT_SUBS_UNHANDLED, predicate);
 		}
 

@@ -45,6 +45,26 @@ namespace Velbelor.Tests.Foundation
 		}
 
 		[Fact]
+		public void BusKeepsDeliveringAfterAHandlerThrows()
+		{
+			using( var bus = new EventBus() )
+			{
+				var next = new TaskCompletionSource<string>();
+				bus.Subscribe<Connected>( e =>
+				{
+					if( e.Location == "Paris" )
+						throw new InvalidOperationException();
+					next.TrySetResult( e.Location );
+				} );
+
+				bus.Publish( new Connected( "Paris" ) );
+				bus.Publish( new Connected( "Rome" ) );
+				Assert.True( next.Task.Wait( Wait ) );
+				Assert.Equal( "Rome", next.Task.Result );
+			}
+		}
+
+		[Fact]
 		public async Task BusAnswersRequestsThroughItsOneHandler()
 		{
 			using( var bus = new EventBus() )
