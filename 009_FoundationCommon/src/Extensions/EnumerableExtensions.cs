@@ -239,11 +239,11 @@ namespace Foundation.Common.Extensions
             Check.NotNull(first, nameof(first));
             Check.NotNull(second, nameof(second));
 
-            // When first is a List, second is cast with as; if second is not a List the result is
-            // null and the list comparison throws.
+            // The list comparison is used only when both are Lists; otherwise the general
+            // sequence comparison is used.
             return first switch
             {
-                List<TValue> sourceList => sourceList.SequenceEqual(second as List<TValue>),
+                List<TValue> sourceList when second is List<TValue> secondList => sourceList.SequenceEqual(secondList),
                 _ => Enumerable.SequenceEqual<TValue>(first, second)
             };
         }
