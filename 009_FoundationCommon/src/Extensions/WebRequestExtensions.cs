@@ -39,18 +39,25 @@ namespace Foundation.Common.Extensions
                 else if (request is FtpWebRequest ftpRequest)
                 {
                     fileMode = FileMode.Append;
-                    // For FTP, resuming switches the method to AppendFile and sets ContentOffset
+                    // For FTP, resuming switches the method to DownloadFile and sets ContentOffset
                     // to the local length; any method set by the caller is replaced.
-                    ftpRequest.Method = WebRequestMethods.Ftp.AppendFile;
+                    ftpRequest.Method = WebRequestMethods.Ftp.DownloadFile;
                     ftpRequest.ContentOffset = file.Length;
                 }
             }
 
             try
             {
-                using (var fs = new FileStream(fileName, fileMode, FileAccess.Write, FileShare.Write, 4096, true))
+                using (var response = await request.GetResponseAsync(cancellationToken).ConfigureAwait(false))
                 {
-                    using (var response = await request.GetResponseAsync(cancellationToken).ConfigureAwait(false))
+                    // A server that ignores the range sends the whole body, so the file starts over.
+                    if (fileMode == FileMode.Append && response is HttpWebResponse httpResponse &&
+                        httpResponse.StatusCode != HttpStatusCode.PartialContent)
+                    {
+                        fileMode = FileMode.Create;
+                    }
+
+                    using (var fs = new FileStream(fileName, fileMode, FileAccess.Write, FileShare.Write, 4096, true))
                     {
                         using (var responseStream = response.GetResponseStream())
                         {
