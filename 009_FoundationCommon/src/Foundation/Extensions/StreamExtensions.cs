@@ -36,9 +36,9 @@ public static class StreamExtensions
 
         byte[] data = new byte[8];
 
-        // A single ReadAsync may return fewer bytes than asked even when more are coming; a short
-        // read here throws.
-        if (await stream.ReadAsync(data, 0, 8).ConfigureAwait(false) != 8)
+        // A single ReadAsync may return fewer bytes than asked even when more are coming, so reads
+        // repeat until all eight bytes arrive or the stream ends.
+        if (!await FillAsync(stream, data).ConfigureAwait(false))
         {
             throw new EndOfStreamException("Stream is not long enough to read the requested value");
         }
@@ -63,12 +63,29 @@ public static class StreamExtensions
 
         byte[] data = new byte[4];
 
-        if (await stream.ReadAsync(data, 0, 4).ConfigureAwait(false) != 4)
+        if (!await FillAsync(stream, data).ConfigureAwait(false))
         {
             throw new EndOfStreamException("Stream is not long enough to read the requested value");
         }
 
         return BitConverter.ToInt32(data, 0);
+    }
+
+    private static async Task<bool> FillAsync(Stream stream, byte[] data)
+    {
+        int offset = 0;
+        while (offset < data.Length)
+        {
+            int read = await stream.ReadAsync(data, offset, data.Length - offset).ConfigureAwait(false);
+            if (read == 0)
+            {
+                return false;
+            }
+
+            offset += read;
+        }
+
+        return true;
     }
 
     public static async Task WriteInt32Async(this Stream stream, int value)
