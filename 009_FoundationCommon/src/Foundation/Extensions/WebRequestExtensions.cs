@@ -62,10 +62,12 @@ namespace Foundation.Extensions
 
             try
             {
-                // The file is opened before the request is sent. A failed request can therefore
-                // leave a newly created empty file behind.
-                using var outputStream = new FileStream(fileName, mode, FileAccess.Write, FileShare.Write, bufferSize: 4096, useAsync: true);
+                // The file is opened once the response has arrived. A full-content answer to a
+                // range request replaces the partial file instead of extending it.
                 using var response = await request.GetResponseAsync(cancellationToken).ConfigureAwait(false);
+                if (response is HttpWebResponse { StatusCode: HttpStatusCode.OK })
+                    mode = FileMode.Create;
+                using var outputStream = new FileStream(fileName, mode, FileAccess.Write, FileShare.Write, bufferSize: 4096, useAsync: true);
                 using var input = response.GetResponseStream();
 
                 // A null response stream writes nothing and is not treated as an error.
