@@ -56,7 +56,7 @@ namespace Foundation.Common
 
         public static bool operator >( GuidObject? left, GuidObject? right )
         {
-            return null != left ? left.CompareTo( right ) > 0 : right != null;
+            return null != left && left.CompareTo( right ) > 0;
         }
 
         public static bool operator <=( GuidObject? left, GuidObject? right )
@@ -67,7 +67,7 @@ namespace Foundation.Common
 
         public static bool operator >=( GuidObject? left, GuidObject? right )
         {
-            return null == left || !(left.CompareTo( right ) < 0);
+            return null == left ? null == right : !(left.CompareTo( right ) < 0);
         }
 
         public static bool Equals( GuidObject? left, GuidObject? right )
