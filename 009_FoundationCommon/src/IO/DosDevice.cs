@@ -66,9 +66,9 @@ public static class DosDevice
     {
         Check.NotNull(path, nameof(path));
 
-        // Going through Uri normalizes the path; for example "D:\a\b.txt" gives root "D:\" and
+        // Going through GetFullPath normalizes the path; for example "D:\a\b.txt" gives root "D:\" and
         // relative part "a\b.txt".
-        string localPath = new Uri(path).LocalPath;
+        string localPath = Path.GetFullPath(path);
         string pathRoot = Path.GetPathRoot(localPath);
         string relativePath = localPath.Substring(pathRoot.Length);
         // QueryDosDevice expects the bare device name, such as "D:", without a trailing separator.
