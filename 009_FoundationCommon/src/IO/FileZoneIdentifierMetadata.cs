@@ -24,7 +24,7 @@ namespace Foundation.Common.IO
         /// kept, not just a host name; a value of only "ReferrerUrl=" still matches and gives an
         /// empty string.
         /// </summary>
-        static readonly Regex ReferrerUrlRegex = new Regex(@"ReferrerUrl=(?<ReferrerUrl>.*)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        static readonly Regex ReferrerUrlRegex = new Regex(@"ReferrerUrl=(?<ReferrerUrl>[^\r\n]*)", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>
         /// The Zone.Identifier is used to track the source of downloaded files.
