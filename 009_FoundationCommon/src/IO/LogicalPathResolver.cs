@@ -45,7 +45,7 @@ namespace Foundation.Common.IO
 
         private static string GetDosDevicePath(string logicalPath) => DosDevice.Query(logicalPath);
 
-        private static bool IsPathRelated(string path, string similarPath) => similarPath.StartsWith(path, StringComparison.OrdinalIgnoreCase);
+        private static bool IsPathRelated(string path, string similarPath) => similarPath.StartsWith(path, StringComparison.OrdinalIgnoreCase) && (similarPath.Length == path.Length || similarPath[path.Length] == '\\' || path.EndsWith("\\", StringComparison.Ordinal));
 
         private bool TryGetDrive(string similarPath, [MaybeNullWhen(false)] out string driveLetter, [MaybeNullWhen(false)] out string drivePath)
         {
