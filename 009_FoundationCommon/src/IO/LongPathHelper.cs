@@ -113,9 +113,8 @@ public static class LongPathHelper
         else if (!path.Contains("?"))
         {
             // The \\?\ prefix disables normalisation by Windows, so relative paths must be made
-            // absolute here; an absolute path such as C:\x still gets the current directory
-            // prepended.
-            path = CombinePaths(System.Environment.CurrentDirectory, path);
+            // absolute here; an absolute path such as C:\x is kept as is.
+            path = path.Length > 2 && path[1] == ':' && ValidSeparators.Contains(path[2]) ? path : CombinePaths(System.Environment.CurrentDirectory, path);
 
             // https://stackoverflow.com/a/2754726
             while (path.Contains(@"\.\"))
@@ -123,11 +122,12 @@ public static class LongPathHelper
                 path = path.Replace(@"\.\", @"\");
             }
 
-            // Each \..\ is collapsed to a single separator rather than removing the parent
-            // segment, so C:\a\b\..\c becomes C:\a\b\c.
+            // Each \..\ removes the parent segment before it, so C:\a\b\..\c becomes C:\a\c.
             while (path.Contains(@"\..\"))
             {
-                path = path.Replace(@"\..\", @"\");
+                var i = path.IndexOf(@"\..\", System.StringComparison.Ordinal);
+                var start = i > 0 ? path.LastIndexOf('\\', i - 1) : -1;
+                path = start < 0 ? path.Remove(i, 3) : path.Remove(start, i + 3 - start);
             }
         }
         
