@@ -223,7 +223,11 @@ namespace Foundation.Common.IO
                 }
 
                 // return path.
-                if (data.ToString(0, 4) == @"\\?\")
+                if (data.ToString().StartsWith(@"\\?\UNC\", StringComparison.Ordinal))
+                {
+                    data.Remove(2, 6);
+                }
+                else if (data.ToString(0, 4) == @"\\?\")
                 {
                     data.Remove(0, 4);
                 }
