@@ -13,6 +13,10 @@ public sealed class AsyncManagementObjectSearcher : IAsyncDisposable
 
   private readonly BlockingCollection<ManagementBaseObject> _items;
 
+  private readonly SemaphoreSlim _available;
+
+  private volatile bool _started;
+
   private readonly TaskCompletionSource<bool> _completion;
 
   private readonly ManagementObjectSearcher _searcher;
@@ -28,6 +32,7 @@ public sealed class AsyncManagementObjectSearcher : IAsyncDisposable
   public AsyncManagementObjectSearcher(ManagementScope scope, ObjectQuery query, EnumerationOptions options)
   {
     _items = new BlockingCollection<ManagementBaseObject>();
+    _available = new SemaphoreSlim(0);
     // Continuations run off the thread that completes the task, so awaiting code never runs inside
     // a WMI event handler.
     _completion = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -40,6 +45,7 @@ public sealed class AsyncManagementObjectSearcher : IAsyncDisposable
 
   public async IAsyncEnumerable<ManagementBaseObject> Get([EnumeratorCancellation] CancellationToken token = default)
   {
+    _started = true;
     try
     {
       // This overload starts the query and returns at once; results arrive through the observer's
@@ -69,13 +75,21 @@ public sealed class AsyncManagementObjectSearcher : IAsyncDisposable
 
       // Ends the consuming loop below once the already queued items are drained.
       _items.CompleteAdding();
+      _available.Release();
 
       _completion.TrySetCanceled(token);
     }))
     {
-      foreach (ManagementBaseObject item in _items.GetConsumingEnumerable(token))
+      while (!_items.IsCompleted)
       {
-        yield return item;
+        if (_items.TryTake(out ManagementBaseObject item))
+        {
+          yield return item;
+        }
+        else
+        {
+          await _available.WaitAsync(token).ConfigureAwait(false);
+        }
       }
 
       //await for tcs to notify that all scanning work is completed
@@ -85,6 +99,11 @@ public sealed class AsyncManagementObjectSearcher : IAsyncDisposable
 
   public async ValueTask DisposeAsync()
   {
+    if (!_started)
+    {
+      _completion.TrySetCanceled();
+    }
+
     try
     {
       // Waits until the query finishes or is cancelled, so the searcher is not disposed while
@@ -93,12 +112,15 @@ public sealed class AsyncManagementObjectSearcher : IAsyncDisposable
     }
     catch(OperationCanceledException)
     { }
+    catch(ManagementException)
+    { }
 
     _observer.ObjectReady -= OnObjectReady;
     _observer.Completed -= OnCompleted;
 
     _searcher.Dispose();
     _items.Dispose();
+    _available.Dispose();
   }
 
   private void OnCompleted(object sender, CompletedEventArgs e)
@@ -107,9 +129,17 @@ public sealed class AsyncManagementObjectSearcher : IAsyncDisposable
     _observer.Completed -= OnCompleted;
 
     _items.CompleteAdding();
+    _available.Release();
 
     // The result value is unused; only completion matters.
-    _completion.TrySetResult(false);
+    if (e.Status != ManagementStatus.NoError)
+    {
+      _completion.TrySetException(new ManagementException(e.Status.ToString()));
+    }
+    else
+    {
+      _completion.TrySetResult(false);
+    }
   }
 
   private void OnObjectReady(object sender, ObjectReadyEventArgs e)
@@ -121,5 +151,6 @@ public sealed class AsyncManagementObjectSearcher : IAsyncDisposable
     }
 
     _items.TryAdd(e.NewObject);
+    _available.Release();
   }
 }
