@@ -15,7 +15,7 @@ namespace Foundation.Common.Interop
         protected override bool ReleaseHandle()
         {
             // Returning false here is reported to the runtime as a failed release.
-            if ( IsClosed || IsInvalid )
+            if ( IsInvalid )
                 return false;
 
             if ( UnsafeNativeMethods.CloseHandle( handle ) )
