@@ -24,7 +24,7 @@ namespace Foundation.Common.Interop
 			"As still only defined for x86 and x64 platforms we can safely ignore this.")]
 		protected override bool ReleaseHandle()
 		{
-			if (IsClosed || IsInvalid)
+			if (IsInvalid)
 				return false;
 
 			if (!UnsafeNativeMethods.FindClose(handle))
