@@ -57,6 +57,13 @@ namespace Foundation.Common.Ipc
                     PipeAccessRights.ReadWrite,
                     AccessControlType.Allow);
                 pipeSecurity.AddAccessRule(rule);
+                using (var identity = WindowsIdentity.GetCurrent())
+                {
+                    pipeSecurity.AddAccessRule(new PipeAccessRule(
+                        identity.User,
+                        PipeAccessRights.ReadWrite | PipeAccessRights.CreateNewInstance,
+                        AccessControlType.Allow));
+                }
 
                 using var pipeStream = new NamedPipeServerStream(
                     configuration.Name,
