@@ -309,7 +309,14 @@ namespace Foundation.Common
             var count = Interlocked.Exchange(ref invocationRequestsCount, 0);
             // Disarms the timer so the action runs once per quiet period. An Invoke made after
             // this line re-arms the timer and schedules a new run.
-            timer.Change(Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
+            try
+            {
+                timer.Change(Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
+            }
+            catch (ObjectDisposedException)
+            {
+                // The timer was disposed while this callback was running; nothing left to disarm.
+            }
 
             if (action is not null)
             {
