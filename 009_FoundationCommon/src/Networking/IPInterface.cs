@@ -107,20 +107,24 @@ namespace Foundation.Common.Networking
         public static void DisableIgnoringDefaultRoutes(NetworkInterfaceIndex interfaceIndex, AddressFamily addressFamily)
         {
             IPInterfaceRow row;
-            // The row is initialized first so every field not set below keeps the system default,
-            // and the set call does not write zeros or garbage into unrelated interface settings.
-            UnsafeNativeMethods.InitializeIpInterfaceEntry(out row);
+            // The row is read from the current entry first so every field not set below keeps its
+            // current value, and the set call does not overwrite unrelated interface settings.
+            row = GetInterface(interfaceIndex, addressFamily);
 
             row.Family = addressFamily;
-            // Only the index identifies the interface here; the LUID stays at its initialized
-            // value.
+            // Only the index identifies the interface here; the LUID comes from the current
+            // entry.
             row.InterfaceIndex = (NetworkInterfaceIndex) interfaceIndex.Index;
-            // Only this field is changed on purpose; the rest of the row goes back to the system
-            // with its default values.
+            // Only this setting is changed on purpose; the rest of the row goes back to the system
+            // with its current values.
             row.DisableDefaultRoutes = false;// Do not ignore default routes at start up (Windows XP only).
+            // The set call fails for an IPv4 row unless its site prefix length is zero, which the
+            // row read above may not have.
+            if (addressFamily == AddressFamily.InterNetwork)
+                row.SitePrefixLength = 0;
 
             // The row is written back as a whole, so anything not set above is applied as the
-            // initialized default.
+            // current value.
             UnsafeNativeMethods.SetIpInterfaceEntry(row).ThrowIfError();
         }
 
