@@ -42,7 +42,12 @@ internal sealed class NetworkAdapterBuilder
     /// </summary>
     public static NetworkAdapter Build(NetworkAdapter adapter)
     {
-        var builder = new NetworkAdapterBuilder(Check.NotNull(adapter.ManagementObject));
+        var managementObject = Check.NotNull(adapter.ManagementObject);
+        if (managementObject is ManagementObject wmiObject)
+        {
+            wmiObject.Get();
+        }
+        var builder = new NetworkAdapterBuilder(managementObject);
         return adapter with
         {
             ConfigManagerErrorCode = builder.ConfigManagerErrorCode,
