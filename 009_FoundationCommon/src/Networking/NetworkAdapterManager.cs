@@ -123,7 +123,7 @@ public static class NetworkAdapterManager {
 
     public static async Task<NetworkAdapter> GetNetworkAdapter(NetworkInterfaceIndex index) {
         var condition = new WmiConditionBuilder()
-            .Where(nameof(index), WmiConditionBuilder.Operator.Equal, index)
+            .Where("InterfaceIndex", WmiConditionBuilder.Operator.Equal, index)
             .Build();
         return await GetNetworkAdapter(condition).ConfigureAwait(false);
     }
