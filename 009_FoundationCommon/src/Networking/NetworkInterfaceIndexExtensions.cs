@@ -36,8 +36,8 @@ namespace Foundation.Common.Networking
             var ifStackTableRows = UnsafeNativeMethods.EnumIfStackTable().ToArray();
             var resultIndex = index;
             // Each pass moves one layer down, e.g. 12 on 7 on 3 yields 3; the loop stops when no
-            // row has the current index as its higher layer. A cycle in the table would keep it
-            // looping.
+            // row has the current index as its higher layer and a non-zero lower layer. A cycle in
+            // the table would keep it looping.
             while (true)
             {
                 var found = false;
@@ -45,7 +45,8 @@ namespace Foundation.Common.Networking
                 {
                     // Only the first matching row is followed, so an interface stacked on several
                     // lower ones takes the first in table order.
-                    if (row.HigherLayerInterfaceIndex == (int)resultIndex)
+                    if (row.HigherLayerInterfaceIndex == (int)resultIndex
+                        && row.LowerLayerInterfaceIndex != 0)
                     {
                         resultIndex = (NetworkInterfaceIndex)(int)row.LowerLayerInterfaceIndex;
                         found = true;
