@@ -119,6 +119,7 @@ namespace Foundation.Common
 
             // Errors are read right after the shell call so the last-error value belongs to it.
             Win32Error e = Win32Error.GetLastError();
+            UnsafeNativeMethods.DestroyIcon(n.hBalloonIcon);
             if (e != Win32Error.ERROR_SUCCESS)
             {
                 throw new System.ComponentModel.Win32Exception((int)e);
