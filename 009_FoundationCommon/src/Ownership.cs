@@ -39,11 +39,16 @@ namespace Foundation.Common
         }
 
         /// <summary>
-        /// Every call runs onDispose again; isDisposed is set only after the action returns, so a
+        /// Calls after a completed dispose do nothing; isDisposed is set only after the action returns, so a
         /// throwing action leaves Owned usable.
         /// </summary>
         public void Dispose()
         {
+            if (isDisposed)
+            {
+                return;
+            }
+
             onDispose(owned);
             isDisposed = true;
         }
