@@ -192,7 +192,7 @@ namespace Foundation.Common.Power
                 Log.Trace(CultureInfo.InvariantCulture, @"Power event from service control handler (eventType = {0}, eventData = {1})", control, eventType);
             }
 
-            return _windowsServiceProvider.ServiceCommandCallbackEx.Invoke((int)control, (int)eventType, eventData, eventContext);
+            return _windowsServiceProvider.ServiceCommandCallbackEx?.Invoke((int)control, (int)eventType, eventData, eventContext) ?? 0;
         }
 
         private void OnSuspend()
