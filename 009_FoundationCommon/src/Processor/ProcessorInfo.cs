@@ -137,7 +137,7 @@ public static partial class ProcessorInfo
     /// <summary>
     /// Returns the number of cores that are P-cores regardless of SMT.
     /// </summary>
-    public static int PCoresCount => HardwareCpuSets.Count(x => x.EfficiencyClass == EfficiencyClass.PCore);
+    public static int PCoresCount => HardwareCpuSets.Where(x => x.EfficiencyClass == EfficiencyClass.PCore).Select(x => x.CoreIndex).Distinct().Count();
     /// <summary>
     /// Returns the number of cores that are E-cores regardless of SMT
     /// </summary>
