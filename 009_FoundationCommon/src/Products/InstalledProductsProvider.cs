@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Foundation.Common.Products
 {
     /// <summary>
-    /// Reads per-product installer records from HKLM\Installer\Products and turns each subkey into
+    /// Reads per-product installer records from HKCR\Installer\Products and turns each subkey into
     /// a Product.
     /// </summary>
     public sealed class InstalledProductsProvider : IInstalledProductsProvider
@@ -25,7 +25,7 @@ namespace Foundation.Common.Products
 
         private static IEnumerable<Product> EnumerateInstalledProducts(RegistryView view)
         {
-            using var classesRootKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view);
+            using var classesRootKey = RegistryKey.OpenBaseKey(RegistryHive.ClassesRoot, view);
             using var langidKey = classesRootKey.OpenSubKey(@"Installer\Products", false);
             // A missing Installer\Products key yields nothing rather than throwing.
             if (langidKey == null)
