@@ -42,11 +42,10 @@ namespace Foundation.Common.Security
             }
             catch (Exception ex)
             {
-                // Any failure here falls back to a fixed built-in key instead of throwing.
-                _logger.Fatal(ex, "Failed to create system protection entropy, using fallback.");
+                // Any failure here is logged and rethrown.
+                _logger.Fatal(ex, "Failed to create system protection entropy.");
+                throw;
             }
-
-            return Convert.FromBase64String("dKif48HXzte+bKSQKkIXGQ==");
         }
 
         #endregion Private Methods
