@@ -48,12 +48,12 @@ namespace Foundation.Common.Security
         {
             // Matches when both refer to the same array or both are null, and otherwise compares
             // byte by byte.
-            return Equals(left._bytes, right._bytes) || System.Linq.Enumerable.SequenceEqual(left._bytes, right._bytes);
+            return Equals(left._bytes, right._bytes) || (left._bytes != null && right._bytes != null && System.Linq.Enumerable.SequenceEqual(left._bytes, right._bytes));
         }
 
         public bool Equals(Hash160 other)
         {
-            return Equals(_bytes, other._bytes) || System.Linq.Enumerable.SequenceEqual(_bytes, other._bytes);
+            return Equals(_bytes, other._bytes) || (_bytes != null && other._bytes != null && System.Linq.Enumerable.SequenceEqual(_bytes, other._bytes));
         }
 
         public override bool Equals(object obj)
