@@ -75,9 +75,9 @@ namespace Foundation.Common.Serialization
         [MemberNotNull(nameof(_typeBuilder))]
         public object GetInstance()
         {
-            // The name is built from the type name only, so two parameter types with the same Name
-            // in different namespaces produce the same dynamic type name in the shared module.
-            _typeBuilder = Static.ModuleBuilder.DefineType(ParameterType.Name + "BitCodec", TypeAttributes.Public);
+            // The name is built from the type name plus a unique suffix, so every call defines a
+            // distinct dynamic type name in the shared module.
+            _typeBuilder = Static.ModuleBuilder.DefineType(ParameterType.Name + "BitCodec" + Guid.NewGuid().ToString("N"), TypeAttributes.Public);
 
             // Add default interface implementations. Generic object implementations are an adapted late binding kind of implementations.
             // Non-generic implementations are different due the fact that we have to differentiate between value types and reference types.
@@ -177,7 +177,7 @@ namespace Foundation.Common.Serialization
                 // conversion; only object arguments are unboxed or cast.
                 if (isOutputCodec)
                 {
-                    if (ParameterType.IsValueType)
+                    if (ParameterType.IsValueType && (interfaceType == typeof(IOutputBitCodec) || interfaceType == typeof(IOutputBitCodec<object>)))
                     {
                         // We know for sure that we have a value type
                         // (But we might not have the right type at all!)
