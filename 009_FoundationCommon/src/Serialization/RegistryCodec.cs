@@ -604,9 +604,8 @@ namespace Foundation.Common.Serialization
 
                if (sourceType == TypeCache.DateTimeOffset)
                {
-                  // Only the date part of the offset value is kept. The time of day and the offset
-                  // are dropped.
-                  value = (TimePoint) ((DateTimeOffset) value).Date;
+                  // The date and time of day of the offset value are kept. The offset is dropped.
+                  value = (TimePoint) ((DateTimeOffset) value).DateTime;
                   return true;
                }
 
@@ -899,7 +898,7 @@ namespace Foundation.Common.Serialization
             switch (sourceCode)
             {
                case TypeCode.Object:
-                  value = BitCodec.StringCodec.Encode((string) value);
+                  value = BitCodec.StringCodec.Encode((byte[]) value);
                   return true;
                case TypeCode.String:
                   return true;
