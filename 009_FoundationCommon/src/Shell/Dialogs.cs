@@ -18,8 +18,8 @@ public static class Dialogs
         };
         var itemId = UnsafeNativeMethods.SHBrowseForFolder(ref info);
 
-        // 256 characters matches the Win32 MAX_PATH buffer expected by SHGetPathFromIDList.
-        var sb = new StringBuilder(256);
+        // 260 characters matches the Win32 MAX_PATH buffer expected by SHGetPathFromIDList.
+        var sb = new StringBuilder(260);
         // False when the dialog was cancelled or the selection has no file-system path.
         if (UnsafeNativeMethods.SHGetPathFromIDList(itemId, sb))
         {
