@@ -214,7 +214,13 @@ namespace Foundation.Common.Shell
                     progId = progId.Substring(0, slashIndex);
                 }
 
-                return TryReadFromRegistryStep4(root, progId, out value);
+                if (TryReadFromRegistryStep4(root, progId, out _))
+                {
+                    value = progId;
+                    return true;
+                }
+
+                return (value = default(string)) != null;
             }
 
             string temp;
