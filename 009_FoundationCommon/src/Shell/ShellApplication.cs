@@ -87,9 +87,10 @@ namespace Foundation.Common.Shell
 
         public override int GetHashCode()
         {
-            // Ordinal hashing is case-sensitive while Equals ignores case, so values that differ
-            // only by case may land in different hash buckets.
-            return (FilePath?.GetHashCode() ?? 0) * 397 ^ (Sid?.GetHashCode() ?? 0);
+            // Hashing ignores case, as Equals does, so values that differ only by case land in
+            // the same hash bucket.
+            return (FilePath == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(FilePath)) * 397
+                ^ (Sid == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(Sid));
         }
     }
 
