@@ -46,6 +46,10 @@ namespace Foundation.Common.Shell
                         var offset = fileReader.ReadUInt16();    // Read the length of the Shell item ID list
                         fileStream.Seek(offset, SeekOrigin.Current); // Seek past it (to the file locatio    n info)
                     }
+                    else
+                    {
+                        fileStream.Seek(0x4c, SeekOrigin.Begin); // Seek to the end of the header
+                    }
 
                     // Offsets inside the location info are relative to this position, so it is
                     // kept before any further reads move the stream.
