@@ -97,9 +97,8 @@ namespace Foundation.Common.Shell.Uwp
             [MaybeNullWhen(false)] out ShellApplication application)
         {
             application = default;
-            // The script writes six lines per package, so this check rejects every block it
-            // produces; a block is accepted only when it has exactly three lines.
-            if (lines.Count != 3)
+            // The script writes at least six lines per package; shorter blocks are rejected.
+            if (lines.Count < 6)
             {
                 return false;
             }
@@ -109,6 +108,8 @@ namespace Foundation.Common.Shell.Uwp
             string name = GetValue(lines[0]);
             string publisher = GetValue(lines[1]);
             string location = GetValue(lines[2]);
+            string fullName = GetValue(lines[lines.Count - 2]);
+            string familyName = GetValue(lines[lines.Count - 1]);
 
             if (!TryGetUwpManifest(location, out UwpManifest? manifest))
             {
@@ -121,9 +122,9 @@ namespace Foundation.Common.Shell.Uwp
                 return false;
             }
 
-            // The name and publisher values are passed as the full name and family name; the
-            // family name is what the container SID is derived from.
-            if (!TryGetUwpPackage(name, publisher, location, manifest, out UwpPackage? package))
+            // The package full name and family name are passed; the family name is what the
+            // container SID is derived from.
+            if (!TryGetUwpPackage(fullName, familyName, location, manifest, out UwpPackage? package))
             {
                 return false;
             }
