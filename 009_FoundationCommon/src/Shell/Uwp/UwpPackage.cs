@@ -77,7 +77,7 @@ namespace Foundation.Common.Shell.Uwp
             fullName = Check.NotNull(fullName, nameof(fullName));
             logoPath = Check.NotNull(logoPath, nameof(logoPath));
 
-            const string prefix = "ms-resource://";
+            const string prefix = "ms-resource:";
             // Plain display names are returned unchanged; only ms-resource references are
             // resolved.
             if (!logoPath.StartsWith(prefix, StringComparison.InvariantCulture))
@@ -86,6 +86,10 @@ namespace Foundation.Common.Shell.Uwp
             }
 
             var raw = logoPath.Substring(prefix.Length);
+            if (raw.StartsWith("//", StringComparison.InvariantCulture))
+            {
+                raw = raw.Substring(2);
+            }
             string source;
             if (raw.StartsWith("Resources/", StringComparison.InvariantCulture))
             {
