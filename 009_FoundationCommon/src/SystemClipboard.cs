@@ -63,6 +63,11 @@ public static class SystemClipboard
             {
                 foreach (var character in clipboardText)
                 {
+                    if (character == '\0')
+                    {
+                        break;
+                    }
+
                     secureString.AppendChar(character);
                 }
 
