@@ -42,7 +42,7 @@ namespace Foundation.Common
 					// All subscribers share one argument object.
 					subscriber(sender, e);
 				}
-				catch (TargetInvocationException ex)
+				catch (Exception ex)
 				{
 
 					if (Logger.IsWarnEnabled())
@@ -73,7 +73,7 @@ namespace Foundation.Common
 				{
 					subscriber(sender, e);
 				}
-				catch (TargetInvocationException ex)
+				catch (Exception ex)
 				{
 					if (Logger.IsWarnEnabled())
 					{

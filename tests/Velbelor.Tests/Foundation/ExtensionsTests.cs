@@ -32,5 +32,17 @@ namespace Velbelor.Tests.Foundation
 			Assert.Equal( "?v=1&country=a%20b%26c&empty=&ratio=1.5", uri.Query );
 			Assert.Throws<ArgumentException>( () => new UriBuilder( "https://sd.test/" ).AddQueryArgument( " ", "x" ) );
 		}
+
+		[Fact]
+		public void SafeEmitReachesEverySubscriberWhenOneThrows()
+		{
+			var seen = 0;
+			EventHandler<ValueEventArgs<bool>> handler = ( s, e ) => throw new InvalidOperationException();
+			handler += ( s, e ) => seen++;
+
+			handler.SafeEmit( null, true );
+
+			Assert.Equal( 1, seen );
+		}
 	}
 }
