@@ -66,7 +66,7 @@ public sealed class AsyncLock : IAsyncDisposable, IDisposable
     /// <seealso cref="T:System.Threading.SemaphoreSlim.Wait(System.TimeSpan)" />
     public Releaser Lock(TimeSpan timeout)
     {
-        _semaphore.Wait(timeout);
+        if (!_semaphore.Wait(timeout)) throw new TimeoutException();
         return new(this);
     }
 
@@ -81,7 +81,7 @@ public sealed class AsyncLock : IAsyncDisposable, IDisposable
     /// <seealso cref="T:System.Threading.SemaphoreSlim.Wait(System.TimeSpan,System.Threading.CancellationToken)" />
     public Releaser Lock(TimeSpan timeout, CancellationToken token)
     {
-        _semaphore.Wait(timeout, token);
+        if (!_semaphore.Wait(timeout, token)) throw new TimeoutException();
         return new(this);
     }
 
@@ -145,8 +145,8 @@ public sealed class AsyncLock : IAsyncDisposable, IDisposable
     }
 
     /// <summary>
-    /// All the async overloads share this method, so a releaser is built the same way in every case
-    /// once the semaphore task finishes.
+    /// The async overloads without a timeout share this method, so a releaser is built the same way
+    /// in each of those cases once the semaphore task finishes.
     /// </summary>
     private async ValueTask<Releaser> WaitAsync(Task waitTask)
     {
@@ -157,6 +157,13 @@ public sealed class AsyncLock : IAsyncDisposable, IDisposable
 
         // A releaser is created only after the wait has completed successfully, so every handle
         // stands for one entry into the semaphore.
+        return new(this);
+    }
+
+    /// <summary>Builds a releaser once a timed semaphore wait has entered the lock.</summary>
+    private async ValueTask<Releaser> WaitAsync(Task<bool> waitTask)
+    {
+        if (!await waitTask.ConfigureAwait(false)) throw new TimeoutException();
         return new(this);
     }
 
