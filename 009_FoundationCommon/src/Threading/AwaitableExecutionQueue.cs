@@ -101,6 +101,7 @@ public class AwaitableExecutionQueue
     public async Task ScheduleAndWait<T1, T2, T3>(Action<T1, T2, T3> operation, T1 arg1, T2 arg2, T3 arg3)
     {
         Check.NotNull(operation, nameof(operation));
+        await ContextEx.SwitchToThreadPool(false);
         var workitem = new ActionWorkItem<T1, T2, T3>
                            (operation, arg1, arg2, arg3);
 
