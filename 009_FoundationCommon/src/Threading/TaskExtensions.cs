@@ -37,26 +37,30 @@ namespace Foundation.Common.Threading
 
         public static ValueTask<T> IgnoreFault<T>(this ValueTask<T> task)
         {
-            if (task.IsCompleted)
-                task.ObserveException();
-            else
-                task.OnFaulted();
+            Task<T> asTask = task.AsTask();
 
-            // ObserveException and OnFaulted have already taken AsTask from this ValueTask, so
-            // Preserve returns one that the caller can still await.
-            return task.Preserve();
+            if (asTask.IsCompleted)
+                asTask.ObserveException();
+            else
+                asTask.OnFaulted();
+
+            // AsTask is taken from this ValueTask only once, and the returned ValueTask wraps that
+            // task so the caller can still await it.
+            return new ValueTask<T>(asTask);
         }
 
         public static ValueTask IgnoreFault(this ValueTask task)
         {
-            if (task.IsCompleted)
-                task.ObserveException();
-            else
-                task.OnFaulted();
+            Task asTask = task.AsTask();
 
-            // Preserve lets the caller await this ValueTask even though AsTask was already taken
-            // from it.
-            return task.Preserve();
+            if (asTask.IsCompleted)
+                asTask.ObserveException();
+            else
+                asTask.OnFaulted();
+
+            // The returned ValueTask wraps the single task taken by AsTask, so the caller can
+            // still await it.
+            return new ValueTask(asTask);
         }
 
         public static Task<T> SwallowException<T>([NotNull] this Task<T> task)
@@ -325,18 +329,20 @@ namespace Foundation.Common.Threading
                 {
                     return me.Result;
                 }
-                catch (AggregateException)
+                catch (Exception)
                 {
                     return default;
                 }
             }
 
             // A ValueTask that is not yet complete or has failed gives default without blocking,
-            // and any fault is observed.
-            if (!me.IgnoreFault().IsCompletedSuccessfully)
+            // and any fault is observed. The result is read from the ValueTask that IgnoreFault
+            // returns, because IgnoreFault has already consumed this one.
+            var observed = me.IgnoreFault();
+            if (!observed.IsCompletedSuccessfully)
                 return default;
 
-            return me.Result;
+            return observed.Result;
         }
 
         private static AggregateException ObserveException<T>(this Task<T> task)
