@@ -28,7 +28,8 @@ internal static class TaskQueueHelper
         // While the delegate's target is a compiler-generated closure, this takes the closure's
         // first public instance field of delegate type and reports that delegate's method name. A
         // lambda wrapping another delegate thus reports the inner one. The loop stops at a target
-        // that is not such a closure, or one with no delegate field.
+        // that is not such a closure, one with no delegate field, or a delegate whose target is the
+        // closure it was read from.
         while (currentDelegate != null)
         {
             Type delegateTargetType = currentDelegate.Target?.GetType();
@@ -46,11 +47,17 @@ internal static class TaskQueueHelper
                 break;
             }
 
-            currentDelegate = currentField.GetValue(currentDelegate.Target) as Delegate;
+            object previousTarget = currentDelegate.Target;
+            currentDelegate = currentField.GetValue(previousTarget) as Delegate;
 
             if (currentDelegate != null)
             {
                 result = currentDelegate.Method.Name;
+
+                if (ReferenceEquals(currentDelegate.Target, previousTarget))
+                {
+                    break;
+                }
             }
         }
 
