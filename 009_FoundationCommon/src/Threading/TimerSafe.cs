@@ -44,15 +44,18 @@ public sealed class TimerSafe : ITimer
 
     public void Dispose()
     {
+        Timer? timer = null;
         lock (_state)
         {
             if (!_isDisposed)
             {
                 _isDisposed = true;
                 _powerModeEvents.Resumed -= PowerModeEvents_Resumed;
-                _timer.DisposeAndWait();
+                timer = _timer;
             }
         }
+
+        timer?.DisposeAndWait();
     }
 
     public void Change(TimeSpan dueTime, TimeSpan period)
@@ -66,6 +69,11 @@ public sealed class TimerSafe : ITimer
         // Lock order is _state then _lastStateLock, matching the resume handler to avoid deadlock.
         lock (_state)
         {
+            if (_isDisposed)
+            {
+                return;
+            }
+
             lock (_lastStateLock)
             {
                 // The start time is stored as the last fire time so a resume before the first fire
@@ -108,6 +116,7 @@ public sealed class TimerSafe : ITimer
 
     private void PowerModeEvents_Resumed(object? sender, EventArgs a)
     {
+        Timer? oldTimer;
         lock (_state)
         {
             if (_isDisposed)
@@ -116,8 +125,18 @@ public sealed class TimerSafe : ITimer
             }
 
             // The old timer is disposed and replaced even when nothing is rescheduled.
-            _timer.DisposeAndWait();
+            oldTimer = _timer;
             _timer = new Timer(TimerCallback!);
+        }
+
+        oldTimer.DisposeAndWait();
+        lock (_state)
+        {
+            if (_isDisposed)
+            {
+                return;
+            }
+
             lock (_lastStateLock)
             {
                 if (!_lastTimerExecutionData.IsWorking)
@@ -154,10 +173,12 @@ public sealed class TimerSafe : ITimer
     private sealed class TimerExecutionData
     {
         /// <summary>
-        /// Shared placeholder with zero times, which count as set, so IsWorking is true until the
-        /// first Change.
+        /// Shared placeholder with unset times, so IsWorking is false until the first Change.
         /// </summary>
-        private static readonly TimerExecutionData s_default = new(default, default, default);
+        private static readonly TimerExecutionData s_default = new(
+            default,
+            System.Threading.Timeout.InfiniteTimeSpan,
+            System.Threading.Timeout.InfiniteTimeSpan);
 
         private readonly TimeSpan _dueTime;
         private readonly TimeSpan _period;
