@@ -117,15 +117,14 @@ namespace Foundation.Common
 
         public static bool operator !=(DateTimeOffset left, TimeOffset right)
         {
-            // A null right side makes this false, while == against null is also false, so neither
-            // holds for null.
-            return right is not null && !(left == right);
+            // A null right side makes this true, since == against null is false.
+            return !(left == right);
         }
 
         public static bool operator !=(TimeOffset left, DateTimeOffset right)
         {
-            // Same as above: with a null left side both == and != return false.
-            return left is not null && !(left == right);
+            // Same as above: with a null left side == returns false and != returns true.
+            return !(left == right);
         }
 
         public static bool operator <(TimeOffset left, TimeOffset right)
