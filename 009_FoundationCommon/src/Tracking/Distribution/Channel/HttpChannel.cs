@@ -385,7 +385,7 @@ namespace Foundation.Common.Tracking.Distribution.Channel
                         {
                             // The same user agent is also added to the request defaults in
                             // SetupHttpRequestHeader.
-                            content.Headers.Add("User-Agent", HttpHeaderUtility.SystemUserAgent);
+                            request.Headers.TryAddWithoutValidation("User-Agent", HttpHeaderUtility.SystemUserAgent);
 
                             if (this.useGZip)
                             {
