@@ -339,7 +339,7 @@ namespace Foundation.Common.Web
                 // relative URI already contains.
                 if (InternalQueryParameters != null)
                 {
-                    var uriBuilder = new UriBuilder(request.RequestUri);
+                    var uriBuilder = new UriBuilder(new Uri(v.BaseAddress, request.RequestUri));
 
                     foreach (var key in InternalQueryParameters.AllKeys)
                         uriBuilder.AddQueryArgument(key, InternalQueryParameters[key]);
@@ -354,10 +354,16 @@ namespace Foundation.Common.Web
             }
             catch (ObjectDisposedException e)
             {
+                SafeRelease(v);
                 Log.Error(e);
                 // Callers see a single exception type naming the channel, whichever inner object
                 // was disposed.
                 throw new ObjectDisposedException(nameof(HttpChannel));
+            }
+            catch
+            {
+                SafeRelease(v);
+                throw;
             }
         }
 
