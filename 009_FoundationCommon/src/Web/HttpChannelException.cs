@@ -89,10 +89,9 @@ namespace Foundation.Common.Web
         /// </returns>
         public override Exception GetBaseException()
         {
-            // Returns only the immediate inner exception rather than walking the whole chain as
-            // the base implementation does. For a chain A -> B -> C, calling this on A gives B,
-            // not C.
-            return InnerException ?? this;
+            // Walks the whole chain through the inner exception, as the base implementation does.
+            // For a chain A -> B -> C, calling this on A gives C.
+            return InnerException?.GetBaseException() ?? this;
         }
 
         /// <summary>
