@@ -255,12 +255,14 @@ public sealed class HttpChannelRequest : IDisposable
                     HttpChannelRequest.Log.Debug($"{resolvedRequestMessage.RequestUri}");
                     var responseMessage = await HttpClient.SendAsync(resolvedRequestMessage, HttpCompletionOption.ResponseHeadersRead, token);
 
-                    // A response that arrives with a failure status is dropped without disposal,
+                    // A response that arrives with a failure status is disposed,
                     // and the next address is tried.
                     if (responseMessage is { IsSuccessStatusCode: true })
                     {
                         return responseMessage;
                     }
+
+                    responseMessage?.Dispose();
                 }
                 catch (HttpRequestException exc)
                 {
