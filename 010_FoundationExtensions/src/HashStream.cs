@@ -25,6 +25,7 @@ namespace Foundation.Extensions
         /// Only tracks what callers set; Write does not advance it.
         /// </summary>
         private long position;
+        private bool finalized;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="HashStream{TAlgorithm}"/> class by using a specified hash.
@@ -89,9 +90,9 @@ namespace Foundation.Extensions
         /// </summary>
         public byte[] Hash
         {
-            // Null until Flush finalizes the transform; read it only after Flush.
+            // Finalizes the transform over everything written so far when first read.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => hashAlgorithm.Hash!;
+            get => FinalHash();
         }
 
         /// <summary>
@@ -100,7 +101,17 @@ namespace Foundation.Extensions
         public string HashString
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => ConvertToString(hashAlgorithm.Hash!);
+            get => ConvertToString(FinalHash());
+        }
+
+        private byte[] FinalHash()
+        {
+            if (!finalized)
+            {
+                hashAlgorithm.TransformFinalBlock(new byte[0], 0, 0);
+                finalized = true;
+            }
+            return hashAlgorithm.Hash!;
         }
 
         /// <summary>
@@ -118,9 +129,7 @@ namespace Foundation.Extensions
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void Flush()
         {
-            // Finalizes the hash over everything written so far; after this, Hash holds the digest
-            // and further writes start no new hash on their own.
-            hashAlgorithm.TransformFinalBlock(new byte[0], 0, 0);
+            // Nothing is buffered; the hash is finalized when Hash or HashString is read.
         }
 
         /// <summary>
@@ -172,6 +181,7 @@ namespace Foundation.Extensions
         {
             // Passing a null output buffer tells TransformBlock to only absorb the bytes, so data
             // is hashed but never stored.
+            finalized = false;
             hashAlgorithm.TransformBlock(buffer, offset, count, null!, 0);
         }
 
