@@ -182,12 +182,12 @@ namespace Foundation.NativeCrashReport.Tracker {
         IReadOnlyDictionary<string, object> reportFields =
             await report.BuildReportFieldsAsync().ConfigureAwait(false);
         var fileSystem = new System.IO.Abstractions.FileSystem();
-        // Attempt starts at 1, and HandleException overwrites it after each failure. With
-        // ReportTries = 3, sends run with Attempt 1, 1 and 2, ten seconds apart. The fourth run
+        // Attempt starts at 0, and HandleException overwrites it after each failure. With
+        // ReportTries = 3, sends run with Attempt 0, 1 and 2, ten seconds apart. The fourth run
         // sees 3 >= 3 and stops without sending.
         var context = new Context {
           [nameof(ContextState)] = new ContextState(
-              1,
+              0,
               reportFields,
               Enumerable.Repeat(fileSystem.FileInfo.FromFileName(reportFile.FullName), 1),
               moduleSettings.ReportTries)
