@@ -172,7 +172,7 @@ namespace Foundation.ServiceDiscovery
                     }
                     return content;
                 }
-                catch (HttpRequestException ex)
+                catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
                 {
                     logger.Trace(ex, CultureInfo.InvariantCulture, "Failed to download SD from uri '{0}'.", originalUri);
                 }
