@@ -16,7 +16,7 @@ namespace Foundation.UnifiedApi
     using KeyValue = Foundation.UnifiedApi.Rpc.KeyValue;
     using Timestamp = Google.Protobuf.WellKnownTypes.Timestamp;
 
-    internal static class TypeMapper
+    internal static partial class TypeMapper
     {
         #region  Static methods
 
