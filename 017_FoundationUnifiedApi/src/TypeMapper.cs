@@ -64,12 +64,11 @@ namespace Foundation.UnifiedApi
             {
                 if (IsContractClass(tm.SourceType) && IsGeneratedMessageType(tm.DestinationType))
                 {
-                    // For contract-to-message maps, a member is copied when the source value is
-                    // null or the destination already holds a value. A non-null source landing on
-                    // a null destination member is skipped.
+                    // For contract-to-message maps, a member is copied only when the source value is
+                    // not null. A null source member is skipped, leaving the destination as it is.
                     me.ForAllMembers(opt => opt.Condition((src, dest, memberSource, memberDest) => {
                         // Ignore mapping to generated message type
-                        return (memberSource == null) || (memberDest != null);
+                        return (memberSource != null);
                     }));
                     return;
                 }
