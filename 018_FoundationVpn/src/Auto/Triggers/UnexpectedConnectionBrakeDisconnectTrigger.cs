@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Threading.Tasks;
 using Foundation.Annotations;
 using Foundation.Common;
+using Foundation.Common.Diagnostics;
 using Foundation.Common.Networking;
 using Foundation.Networking;
 using NLog;
@@ -53,35 +54,43 @@ namespace Foundation.Vpn.Auto.Triggers
         /// </summary>
         private async void VpnSessionOnConnectionBroken(object sender, EventArgs e)
         {
-            // Waits one second before reading network state, so the checks below see state as it
-            // is after the drop settles rather than at the instant it fired.
-            await Task.Delay(HackDelay).ConfigureAwait(false);
-
-            if (!networkConnectivityProvider.IsConnected)
+            try
             {
-                Logger.Warn(CultureInfo.InvariantCulture, "Skipping reconnect: {0}", "Unexpected broken without usable internet connection");
-                return;
-            }
+                // Waits one second before reading network state, so the checks below see state as it
+                // is after the drop settles rather than at the instant it fired.
+                await Task.Delay(HackDelay).ConfigureAwait(false);
 
-            // A usable connection is not enough; without a known primary IPv4 hardware interface
-            // there is nothing to reconnect over.
-            if (primaryNetworkInterfaceProvider.PrimaryIPv4HardwareNetworkInterface == NetworkInterfaceIndex.Unknown)
+                if (!networkConnectivityProvider.IsConnected)
+                {
+                    Logger.Warn(CultureInfo.InvariantCulture, "Skipping reconnect: {0}", "Unexpected broken without usable internet connection");
+                    return;
+                }
+
+                // A usable connection is not enough; without a known primary IPv4 hardware interface
+                // there is nothing to reconnect over.
+                if (primaryNetworkInterfaceProvider.PrimaryIPv4HardwareNetworkInterface == NetworkInterfaceIndex.Unknown)
+                {
+                    Logger.Warn(CultureInfo.InvariantCulture, "Skipping reconnect: {0}", "Unexpected broken without valid network interface");
+                    return;
+                }
+
+                // Skips the wait when internet is already reachable; otherwise waits up to five
+                // seconds for it to return before giving up.
+                if (!networkConnectivityProvider.IsConnectedToInternet && !await networkConnectivityProvider.WaitForInternetConnection(NetworkOutageWaitTimeout))
+                {
+                    Logger.Warn(CultureInfo.InvariantCulture, "Skipping reconnect: {0}", "Unexpected broken (no internet access)");
+                    return;
+                }
+
+                // No event is raised on any skipped path, so a drop during an outage is never retried
+                // by this trigger.
+                TriggerAutoConnectDisconnect?.Invoke(this, new TriggerConnectDisconnectEventArgs(VpnAutoConnectDisconnectTriggerSource.UnexpectedDisconnect));
+            }
+            catch (Exception ex)
             {
-                Logger.Warn(CultureInfo.InvariantCulture, "Skipping reconnect: {0}", "Unexpected broken without valid network interface");
-                return;
+                Logger.Error(ex, "Failed to handle unexpected connection break");
+                ExceptionPolicy.ReportException(ex);
             }
-
-            // Skips the wait when internet is already reachable; otherwise waits up to five
-            // seconds for it to return before giving up.
-            if (!networkConnectivityProvider.IsConnectedToInternet && !await networkConnectivityProvider.WaitForInternetConnection(NetworkOutageWaitTimeout))
-            {
-                Logger.Warn(CultureInfo.InvariantCulture, "Skipping reconnect: {0}", "Unexpected broken (no internet access)");
-                return;
-            }
-
-            // No event is raised on any skipped path, so a drop during an outage is never retried
-            // by this trigger.
-            TriggerAutoConnectDisconnect?.Invoke(this, new TriggerConnectDisconnectEventArgs(VpnAutoConnectDisconnectTriggerSource.UnexpectedDisconnect));
         }
 
         static UnexpectedConnectionBrakeDisconnectTrigger()
