@@ -86,11 +86,11 @@ namespace Foundation.Vpn.Diagnostics
 				.FromEvent<ValueEventArgs<IPForwardRow>>(
 					d => _routingTable.RowAdded += d,
 					d => _routingTable.RowAdded -= d)
-				.Concat(
+				.Merge(
 					Observable.FromEvent<ValueEventArgs<IPForwardRow>>(
 						d => _routingTable.RowRemoved += d,
 						d => _routingTable.RowRemoved -= d))
-				.Concat(
+				.Merge(
 					Observable.FromEvent<ValueEventArgs<IPForwardRow>>(
 						d => _routingTable.RowChanged += d,
 						d => _routingTable.RowChanged -= d))
