@@ -50,9 +50,9 @@ namespace Foundation.Vpn.Diagnostics
 				// traffic leaves through the tunnel.
 				return ipInformation != null
 					? IPAddressIsInLocalTunnelSubnet(ipInformation)
-						? ConnectionTrafficState.GoesInsideTunnel
-						: ConnectionTrafficState.GoesOutsideTunnel
-					: ConnectionTrafficState.IPInformationUnavailable;
+						? ConnectionTrafficState.InsideTunnel
+						: ConnectionTrafficState.OutsideTunnel
+					: ConnectionTrafficState.Unknown;
 			}
 			catch (Exception)
 			{
