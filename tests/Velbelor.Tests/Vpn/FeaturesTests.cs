@@ -9,6 +9,7 @@ using Foundation.Common.Features.Fluent;
 using Foundation.Common.Features.Toggling;
 using Foundation.Vpn;
 using Foundation.Vpn.Features;
+using Foundation.Vpn.Features.Validators;
 using Foundation.Vpn.Sdk;
 using Foundation.Vpn.ServiceDiscovery;
 using Foundation.Vpn.ServiceDiscovery.Experiments;
@@ -65,6 +66,19 @@ namespace Velbelor.Tests.Vpn
 			Assert.True(features.IsFeatureEnabled("FastReconnect"));
 			Assert.Contains(((FeatureKey)"FastConnect", true), changes);
 			registry.Dispose();
+		}
+
+		[Fact]
+		public void ALoopThroughThreeFeaturesIsRejected()
+		{
+			var toggles = new IFeatureToggle[]
+			{
+				FeatureToggle.Enable("A").When(ConditionFactory.FeatureAvailable("B")),
+				FeatureToggle.Enable("B").When(ConditionFactory.FeatureAvailable("C")),
+				FeatureToggle.Enable("C").When(ConditionFactory.FeatureAvailable("A")),
+			};
+
+			Assert.False(new RecursionFeatureToggleValidator().Validate(toggles, out _));
 		}
 	}
 }

@@ -26,8 +26,8 @@ namespace Foundation.Vpn.Features.Validators
 
             var detailsBuilder = new StringBuilder();
             var featureDependencyGraph = CalculateFeatureDependencyGraph(toggles);
-            // Only direct two-step cycles are found: A depending on B while B depends on A, or a
-            // feature depending on itself. A longer loop such as A to B to C to A is not reported.
+            // A cycle is found when a feature can be reached again by following its dependencies,
+            // whether directly, through itself, or through a longer loop such as A to B to C to A.
             foreach (var (featureKey, dependenciesKeyCollection) in featureDependencyGraph)
             {
                 var oldestFeatureKey = featureKey;
@@ -35,7 +35,7 @@ namespace Foundation.Vpn.Features.Validators
                 {
                     // A dependency with no toggle of its own has no entry in the graph and is
                     // skipped.
-                    if (featureDependencyGraph.TryGetValue(dependencyKey, out var dependencyDependenciesKeyCollection) && dependencyDependenciesKeyCollection.Contains(oldestFeatureKey))
+                    if (CanReach(featureDependencyGraph, dependencyKey, oldestFeatureKey))
                     {
                         // Each pair in a two-way cycle is reported once from each side, so A and B
                         // produce two messages.
@@ -78,6 +78,33 @@ namespace Foundation.Vpn.Features.Validators
                     break;
                 }
             }
+        }
+
+        private static bool CanReach(IReadOnlyDictionary<FeatureKey, HashSet<FeatureKey>> graph, FeatureKey startKey, FeatureKey targetKey)
+        {
+            var visited = new HashSet<FeatureKey>();
+            var pending = new Stack<FeatureKey>();
+            pending.Push(startKey);
+            while (pending.Count > 0)
+            {
+                var currentKey = pending.Pop();
+                if (EqualityComparer<FeatureKey>.Default.Equals(currentKey, targetKey))
+                {
+                    return true;
+                }
+
+                if (!visited.Add(currentKey) || !graph.TryGetValue(currentKey, out var nextKeys))
+                {
+                    continue;
+                }
+
+                foreach (var nextKey in nextKeys)
+                {
+                    pending.Push(nextKey);
+                }
+            }
+
+            return false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
