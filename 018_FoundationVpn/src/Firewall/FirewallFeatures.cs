@@ -18,7 +18,7 @@ namespace Foundation.Vpn.Firewall
     internal sealed class FirewallFeatures : IFirewallFeatures, INotifyPropertyChanged
     {
         /// <summary>
-        /// A non-null value in this quirk overrides the stored settings: the getters below return
+        /// A non-null value in this quirk overrides the stored settings: the flag getters below return
         /// it instead of the fields, so debug overrides win while they are set.
         /// </summary>
         private static readonly QuirkContainer KillswitchStatusOnReconnectIfProtocolChanges =
@@ -116,10 +116,8 @@ namespace Foundation.Vpn.Firewall
         {
             get
             {
-                // The override is read as a collection of strings. When it is non-null, it
-                // replaces the stored list entirely rather than merging with it.
-                IReadOnlyCollection<string> processes = KillswitchStatusOnReconnectIfProtocolChanges.Get<Collection<string>>().Value;
-                return processes ?? _bypassProcesses;
+                // The kill-switch override is a flag and does not apply to the stored list.
+                return _bypassProcesses;
             }
             set
             {
