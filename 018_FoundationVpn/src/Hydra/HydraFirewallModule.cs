@@ -164,11 +164,11 @@ namespace Foundation.Vpn.Hydra {
 			}
 			IReadOnlyCollection<FilteringRule> permittedAdapters;
 			lock (_permitAdaptersSync) {
-				permittedAdapters = _permitAdaptersDescriptors;
+				permittedAdapters = _permitAdaptersDescriptors.ToArray();
 			}
 			IReadOnlyCollection<FilteringRule> permittedProcesses;
 			lock (_permitProcessesSync) {
-				permittedProcesses = _permitProcessesDescriptors;
+				permittedProcesses = _permitProcessesDescriptors.ToArray();
 			}
 
 			FilteringRules = permittedSockets
