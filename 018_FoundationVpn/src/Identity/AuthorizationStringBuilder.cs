@@ -229,7 +229,7 @@ namespace Foundation.Vpn.Identity
 
             // Since we only own full usable country codes, it does not make sense to accept different lengths; we
             // cover XX, XX-XX, XX-XXXX.
-            if (country.Length != 2 && country.Length != 5 && country.Length != 6)
+            if (country.Length != 2 && country.Length != 5 && country.Length != 7)
             {
                 throw new ArgumentOutOfRangeException(nameof(country), $"Invalid value.");
             }
