@@ -110,6 +110,10 @@ internal sealed class VpnProtocols : IVpnProtocols, IInitializable, IAsyncDispos
 			tcs.TrySetResult(_supportedProtocols);
 		};
 		Initialized += handler;
+		if (Volatile.Read(ref _isInitialized))
+		{
+			handler(this, EventArgs.Empty);
+		}
 		// The queued work blocks until Initialized fires, so everything queued after it also waits
 		// for setup to finish.
 		return await _taskQueue.Enqueue(() => tcs.Task.GetAwaiter().GetResult()).ConfigureAwait(continueOnCapturedContext: false);
@@ -129,6 +133,10 @@ internal sealed class VpnProtocols : IVpnProtocols, IInitializable, IAsyncDispos
 			tcs.TrySetResult(_configuredProtocols);
 		};
 		Initialized += handler;
+		if (Volatile.Read(ref _isInitialized))
+		{
+			handler(this, EventArgs.Empty);
+		}
 		return await _taskQueue.Enqueue(() => tcs.Task.GetAwaiter().GetResult()).ConfigureAwait(continueOnCapturedContext: false);
 	}
 
