@@ -126,7 +126,7 @@ namespace Foundation.Vpn.Internal
                 return;
             }
 
-            // A drop is only logged; the lower reading still goes on to the threshold check.
+            // A drop is logged, and the lower reading is then adopted without the threshold check.
             if (newCounters < Counters)
             {
                 Logger.Warn("Counters have been reset unexpectedly!");
@@ -139,7 +139,8 @@ namespace Foundation.Vpn.Internal
                 // A threshold of 1024 means a change of 1024 bytes or less keeps the old baseline,
                 // so small increments add up across polls until their sum exceeds it and only then
                 // raise CountersChanged.
-                if ((newCounters - Counters).TotalBytes <= TrafficThreshold)
+                if (!(newCounters < Counters)
+                    && (newCounters - Counters).TotalBytes <= TrafficThreshold)
                 {
                     Logger.Trace("No new traffic");
                     return;

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.NetworkInformation;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Foundation.Common;
@@ -88,6 +90,23 @@ namespace Velbelor.Tests.Vpn
 			Assert.Equal(new[] { "waiting", "waiting" }, sessions.Protocols);
 		}
 
+		[Fact]
+		public void CountersThatStartAgainLowerAreTakenUp()
+		{
+			var statistics = new VpnSessionStatistics(Create(new WaitingProtocol()).Item2);
+			var connection = new CountingConnection { Counters = new VpnConnectionCounters(100000, 50000) };
+			typeof(VpnSessionStatistics).GetField("mVpnConnectionInfo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(statistics, connection);
+			var poll = typeof(VpnSessionStatistics).GetMethod("CountersPollCallback", BindingFlags.NonPublic | BindingFlags.Instance);
+			poll.Invoke(statistics, new object[] { null });
+
+			// The engine counts from nothing again, as after its session restarted.
+			connection.Counters = new VpnConnectionCounters(2000, 1000);
+			poll.Invoke(statistics, new object[] { null });
+
+			Assert.Equal(new VpnConnectionCounters(2000, 1000), statistics.Counters);
+			statistics.Dispose();
+		}
+
 		private static (VpnSessionManager, TunnelStateManager) Create(IVpnProtocol protocol)
 		{
 			var catalog = new TestValueCatalog();
@@ -151,6 +170,27 @@ namespace Velbelor.Tests.Vpn
 			public DynamicBag Configuration { get; } = new DynamicBag();
 			public bool UnifiedSd => true;
 			public IReadOnlyCollection<NetworkAdapter> NetworkAdapters => Array.Empty<NetworkAdapter>();
+		}
+
+		private sealed class CountingConnection : IVpnConnectionInfo
+		{
+			public VpnConnectionCounters Counters;
+
+			public VpnBackendMode BackendMode => default;
+			public string ProtocolVersion => null;
+			public string Protocol => "waiting";
+			public Guid SessionId => default;
+			public Guid AttemptId => default;
+			public VpnLocation VirtualLocation => VpnLocation.Any;
+			public NetworkInterfaceIndex PrimaryNetworkAdapterId => default;
+			public NetworkInterfaceIndex VirtualNetworkAdapterId => default;
+			public IPEndPoint ServerEndPoint => null;
+			public IPAddress RemoteAddress => null;
+			public bool EnableBypassDomains => false;
+			public bool EnableRouteDomains => false;
+			public NetworkCredential Credentials => null;
+			public string ServerName => null;
+			public VpnConnectionCounters GetStatistics() => Counters;
 		}
 
 		private sealed class Sink : IEventTracker
