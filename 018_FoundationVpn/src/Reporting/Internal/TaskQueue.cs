@@ -44,9 +44,15 @@ namespace Foundation.Vpn.Reporting.Internal
             
             async Task Enqueue(Task previousTask)
             {
-                // If an earlier job faults or is cancelled, this await rethrows, so every later
-                // job in the chain fails the same way without running.
-                await previousTask.ConfigureAwait(false);
+                // If an earlier job faults or is cancelled, that outcome is reported to its own
+                // caller only, so later jobs in the chain still run.
+                try
+                {
+                    await previousTask.ConfigureAwait(false);
+                }
+                catch
+                {
+                }
                 await taskFunc(_cancellationTokenSource.Token).ConfigureAwait(false);
             }
         }
@@ -71,7 +77,13 @@ namespace Foundation.Vpn.Reporting.Internal
             // Cancel before awaiting so jobs still running or queued see the token and can stop
             // early instead of delaying shutdown.
             _cancellationTokenSource.Cancel();
-            await tasks.ConfigureAwait(false);
+            try
+            {
+                await tasks.ConfigureAwait(false);
+            }
+            catch
+            {
+            }
             
             Dispose();
         }
