@@ -93,13 +93,16 @@ namespace Foundation.Vpn.Reporting
                 completedOperations = _completedOperations;
             }
 
-            // This part runs only when the caller enumerates the result; until then the lock has
-            // not been taken and the last operation keeps running.
+            // This part runs after the lock is released; the queue is immutable, so it cannot
+            // change underneath.
+            var result = new List<(string Name, TimeSpan Duration)>();
             foreach (var operation in completedOperations)
             {
                 operation.Deconstruct(out var name, out var duration);
-                yield return (name, duration);
+                result.Add((name, duration));
             }
+
+            return result;
         }
 
         /// <summary>
