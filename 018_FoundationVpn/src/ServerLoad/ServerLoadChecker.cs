@@ -77,7 +77,7 @@ namespace Foundation.Vpn.ServerLoad
 
                     // A missing body, a null Load or a non-numeric string all skip the return and
                     // fall through to the random fallback.
-                    if (double.TryParse(JsonConvert.DeserializeObject<ServerLoadDto>(content.ToString())?.Load, out var value))
+                    if (double.TryParse(JsonConvert.DeserializeObject<ServerLoadDto>(content.ToString())?.Load, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var value))
                     {
                         // Values above 100 are capped, so 130 becomes 100; values below zero pass
                         // through unchanged.
