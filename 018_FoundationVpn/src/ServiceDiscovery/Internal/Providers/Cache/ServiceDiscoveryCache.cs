@@ -219,7 +219,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Cache
                             }
                         }
                     }
-                    while (!locations.TryGetValue(location, out weakReference) || !weakReference.TryGetTarget(out result));
+                    while (!(keyExists = locations.TryGetValue(location, out weakReference)) || !weakReference.TryGetTarget(out result));
 
                     // Another thread's cache won the race, so the instance built here is dropped
                     // and the one already in result is returned.
