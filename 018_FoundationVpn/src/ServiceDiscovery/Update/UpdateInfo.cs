@@ -192,10 +192,9 @@ namespace Foundation.Vpn.ServiceDiscovery.Update
                     // instead of throwing on overflow.
                     var hashCode = (obj.IsCritical.GetHashCode()*397) ^ (obj.Version != null ? obj.Version.GetHashCode() : 0);
                     hashCode = (hashCode*397) ^ obj.Size;
-                    // The hash code is taken with the string's own case, while Equals ignores
-                    // case, so two instances that differ only in hash case can compare equal yet
-                    // get different hash codes.
-                    hashCode = (hashCode*397) ^ (obj.Hash != null ? obj.Hash.GetHashCode() : 0);
+                    // The hash code ignores the string's case, matching Equals, so two instances
+                    // that differ only in hash case get the same hash code.
+                    hashCode = (hashCode*397) ^ (obj.Hash != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Hash) : 0);
                     hashCode = (hashCode*397) ^ (obj.Uri != null ? obj.Uri.GetHashCode() : 0);
                     return hashCode;
                 }
