@@ -30,6 +30,8 @@ namespace Foundation.Vpn.VelbeLor.Configuration
 
         private static readonly ILogger Log = LogManager.GetCurrentClassLogger();
 
+        private bool _reparsing;
+
         protected abstract string DebugFileName { get; }
 
         protected abstract byte[] GetDefaultConfigByteArray();
@@ -39,7 +41,7 @@ namespace Foundation.Vpn.VelbeLor.Configuration
         /// </summary>
         public static string GetDebugFileName(string fileName)
         {
-            // A file placed at this path takes precedence over the downloaded zip when Parse runs.
+            // In debug builds, a file placed at this path takes precedence over the downloaded zip when Parse runs.
             return Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "FoundationProtect", fileName);
         }
 
@@ -123,7 +125,7 @@ namespace Foundation.Vpn.VelbeLor.Configuration
         }
 
         /// <summary>
-        /// Loads Data from the debug file if it exists, otherwise from the first entry of the
+        /// Loads Data from the debug file if it exists in a debug build, otherwise from the first entry of the
         /// password-protected zip.
         /// </summary>
         public void Parse()
@@ -135,7 +137,12 @@ namespace Foundation.Vpn.VelbeLor.Configuration
                 lock (Locker)
                 {
                     string debugFileName = GetDebugFileName(DebugFileName);
-                    if (File.Exists(debugFileName))
+#if DEBUG
+                    bool useDebugFile = File.Exists(debugFileName);
+#else
+                    bool useDebugFile = false;
+#endif
+                    if (useDebugFile)
                     {
                         string rawData = File.ReadAllText(debugFileName);
                         Data = JObject.Parse(rawData);
@@ -165,10 +172,23 @@ namespace Foundation.Vpn.VelbeLor.Configuration
             catch
             {
                 // On any failure, the file is replaced by the defaults and parsing runs again. If
-                // the defaults or the debug file also fail to parse, this recursion does not stop.
-                Delete();
-                Reset();
-                Parse();
+                // the defaults or the debug file also fail to parse, the failure is logged and parsing stops.
+                if (_reparsing)
+                {
+                    Log.Error("Error while parsing default configuration");
+                    return;
+                }
+                _reparsing = true;
+                try
+                {
+                    Delete();
+                    Reset();
+                    Parse();
+                }
+                finally
+                {
+                    _reparsing = false;
+                }
             }
         }
     }
