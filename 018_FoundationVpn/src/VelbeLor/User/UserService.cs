@@ -197,25 +197,36 @@ namespace Foundation.Vpn.VelbeLor.User
             if (code == System.Net.HttpStatusCode.Created && !string.IsNullOrWhiteSpace(result.Content))
             {
                 result.Success = true;
-                // Subscribers are notified before the id is saved, so reading settings inside the
-                // handler can still return the old DeviceId.
-                OnDeviceIdReceived?.Invoke(result);
+                string deviceId = null;
 
-                // save received device id to settings
+                try
+                {
+                    // save received device id to settings
+                    if (_autoSaveDeviceIdToSettings)
+                    {
+                        var currentSettings = _settingsService.LoadSettings();
+                        // The id is parsed only when auto-save is on. Otherwise callers must read it
+                        // from result.Content themselves.
+                        deviceId = ParseDeviceIdResponse(result.Content);
+
+                        // The id is written to settings and to Utility.DeviceId before subscribers
+                        // are notified and before the tracking call is awaited.
+                        currentSettings.DeviceId = deviceId;
+                        Utility.DeviceId = deviceId;
+                        _settingsService.SaveSettings(currentSettings);
+                    }
+                }
+                finally
+                {
+                    // Subscribers are notified after the id is saved (even when parsing or saving
+                    // fails), and before the tracking call, so a slow or failing tracking call
+                    // neither delays nor loses the notification.
+                    OnDeviceIdReceived?.Invoke(result);
+                }
+
                 if (_autoSaveDeviceIdToSettings)
                 {
-                    var currentSettings = _settingsService.LoadSettings();
-                    // The id is parsed only when auto-save is on. Otherwise callers must read it
-                    // from result.Content themselves.
-                    var deviceId = ParseDeviceIdResponse(result.Content);
-
                     await KochavaTrackingService.Instance.TryTrackAsync(deviceId);
-
-                    // The id is written to settings and to Utility.DeviceId only after the
-                    // tracking call has been awaited.
-                    currentSettings.DeviceId = deviceId;
-                    Utility.DeviceId = deviceId;
-                    _settingsService.SaveSettings(currentSettings);
                 }
             }
             else
@@ -237,7 +248,7 @@ namespace Foundation.Vpn.VelbeLor.User
         private void UserIdResultReceived(NetworkResult result)
         {
             var code = result.StatusCode;
-            // This parses the body before checking the status code, so an empty or non-JSON body
+            // This parses the body before checking the status code, so a non-JSON body
             // throws here even for codes that ignore the content.
             var content = ParseUserIdResponse(result);
 
@@ -258,8 +269,11 @@ namespace Foundation.Vpn.VelbeLor.User
                     break;
                 case System.Net.HttpStatusCode.NoContent:
                     // For 204 the user_id is read from a body. If the response actually has no
-                    // content, parsing fails.
-                    currentSettings.UserId = content;
+                    // content, the stored user id is kept.
+                    if (!string.IsNullOrEmpty(content))
+                    {
+                        currentSettings.UserId = content;
+                    }
                     currentSettings.LinkingStatus = DeviceLinkingStatus.Confirmed;
                     _settingsService.SaveSettings(currentSettings);
 
@@ -277,6 +291,11 @@ namespace Foundation.Vpn.VelbeLor.User
         private string ParseUserIdResponse(NetworkResult result)
         {
             var code = result.StatusCode;
+            if (string.IsNullOrWhiteSpace(result.Content))
+            {
+                return null;
+            }
+
             dynamic jsonObject = Newtonsoft.Json.Linq.JObject.Parse(result.Content);
 
             switch (code)
