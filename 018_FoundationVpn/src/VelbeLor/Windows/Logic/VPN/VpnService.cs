@@ -733,7 +733,7 @@ namespace Velbelor.Windows.Logic.VPN
 
                 // Only the bytes actually received are decoded. A reply longer than 512 bytes is
                 // cut off and its rest is left on the socket for the next call to read.
-                var dump = Encoding.UTF8.GetString(receivedBuffer, 0, output).Split(Environment.NewLine.ToCharArray());
+                var dump = Encoding.UTF8.GetString(receivedBuffer, 0, output).Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
                 if (dump.Length < 4)
                 {
@@ -742,9 +742,8 @@ namespace Velbelor.Windows.Logic.VPN
 
                 // Indexes 3 and 4 must both exist, but the guard above only rules out fewer than 4
                 // elements; with exactly 4 the IndexOutOfRangeException lands in the catch and
-                // null is returned. The split uses each of '\r' and '\n' as a separator, so every
-                // CRLF yields an empty element between lines and the indexes count those empties
-                // too.
+                // null is returned. The split uses each of '\r' and '\n' as a separator and drops
+                // empty elements, so the indexes count only non-empty lines.
                 var writeKeepAliveString = dump[4].Split(@",".ToCharArray())[1];
                 var lastKeepAliveString = dump[3].Split(@",".ToCharArray())[1];
 
