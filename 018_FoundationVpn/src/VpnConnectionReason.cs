@@ -32,6 +32,6 @@ namespace Foundation.Vpn
         /// </summary>
         public static readonly Reason Network = new("Network", Reason.ReasonTrigger.Automatic);
 
-        public static readonly Reason AutomaticOther = new("ManualOther", Reason.ReasonTrigger.Automatic);
+        public static readonly Reason AutomaticOther = new("AutomaticOther", Reason.ReasonTrigger.Automatic);
     }
 }
