@@ -149,7 +149,7 @@ internal class Bandwidth24HoursServiceSwitcher : IBandwidth24HoursService, IDisp
             _ => throw new InvalidOperationException(),
         };
 
-    private void SwitchBandwidthCountConfig(Bool isEnabled)
+    private void SwitchBandwidthCountConfig(bool isEnabled)
     {
         // Record the last requested state so a later config change can re-apply it through
         // OnBandwidthInfoConfigChanged.
@@ -253,7 +253,7 @@ internal class Bandwidth24HoursServiceSwitcher : IBandwidth24HoursService, IDisp
             // Under the backend API, a limit above the configured threshold turns limiting off. For
             // example, with a limit of 10 and a threshold of 5 it turns off, and with a limit of 5
             // and a threshold of 5 it stays on.
-            if (status.Limit > BandwidthConfigProvider.Value.Threshold)
+            if (status.Limit > BandwidthConfigProvider.Value?.Threshold)
             {
                 SwitchBandwidthCountConfig(isEnabled: false);
             }
