@@ -178,9 +178,6 @@ namespace Foundation.Vpn.BandwidthLimit
                 if (isLimitReachedChanged)
                 {
                     OnBandwidthLimitReached(bandwidthStatus);
-                    // Clearing the threshold lets the 50 and 80 warnings fire again in the next
-                    // period.
-                    _lastThreshold = 0;
                 }
 
                 // The timer is re-armed on every blocked status, so it follows the latest
@@ -194,6 +191,9 @@ namespace Foundation.Vpn.BandwidthLimit
                 if (isLimitReachedChanged && oldBandwidthStatus != null)
                 {
                     OnBandwidthLimitReset(bandwidthStatus);
+                    // Clearing the threshold lets the 50 and 80 warnings fire again in the next
+                    // period.
+                    _lastThreshold = 0;
                 }
                 _resetTimer.Change(Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
             }

@@ -200,6 +200,36 @@ namespace Velbelor.Tests.Bandwidth
 				notices.Select(n => (n.NotificationType, n.Usage)));
 			service.Dispose();
 		}
+
+		[Fact]
+		public void AfterTheReset_TheWarningsFireAgain_AlsoWhenTrafficWasCountedWhileBlocked()
+		{
+			var daily = new Daily();
+			var session = new Session();
+			var catalog = new TestValueCatalog();
+			catalog.Values["is premium"] = Valuable.Create(Bool.False);
+			var service = new BandwidthLimitService(daily, new BandwidthLogger(), session, new Report(), session, catalog);
+			var notices = new ConcurrentQueue<BandwidthNotificationData>();
+			var statuses = 0;
+			service.BandwidthNotification += (s, e) => { if (e.Value.NotificationType != BandwidthNotificationType.BandwidthProgress) notices.Enqueue(e.Value); };
+			service.BandwidthStatusChanged += (s, e) => Interlocked.Increment(ref statuses);
+
+			daily.Enable();
+			Assert.True(SpinWait.SpinUntil(() => statuses > 0, 5000));
+			daily.Consumed = 1000;
+			daily.ResetIn = TimeSpan.FromMilliseconds(500);
+			session.Count(1000, 0);
+			Assert.True(SpinWait.SpinUntil(() => notices.Any(n => n.NotificationType == BandwidthNotificationType.BandwidthBlocked), 5000));
+			session.Count(1100, 0);
+
+			daily.Consumed = 0;
+			Assert.True(SpinWait.SpinUntil(() => notices.Any(n => n.NotificationType == BandwidthNotificationType.BandwidthAvailable), 5000));
+			session.Count(1700, 0);
+			session.Count(1950, 0);
+			Assert.True(SpinWait.SpinUntil(() => notices.Count(n => n.NotificationType == BandwidthNotificationType.Bandwidth) == 2, 5000));
+			Assert.Equal(new[] { 50, 80 }, notices.Where(n => n.NotificationType == BandwidthNotificationType.Bandwidth).Select(n => n.Usage));
+			service.Dispose();
+		}
 	
 
 		private sealed class Api : IApiClient
