@@ -224,7 +224,7 @@ namespace Foundation.Vpn.BandwidthLimit
             {
                 // Slots are indexed by hour of day and reused each day. Any hours skipped since
                 // the last update are zeroed, so values left from a previous day do not survive.
-                if (currentTime.Day == _lastTimestamp.Day)
+                if (currentTime.Date == _lastTimestamp.Date)
                 {
                     // Only hours after the last update are cleared. The current hour keeps
                     // accumulating when it is unchanged.
