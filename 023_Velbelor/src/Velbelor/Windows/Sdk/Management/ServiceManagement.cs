@@ -89,9 +89,13 @@ namespace Velbelor.Windows.Sdk.Management
         }
         private void InvokeResetChannel()
         {
-            // A fresh source is installed before the attempt starts, so later callers wait for
-            // this attempt. Callers already awaiting the previous source keep its outcome.
-            resetTcs = new TaskCompletionSource<IManagementChannel>();
+            // A fresh source is installed before the attempt starts unless the previous one is still
+            // pending, so later callers wait for this attempt. Callers already awaiting the previous
+            // source keep its outcome.
+            if (resetTcs == null || resetTcs.Task.IsCompleted)
+            {
+                resetTcs = new TaskCompletionSource<IManagementChannel>();
+            }
             Task.Run(ResetChannel);
         }
         private async Task ResetChannel()
