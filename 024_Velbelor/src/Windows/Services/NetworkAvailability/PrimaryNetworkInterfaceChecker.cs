@@ -82,6 +82,11 @@ namespace Velbelor.Windows.Services.NetworkAvailability
 
                     // Compares by IPv4 interface index, because that is what the best-route lookup
                     // for an IPv4 address returns.
+                    if (!iface.Supports(NetworkInterfaceComponent.IPv4))
+                    {
+                        continue;
+                    }
+
                     NetworkInterfaceIndex currentInterfaceIndex = (NetworkInterfaceIndex)iface.GetIPProperties().GetIPv4Properties().Index;
                     if (currentInterfaceIndex == probeDestinationInterfaceIndex)
                     {
