@@ -65,8 +65,8 @@ namespace Foundation.Analytics.Filters
       {
         periodStart.Value = DateTimeOffset.UtcNow;
       }
-      // Runs without awaiting; if the query throws, settingsReceived is never set and every read
-      // of Cap waits the full timeout.
+      // Runs without awaiting; if the query throws, settingsReceived is still set and the default
+      // cap stays in effect.
       Task.Run(new Func<Task>(InitializeCapAsync));
     }
 
@@ -161,9 +161,19 @@ namespace Foundation.Analytics.Filters
     [MethodImpl(MethodImplOptions.NoInlining)]
     private async Task InitializeCapAsync()
     {
-        GoogleAnalyticsSettings googleAnalyticsSettings = await SettingsDiscoverer.QueryConfigurationAsync().ConfigureAwait(continueOnCapturedContext: false);
-        Cap = googleAnalyticsSettings.MaxEventsCap;
-        settingsReceived.Set();
+        try
+        {
+          GoogleAnalyticsSettings googleAnalyticsSettings = await SettingsDiscoverer.QueryConfigurationAsync().ConfigureAwait(continueOnCapturedContext: false);
+          Cap = googleAnalyticsSettings.MaxEventsCap;
+        }
+        catch (Exception ex)
+        {
+          Logger.Warn(ex, "Initial analytics settings query did not complete; using the default events cap.");
+        }
+        finally
+        {
+          settingsReceived.Set();
+        }
     }
   }
 }
