@@ -69,8 +69,10 @@ namespace Foundation.Analytics.GA.Filter {
         private Int64 Cap {
             get {
                 // Blocks the caller up to 30 seconds the first time, until HandleSettingsUpdated
-                // has run once; after that it returns at once.
-                this.HasSettingsLoaded.Wait ( DurationUntilSettingsAreLoaded );
+                // has run once or the wait times out; after that it returns at once.
+                if ( !this.HasSettingsLoaded.Wait ( DurationUntilSettingsAreLoaded ) ) {
+                    this.HasSettingsLoaded.Set ();
+                }
                 return Interlocked.Read ( ref this._Cap );
             }
             set => Interlocked.Exchange ( ref this._Cap, value );
