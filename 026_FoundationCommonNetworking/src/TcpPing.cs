@@ -392,7 +392,7 @@ namespace Foundation.Common.Networking
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SuppressMessage("Reliability", "CA2000:Dispose objects before losing scope", Justification = "CreateSocket")]
         private Socket CreateSocket()
-            => _socketFactory?.Invoke() ?? new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            => _socketFactory?.Invoke() ?? new Socket(SocketType.Stream, ProtocolType.Tcp);
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void FinalizeSocket([NotNull] Socket socket)
