@@ -483,8 +483,16 @@ namespace Velbelor.Windows.Interface.Controls
 
             // Only the longest animation, the outer ring at 1200 ms, signals the end, so the
             // smaller rings are finished by the time the state goes back to None.
+            // Completed fires once per clock, and the animation runs on both Width and Height.
+            var completedHandled = false;
             connectedOuterAnimation.Completed += delegate
             {
+                if (completedHandled)
+                {
+                    return;
+                }
+
+                completedHandled = true;
                 CurrentCharacterAnimationState = CharacterAnimationState.None;
                 // The sender passed is null, not this control.
                 ConnectedAnimationCompleted?.Invoke(null, new EventArgs());
@@ -537,8 +545,15 @@ namespace Velbelor.Windows.Interface.Controls
                 }
             };
 
+            var completedHandled = false;
             connectedOuterAnimation.Completed += delegate
             {
+                if (completedHandled)
+                {
+                    return;
+                }
+
+                completedHandled = true;
                 CurrentCharacterAnimationState = CharacterAnimationState.None;
             };
 
@@ -608,8 +623,15 @@ namespace Velbelor.Windows.Interface.Controls
                 }
             };
 
+            var completedHandled = false;
             connectedOuterAnimation.Completed += delegate
             {
+                if (completedHandled)
+                {
+                    return;
+                }
+
+                completedHandled = true;
                 CurrentCharacterAnimationState = CharacterAnimationState.None;
             };
 
@@ -710,8 +732,15 @@ namespace Velbelor.Windows.Interface.Controls
                     }
                 };
 
+                var completedHandled = false;
                 connectedOuterAnimation.Completed += delegate
                 {
+                    if (completedHandled)
+                    {
+                        return;
+                    }
+
+                    completedHandled = true;
                     CurrentCharacterAnimationState = CharacterAnimationState.None;
                 };
 
