@@ -89,6 +89,7 @@ namespace Velbelor.Windows.Interface.ViewModels.Dialogs {
             // With no state parameter, the texts from the previous visit stay in place, yet the
             // view is still tracked and the window still shown.
             if (navigationContext.Parameters.TryGetValue(BandwidthLimitStateKey, out state)) {
+                IsDataBack = false;
                 switch (state) {
                     case BandwidthLimitState.Limited:
                         Title = VelbelorResources.Bandwidth_ConnectionRestoredTitle;
