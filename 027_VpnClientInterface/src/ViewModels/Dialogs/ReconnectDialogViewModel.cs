@@ -6,11 +6,14 @@ using Velbelor.Windows.Interface.Tracking;
 using Velbelor.Windows.Services.Linking;
 using Unity;
 using System.Windows.Input;
+using NLog;
 
 namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     internal sealed class ReconnectDialogViewModel : DialogViewModel
     {
+        private static readonly ILogger Logger = LogManager.GetCurrentClassLogger();
+
         public ICommand ReconnectCommand => new DelegateCommand<UIEventDescription>(Reconnect);
 
         private bool _isWaiting;
@@ -30,7 +33,7 @@ namespace Velbelor.Windows.Interface.ViewModels.Dialogs
             base.OnNavigatedTo(navigationContext);
 
             // The parameter is cast with "as", so a missing or differently typed "reconnect" value
-            // leaves the task null and Reconnect would then throw.
+            // leaves the task null and Reconnect then only dismisses the dialog.
             _reconnectTask = navigationContext.Parameters["reconnect"] as Func<UIEventDescription, Task>;
 
             IsWaiting = false;
@@ -42,7 +45,18 @@ namespace Velbelor.Windows.Interface.ViewModels.Dialogs
             // the dialog is dismissed only after the task finishes.
             IsWaiting = true;
 
-            await _reconnectTask(description);
+            try
+            {
+                if (_reconnectTask != null)
+                {
+                    await _reconnectTask(description);
+                }
+            }
+            catch (Exception e)
+            {
+                // A failed reconnect is logged and must not keep the dialog open.
+                Logger.Error(e, "Reconnect failed");
+            }
 
             DismissDialog(description);
         }
