@@ -178,7 +178,8 @@ namespace Velbelor.Windows.Services.Linking
             var tries = count;
 
             _updateLinkingStatusTimer?.Dispose();
-            _updateLinkingStatusTimer = new Timer(
+            Timer timer = null;
+            timer = new Timer(
                 state =>
                 {
                     // Not awaited: each tick only starts the refresh, so the status checked below
@@ -192,12 +193,13 @@ namespace Velbelor.Windows.Services.Linking
                         return;
                     }
 
-                    _updateLinkingStatusTimer.Dispose();
-                    _updateLinkingStatusTimer = null;
+                    timer.Dispose();
+                    Interlocked.CompareExchange(ref _updateLinkingStatusTimer, null, timer);
                 },
                 null,
                 timeout,
                 timeout);
+            _updateLinkingStatusTimer = timer;
         }
 
         private void HandleUserTypeChanged(object sender, ValueEventArgs<UserType> e)
