@@ -71,6 +71,7 @@ namespace Velbelor.Windows.Services.NetworkAvailability
                 {
                     if (networkInterface.OperationalStatus == OperationalStatus.Up
                         && networkInterface.NetworkInterfaceType != NetworkInterfaceType.Loopback
+                        && networkInterface.Supports(NetworkInterfaceComponent.IPv4)
                         && (NetworkInterfaceIndex)networkInterface.GetIPProperties().GetIPv4Properties().Index
                             == primaryInterfaceIndex)
                     {
