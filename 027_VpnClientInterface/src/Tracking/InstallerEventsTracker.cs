@@ -69,6 +69,10 @@ namespace Vpn.Client.Interface.Tracking
                         {
                             Logger.Error(e, @"The file {0} contains the undecrypted line: {1}", storageFilePath, text);
                         }
+                        catch (JsonException e)
+                        {
+                            Logger.Error(e, @"The file {0} contains the invalid json line: {1}", storageFilePath, text);
+                        }
                     }
                 }
 
@@ -95,7 +99,7 @@ namespace Vpn.Client.Interface.Tracking
             var raw = JsonConvert.DeserializeObject<Dictionary<string, object>>(json,
                 new DictionaryFromJsonConverter());
 
-            if (!raw.TryGetValue(@"event", out var @event))
+            if (raw == null || !raw.TryGetValue(@"event", out var @event))
             {
                 Logger.Warn(CultureInfo.InvariantCulture, "No event name in the installer event: {0}", json);
 
