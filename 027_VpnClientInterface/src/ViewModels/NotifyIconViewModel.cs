@@ -110,7 +110,7 @@ namespace Velbelor.Windows.Interface.ViewModels
         {
             TrackUIClickEvent(description);
             // Navigates first, then brings the window forward so it opens already on the menu.
-            NavigationService?.NavigateTo<MenuView>(description.Action);
+            NavigationService?.NavigateTo<MenuView>(description?.Action);
 
             EventAggregator
                 .GetEvent<OpenMainWindowEvent>()
