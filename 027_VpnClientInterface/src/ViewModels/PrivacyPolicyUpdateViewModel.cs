@@ -24,12 +24,18 @@ namespace Velbelor.Windows.Interface.ViewModels
         {
             ApplicationLaunchStrategy = Check.NotNull(applicationLaunchStrategy, nameof(applicationLaunchStrategy));
             PrivacyPolicyUpdateService = Check.NotNull(privacyPolicyUpdateService, nameof(privacyPolicyUpdateService));
-            // Fire-and-forget: EffectiveDate stays default until the query completes, raises no
-            // change notification, and a query failure is lost in the unobserved task.
+            // Fire-and-forget: EffectiveDate stays default until the query completes, then raises a
+            // change notification; a query failure is lost in the unobserved task.
             Task.Run(InvalidateEffectiveDate);
         }
 
-        public DateTimeOffset EffectiveDate { get; private set; }
+        private DateTimeOffset _effectiveDate;
+
+        public DateTimeOffset EffectiveDate
+        {
+            get => _effectiveDate;
+            private set => SetProperty(ref _effectiveDate, value);
+        }
 
         public ICommand GotItCommand => new DelegateCommand<UIEventDescription>(HandleGotIt);
 

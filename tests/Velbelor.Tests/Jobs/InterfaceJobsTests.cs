@@ -210,6 +210,30 @@ namespace Velbelor.Tests.Jobs
 			}
 		}
 
+		[Fact]
+		public void PolicyUpdateScreenShowsTheEffectiveDateOfTheBackendOnceLoaded()
+		{
+			var effective = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 86400;
+			mClient.Backend.Experiments["privacy_policy_update"] = "{\"enable_popup_timestamp\":0,\"policy_effective_timestamp\":" + effective + "}";
+			try
+			{
+				// The query waits until the screen is bound, as the view binds it before the backend answers.
+				var run = new GatedRun();
+				var policy = new PrivacyPolicyUpdateService( Resolve<IDataContainer>(), run, Resolve<ISubscriptionServiceInternal>() );
+				var screen = new PrivacyPolicyUpdateViewModel( LaunchChain( policy ), policy );
+				var shown = new ManualResetEventSlim();
+				screen.PropertyChanged += ( s, e ) => { if( e.PropertyName == nameof( screen.EffectiveDate ) ) shown.Set(); };
+				run.Open.Set();
+
+				Assert.True( shown.Wait( 5000 ) );
+				Assert.Equal( DateTimeOffset.FromUnixTimeSeconds( effective ), screen.EffectiveDate );
+			}
+			finally
+			{
+				mClient.Backend.Experiments.TryRemove( "privacy_policy_update", out _ );
+			}
+		}
+
 		// BandwidthLimitDialogViewModel (its brushes) and MainViewModel's IDialogService, which shows it, are WPF:
 		// the job is followed to the states MainViewModel shows the dialog for (half used, limit reached, data back).
 		[Fact]
@@ -307,6 +331,13 @@ namespace Velbelor.Tests.Jobs
 		{
 			public bool FirstRun => false;
 			public bool FirstRunAfterUpdate => true;
+		}
+
+		sealed class GatedRun : IFirstRunService
+		{
+			public readonly ManualResetEventSlim Open = new ManualResetEventSlim();
+			public bool FirstRun => false;
+			public bool FirstRunAfterUpdate { get { Open.Wait( 5000 ); return true; } }
 		}
 	}
 }
