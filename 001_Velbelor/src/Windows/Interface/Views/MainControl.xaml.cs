@@ -60,10 +60,16 @@ namespace Velbelor.Windows.Interface.Views
         public static readonly ICommand ConnectCommand = new RoutedCommand();
         public static readonly ICommand SocialCommand = new RoutedCommand();
         /// <summary>
-        /// These are registered per instance rather than as static fields, so the name/owner pair
-        /// is registered each time the constructor runs.
+        /// These are per-instance fields, but each name/owner pair is registered once, in the static
+        /// fields below, and only assigned by the constructor.
         /// </summary>
         public DependencyProperty ConnectActionProperty, NotesProperty, SocialActionProperty, UnderCharacterActionProperty;
+
+        private static readonly DependencyProperty
+            RegisteredConnectActionProperty = DependencyProperty.Register("ConnectAction", typeof(string), typeof(MainControl)),
+            RegisteredNotesProperty = DependencyProperty.Register("Notes", typeof(string), typeof(MainControl)),
+            RegisteredSocialActionProperty = DependencyProperty.Register("SocialAction", typeof(string), typeof(MainControl)),
+            RegisteredUnderCharacterActionProperty = DependencyProperty.Register("UnderCharacterAction", typeof(string), typeof(MainControl));
         private DynamicSpaceTypes _dynamicSpaceToShow;
         private Thread _sendEvenetLables;
         private static readonly UiEvents _uiEventLogService = new UiEvents();
@@ -89,16 +95,11 @@ namespace Velbelor.Windows.Interface.Views
         /// <param name="userType"><see cref="UserType"/> value indicating type of the user.</param>
         public MainControl(Valuable<UserType> userType)
         {
-            // Register connect action
-            ConnectActionProperty = DependencyProperty.Register("ConnectAction", typeof(string),
-                typeof(MainControl));
-            NotesProperty = DependencyProperty.Register("Notes", typeof(string), typeof(MainControl));
-            // Register social action
-            SocialActionProperty = DependencyProperty.Register("SocialAction", typeof(string),
-                typeof(MainControl));
-            // Register under character action property
-            UnderCharacterActionProperty = DependencyProperty.Register("UnderCharacterAction", typeof(string),
-                typeof(MainControl));
+            // Registered once for the type and exposed through each instance.
+            ConnectActionProperty = RegisteredConnectActionProperty;
+            NotesProperty = RegisteredNotesProperty;
+            SocialActionProperty = RegisteredSocialActionProperty;
+            UnderCharacterActionProperty = RegisteredUnderCharacterActionProperty;
             _databaseService = ServiceFactory.GetDatabaseService();
             _configurationManager = ConfigurationManager.GetInstance();
             _crfService = new CrfService();
