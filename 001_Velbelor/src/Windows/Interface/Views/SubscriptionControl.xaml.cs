@@ -24,6 +24,8 @@ namespace Velbelor.Windows.Interface.Views
 
         public DependencyProperty NotesProperty;
 
+        private static readonly DependencyProperty RegisteredNotesProperty = DependencyProperty.Register("Notes", typeof(string), typeof(SubscriptionControl));
+
         public static ICommand OneMonthCommand = new RoutedCommand();
         public static ICommand SixMonthCommand = new RoutedCommand();
         public static ICommand OneYearCommand = new RoutedCommand();
@@ -31,9 +33,8 @@ namespace Velbelor.Windows.Interface.Views
 
         public SubscriptionControl()
         {
-            // Registered per instance under one name and owner type; a second instance registers
-            // the same name again, which WPF rejects.
-            NotesProperty = DependencyProperty.Register("Notes", typeof(string), typeof(SubscriptionControl));
+            // Registered once for the type and exposed through each instance.
+            NotesProperty = RegisteredNotesProperty;
             
             this.InitializeComponent();
             // Binds the view to its own properties, so AvailableProducts and Notes are the binding
