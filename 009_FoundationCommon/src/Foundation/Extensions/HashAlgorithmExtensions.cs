@@ -44,8 +44,7 @@ namespace Foundation.Extensions
             using (var stream = new HashStream<TAlgorithm>())
             {
                 await stream.WriteAsync(data, offset, count, token).ConfigureAwait(false);
-                // Flushing completes the digest, so Hash is read only after this call. Reading it
-                // earlier would not reflect the data written.
+                // Hash is read only after all data is written; reading it completes the digest.
                 await stream.FlushAsync(token).ConfigureAwait(false);
                 return stream.Hash;
             }

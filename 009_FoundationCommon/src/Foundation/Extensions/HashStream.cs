@@ -16,6 +16,7 @@ public class HashStream<TAlgorithm> : Stream
     readonly bool _canSeek;
     readonly long _length;
     long _position;
+    bool _finalized;
 
     public HashStream()
     {
@@ -27,8 +28,19 @@ public class HashStream<TAlgorithm> : Stream
     public override bool CanWrite => true;
     public override long Length => _length;
     public override long Position { get => _position; set => _position = value; }
-    public byte[] Hash => _algorithm.Hash;
-    public string HashString => ToString(_algorithm.Hash);
+    public byte[] Hash => FinalHash();
+    public string HashString => ToString(FinalHash());
+
+    byte[] FinalHash()
+    {
+        // Finalizes the transform over everything written so far when first read.
+        if (!_finalized)
+        {
+            _algorithm.TransformFinalBlock(new byte[0], 0, 0);
+            _finalized = true;
+        }
+        return _algorithm.Hash;
+    }
 
     static string ToString(byte[] c)
     {
@@ -38,9 +50,7 @@ public class HashStream<TAlgorithm> : Stream
 
     public override void Flush()
     {
-        // Finalizes the hash, so Hash is only valid after Flush, and later writes are not part of
-        // it.
-        _algorithm.TransformFinalBlock(new byte[0], 0, 0);
+        // Nothing is buffered; the hash is finalized when Hash or HashString is read.
     }
 
     public override long Seek(long offset, SeekOrigin origin)
@@ -61,6 +71,7 @@ public class HashStream<TAlgorithm> : Stream
     public override void Write(byte[] buffer, int offset, int count)
     {
         // A null output buffer makes the algorithm only absorb the bytes for hashing.
+        _finalized = false;
         _algorithm.TransformBlock(buffer, offset, count, null, 0);
     }
 
