@@ -102,13 +102,20 @@ namespace Calnoren.Service.Application
         }
 
         /// <summary>
-        /// async void so it can be wired to an event; an exception from UpdateSubscription is not
-        /// caught here and the result is discarded.
+        /// async void so it can be wired to an event; an exception from UpdateSubscription is
+        /// logged here and the result is discarded.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private async void HandleUpdateSubscriptionNotificationReceived(object sender, ValueEventArgs<UpdateSubscriptionMessage> args)
         {
-            var subscriptionUpdateResult = await _appConfigService.UpdateSubscription(args.Value.Provider, args.Value.Payload);
+            try
+            {
+                var subscriptionUpdateResult = await _appConfigService.UpdateSubscription(args.Value.Provider, args.Value.Payload);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex, "{TraceableId:Signature}", Signature.Invoke(this));
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
