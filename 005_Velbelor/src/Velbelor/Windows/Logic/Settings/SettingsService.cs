@@ -135,6 +135,10 @@ namespace Velbelor.Windows.Logic.Settings
 
 				return result;
 			}
+			catch (IOException)
+			{
+				return this.DefaultSettings;
+			}
 			catch
 			{
 				this.SaveSettings(this.DefaultSettings);
