@@ -368,7 +368,7 @@ namespace Foundation.Common.Data.Fusion
 
         public IContractCollection<TPrototype> Clone()
         {
-            return new DeepCloneSealableContractCollection<TPrototype>(this);
+            return new DeepCloneSealableContractCollection<TPrototype>(ConvertAll(item => item == null ? null : item.Clone()));
         }
 
         public void Seal()
