@@ -79,8 +79,12 @@ public static class LongPathHelper
     {
         Check.NotNull(path, nameof(path));
 
-        // Only the bare prefix is checked, so a path starting with \\?\UNC\ comes back as
-        // UNC\server\... rather than \\server\....
+        // A path starting with \\?\UNC\ comes back as \\server\....
+        if (path.StartsWith(@"\\?\UNC\", System.StringComparison.OrdinalIgnoreCase))
+        {
+            return path.Remove(2, 6);
+        }
+
         if (!path.StartsWith(@"\\?\", System.StringComparison.OrdinalIgnoreCase))
         {
             return path;
