@@ -23,8 +23,8 @@ namespace Foundation.Common.Interop
 			"As still only defined for x86 and x64 platforms we can safely ignore this.")]
 		protected override bool ReleaseHandle()
 		{
-			// An invalid or closed handle counts as released without a native call.
-			if (IsInvalid || IsClosed)
+			// An invalid handle counts as released without a native call.
+			if (IsInvalid)
 				return true;
 
 			// A failed close returns false and leaves the field as it was. On success the field is
