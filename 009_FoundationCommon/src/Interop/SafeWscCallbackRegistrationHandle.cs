@@ -26,7 +26,7 @@ namespace Foundation.Common.Interop
 			"As still only defined for x86 and x64 platforms we can safely ignore this.")]
 		protected override bool ReleaseHandle()
 		{
-			if (IsInvalid || IsClosed)
+			if (IsInvalid)
 				return true;
 
 			// A failed unregister HRESULT reports the release as failed and leaves the handle in
