@@ -21,8 +21,8 @@ namespace Foundation.Common.Interop
 			"As still only defined for x86 and x64 platforms we can safely ignore this.")]
 		protected override bool ReleaseHandle()
 		{
-			// An invalid or closed handle needs no cancel call.
-			if (IsInvalid || IsClosed)
+			// An invalid handle needs no cancel call.
+			if (IsInvalid)
 				return true;
 
 			// If the cancel fails, the field stays unchanged. Only a successful cancel clears it,
