@@ -31,7 +31,7 @@ namespace Foundation.Common.Interop
 			"As still only defined for x86 and x64 platforms we can safely ignore this.")]
 		protected override bool ReleaseHandle()
 		{
-			if (IsInvalid || IsClosed)
+			if (IsInvalid)
 				return true;
 
 			// Zeroing the field after freeing keeps IsInvalid true, so a later release returns
