@@ -81,7 +81,7 @@ namespace Foundation.UnifiedApi.Rpc
 		/// <filterpriority>2</filterpriority>
 		public override Exception GetBaseException()
 		{
-			return InnerException ?? this;
+			return InnerException?.GetBaseException() ?? this;
 		}
 		
 		/// <summary>
