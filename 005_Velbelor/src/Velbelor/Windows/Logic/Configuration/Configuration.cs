@@ -25,6 +25,7 @@ namespace Velbelor.Windows.Logic.Configuration
         public string FileName;
         protected readonly object Locker = new object();
         private static readonly ILogger Logger = LogManager.GetLogger(typeof(Configuration));
+        private bool _reparsing;
 
         protected abstract string DebugFileName { get; }
 
@@ -32,7 +33,8 @@ namespace Velbelor.Windows.Logic.Configuration
 
         public static string GetDebugFileName(string fileName)
         {
-            // The debug override lives in a "BNconfig" folder at the root of the system drive.
+            // The debug override, read in debug builds only, lives in a "BNconfig" folder at the
+            // root of the system drive.
             return Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "BNconfig", fileName);
         }
 
@@ -121,8 +123,8 @@ namespace Velbelor.Windows.Logic.Configuration
         }
 
         /// <summary>
-        /// Fills Data from the debug file if present, otherwise from the first zip entry decrypted
-        /// with Password.
+        /// Fills Data from the debug file if present in a debug build, otherwise from the first zip
+        /// entry decrypted with Password.
         /// </summary>
         public void Parse()
         {
@@ -136,7 +138,12 @@ namespace Velbelor.Windows.Logic.Configuration
                 lock (Locker)
                 {
                     var pathLocal = GetDebugFileName(DebugFileName);
-                    if (File.Exists(pathLocal))
+#if DEBUG
+                    var useDebugFile = File.Exists(pathLocal);
+#else
+                    var useDebugFile = false;
+#endif
+                    if (useDebugFile)
                     {
                         var text = File.ReadAllText(pathLocal);
                         Data = JObject.Parse(text);
@@ -164,11 +171,25 @@ namespace Velbelor.Windows.Logic.Configuration
             }
             catch (Exception)
             {
-                // On any failure the cache is reset to the default and parsed again; if parsing
-                // keeps failing, for example with a bad debug file, this recursion does not stop.
-                Delete();
-                Reset();
-                Parse();
+                // On any failure the cache is reset to the default and parsed again once; if that
+                // fails too, for example with a bad debug file, the failure is logged and parsing
+                // stops.
+                if (_reparsing)
+                {
+                    Logger.Error("Parse error of the default config");
+                    return;
+                }
+                _reparsing = true;
+                try
+                {
+                    Delete();
+                    Reset();
+                    Parse();
+                }
+                finally
+                {
+                    _reparsing = false;
+                }
             }
         }
     }
