@@ -166,9 +166,8 @@ namespace Velbelor.Windows.Logic.User
         }
 
         /// <summary>
-        /// Handlers of OnDeviceIdReceived run before the new device id is written to settings, so a
-        /// handler that reads settings still sees the previous id. Only 201 Created with a
-        /// non-blank body counts as success.
+        /// Handlers of OnDeviceIdReceived run after the new device id is written to settings. Only
+        /// 201 Created with a non-blank body counts as success.
         /// </summary>
         private async void OnCreateResultReceived(NetworkResult networkResult)
         {
@@ -176,20 +175,33 @@ namespace Velbelor.Windows.Logic.User
                 !string.IsNullOrWhiteSpace(networkResult.Content))
             {
                 networkResult.Success = true;
-                ReceivedDeviceId?.Invoke(networkResult);
+
+                string deviceId = null;
+
+                try
+                {
+                    if (_doAttribution)
+                    {
+                        // Settings are saved before subscribers are notified and before the
+                        // tracking await.
+                        var settings = _settingsService.LoadSettings();
+                        deviceId = ParseAndUpdateDeviceIdInSettings(networkResult.Content);
+
+                        settings.DeviceId = deviceId;
+                        Utility.DeviceId = deviceId;
+                        _settingsService.SaveSettings(settings);
+                    }
+                }
+                finally
+                {
+                    // A failing parse, save or tracking call neither delays nor loses the
+                    // notification.
+                    ReceivedDeviceId?.Invoke(networkResult);
+                }
 
                 if (_doAttribution)
                 {
-                    // Settings are loaded before the tracking await and saved after it, so any
-                    // settings change made elsewhere during that await is overwritten here.
-                    var settings = _settingsService.LoadSettings();
-                    var deviceId = ParseAndUpdateDeviceIdInSettings(networkResult.Content);
-
                     await KochavaTrackingService.Instance.TryTrackAsync(deviceId);
-
-                    settings.DeviceId = deviceId;
-                    Utility.DeviceId = deviceId;
-                    _settingsService.SaveSettings(settings);
                 }
             }
             else
