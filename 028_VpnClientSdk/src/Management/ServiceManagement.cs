@@ -24,8 +24,8 @@ namespace Velbelor.Windows.Sdk.Management
         private readonly Timer _resetTimer;
 
         /// <summary>
-        /// Replaced on every reset; callers awaiting the old instance keep its outcome, new callers
-        /// await the new one.
+        /// Replaced on a reset once completed; callers awaiting the old instance keep its outcome,
+        /// new callers await the new one.
         /// </summary>
         private TaskCompletionSource<IManagementChannel> _channelHolder;
 
@@ -131,8 +131,12 @@ namespace Velbelor.Windows.Sdk.Management
 
         private void ResetChannelHolder()
         {
-            // A fresh, uncompleted source makes later calls wait for this launch attempt.
-            _channelHolder = new TaskCompletionSource<IManagementChannel>();
+            // A fresh, uncompleted source makes later calls wait for this launch attempt; a source
+            // still pending is kept, so its callers get this attempt's outcome.
+            if (_channelHolder == null || _channelHolder.Task.IsCompleted)
+            {
+                _channelHolder = new TaskCompletionSource<IManagementChannel>();
+            }
 
             Task.Run(async () =>
             {

@@ -80,6 +80,50 @@ namespace Velbelor.Tests.ClientSdk
 			}
 		}
 
+		[Fact]
+		public async Task A_caller_waiting_for_the_service_gets_the_channel_also_when_the_connection_drops_meanwhile()
+		{
+			var communication = new DroppingCommunication( new Channel() );
+			var launcher = new GatedLauncher();
+			using( var management = new ServiceManagement( communication, launcher ) )
+			{
+				var call = management.LaunchHydra( 42 );
+				communication.RaiseDrop();
+				Assert.True( System.Threading.SpinWait.SpinUntil( () => launcher.Launches == 2, 5000 ) );
+				launcher.Gate.SetResult( true );
+
+				Assert.Same( call, await Task.WhenAny( call, Task.Delay( 5000 ) ) );
+				Assert.Equal( "ev42", call.Result.EventName );
+			}
+		}
+
+		private sealed class DroppingCommunication : IServiceCommunication
+		{
+			private readonly IManagementChannel mChannel;
+
+			public DroppingCommunication( IManagementChannel channel ) => mChannel = channel;
+
+			public event EventHandler Establish { add { } remove { } }
+			public event EventHandler Drop;
+			public bool IsEstablished => true;
+			public IManagementChannel GetChannel() => mChannel;
+			public void RaiseDrop() => Drop?.Invoke( this, EventArgs.Empty );
+		}
+
+		private sealed class GatedLauncher : IServiceLauncher
+		{
+			public readonly TaskCompletionSource<bool> Gate = new TaskCompletionSource<bool>();
+			public int Launches;
+
+			public Task<bool> Launch()
+			{
+				System.Threading.Interlocked.Increment( ref Launches );
+				return Gate.Task;
+			}
+
+			public bool Stop() => true;
+		}
+
 		private sealed class Channel : IManagementChannel
 		{
 			public int Calls;
