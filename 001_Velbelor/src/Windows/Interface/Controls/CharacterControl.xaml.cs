@@ -343,7 +343,8 @@ namespace Velbelor.Windows.Interface.Controls
             var characterLoadingEllipseAnimation = new DoubleAnimation(0, 184.13, new Duration(TimeSpan.FromMilliseconds(400))) { EasingFunction = new CircleEase { EasingMode = EasingMode.EaseOut } };
 
             // The event is raised only after the full grow, with a null sender.
-            characterOuterEllipseAnimation.Completed += delegate { CurrentCharacterAnimationState = CharacterAnimationState.None; ConnectedAnimationCompleted?.Invoke(null, new EventArgs()); };
+            var completedHandled = false; // Completed fires once per clock: width and height.
+            characterOuterEllipseAnimation.Completed += delegate { if (completedHandled) return; completedHandled = true; CurrentCharacterAnimationState = CharacterAnimationState.None; ConnectedAnimationCompleted?.Invoke(null, new EventArgs()); };
             ConnectedOuterEllipse.BeginAnimation(WidthProperty, characterOuterEllipseAnimation);
             ConnectedOuterEllipse.BeginAnimation(HeightProperty, characterOuterEllipseAnimation);
 
@@ -364,7 +365,8 @@ namespace Velbelor.Windows.Interface.Controls
             var characterMainEllipseAnimation = new DoubleAnimation(216.69, 0, new Duration(TimeSpan.FromMilliseconds(800))) { EasingFunction = new CircleEase { EasingMode = EasingMode.EaseIn } };
             var characterLoadingEllipseAnimation = new DoubleAnimation(184.13, 0, new Duration(TimeSpan.FromMilliseconds(400))) { EasingFunction = new CircleEase { EasingMode = EasingMode.EaseIn } };
 
-            characterOuterEllipseAnimation.Completed += delegate { CurrentCharacterAnimationState = CharacterAnimationState.None; };
+            var completedHandled = false; // Completed fires once per clock: width and height.
+            characterOuterEllipseAnimation.Completed += delegate { if (completedHandled) return; completedHandled = true; CurrentCharacterAnimationState = CharacterAnimationState.None; };
             ConnectedOuterEllipse.BeginAnimation(WidthProperty, characterOuterEllipseAnimation);
             ConnectedOuterEllipse.BeginAnimation(HeightProperty, characterOuterEllipseAnimation);
             InvokeAfterDelay(() =>
@@ -392,7 +394,8 @@ namespace Velbelor.Windows.Interface.Controls
             var characterMainEllipseAnimation = new DoubleAnimation(0, 216.69, new Duration(TimeSpan.FromMilliseconds(800))) { EasingFunction = new CircleEase { EasingMode = EasingMode.EaseOut } };
             var characterLoadingEllipseAnimation = new DoubleAnimation(0, 184.13, new Duration(TimeSpan.FromMilliseconds(400))) { EasingFunction = new CircleEase { EasingMode = EasingMode.EaseOut } };
 
-            characterOuterEllipseAnimation.Completed += delegate { CurrentCharacterAnimationState = CharacterAnimationState.None; };
+            var completedHandled = false; // Completed fires once per clock: width and height.
+            characterOuterEllipseAnimation.Completed += delegate { if (completedHandled) return; completedHandled = true; CurrentCharacterAnimationState = CharacterAnimationState.None; };
             ConnectedOuterEllipse.BeginAnimation(WidthProperty, characterOuterEllipseAnimation);
             ConnectedOuterEllipse.BeginAnimation(HeightProperty, characterOuterEllipseAnimation);
 
@@ -434,7 +437,8 @@ namespace Velbelor.Windows.Interface.Controls
             var characterMainEllipseAnimation = new DoubleAnimation(216.69, 0, new Duration(TimeSpan.FromMilliseconds(800))) { EasingFunction = new CircleEase { EasingMode = EasingMode.EaseIn } };
             var characterLoadingEllipseAnimation = new DoubleAnimation(184.13, 0, new Duration(TimeSpan.FromMilliseconds(400))) { EasingFunction = new CircleEase { EasingMode = EasingMode.EaseIn } };
 
-            characterOuterEllipseAnimation.Completed += delegate { CurrentCharacterAnimationState = CharacterAnimationState.None; };
+            var completedHandled = false; // Completed fires once per clock: width and height.
+            characterOuterEllipseAnimation.Completed += delegate { if (completedHandled) return; completedHandled = true; CurrentCharacterAnimationState = CharacterAnimationState.None; };
             ConnectedOuterEllipse.BeginAnimation(WidthProperty, characterOuterEllipseAnimation);
             ConnectedOuterEllipse.BeginAnimation(HeightProperty, characterOuterEllipseAnimation);
             InvokeAfterDelay(() =>
