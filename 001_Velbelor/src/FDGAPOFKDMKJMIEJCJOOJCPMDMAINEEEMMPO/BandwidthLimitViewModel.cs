@@ -136,6 +136,7 @@ namespace FDGAPOFKDMKJMIEJCJOOJCPMDMAINEEEMMPO
             // values, and the view event below is still tracked with whatever Notes already holds.
             if (navigationContext.Parameters.TryGetValue<BandwidthLimitState>(BandwidthStateParameterKey, out BandwidthLimitState bandwidthState))
             {
+                IsDataBack = false;
                 // Any state not listed here leaves the dialog contents unchanged.
                 switch (bandwidthState)
                 {
