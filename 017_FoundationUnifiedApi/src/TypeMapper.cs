@@ -35,7 +35,7 @@ namespace Foundation.UnifiedApi
             ApplyCommon_Foundation_UnifiedApi_Rpc_UserStatusToCommon_Rpc_Subscription_SubscriptionStatusMappingRules(expression);
             // BundleConfig
             ApplyCommon_Foundation_UnifiedApi_Rpc_BundleConfigToCommon_Rpc_Subscription_BundleConfigMappingRules(expression);
-            // The rules of TypeMapper.2 to .5
+            // The rules of TypeMapper.ProductMaps, .ConfigurationMaps, .ResponseMaps and .BandwidthMaps
             CreateBundleApplicationMap(expression);
             CreatePackageMap(expression);
             CreateProductMap(expression);
