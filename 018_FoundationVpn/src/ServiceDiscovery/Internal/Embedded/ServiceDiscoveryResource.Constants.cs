@@ -36,7 +36,7 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Embedded
     internal static partial class ServiceDiscoveryResource
     {
         /// <summary>
-        /// The fields CN's static constructor (ServiceDiscoveryResource.5.cs) fills; their
+        /// The fields CN's static constructor (ServiceDiscoveryResource.CN-EC.cs) fills; their
         /// declaring part stands nowhere.
         /// </summary>
         public static partial class CN
