@@ -1,4 +1,4 @@
-namespace IBEGJMCNNKPFIBJEMNDIFFFHICFEDEDBKOFJ
+namespace Velbelor.Windows.Sdk.Management
 {
     /// <summary>
     /// Builds management channels from one shared WCF channel factory, which this object owns and

@@ -1,4 +1,4 @@
-namespace IBEGJMCNNKPFIBJEMNDIFFFHICFEDEDBKOFJ
+namespace Velbelor.Windows.Sdk.Management
 {
     /// <summary>
     /// Holds at most one live channel to the management service, creating it lazily, signalling
