@@ -1,4 +1,4 @@
-namespace ALCEDLHPJJEKMOOGOILLLBKGGILILOBGHDOM
+namespace Velbelor.Windows.Sdk.Tracking
 {
     /// <summary>
     /// Writes each record's bytes to the base stream, putting one newline byte between records so

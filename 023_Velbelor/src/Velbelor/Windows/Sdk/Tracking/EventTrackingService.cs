@@ -21,7 +21,7 @@ using Foundation.Common.Web;
 using Foundation.Vpn.Common;
 using IEventSerializer = Foundation.Common.Tracking.Distribution.Events.IEventSerializer;
 
-namespace ALCEDLHPJJEKMOOGOILLLBKGGILILOBGHDOM
+namespace Velbelor.Windows.Sdk.Tracking
 {
   /// <summary>
   /// Buffers tracked events in temporary files and sends them in batches; a failed endpoint or a
