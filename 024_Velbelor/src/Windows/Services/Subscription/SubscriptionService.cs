@@ -11,7 +11,7 @@ using Velbelor.Windows.Sdk;
 using Foundation.UnifiedApi;
 using NLog;
 
-namespace IHHABGNGJJLFKFEKOJHHDHEEJOLFOIKHIBAD
+namespace Velbelor.Windows.Services.Subscription
 {
     internal sealed class SubscriptionService : Velbelor.Windows.Services.Subscription.ISubscriptionService, JLAOCMGDLGFONELLBGGNPIJPKLBFGLNHILLJ, IDisposable
     {
