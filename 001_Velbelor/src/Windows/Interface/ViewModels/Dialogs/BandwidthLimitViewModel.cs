@@ -12,7 +12,7 @@ using System.Globalization;
 using Prism.Regions;
 using Velbelor.Windows.Interface.Views;
 
-namespace FDGAPOFKDMKJMIEJCJOOJCPMDMAINEEEMMPO
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     internal sealed partial class BandwidthLimitViewModel : DialogViewModelBase
     {

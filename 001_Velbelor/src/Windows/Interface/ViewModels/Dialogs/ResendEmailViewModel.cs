@@ -10,7 +10,7 @@ using Prism.Commands;
 using Unity;
 using Prism.Regions;
 
-namespace FDGAPOFKDMKJMIEJCJOOJCPMDMAINEEEMMPO
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     internal sealed partial class ResendEmailViewModel : DialogViewModelBase, IDataErrorInfo
     {

@@ -1,6 +1,6 @@
 using System.Net.Mail;
 
-namespace FDGAPOFKDMKJMIEJCJOOJCPMDMAINEEEMMPO
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     internal static class EmailValidation
     {

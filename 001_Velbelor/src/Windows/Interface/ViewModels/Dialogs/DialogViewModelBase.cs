@@ -4,7 +4,7 @@ using Velbelor.Windows.Interface.Tracking;
 using Prism.Commands;
 using Unity;
 
-namespace FDGAPOFKDMKJMIEJCJOOJCPMDMAINEEEMMPO
+namespace Velbelor.Windows.Interface.ViewModels.Dialogs
 {
     internal class DialogViewModelBase : Velbelor.Windows.Interface.ViewModels.VelbelorViewModelBase
     {
