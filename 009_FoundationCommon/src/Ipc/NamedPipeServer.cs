@@ -53,9 +53,9 @@ namespace Foundation.Common.Ipc
             {
                 var pipeSecurity = new PipeSecurity();
                 var rule = new PipeAccessRule(
-                    new SecurityIdentifier(WellKnownSidType.WorldSid, null),
-                    PipeAccessRights.ReadWrite,
-                    AccessControlType.Allow);
+                    new SecurityIdentifier(WellKnownSidType.NetworkSid, null),
+                    PipeAccessRights.FullControl,
+                    AccessControlType.Deny);
                 pipeSecurity.AddAccessRule(rule);
                 using (var identity = WindowsIdentity.GetCurrent())
                 {
