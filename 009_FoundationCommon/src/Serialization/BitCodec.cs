@@ -267,15 +267,14 @@ namespace Foundation.Common.Serialization
             codec.NotNull(nameof(codec));
             if (typeof(T).IsPrimitive) throw new InvalidOperationException("Cannot provide IBitCodec for primitive types.");
 
-            // Publishing to the per-type cache first makes GetCodec<T> see the codec at once; if
-            // the slot was already filled, nothing else is touched.
-            if(Interlocked.CompareExchange(ref Cache<T>.Codec, codec, null) is not null ) return AlreadyRegistered<T>(throwIfAlreadyRegistered);
-
             try {
                 lock ( Active ) {
-                    // The cache slot stays set even when a producer already exists here, so this
-                    // codec is the one returned afterwards by the generic lookups.
+                    // A producer for T (every built-in type has one) keeps T's codec, so the cache
+                    // slot is left untouched.
                     if ( Producers.ContainsKey(typeof(T)) ) return AlreadyRegistered<T>(throwIfAlreadyRegistered);
+                    // Publishing to the per-type cache makes GetCodec<T> see the codec at once; if
+                    // the slot was already filled, nothing else is touched.
+                    if(Interlocked.CompareExchange(ref Cache<T>.Codec, codec, null) is not null ) return AlreadyRegistered<T>(throwIfAlreadyRegistered);
                     // Add throws ArgumentException on a duplicate key, caught below and reported
                     // as already registered.
                     Codecs.Add(typeof(T), codec);

@@ -1,5 +1,7 @@
 using System;
+using Foundation.Common;
 using Foundation.Common.Data.Coding;
+using Foundation.Common.Serialization;
 using Xunit;
 
 namespace Velbelor.Tests.Foundation
@@ -15,6 +17,15 @@ namespace Velbelor.Tests.Foundation
 			Assert.Equal( 1577836801500L, new ToUnixTimeCodec( UnixTimeKind.Milliseconds ).Encode( instant ) );
 			Assert.Equal( 90000L, new ToUnixTimeCodec( UnixTimeKind.Milliseconds ).Encode( TimeSpan.FromSeconds( 90 ) ) );
 			Assert.Equal( "1577836801", new ToUnixTimeCodec( UnixTimeKind.Seconds ) { ConvertTo = TypeCode.String }.Encode( (object)instant ) );
+		}
+
+		[Fact]
+		public void CodecForBuiltInTypeIsRefusedAndBuiltInStays()
+		{
+			var other = new ReferenceTypeCodec<LongInteger>( x => new byte[ 0 ], x => (LongInteger)0L );
+
+			Assert.True( BitCodec.RegisterCodec( other ) );
+			Assert.Equal( BitConverter.GetBytes( 5L ), BitCodec.LongIntegerCodec.Encode( (LongInteger)5L ) );
 		}
 	}
 }
