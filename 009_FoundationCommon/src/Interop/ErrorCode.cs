@@ -14,9 +14,9 @@ namespace Foundation.Common.Interop
 
         public static Facility MakeFacility(short code)
         {
-            // Only the low 11 bits of code are kept, ORed into 0x27FF. For example, code 0x0801
-            // gives 0x27FF.
-            return (Facility)(0x27FF | (code & 0x7FF));
+            // Only the low 11 bits of code are kept, ORed into 0x2000. For example, code 0x0801
+            // gives 0x2001.
+            return (Facility)(0x2000 | (code & 0x7FF));
         }
 
     }

@@ -1,5 +1,6 @@
 using System;
 using Foundation.Common;
+using Foundation.Common.Interop;
 using Xunit;
 
 namespace Velbelor.Tests.Foundation
@@ -43,6 +44,13 @@ namespace Velbelor.Tests.Foundation
 			handler.SafeEmit( null, true );
 
 			Assert.Equal( 1, seen );
+		}
+
+		[Fact]
+		public void MakeFacilityKeepsTheLowElevenBitsOfTheCode()
+		{
+			Assert.Equal( (Facility)0x2001, ErrorCode.MakeFacility( 0x0801 ) );
+			Assert.Equal( (Facility)0x2019, ErrorCode.MakeFacility( 25 ) );
 		}
 	}
 }
