@@ -26,23 +26,17 @@ namespace Foundation.UnifiedApi
                     .ForMember(x => x.Apps, opt => opt.MapFrom(v => v.Apps))
                     .ForMember(x => x.MonthlyPrice, opt => opt.Ignore());
 
-                // The bundle application map is registered only on mobile; elsewhere, mapping Apps
-                // has no registered map for BundleApplication, so the validation below or the
-                // bundle mapping itself is where that shows up.
-                if (Services.Runtime.Application.Current.IsMobile())
-                {
-                    c.CreateMap<Rpc.BundleConfig.Types.BundleApplication, BundleApplication>()
-                        .ForMember(x => x.Id, opt => opt.MapFrom(v => v.Id))
-                        .ForMember(x => x.Title, opt => opt.MapFrom(v => v.Title))
-                        .ForMember(x => x.Description, opt => opt.MapFrom(v => v.Description))
-                        .ForMember(x => x.Deeplink, opt => opt.MapFrom(v => v.Deeplink))
-                        .ForMember(x => x.ReportingId, opt => opt.MapFrom(v => v.ReportingId))
-                        .ForMember(x => x.IsNew, opt => opt.MapFrom(v => v.IsNew))
-                        .ForMember(x => x.IsRedeemed, opt => opt.MapFrom(v => v.IsRedeemed))
-                        .ForMember(x => x.RedeemUrl, opt => opt.MapFrom(v => v.RedeemUrl))
-                        .ForMember(x => x.PricePerMonth, opt => opt.MapFrom(v => v.PricePerMonth))
-                        .ForMember(x => x.OriginalPackageValid, opt => opt.Ignore());
-                }
+                c.CreateMap<Rpc.BundleConfig.Types.BundleApplication, BundleApplication>()
+                    .ForMember(x => x.Id, opt => opt.MapFrom(v => v.Id))
+                    .ForMember(x => x.Title, opt => opt.MapFrom(v => v.Title))
+                    .ForMember(x => x.Description, opt => opt.MapFrom(v => v.Description))
+                    .ForMember(x => x.Deeplink, opt => opt.MapFrom(v => v.Deeplink))
+                    .ForMember(x => x.ReportingId, opt => opt.MapFrom(v => v.ReportingId))
+                    .ForMember(x => x.IsNew, opt => opt.MapFrom(v => v.IsNew))
+                    .ForMember(x => x.IsRedeemed, opt => opt.MapFrom(v => v.IsRedeemed))
+                    .ForMember(x => x.RedeemUrl, opt => opt.MapFrom(v => v.RedeemUrl))
+                    .ForMember(x => x.PricePerMonth, opt => opt.MapFrom(v => v.PricePerMonth))
+                    .ForMember(x => x.OriginalPackageValid, opt => opt.Ignore());
 
                 c.CreateMap<Rpc.Package, Package>()
                     .ForMember(x => x.Type, opt => opt.MapFrom(v => v.Type))
