@@ -1,4 +1,7 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
+using Foundation.Common;
 using Foundation.Common.Data;
 using Foundation.Common.Data.Persistence;
 using Foundation.Common.Security.Instance;
@@ -57,6 +60,24 @@ namespace Velbelor.Tests.Foundation
 			@switch.Dispose();
 			cycling.Cycle();
 			Assert.Equal( "a", seen );
+		}
+
+		[Fact]
+		public void CipherProvider_WithoutAnInitialVector_EncryptsTheSameTextDifferently_AndDecryptsItBack()
+		{
+			var provider = new CipherProvider( ( key, iv ) =>
+			{
+				var aes = Aes.Create();
+				aes.Key = key;
+				aes.IV = iv;
+				return aes;
+			} );
+			var secret = Encoding.ASCII.GetBytes( "0123456789abcdef" );
+			var text = Encoding.UTF8.GetBytes( "the same message" );
+
+			var first = provider.EncryptBuffer( text, secret );
+			Assert.NotEqual( first, provider.EncryptBuffer( text, secret ) );
+			Assert.Equal( text, provider.DecryptBuffer( first, secret ) );
 		}
 	}
 }

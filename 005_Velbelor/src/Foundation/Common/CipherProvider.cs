@@ -34,19 +34,24 @@ namespace Foundation.Common {
     /// </summary>
     /// <param name="key">The key.</param>
     /// <param name="buffer">The buffer.</param>
-    /// <param name="initial">The initial.</param>
+    /// <param name="initial">The initial vector, or null for a random one that leads the result.</param>
     /// <returns>The encrypted buffer.</returns>
     public byte[] EncryptBuffer(byte[] buffer, byte[] key, byte[] initial) {
       Guard.ThrowIfNullArgument(buffer, "buffer");
       Guard.ThrowIfNullArgument(key, "key");
 
-      if (initial == null) {
+      bool leadWithInitial = initial == null;
+      if (leadWithInitial) {
         initial = new byte[16];
+        using (RandomNumberGenerator random = RandomNumberGenerator.Create()) {
+          random.GetBytes(initial);
+        }
       }
 
       using (SymmetricAlgorithm aes = this.cipherFactory(key, initial))
       using (ICryptoTransform transform = aes.CreateEncryptor()) {
-        return transform.TransformFinalBlock(buffer, 0, buffer.Length);
+        byte[] encrypted = transform.TransformFinalBlock(buffer, 0, buffer.Length);
+        return leadWithInitial ? initial.Concat(encrypted).ToArray() : encrypted;
       }
     }
 
@@ -101,14 +106,15 @@ namespace Foundation.Common {
     /// </summary>
     /// <param name="key">The key.</param>
     /// <param name="buffer">The buffer.</param>
-    /// <param name="initial">The initial.</param>
+    /// <param name="initial">The initial vector, or null to read it from the start of the buffer.</param>
     /// <returns>The decrypted buffer.</returns>
     public byte[] DecryptBuffer(byte[] buffer, byte[] key, byte[] initial) {
       Guard.ThrowIfNullArgument(buffer, "buffer");
       Guard.ThrowIfNullArgument(key, "key");
 
       if (initial == null) {
-        initial = new byte[16];
+        initial = buffer.Take(16).ToArray();
+        buffer = buffer.Skip(16).ToArray();
       }
 
       using (SymmetricAlgorithm aes = this.cipherFactory(key, initial))
