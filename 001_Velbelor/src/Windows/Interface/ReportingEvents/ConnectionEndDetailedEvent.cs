@@ -34,10 +34,10 @@ namespace Velbelor.Windows.Interface.ReportingEvents
         {
             get
             {
-                // Good and bad servers go into one list, good first, with nothing marking which
-                // group each entry came from, and each entry gets the whole connection duration.
+                // Good and bad servers go into one list, good first; bad ones carry the connection
+                // error code, and each entry gets the whole connection duration.
                 var serverInfos = GoodServers.Select(x => new ConnectionAttemptInfo(x, Duration))
-                    .Concat(BadServers.Select(x => new ConnectionAttemptInfo(x, Duration)))
+                    .Concat(BadServers.Select(x => new ConnectionAttemptInfo(x, Duration) { ErrorCode = (int)ConnectionAttemptError.Connection }))
                     .ToArray();
 
                 var builder = ImmutableDictionary.CreateBuilder<string, object>();
