@@ -288,13 +288,13 @@ namespace Velbelor.Windows.Interface
                 // ShowDialog, so a click can never see null.
                 Popup unlinkPopup = null;
 
-                Button cancelButton = new Button() { Content = VelbelorResources.Button_OK };
+                Button cancelButton = new Button() { Content = VelbelorResources.Button_Cancel };
                 cancelButton.Click += delegate(object cancelSender, RoutedEventArgs cancelEventArgs)
                 {
                     unlinkPopup.Close();
                 };
 
-                Button okButton = new Button() { Content = VelbelorResources.Button_Cancel };
+                Button okButton = new Button() { Content = VelbelorResources.Button_OK };
                 okButton.Click += delegate(object okSender, RoutedEventArgs okEnventArgs)
                 {
                     try
