@@ -5,6 +5,7 @@ using System.Threading;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading.Tasks;
 using Foundation.Common;
@@ -84,6 +85,33 @@ namespace Velbelor.Tests.Foundation
 			}
 		}
 	
+
+		[DllImport("libc")]
+		private static extern int symlink(string target, string linkPath);
+
+		[Fact]
+		public async Task ALogThatFailsWhileBeingReadIsLeftOutOfTheReport()
+		{
+			var paths = new Paths();
+			var queue = new NativeCrashReportPathCatalog(paths).QueuePath;
+			Directory.CreateDirectory(queue);
+			Directory.CreateDirectory(Path.Combine(paths.ApplicationCommonDataPath, "Logs"));
+			File.WriteAllText(Path.Combine(paths.ApplicationCommonDataPath, "Logs", "service.log"), "log");
+			// Opens, but its first read fails with an I/O error.
+			Assert.Equal(0, symlink("/proc/self/mem", Path.Combine(paths.ApplicationCommonDataPath, "Logs", "unreadable.log")));
+			File.WriteAllBytes(Path.Combine(queue, "hydra_1.dmp"), Minidump());
+			var builder = new NativeCrashReportBuilder(new NativeCrashReportPathCatalog(paths), paths);
+			try
+			{
+				using (var report = await builder.BuildReportAsync("hydra.exe", "hydra_1.dmp", new NativeCrashReportModuleSettings()))
+				using (var archive = new ZipArchive(report.ReportFile.OpenRead()))
+					Assert.Equal(new[] { "hydra_1.dmp", "service.log" }, archive.Entries.Select(e => e.Name).OrderBy(n => n));
+			}
+			finally
+			{
+				Directory.Delete(paths.ApplicationCommonDataPath, true);
+			}
+		}
 
 		private sealed class Handler : INativeCrashHandler
 		{

@@ -137,13 +137,12 @@ namespace Foundation.NativeCrashReport.Report
         private static async Task WriteArchiveAsync(string zipFilePath, IEnumerable<FileInfo> fileItems)
         {
             using FileStream zipStream = zipFilePath.CreateFileForAsyncWrite();
-            // Create archive for write.
-            using ZipArchive zipArchive = new ZipArchive(zipStream, ZipArchiveMode.Create);
+            // Create archive for write; update mode lets a failed entry be deleted again.
+            using ZipArchive zipArchive = new ZipArchive(zipStream, ZipArchiveMode.Update);
 
             foreach (var fileInfo in fileItems)
             {
-                // Entries are written one at a time because a ZipArchive in Create mode allows
-                // only one open entry stream at once. A file that fails is logged and skipped, so
+                // Entries are written one at a time. A file that fails is logged and skipped, so
                 // the archive can hold fewer files than requested.
                 await WriteArchiveItem(zipArchive, fileInfo).ConfigureAwait(false);
             }
@@ -176,8 +175,8 @@ namespace Foundation.NativeCrashReport.Report
                 s_logger.Warn(ex, "Failed to write archive entry for file '{0}'", fileInfo.Name);
                 // Removes the partly written entry so a failed file does not leave a truncated
                 // member in the archive. Deleting an entry is allowed only while the archive is in
-                // Create mode and the entry has not been closed. If the source file cannot be
-                // opened, entry is still null and nothing is removed.
+                // Update mode. If the source file cannot be opened, entry is still null and nothing
+                // is removed.
                 entry?.Delete();
             }
         }
