@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
@@ -113,6 +114,56 @@ namespace Velbelor.Tests.Vpn
 			Assert.Equal( JTokenType.Array, read.Value["location_list"].Type );
 			Assert.True( Cache( container ).TryGetForLocation( new VpnLocation( "us" ), out var us ) );
 			Assert.False( us.TryGetObject( "key", out Section _ ) );
+		}
+
+		[Fact]
+		public void ItemsScheduledWhileTheirLocationIsQueriedAreQueriedAtTheNextDiversion()
+		{
+			var source = new Source();
+			var network = new Diversion();
+			var scheduler = new DiscoveryScheduler { NetworkStateAwareness = network, ServiceRegistry = new SourceRegistry( source ) };
+			scheduler.Initialize();
+			var de = new VpnLocation( "de" );
+			scheduler.Schedule( de, new[] { SectionMetadata.Create( "servers" ) } );
+
+			network.Divert();
+			Assert.True( source.Queries.TryTake( out _, 5000 ) );
+			scheduler.Schedule( de, new[] { SectionMetadata.Create( "latency" ) } );
+			source.Answer.SetResult( new List<Section>() );
+			network.Divert();
+
+			Assert.True( source.Queries.TryTake( out var next, 5000 ) );
+			Assert.Contains( "latency", next.Select( m => m.Key ) );
+			scheduler.Dispose();
+		}
+
+		private sealed class Source : IServiceDiscoverySource
+		{
+			public readonly BlockingCollection<IReadOnlyCollection<SectionMetadata>> Queries = new BlockingCollection<IReadOnlyCollection<SectionMetadata>>();
+			public readonly TaskCompletionSource<ICollection<Section>> Answer = new TaskCompletionSource<ICollection<Section>>();
+
+			public Task<ICollection<Section>> QuerySections( VpnLocation virtualLocation, IReadOnlyCollection<SectionMetadata> items, CancellationToken cancellationToken )
+			{
+				Queries.Add( items );
+				return Answer.Task;
+			}
+		}
+
+		private sealed class SourceRegistry : IServiceRegistry
+		{
+			private readonly IServiceDiscoverySource mSource;
+			public SourceRegistry( IServiceDiscoverySource source ) => mSource = source;
+			public T GetInstance<T>() => (T)mSource;
+			public object GetInstance( Type serviceType ) => mSource;
+			public void Dispose() { }
+			public ValueTask DisposeAsync() => default;
+		}
+
+		private sealed class Diversion : INetworkStateAwareness
+		{
+			public event ValueEventHandler<bool> IsTrafficDivertedChanged;
+			public bool IsTrafficDiverted => true;
+			public void Divert() => IsTrafficDivertedChanged?.Invoke( this, new ValueEventArgs<bool>( true ) );
 		}
 
 		private static ServiceDiscoveryCache Cache( MemoryDataContainer container )

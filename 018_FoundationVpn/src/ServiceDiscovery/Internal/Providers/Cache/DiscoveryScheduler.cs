@@ -92,10 +92,10 @@ namespace Foundation.Vpn.ServiceDiscovery.Internal.Providers.Cache {
 
                 try {
                     await source.QuerySections(location, set, token);
-                    // A location is dropped only after its query completes without throwing. A
-                    // location whose query fails stays pending for the next time traffic is
-                    // diverted.
-                    _pending.TryRemove(location, out _);
+                    // A location is dropped only after its query completes without throwing, and
+                    // only if no items were merged in meanwhile. A location whose query fails, or
+                    // that got new items, stays pending for the next time traffic is diverted.
+                    ((ICollection<KeyValuePair<VpnLocation, IImmutableSet<SectionMetadata>>>)_pending).Remove(new KeyValuePair<VpnLocation, IImmutableSet<SectionMetadata>>(location, set));
                 }
                 catch (OperationCanceledException ex) when (ex.CancellationToken == token) {
                     Logger.Trace(UY3BiEArlp6B4GPt9k.nCP5vtxT3QjsSeuiK3.xuCtsHmOK(196010));
