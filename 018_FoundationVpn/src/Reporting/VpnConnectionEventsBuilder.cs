@@ -164,10 +164,6 @@ namespace Foundation.Vpn.Reporting
             connectionStartEvent.Reason = _startReason;
             connectionStartEvent.ReasonDetail = _startReasonDetail;
             ApplyConnectionEventProperties(connectionStartEvent);
-            // The attempt time is set after it was copied into the start event, so the start event
-            // keeps the earlier attempt time and every later event carries the time the start
-            // event was built.
-            _connectionEvent.ConnectionAttemptTime = DateTimeOffset.UtcNow;
             connectionStartEvent.Duration = currentDuration;
             ApplyClientConnectionConfiguration(connectionStartEvent.ClientConnectionConfiguration);
             return connectionStartEvent;

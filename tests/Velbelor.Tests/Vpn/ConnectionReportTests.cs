@@ -120,5 +120,29 @@ namespace Velbelor.Tests.Vpn
 			Assert.Equal(2048L, traffic["bytes_in"]);
 			Assert.Equal(1024L, traffic["bytes_out"]);
 		}
+
+		[Fact]
+		public void StartAndEndOfOneAttemptCarryTheSameAttemptTime()
+		{
+			var sink = new Sink();
+			var tracker = new ConnectionEventsTracker(new MetaEventTracker(sink), new NetworkAvailability(new NoNetworkInterfaces(), new DefaultReachability()));
+			var factory = new ReportFactory(tracker, new Online(), Array.Empty<IProtocolConnectionStartReport>());
+			var attemptTime = DateTimeOffset.UtcNow.AddMinutes(-1);
+			var options = new VpnOptions { VirtualLocation = VpnLocation.Any };
+			var properties = new VpnConnectionProperties { ConnectionAttemptId = Guid.NewGuid(), ConnectionAttemptTime = attemptTime, BackendMode = VpnBackendMode.Consumer };
+
+			factory.StartReport()
+				.BeginConnectionStartReport(VpnConnectionReason.UI)
+				.ForProtocol("Hydra")
+				.WithOptions(options)
+				.ForConnection(new Attempt { Options = options, Properties = properties })
+				.Established(new Established { SessionId = Guid.NewGuid() })
+				.WithReason(VpnConnectionReason.UI).Ended(VpnConnectionCounters.Zero);
+
+			var start = sink.WaitFor("connection_start");
+			var end = sink.WaitFor("connection_end");
+			Assert.Equal(attemptTime.ToUnixTimeMilliseconds(), start["catime"]);
+			Assert.Equal(attemptTime.ToUnixTimeMilliseconds(), end["catime"]);
+		}
 	}
 }
