@@ -190,11 +190,15 @@ namespace Velbelor.Windows.Services.Power
                 {
                     try
                     {
-                        await ConnectionService.Start(
+                        var result = await ConnectionService.Start(
                             _location ?? VpnLocation.Default,
                             "a_sleep");
 
-                        return;
+                        // Start reports a failed attempt by its result, not by an exception.
+                        if (result == ConnectionAttemptResult.Success)
+                            return;
+
+                        throw new InvalidOperationException(string.Format(CultureInfo.InvariantCulture, "Reconnect ended with {0}.", result));
                     }
                     catch (Exception ex)
                     {

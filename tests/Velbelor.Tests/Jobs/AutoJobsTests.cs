@@ -76,6 +76,29 @@ namespace Velbelor.Tests.Jobs
 		}
 
 		[Fact]
+		public void AfterResumeAReconnectThatFailsIsTriedAgain()
+		{
+			var tunnel = new Tunnel { IsTrafficDiverted = true };
+			var connection = new FailingOnce();
+			var power = new PowerModeService( connection, tunnel, mClient.Container.Resolve<ICurrentLocationService>(), new AdapterReady() );
+			var handler = typeof( PowerModeService ).Assembly.GetType( "Velbelor.Windows.Services.Power.PowerModeEvents" ).GetMethod( "HandlePowerModeChanged", BindingFlags.NonPublic | BindingFlags.Static );
+			power.Initialize();
+			power.ReconnectAfterResume = true;
+			try
+			{
+				handler.Invoke( null, new object[] { null, new PowerModeChangedEventArgs( PowerModes.Suspend ) } );
+				tunnel.IsTrafficDiverted = false;
+				handler.Invoke( null, new object[] { null, new PowerModeChangedEventArgs( PowerModes.Resume ) } );
+
+				Assert.True( SpinWait.SpinUntil( () => connection.Starts == 2, 20000 ) );
+			}
+			finally
+			{
+				power.Teardown();
+			}
+		}
+
+		[Fact]
 		public void AutoConnectAndReconnectSettingsReachTheConditionsTheSdkRuns()
 		{
 			var settings = mClient.Container.Resolve<IUserSettingsService>();
@@ -132,6 +155,19 @@ namespace Velbelor.Tests.Jobs
 			public event ValueEventHandler<bool> IsTrafficDivertedChanged { add { } remove { } }
 
 			public bool IsTrafficDiverted { get; set; }
+		}
+
+		sealed class FailingOnce : IConnectionService
+		{
+			public int Starts;
+
+			public ConnectionState State => ConnectionState.Disconnected;
+
+			public event ValueEventHandler<ConnectionState> StateChanged { add { } remove { } }
+
+			public Task<ConnectionAttemptResult> Start( VpnLocation location, string reason ) => Task.FromResult( Interlocked.Increment( ref Starts ) == 1 ? ConnectionAttemptResult.VpnFailure : ConnectionAttemptResult.Success );
+
+			public Task<bool> Stop( string reason ) => Task.FromResult( true );
 		}
 
 		sealed class AdapterReady : INetworkAvailabilityChecker

@@ -208,8 +208,8 @@ namespace Velbelor.Windows.Services.Power
                     {                        
                         // Falls back to the default location when no location was captured at
                         // suspend.
-                        await ConnectionService.Start(_lastLocation ?? VpnLocation.Default, PowerModeChangeReason);
-                        break;
+                        if (await ConnectionService.Start(_lastLocation ?? VpnLocation.Default, PowerModeChangeReason) == ConnectionAttemptResult.Success)
+                            break;
                     }
                     catch (Exception e1)
                     {
