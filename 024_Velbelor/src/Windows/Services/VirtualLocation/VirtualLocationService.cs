@@ -57,10 +57,10 @@ namespace Velbelor.Windows.Services.VirtualLocation
             CurrentLocation = ValueProviderAggregator.VirtualLocation.Value == VpnLocation.Default.Code
                 || UserService.UserType == UserType.Free ? null : new VpnLocation(ValueProviderAggregator.VirtualLocation.Value);
 
+            _locationComparer = Comparer<VpnLocation>.Create(CompareLocations);
+
             // Initial check for locations
             Task.Run(UpdateAvailableLocationsAsync);
-
-            _locationComparer = Comparer<VpnLocation>.Create(CompareLocations);
         }
 
         public ICollection<VpnLocation> AvailableLocations
