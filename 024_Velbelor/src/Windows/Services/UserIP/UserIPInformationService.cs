@@ -40,7 +40,7 @@ namespace Velbelor.Windows.Services.UserIP
         private HttpClient Client
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => _client ??= CreateClient(new Uri("userip"));
+            get => _client ??= CreateClient(new Uri(System.Configuration.ConfigurationManager.AppSettings["UserIPLookupUrl"] ?? "http://ip-api.com/json"));
         }
 
         public UserIPInformation UserIPInformation
