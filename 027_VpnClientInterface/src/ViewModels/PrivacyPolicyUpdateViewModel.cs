@@ -25,7 +25,7 @@ namespace Velbelor.Windows.Interface.ViewModels
             ApplicationLaunchStrategy = Check.NotNull(applicationLaunchStrategy, nameof(applicationLaunchStrategy));
             PrivacyPolicyUpdateService = Check.NotNull(privacyPolicyUpdateService, nameof(privacyPolicyUpdateService));
             // Fire-and-forget: EffectiveDate stays default until the query completes, then raises a
-            // change notification; a query failure is lost in the unobserved task.
+            // change notification; the service logs a query failure and answers the default date.
             Task.Run(InvalidateEffectiveDate);
         }
 
