@@ -80,12 +80,14 @@ namespace Foundation.Vpn.Internal
                 .ConfigureAwait(false);
         }
 
-        public async Task<IVpnConnection> RestartAsync(Reason reason, CancellationToken cancellationToken)
+        public async Task<IVpnConnection> RestartAsync(VpnLocation virtualLocation, Reason reason, CancellationToken cancellationToken)
         {
             if (_protocol == null || _activeOptions == null || reason == null)
                 throw new InvalidOperationException();
 
             _activeReason = Check.NotNull(reason, nameof(reason));
+            _activeOptions = _activeOptions.Clone();
+            _activeOptions.VirtualLocation = virtualLocation;
             return await _taskQueue
                 .WithOperationName(nameof(RestartAsync))
                 .Enqueue(c => InternalRestartAsync(_activeOptions, _activeReason, c), cancellationToken)

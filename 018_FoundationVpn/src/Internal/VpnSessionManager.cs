@@ -147,7 +147,7 @@ namespace Foundation.Vpn.Internal
             Check.NotNull(reason, nameof(reason));
 
             using (_CancelAllTokensAllocator.AllocateCancellationTokenWithTimeout(_SynchronizationSyncTimeoutOverride, out var cancellationToken))
-                await _TaskQueue.WithOperationName(nameof(RestartSession)).Enqueue(token => Restart(reason, token), cancellationToken).ConfigureAwait(false);
+                await _TaskQueue.WithOperationName(nameof(RestartSession)).Enqueue(token => Restart(virtualLocation, reason, token), cancellationToken).ConfigureAwait(false);
         }
 
         public async Task EndSession(Reason reason)
@@ -275,7 +275,7 @@ namespace Foundation.Vpn.Internal
             }
         }
 
-        private async Task Restart(Reason reason, CancellationToken token)
+        private async Task Restart(VpnLocation virtualLocation, Reason reason, CancellationToken token)
         {
             if (State == VpnState.Connected)
             {
@@ -302,7 +302,7 @@ namespace Foundation.Vpn.Internal
 
             async Task<IVpnConnection> RestartSessionAsync()
             {
-                var connection = await _VpnSession.RestartAsync(reason, token).ConfigureAwait(false);
+                var connection = await _VpnSession.RestartAsync(virtualLocation, reason, token).ConfigureAwait(false);
 
                 _NotifyVpnSessionEvents.OnSessionRestarted(connection.Info);
 

@@ -125,6 +125,30 @@ namespace Velbelor.Tests.Jobs
 		}
 
 		[Fact]
+		public async Task ReconnectAfterTheLocationChangedConnectsToTheNewOne()
+		{
+			IVpnConnectionInfo restarted = null;
+			mClient.Container.Resolve<IVpnSessionEvents>().SessionRestarted += ( s, e ) => restarted = e.Value;
+			var location = mClient.Container.Resolve<ValueProviderAggregator>().VirtualLocation;
+			var chosen = location.Value;
+			try
+			{
+				Assert.Equal( ConnectionAttemptResult.Success, await mClient.Container.Resolve<IConnectionService>().Start( VpnLocation.Default, "m_ui" ) );
+				// The location list stores a location chosen while connected here.
+				location.Value = "DE";
+
+				await Registry.GetInstance<IVpnAutoConnectDisconnectExecutor>().ExecuteReconnectAsync( new Reason( "a_network", Reason.ReasonTrigger.Unknown ), CancellationToken.None );
+
+				Assert.Equal( "DE", restarted?.VirtualLocation.Code );
+			}
+			finally
+			{
+				location.Value = chosen;
+				await mClient.Container.Resolve<IVpnDisconnectCommand>().DisconnectAsync( new Reason( "m_ui", Reason.ReasonTrigger.Unknown ) );
+			}
+		}
+
+		[Fact]
 		public async Task ExcludedDomainsReachTheEnginesConfiguration()
 		{
 			var settings = mClient.Container.Resolve<IUserSettingsService>();
