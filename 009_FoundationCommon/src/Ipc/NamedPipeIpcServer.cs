@@ -86,8 +86,16 @@ public sealed class NamedPipeIpcServer : IAsyncDisposable, IDisposable
 
             // Wire format in both directions: 16-byte request id, Int32 payload length, then the
             // payload bytes. The reply echoes the id so the client can match it.
-            Guid requestId = new Guid(reader.ReadBytes(16));
-            int length = reader.ReadInt32();
+            byte[] header = reader.ReadBytes(20);
+            // A client that closes before the full header is dropped with no reply, like a
+            // negative length below.
+            if (header.Length < 20)
+            {
+                continue;
+            }
+
+            Guid requestId = new Guid(header.Take(16).ToArray());
+            int length = BitConverter.ToInt32(header, 16);
             // A negative length drops the request with no reply; the pipe is disposed and the loop
             // waits for the next client.
             if (length < 0)

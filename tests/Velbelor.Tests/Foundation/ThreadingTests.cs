@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO.Pipes;
 using System.Threading;
 using System.Threading.Tasks;
+using Foundation.Common.Ipc;
 using Foundation.Common.Threading;
 using Xunit;
 
@@ -86,6 +88,48 @@ namespace Velbelor.Tests.Foundation
 
 			Assert.Same( next, await Task.WhenAny( next, Task.Delay( 5000 ) ) );
 			Assert.Equal( 5, await next );
+		}
+
+		private sealed class EchoHandler : IIpcServerMessageHandler
+		{
+			public Task<ReadOnlyMemory<byte>?> ProcessMessageAsync( byte[] messageBytes, CancellationToken cancellationToken ) =>
+				Task.FromResult<ReadOnlyMemory<byte>?>( messageBytes );
+		}
+
+		[Fact]
+		public async Task NamedPipeIpcServerAnswersTheNextClientAfterOneLeftBeforeTheFullHeader()
+		{
+			var name = "VelbelorTests" + Guid.NewGuid().ToString( "N" );
+			var server = new NamedPipeIpcServer( name, new EchoHandler() );
+			server.Start();
+			try
+			{
+				using( var early = new NamedPipeClientStream( ".", name ) )
+				{
+					early.Connect( 5000 );
+					early.Write( new byte[ 8 ], 0, 8 );
+				}
+
+				// Gives the server time to open its next pipe instance before the next client.
+				await Task.Delay( 500 );
+
+				using( var timeout = new CancellationTokenSource( 5000 ) )
+				{
+					var reply = await NamedPipeIpcClient.SendMessageAsync( name, new byte[] { 1, 2, 3 }, timeout.Token );
+					Assert.Equal( new byte[] { 1, 2, 3 }, reply.ToArray() );
+				}
+			}
+			finally
+			{
+				var disposed = server.DisposeAsync();
+				// Mono's wait for a client ignores cancellation, so one more client lets the loop end.
+				using( var last = new NamedPipeClientStream( ".", name ) )
+				{
+					last.Connect( 5000 );
+				}
+
+				await disposed;
+			}
 		}
 	}
 }
