@@ -15,12 +15,13 @@ namespace Foundation.Common.Data.Persistence.Registry
 
             /// <summary>
             /// Opens the key for notification and watches it (and its subkeys) for changed names
-            /// and values; Callback runs on a pool thread at each change.
+            /// and values; Callback runs on a pool thread at each change and sets wakeEvent.
             /// </summary>
-            public Subscription(RegistryKey registryKey, Action<Exception> onError)
+            public Subscription(RegistryKey registryKey, Action<Exception> onError, EventWaitHandle wakeEvent)
             {
                 key = registryKey.Name;
                 this.onError = onError;
+                this.wakeEvent = wakeEvent;
 
                 ParseKeyName(key, out var rootKey, out var subKey);
                 int status;

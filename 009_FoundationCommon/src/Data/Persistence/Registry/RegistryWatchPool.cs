@@ -53,9 +53,9 @@ namespace Foundation.Common.Data.Persistence.Registry
             {
                 var subscription = this.activeSubscriptionsByKey.GetOrAdd(
                     registryKey.Name,
-                    k => new Subscription(registryKey, this.OnError));
+                    k => new Subscription(registryKey, this.OnError, this.subscribedEvent));
 
-                // This wakes the worker so that its next WaitAny includes the watch for a key added
+                // This wakes the worker so that its next pass includes the watch for a key added
                 // after the worker's current snapshot.
                 this.subscribedEvent.Set();
                 handle = subscription.Subscribe(onValueChanged);
@@ -93,7 +93,7 @@ namespace Foundation.Common.Data.Persistence.Registry
                 try
                 {
                     // ConcurrentDictionary.Values is a snapshot. Keys added after this line are
-                    // not waited on until the next pass.
+                    // not re-registered until the next pass.
                     var activeSubscriptions = this.activeSubscriptionsByKey.Values;
                     
                     foreach (var subscription in activeSubscriptions.Where(subscription => subscription.NeedsReRegister))
@@ -110,20 +110,16 @@ namespace Foundation.Common.Data.Persistence.Registry
                         }
                     }
 
-                    // The wait set is rebuilt from the snapshot on every pass. WaitAny accepts at
-                    // most 64 handles, so this array holds at most 62 subscriptions plus the
-                    // shutdown and subscribed events.
-                    WaitHandle.WaitAny(
-                        activeSubscriptions.Select(subscription => subscription.NeedsReRegisterEvent)
-                            .Append(this.shutdownEvent)
-                            .Append(this.subscribedEvent)
-                            .ToArray());
+                    // WaitAny accepts at most 64 handles, so the subscriptions wake this loop
+                    // through the subscribed event rather than one handle each.
+                    WaitHandle.WaitAny(new WaitHandle[] { this.shutdownEvent, this.subscribedEvent });
 
                     // Cleanup runs after the wait because Unsubscribe of the last handle sets the
-                    // same event to wake this loop. Entries are looked up by key, so each one is
-                    // removed and disposed once.
+                    // same event to wake this loop, and reads the current entries, as that wake may
+                    // be for a key added after the snapshot. Entries are looked up by key, so each
+                    // one is removed and disposed once.
                     foreach (var dummySubscription in
-                        activeSubscriptions.Where(subscription => subscription.NeedsCleanup))
+                        this.activeSubscriptionsByKey.Values.Where(subscription => subscription.NeedsCleanup))
                     {
                         if (this.activeSubscriptionsByKey.TryRemove(
                             dummySubscription.Key,
@@ -163,6 +159,7 @@ namespace Foundation.Common.Data.Persistence.Registry
 
             private readonly AutoResetEvent registryChangedEvent = new AutoResetEvent(false);
             private readonly AutoResetEvent needsReRegisterEvent = new AutoResetEvent(false);
+            private readonly EventWaitHandle wakeEvent;
             private readonly SafeRegistryHandle registryHandle;
 
             private readonly List<SubscriptionHandle> subscriptionHandles = new List<SubscriptionHandle>();
@@ -274,7 +271,7 @@ namespace Foundation.Common.Data.Persistence.Registry
                         // Cleanup is triggered only when the last handle is removed. A
                         // subscription that never had a handle is never marked.
                         this.NeedsCleanup = true;
-                        this.needsReRegisterEvent.Set();
+                        this.wakeEvent.Set();
                     }
                 }
             }
@@ -283,11 +280,11 @@ namespace Foundation.Common.Data.Persistence.Registry
             {
                 Logger.Info(CultureInfo.InvariantCulture, "Registry {Key} changed.", this.key);
                 this.NeedsReRegister = true;
-                // A subscription marked for cleanup has already had its event set by Unsubscribe
+                // A subscription marked for cleanup has already set the wake event in Unsubscribe
                 // and will be removed. It is not woken again for re-registration.
                 if (!this.NeedsCleanup)
                 {
-                    this.needsReRegisterEvent.Set();
+                    this.wakeEvent.Set();
                 }
 
                 SubscriptionHandle[] subscriptions;
