@@ -58,5 +58,25 @@ namespace Velbelor.Tests.Foundation
 				Assert.Equal( 1, ObjectFormatter.DeserializeDataContract<Settings>( System.Text.Encoding.UTF8.GetString( text.ToArray() ) ).Level );
 			}
 		}
+
+		public interface INested : ICloneable<INested>, ISealable
+		{
+			string Name { get; set; }
+		}
+
+		public interface IOuter : ICloneable<IOuter>, ISealable
+		{
+			string Name { get; set; }
+			INested Nested { get; set; }
+		}
+
+		[Fact]
+		public void ContractWhoseNestedContractWasNeverReadClones()
+		{
+			var outer = DataContract.Create<IOuter>();
+			outer.Name = "a";
+
+			Assert.Equal( "a", outer.Clone().Name );
+		}
 	}
 }

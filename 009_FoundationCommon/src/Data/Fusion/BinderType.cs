@@ -240,8 +240,9 @@ namespace Foundation.Common.Data.Fusion
             // The GetObjectData and Clone bodies were appended to once per property. They are
             // closed only after every interface is implemented.
             GetGetInfoGenerator().Emit(OpCodes.Ret);
-            // The clone body starts with a memberwise copy left on the stack. Each cloneable
-            // nested field then stores its own clone into that copy, so this Ret returns the copy.
+            // The clone body starts with a memberwise copy left on the stack. Each non-null
+            // cloneable nested field then stores its own clone into that copy, so this Ret returns
+            // the copy.
             GetCloneMethodGenerator().Emit(OpCodes.Ret);
 
             // Ensure storing static properties works.
@@ -523,6 +524,12 @@ namespace Foundation.Common.Data.Fusion
         private void EnsureClonedCanSafelyAssume(FieldInfo valueField)
         {
             var methodGenerator = GetCloneMethodGenerator();
+            var afterClone = methodGenerator.DefineLabel();
+
+            // A null field, such as one never read, stays null in the copy.
+            methodGenerator.Emit(OpCodes.Ldarg_0);
+            methodGenerator.Emit(OpCodes.Ldfld, valueField);
+            methodGenerator.Emit(OpCodes.Brfalse_S, afterClone);
 
             methodGenerator.Emit(OpCodes.Dup); // Copy so it can loaded by assignment
 
@@ -533,6 +540,7 @@ namespace Foundation.Common.Data.Fusion
             var cloneMethod = TypeCache.ICloneableGeneric.MakeGenericType(valueField.FieldType).GetMethod(TypeCache.ICloneableClone!.Name)!;
             methodGenerator.Emit(OpCodes.Callvirt, cloneMethod);
             methodGenerator.Emit(OpCodes.Stfld, valueField);
+            methodGenerator.MarkLabel(afterClone);
         }
 
         private void FailIfAnyInnerTypesCanNotSeal(FieldInfo valueField)
