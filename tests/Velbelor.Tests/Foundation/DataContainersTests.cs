@@ -78,5 +78,11 @@ namespace Velbelor.Tests.Foundation
 
 			Assert.Equal( "a", outer.Clone().Name );
 		}
+
+		[Fact]
+		public void ContractWhoseNestedContractWasNeverReadCanSeal()
+		{
+			Assert.True( DataContract.Create<IOuter>().CanSeal );
+		}
 	}
 }

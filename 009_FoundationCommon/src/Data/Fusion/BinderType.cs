@@ -260,8 +260,8 @@ namespace Foundation.Common.Data.Fusion
 
             _sealCode.Emit(OpCodes.Ret);
 
-            // This is reached only if every nested sealable field reported CanSeal true. Any false
-            // branches to the label marked below, which returns false.
+            // This is reached only if every non-null nested sealable field reported CanSeal true.
+            // Any false branches to the label marked below, which returns false.
             _getCanSealCode.Emit(OpCodes.Ldc_I4_1);
             _getCanSealCode.Emit(OpCodes.Ret);
 
@@ -546,12 +546,18 @@ namespace Foundation.Common.Data.Fusion
         private void FailIfAnyInnerTypesCanNotSeal(FieldInfo valueField)
         {
             var methodGenerator = _getCanSealCode;
+            var afterCanSeal = methodGenerator.DefineLabel();
+            // A null field, such as one never read, is skipped, as Seal skips it.
+            methodGenerator.Emit(OpCodes.Ldarg_0);
+            methodGenerator.Emit(OpCodes.Ldfld, valueField);
+            methodGenerator.Emit(OpCodes.Brfalse_S, afterCanSeal);
             methodGenerator.Emit(OpCodes.Ldarg_0);
             methodGenerator.Emit(OpCodes.Ldfld, valueField);
             methodGenerator.EmitCall(OpCodes.Callvirt, ISealableReflection.CanSealGetter!, null);
             // A nested field whose CanSeal is false ends the getter with false. The remaining
             // fields are not checked.
             methodGenerator.Emit(OpCodes.Brfalse_S, _endIfAlreadySealed);
+            methodGenerator.MarkLabel(afterCanSeal);
         }
 
         private void SealNestedContracts(FieldInfo valueField)
