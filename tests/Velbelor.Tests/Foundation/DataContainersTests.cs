@@ -70,6 +70,18 @@ namespace Velbelor.Tests.Foundation
 			INested Nested { get; set; }
 		}
 
+		public interface IManyNested : ISealable
+		{
+			INested A { get; set; }
+			INested B { get; set; }
+			INested C { get; set; }
+			INested D { get; set; }
+			INested E { get; set; }
+			INested F { get; set; }
+			INested G { get; set; }
+			INested H { get; set; }
+		}
+
 		[Fact]
 		public void ContractWhoseNestedContractWasNeverReadClones()
 		{
@@ -83,6 +95,16 @@ namespace Velbelor.Tests.Foundation
 		public void ContractWhoseNestedContractWasNeverReadCanSeal()
 		{
 			Assert.True( DataContract.Create<IOuter>().CanSeal );
+		}
+
+		[Fact]
+		public void ContractWithManyNestedSealableContractsCanSeal()
+		{
+			var many = DataContract.Create<IManyNested>();
+			many.A.Name = "a";
+			many.H.Name = "h";
+
+			Assert.True( many.CanSeal );
 		}
 	}
 }

@@ -556,7 +556,7 @@ namespace Foundation.Common.Data.Fusion
             methodGenerator.EmitCall(OpCodes.Callvirt, ISealableReflection.CanSealGetter!, null);
             // A nested field whose CanSeal is false ends the getter with false. The remaining
             // fields are not checked.
-            methodGenerator.Emit(OpCodes.Brfalse_S, _endIfAlreadySealed);
+            methodGenerator.Emit(OpCodes.Brfalse, _endIfAlreadySealed);
             methodGenerator.MarkLabel(afterCanSeal);
         }
 
