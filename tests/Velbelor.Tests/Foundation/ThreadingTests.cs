@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.IO.Pipes;
 using System.Threading;
 using System.Threading.Tasks;
@@ -110,12 +111,23 @@ namespace Velbelor.Tests.Foundation
 					early.Write( new byte[ 8 ], 0, 8 );
 				}
 
-				// Gives the server time to open its next pipe instance before the next client.
-				await Task.Delay( 500 );
-
 				using( var timeout = new CancellationTokenSource( 5000 ) )
 				{
-					var reply = await NamedPipeIpcClient.SendMessageAsync( name, new byte[] { 1, 2, 3 }, timeout.Token );
+					ReadOnlyMemory<byte> reply;
+					while( true )
+					{
+						try
+						{
+							reply = await NamedPipeIpcClient.SendMessageAsync( name, new byte[] { 1, 2, 3 }, timeout.Token );
+							break;
+						}
+						// Under Mono a client that reaches the pipe instance the server is still closing
+						// is cut off, so it tries again until the server's next instance answers.
+						catch( Exception e ) when( e is IOException || e is ArgumentException )
+						{
+						}
+					}
+
 					Assert.Equal( new byte[] { 1, 2, 3 }, reply.ToArray() );
 				}
 			}

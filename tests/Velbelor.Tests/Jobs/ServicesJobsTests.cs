@@ -107,6 +107,9 @@ namespace Velbelor.Tests.Jobs
 			var lookup = mClient.Container.Resolve<IUserIPInformationService>();
 			var told = new TaskCompletionSource<UserIPInformation>();
 			lookup.UserIPInformationChanged += ( s, e ) => told.TrySetResult( e.Value );
+			// The service's own first lookup may have ended already, and an unchanged answer raises no event.
+			if( !string.IsNullOrEmpty( lookup.UserIPInformation.Query ) )
+				told.TrySetResult( lookup.UserIPInformation );
 
 			lookup.Update();
 
