@@ -100,7 +100,8 @@ namespace Velbelor.Tests.Foundation
 		[Fact]
 		public async Task NamedPipeIpcServerAnswersTheNextClientAfterOneLeftBeforeTheFullHeader()
 		{
-			var name = "VelbelorTests" + Guid.NewGuid().ToString( "N" );
+			// Under Mono a pipe is a Unix socket in the temp folder, whose path has a short limit, so the name is short.
+			var name = "VelbelorTestsEcho";
 			var server = new NamedPipeIpcServer( name, new EchoHandler() );
 			server.Start();
 			try
@@ -133,11 +134,20 @@ namespace Velbelor.Tests.Foundation
 			}
 			finally
 			{
-				var disposed = server.DisposeAsync();
-				// Mono's wait for a client ignores cancellation, so one more client lets the loop end.
-				using( var last = new NamedPipeClientStream( ".", name ) )
+				var disposed = server.DisposeAsync().AsTask();
+				// Mono's wait for a client ignores cancellation, so clients connect until the loop has ended.
+				while( !disposed.IsCompleted )
 				{
-					last.Connect( 5000 );
+					using( var last = new NamedPipeClientStream( ".", name ) )
+					{
+						try
+						{
+							last.Connect( 100 );
+						}
+						catch( TimeoutException )
+						{
+						}
+					}
 				}
 
 				await disposed;
